@@ -75,6 +75,7 @@ public partial class RenderImageScript : MonoBehaviour
 		}
 	}
 
+#if OTHER_VERSION
 	public virtual IEnumerator RenderPartAO_y()
 	{
 		Cam3D.localEulerAngles = new Vector3(90, 0, 0);
@@ -164,6 +165,7 @@ public partial class RenderImageScript : MonoBehaviour
 		common.proceValue += 1;
 		common.CacuTime = UnityEngine.Time.time;
 	}
+#endif
 
 	/// <summary>
 	/// Applies the saved culling mask to light lid, captures through theCam at photo size times
@@ -205,6 +207,7 @@ public partial class RenderImageScript : MonoBehaviour
 		print("++1351++F+RenderPartLight" + lid);
 	}
 
+#if OTHER_VERSION
 	/// <summary>
 	/// The intensity index is one ahead of the image index, so DirLightIntensitys must hold at
 	/// least ii + 2 entries.
@@ -230,6 +233,12 @@ public partial class RenderImageScript : MonoBehaviour
 		HairLightImage[ii] = Instantiate(TMPImage);
 		HairLightImage[ii].Apply(false);
 		HairLightImage[ii].name = "HairLightImage" + ii;
+	}
+#endif
+	// RenderPartLightFull_y of this version is the generator pk (RenderImageScript.5.cs and .6.cs).
+	public virtual IEnumerator RenderPartLightFull_y(int ii, float ScaleFactor, int PreCamCullMask)
+	{
+		return new pk(ii, ScaleFactor, PreCamCullMask, this).GetEnumerator();
 	}
 
 	public virtual IEnumerator RenderImage_y()
@@ -330,6 +339,7 @@ public partial class RenderImageScript : MonoBehaviour
 	{
 	}
 
+#if OTHER_VERSION
 	public virtual void TestAO1()
 	{
 		StartCoroutine(TestAO());
@@ -417,6 +427,7 @@ public partial class RenderImageScript : MonoBehaviour
 		yield return StartCoroutine(common.WaitFrame());
 		common.CacuTime = UnityEngine.Time.time;
 	}
+#endif
 
 
 	public virtual void TestRender1()

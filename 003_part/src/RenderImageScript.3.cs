@@ -4,6 +4,7 @@ using UnityEngine;
 
 public partial class RenderImageScript : MonoBehaviour
 {
+#if OTHER_VERSION
     internal sealed partial class pb
     {
         internal sealed partial class pc
@@ -233,6 +234,7 @@ public partial class RenderImageScript : MonoBehaviour
             }
         }
     }
+#endif
 
     [Serializable]
     internal sealed class BeforeRenderGenerator : GenericGenerator<YieldInstruction>
@@ -590,6 +592,7 @@ public partial class RenderImageScript : MonoBehaviour
         }
     }
 
+#if OTHER_VERSION
     [Serializable]
     internal sealed partial class pf : GenericGenerator<YieldInstruction>
     {
@@ -676,4 +679,5 @@ public partial class RenderImageScript : MonoBehaviour
             }
         }
     }
+#endif
 }

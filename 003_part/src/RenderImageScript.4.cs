@@ -8,7 +8,7 @@ public partial class RenderImageScript : MonoBehaviour
 	/// combined OccImage. Every size is the source size times AOScaleFactor, so a factor of 0.5 on
 	/// a 1024x1024 joint map gives 512x512 captures; a zero factor yields zero-sized textures.
 	/// </summary>
-	public IEnumerator RenderPartAO()
+	public IEnumerator RenderPartAO_y()
 	{
 		print("+++1166+RenderPartAO" + AOScaleFactor);
 		yield return StartCoroutine(common.HoldFrame());

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-[System.Serializable]
 public partial class RenderImageScript : MonoBehaviour
 {
 	/// <summary>

@@ -570,6 +570,7 @@ public partial class RenderImageScript : MonoBehaviour
             }
         }
     }
+#if OTHER_VERSION
     [Serializable]
     internal sealed partial class pm : Boo.Lang.GenericGenerator<YieldInstruction>
     {
@@ -752,4 +753,5 @@ public partial class RenderImageScript : MonoBehaviour
             }
         }
     }
+#endif
 }

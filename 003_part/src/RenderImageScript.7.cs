@@ -14,7 +14,7 @@ public partial class RenderImageScript : MonoBehaviour {
     /// this, reordering the stages changes what each capture sees. Most steps wait a frame on iOS
     /// only, which spreads the work across frames there.
     /// </summary>
-    public IEnumerator RenderImageAOQuick() {
+    public IEnumerator RenderImageAOQuick_y() {
         // The source texture's width and height set the capture size. Passes that go through
         // ScaleCapAndBack_y take imageSize from it, and with ScaleFc fixed at 1 the two are equal.
         var camRenderTexture = this.GetComponent<hh>().Jmap;
@@ -33,8 +33,8 @@ public partial class RenderImageScript : MonoBehaviour {
             // Original:		yield common.WaitFrame()
             yield return this.StartCoroutine(common.WaitFrame());
         }
-        // Original:		vertPos as (Vector2);
-        var vertPos = default(Vector2[]);
+        // Original:		vertPos as (Vector3);
+        var vertPos = default(Vector3[]);
         // Original:		imageSize as (Vector2);
         var imageSize = default(Vector2);
         // Original:		renderAreaSize as (Vector2);

@@ -69,6 +69,7 @@ public partial class RenderImageScript : MonoBehaviour
 		}
 	}
 
+#if OTHER_VERSION
 	[Serializable()]
 	internal sealed partial class RenderPassGenerator : GenericGenerator<YieldInstruction>
 	{
@@ -241,4 +242,5 @@ public partial class RenderImageScript : MonoBehaviour
 			}
 		}
 	}
+#endif
 }

@@ -682,6 +682,7 @@ public partial class RenderImageScript : MonoBehaviour {
 		return PaintMeshs1 ;
 	}
 
+#if OTHER_VERSION
 	/// <summary>
 	/// The light colour stays mid grey until sampling finishes. The picture is scaled to 200 pixels
 	/// wide first. The weight is s^2 * 100 * clamp01(1 - l) * 50, so saturated, dark pixels win.
@@ -845,6 +846,11 @@ public partial class RenderImageScript : MonoBehaviour {
 		print("+++++++BeforeRenderOK");
 
 
+	}
+#endif
+	// BeforeRender_y of this version is the generator BeforeRenderGenerator (RenderImageScript.3.cs).
+	public virtual 	IEnumerator BeforeRender_y () {
+		return new BeforeRenderGenerator(this).GetEnumerator();
 	}
 	/// <summary>
 	/// Every _Cutoff is halved toward zero, for example 0.6 becomes 0.3. Repeated calls keep

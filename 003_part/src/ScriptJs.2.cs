@@ -183,7 +183,7 @@ public partial class ScriptJs : MonoBehaviour
 
 	public virtual void EditARfromRender ()
 	{
-		StartCoroutine (EditARfromRender_y ());
+		StartCoroutine (new jd(this).GetEnumerator ());
 	}
 
 	/// <summary>

@@ -214,6 +214,7 @@ public partial class ScriptJs : MonoBehaviour
 		}
 
 	
+#if OTHER_VERSION
 		//截图
 		public virtual IEnumerator TestProgress ()
 		{
@@ -232,6 +233,7 @@ public partial class ScriptJs : MonoBehaviour
 		}
 	
 
+#endif
 		public virtual void TestU ()
 		{
 
@@ -431,13 +433,13 @@ public partial class ScriptJs : MonoBehaviour
 			System.GC.Collect();
 			
 			if (PageSlider.maxValue==0)
-			yield return StartCoroutine(loadFaceLocal_y() );
+			yield return StartCoroutine(LoadPic_y() );
 			else
 			{
 				if (PageSlider.value==1)
 				{
 					GlobalControl.GetComponent<TimeSlider>().SwitchPageAll(0);
-					yield return StartCoroutine(loadFaceLocal_y() );
+					yield return StartCoroutine(LoadPic_y() );
 				}
 				else
 				{
@@ -526,14 +528,15 @@ public partial class ScriptJs : MonoBehaviour
 		public virtual void loadFaceLocal_t (bool bol)
 		{
 			if (bol)
-			StartCoroutine(loadFaceLocal_y());
+			StartCoroutine(LoadPic_y());
 		}
 		
 		public virtual void loadFaceLocal()
 		{
-			StartCoroutine (loadFaceLocal_y ());
+			StartCoroutine (LoadPic_y ());
 		}
 		
+#if OTHER_VERSION
 		public virtual IEnumerator loadFaceLocal_y ()
 		{
 			print("+++++loadFaceLocal");
@@ -645,6 +648,7 @@ public partial class ScriptJs : MonoBehaviour
 			
 			
 		}
+#endif
 		public virtual IEnumerator  loadFaceOld (string fileName,string Ftype)
 		{
 			CoverText.text=fileName;
@@ -720,6 +724,7 @@ public partial class ScriptJs : MonoBehaviour
 			
 		}
 		
+#if OTHER_VERSION
 		public virtual void TestloadFaceOldLocal ()
 		{
 			StartCoroutine(TestloadFaceOldLocal_y());
@@ -801,6 +806,7 @@ public partial class ScriptJs : MonoBehaviour
 			
 		}
 		
+#endif
 		public virtual void ShowNewFeature (string Sver)
 		{	
 			Debug.Log("ShowNewFeature"+Sver);

@@ -4,6 +4,7 @@ using LitJson;
 
 public partial class ScriptJs : MonoBehaviour
 {
+#if OTHER_VERSION
     internal sealed partial class im
     {
         internal sealed partial class io
@@ -127,6 +128,7 @@ public partial class ScriptJs : MonoBehaviour
         }
     }
 
+#endif
     /// <summary>
     /// This is the Boo generator for the photo-based restore. GetEnumerator returns a new
     /// enumerator with the same package string each time, so every StartCoroutine call runs the
@@ -597,7 +599,7 @@ public partial class ScriptJs : MonoBehaviour
                         common.CurrentStep = 4;
                         // StartLoadSuit is started without waiting, so the UI and camera switch
                         // right away, possibly before the outfits are on.
-                        owner.StartCoroutine(owner.GlobalControl.GetComponent<SaveLoadSuitJSScript>().StartLoadSuit(suitJson));
+                        owner.StartCoroutine(owner.GlobalControl.GetComponent<SaveLoadSuitJSScript>().StartLoadSuit(suitJson, null));
                         owner.GlobalControl.GetComponent<UISwitchScript>().SwitchUI(3);
                         owner.GlobalControl.GetComponent<UISwitchScript>().SwitchUIR(-1);
                         owner.GlobalControl.GetComponent<CameraControllScript>().SwitchCamera(0);

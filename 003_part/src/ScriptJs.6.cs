@@ -493,6 +493,7 @@ public partial class ScriptJs : MonoBehaviour
     }
 
 
+#if OTHER_VERSION
     [System.Serializable]
     internal sealed partial class jp : Boo.Lang.GenericGenerator<object>
     {
@@ -572,4 +573,5 @@ public partial class ScriptJs : MonoBehaviour
 
         }
     }
+#endif
 }

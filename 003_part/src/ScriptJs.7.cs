@@ -9,9 +9,12 @@ using Boo.Lang;
 using UnityScript.Lang;
 using Object = UnityEngine.Object;
 using System.Runtime.CompilerServices;
+#if OTHER_VERSION
 [System.Serializable]
+#endif
 public partial class ScriptJs : MonoBehaviour
 {
+#if OTHER_VERSION
     public Text fileNameText;
     public string[] faceJson;
     public string[] faceJsonInfo;
@@ -37,6 +40,7 @@ public partial class ScriptJs : MonoBehaviour
         common.faceMarkCoordIsPayed = new bool[10];
         common.picType = "video";
 	}
+#endif
 
     /// <summary>
     /// Ftype "1" loads the pair face_0_/face_1_ from persistentDataPath: two images, two landmark_
@@ -276,6 +280,7 @@ public partial class ScriptJs : MonoBehaviour
         DraftViewPanel.gameObject.SetActive(false);
         yield return null;
     }
+#if OTHER_VERSION
     /// <summary>
     /// Waits 0.3 s, unloads unused assets, then forces a GC before reading the page state, so the
     /// next load runs after a frame boundary. When PageSlider.maxValue is 0 it restarts itself with
@@ -312,6 +317,7 @@ public partial class ScriptJs : MonoBehaviour
             }
         }
     }
+#endif
     /// <summary>
     /// Refreshes the paid state through AskPay and waits a frame so that state settles. Only then
     /// does it stop the waiting indicator tagged "BuyDone". The ispayed argument is only logged.

@@ -4,6 +4,7 @@ using UnityEngine;
 
 public partial class ScriptJs : MonoBehaviour
 {
+#if OTHER_VERSION
     internal sealed partial class kb : Boo.Lang.GenericGenerator<object>
     {
         [Serializable]
@@ -245,6 +246,7 @@ public partial class ScriptJs : MonoBehaviour
         }
     }
 
+#endif
     /// <summary>
     /// Generator for the path that loads nothing: it turns on local face detection and starts solve
     /// mode 1.

@@ -23,7 +23,7 @@ public class UISwitchScript : MonoBehaviour {
 	/// Shows exactly the panels whose indices appear in FMode and hides the rest; indices outside
 	/// the array are ignored.
 	/// </summary>
-	public virtual void SwitchUI (int[] FMode) {
+	public virtual void SwitchUI (params int[] FMode) {
 		for (var i  =  0; i <  (UIPanels).Length; i++) {
 			if (FindIntItem (FMode, i) > -1) {
 				(UIPanels [i]).gameObject.SetActive (true);
@@ -35,7 +35,7 @@ public class UISwitchScript : MonoBehaviour {
 	/// <summary>
 	/// Same rule as SwitchUI, applied to UIRPanels.
 	/// </summary>
-	public virtual void SwitchUIR (int[] FMode) {
+	public virtual void SwitchUIR (params int[] FMode) {
 		for (var i2  =  0; i2 <  (UIRPanels).Length; i2++) {
 			if (FindIntItem (FMode, i2) > -1) {
 				(UIRPanels [i2]).gameObject.SetActive (true);

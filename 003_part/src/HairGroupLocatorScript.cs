@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class HairGroupLocatorScript : MonoBehaviour
+{
+	public Transform InGroup;
+	public float DistDither;
+}

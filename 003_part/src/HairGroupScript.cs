@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class HairGroupScript : MonoBehaviour
+{
+	public Color GroupColor;
+}

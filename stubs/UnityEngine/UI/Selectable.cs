@@ -1,0 +1,111 @@
+// Stand-in for the UnityEngine.UI controls: Selectable, Button, Toggle, ToggleGroup, Slider (values and their events as in Unity).
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	public class Selectable : UIBehaviour
+	{
+		[SerializeField] private bool m_Interactable = true;
+		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+	}
+
+	public class Button : Selectable
+	{
+		[Serializable] public class ButtonClickedEvent : UnityEvent { }
+		[SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+	}
+
+	public class Toggle : Selectable
+	{
+		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
+		public ToggleEvent onValueChanged = new ToggleEvent();
+		[SerializeField] private ToggleGroup m_Group;
+		[SerializeField] private bool m_IsOn;
+
+		public ToggleGroup group { get { return m_Group; } set { m_Group = value; SetToggleGroup(value, true); } }
+		public bool isOn { get { return m_IsOn; } set { Set(value, true); } }
+
+		protected override void OnEnable() { base.OnEnable(); SetToggleGroup(m_Group, false); }
+		protected override void OnDisable() { SetToggleGroup(null, false); base.OnDisable(); }
+
+		private void SetToggleGroup(ToggleGroup newGroup, bool setMemberValue)
+		{
+			ToggleGroup oldGroup = m_Group;
+			if (m_Group != null) m_Group.UnregisterToggle(this);
+			if (setMemberValue) m_Group = newGroup;
+			if (newGroup != null && IsActive()) newGroup.RegisterToggle(this);
+			if (newGroup != null && newGroup != oldGroup && isOn && IsActive()) newGroup.NotifyToggleOn(this);
+		}
+
+		private void Set(bool value, bool sendCallback)
+		{
+			if (m_IsOn == value) return;
+			m_IsOn = value;
+			if (m_Group != null && IsActive() && (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff)))
+			{
+				m_IsOn = true;
+				m_Group.NotifyToggleOn(this);
+			}
+			if (sendCallback) onValueChanged.Invoke(m_IsOn);
+		}
+	}
+
+	public class ToggleGroup : UIBehaviour
+	{
+		[SerializeField] private bool m_AllowSwitchOff;
+		[NonSerialized] private List<Toggle> m_Toggles = new List<Toggle>();
+
+		public bool allowSwitchOff { get { return m_AllowSwitchOff; } set { m_AllowSwitchOff = value; } }
+
+		public void NotifyToggleOn(Toggle toggle)
+		{
+			if (toggle == null || !m_Toggles.Contains(toggle))
+				throw new ArgumentException(string.Format("Toggle {0} is not part of ToggleGroup {1}", toggle, this));
+			foreach (Toggle t in m_Toggles.ToArray())
+				if (t != toggle) t.isOn = false;
+		}
+
+		public void UnregisterToggle(Toggle toggle) { m_Toggles.Remove(toggle); }
+		public void RegisterToggle(Toggle toggle) { if (!m_Toggles.Contains(toggle)) m_Toggles.Add(toggle); }
+		public bool AnyTogglesOn() { return m_Toggles.Find(t => t.isOn) != null; }
+
+		public void SetAllTogglesOff()
+		{
+			bool old = m_AllowSwitchOff;
+			m_AllowSwitchOff = true;
+			foreach (Toggle t in m_Toggles.ToArray()) t.isOn = false;
+			m_AllowSwitchOff = old;
+		}
+	}
+
+	public class Slider : Selectable
+	{
+		[Serializable] public class SliderEvent : UnityEvent<float> { }
+		[SerializeField] private float m_MinValue;
+		[SerializeField] private float m_MaxValue = 1f;
+		[SerializeField] private bool m_WholeNumbers;
+		[SerializeField] protected float m_Value;
+		[SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
+
+		public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+		public float minValue { get { return m_MinValue; } set { if (m_MinValue != value) { m_MinValue = value; Set(m_Value); } } }
+		public float maxValue { get { return m_MaxValue; } set { if (m_MaxValue != value) { m_MaxValue = value; Set(m_Value); } } }
+		public bool wholeNumbers { get { return m_WholeNumbers; } set { if (m_WholeNumbers != value) { m_WholeNumbers = value; Set(m_Value); } } }
+		public virtual float value { get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value); } }
+
+		protected virtual void Set(float input) { Set(input, true); }
+
+		protected virtual void Set(float input, bool sendCallback)
+		{
+			float v = Mathf.Clamp(input, minValue, maxValue);
+			if (m_WholeNumbers) v = Mathf.Round(v);
+			if (m_Value == v) return;
+			m_Value = v;
+			if (sendCallback) m_OnValueChanged.Invoke(v);
+		}
+	}
+}
