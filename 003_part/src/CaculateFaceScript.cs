@@ -91,11 +91,16 @@ public class CaculateFaceScript : MonoBehaviour {
 		return new Vector2(0.5f + l.x / 10, 0.5f + l.y / 10);
 	}
 
-	// A point's photo uv on a page: its live place on the current page, its PosFrame on the others.
+	// The page the points show now (the page slider switches TimeSlider's page alone).
+	public virtual int LivePage() {
+		return GlobalControl.GetComponent<TimeSlider>().CurrentPage;
+	}
+
+	// A point's photo uv on a page: its live place on the page shown, its PosFrame on the others.
 	public virtual Vector2 PageUV(Transform pt, int page) {
 		Vector3 lp = pt.localPosition;
 		PostionInTime pit = pt.GetComponent<PostionInTime>();
-		if (page != CurrentPage && pit != null && pit.PosFrame != null && pit.PosFrame.Length > page) lp = pit.PosFrame[page];
+		if (page != LivePage() && pit != null && pit.PosFrame != null && pit.PosFrame.Length > page) lp = pit.PosFrame[page];
 		return PhotoUV(pt.parent != null ? pt.parent.TransformPoint(lp) : lp);
 	}
 
@@ -251,7 +256,7 @@ public class CaculateFaceScript : MonoBehaviour {
 
 	public virtual void Align2D() {
 		if (PairNodes == null) GetPairs();
-		AlignPage(CurrentPage);
+		AlignPage(LivePage());
 	}
 
 	// Lifts each paired node onto its landmark's ray, keeping its depth from the camera.
@@ -260,7 +265,7 @@ public class CaculateFaceScript : MonoBehaviour {
 		Transform cam = SolvedCamera.transform;
 		for (int i = 0; i < PairNodes.Length; i++) {
 			Vector3 c = cam.InverseTransformPoint(PairNodes[i].position);
-			PairNodes[i].position = cam.TransformPoint(UVRay(PageUV(PairMarks[i], CurrentPage)) * c.z);
+			PairNodes[i].position = cam.TransformPoint(UVRay(PageUV(PairMarks[i], LivePage())) * c.z);
 		}
 		Transform[] nodes = AllNodes();
 		Vector3 mid = Vector3.zero, rest = Vector3.zero;
@@ -378,7 +383,7 @@ public class CaculateFaceScript : MonoBehaviour {
 				PostionInTime pit = pts[j].GetComponent<PostionInTime>();
 				if (pit == null) pit = pts[j].gameObject.AddComponent<PostionInTime>();
 				if (pit.PosFrame == null || pit.PosFrame.Length < PageCount) System.Array.Resize(ref pit.PosFrame, PageCount);
-				pit.PosFrame[CurrentPage] = pts[j].localPosition;
+				pit.PosFrame[LivePage()] = pts[j].localPosition;
 			}
 		}
 		common.CacuTime = Time.time;

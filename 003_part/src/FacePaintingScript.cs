@@ -28,7 +28,9 @@ public class FacePaintingScript : MonoBehaviour
 			FaceModel.GetComponent<SkinnedMeshRenderer>().BakeMesh(FaceMesh);
 			GameObject PaintObj = new GameObject(Paints[i].name + "_FacePaint");
 			PaintObj.layer = FaceModel.gameObject.layer;
-			PaintObj.transform.SetParent(FaceModel, false);
+			PaintObj.transform.SetParent(FaceModel.parent);
+			PaintObj.transform.position = FaceModel.position;
+			PaintObj.transform.rotation = FaceModel.rotation;
 			PaintObj.AddComponent<MeshFilter>().sharedMesh = FaceMesh;
 			PaintObj.AddComponent<MeshRenderer>().sharedMaterial = PaintMat;
 			ClickAndSelectScript PaintClick = PaintObj.AddComponent<ClickAndSelectScript>();

@@ -58,7 +58,7 @@ public virtual string GetJson() {
 			{
 
 				JsonData sonjson1=GetObjPosJson(Lnodestms[i]);
-				jsonData["position"][Lnodestms[i].name]=sonjson1;
+				jsonData["position"][Lnodestms[i].name]=sonjson1[Lnodestms[i].name];
 
 
 			}
@@ -68,7 +68,7 @@ public virtual string GetJson() {
 			{
 
 				JsonData sonjson1=GetObjPosJson(Mnodestms[i]);
-				jsonData["position"][Mnodestms[i].name]=sonjson1;
+				jsonData["position"][Mnodestms[i].name]=sonjson1[Mnodestms[i].name];
 
 
 			}
@@ -78,7 +78,7 @@ public virtual string GetJson() {
 			{
 
 				JsonData sonjson1=GetObjPosJson(Rnodestms[i]);
-				jsonData["position"][Rnodestms[i].name]=sonjson1;
+				jsonData["position"][Rnodestms[i].name]=sonjson1[Rnodestms[i].name];
 
 
 			}

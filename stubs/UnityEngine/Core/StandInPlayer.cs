@@ -21,6 +21,8 @@ namespace UnityEngine
 		// Every exception the scripts threw (or logged with Debug.LogException), in order.
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 		public static bool QuitRequested { get; internal set; }
+		// True while a coroutine is still running (the host runs frames until the scripts settle).
+		public static bool Busy => s_Routines.Exists(c => !c.m_Done);
 
 		public static void Reset()
 		{

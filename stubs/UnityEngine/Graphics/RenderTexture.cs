@@ -7,7 +7,7 @@ namespace UnityEngine
 	public class RenderTexture : Texture
 	{
 		static RenderTexture s_Active;
-		static readonly List<RenderTexture> s_Free = new List<RenderTexture>();
+		internal static readonly List<RenderTexture> s_Free = new List<RenderTexture>();
 		RenderTextureFormat fmt;
 		RenderTextureReadWrite rw;
 		bool created;
@@ -52,6 +52,16 @@ namespace UnityEngine
 
 	public class Graphics
 	{
+		// For StandInPlayer.Reset: the engine-wide graphics state back to Unity's start values.
+		internal static void ResetState()
+		{
+			RenderTexture.active = null; RenderTexture.s_Free.Clear();
+			RenderSettings.ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f); RenderSettings.ambientIntensity = 1f; RenderSettings.reflectionIntensity = 1f;
+			RenderSettings.customReflection = null; RenderSettings.skybox = null; RenderSettings.fog = false;
+			QualitySettings.pixelLightCount = 4; QualitySettings.antiAliasing = 0;
+			Physics.queriesHitBackfaces = false; Physics.queriesHitTriggers = true;
+		}
+
 		public static void Blit(Texture source, RenderTexture dest)
 		{
 			if (dest != null && source != null && source.w > 0 && source.h > 0)

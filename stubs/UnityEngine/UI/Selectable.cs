@@ -1,6 +1,7 @@
 // Stand-in for the UnityEngine.UI controls: Selectable, Button, Toggle, ToggleGroup, Slider (values and their events as in Unity).
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -57,7 +58,9 @@ namespace UnityEngine.UI
 	public class ToggleGroup : UIBehaviour
 	{
 		[SerializeField] private bool m_AllowSwitchOff;
-		[NonSerialized] private List<Toggle> m_Toggles = new List<Toggle>();
+		// Kept outside the instance fields: as in Unity the list is not serialized, so a copy starts empty and its toggles register on enable.
+		private static readonly ConditionalWeakTable<ToggleGroup, List<Toggle>> s_Toggles = new ConditionalWeakTable<ToggleGroup, List<Toggle>>();
+		private List<Toggle> m_Toggles { get { return s_Toggles.GetOrCreateValue(this); } }
 
 		public bool allowSwitchOff { get { return m_AllowSwitchOff; } set { m_AllowSwitchOff = value; } }
 
