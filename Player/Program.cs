@@ -80,9 +80,91 @@ public static class Program
 	{
 		GameObject root = Obj("Script", null);
 		root.SetActive(false);
+		Transform r = root.transform;
 		ScriptJs js = Add<ScriptJs>(root);
-		Transform gc = Obj("GlobalControl", root.transform).transform;
-		js.GlobalControl = gc;
+		GameObject g = Obj("GlobalControl", r);
+		js.GlobalControl = g.transform;
+		CaculateFaceScript cf = Add<CaculateFaceScript>(Obj("CacuFace", r));
+		js.CacuFace = cf.transform;
+		js.PageCount = 2;
+		js.SlightParent = Obj("Slight", r).transform;
+		js.ArlightParent = Obj("ArLight", r).transform;
+		js.Camera3D = Add<Camera>(Obj("Camera3D", r));
+		js.StampControl = Obj("StampControl", Obj("StampPanel", r).transform).transform;
+		Transform ui = Ui("Canvas", r);
+		js.CoverPanel = Ui("Cover", ui);
+		js.CoverText = Ui<Text>("CoverText", js.CoverPanel);
+		js.DraftViewPanel = Ui("DraftView", ui);
+		js.ToggleDraftView = Ui<Toggle>("ToggleDraftView", ui);
+		js.ToggleDetectFaceLocal = Ui<Toggle>("ToggleDetectFaceLocal", ui);
+		js.RefStyleList = Ui<Toggle>("RefStyleList", ui);
+		js.DeleteStyleDoneToggle = Ui<Toggle>("DeleteStyleDone", ui);
+		js.PageSlider = Ui<Slider>("PageSlider", ui);
+		js.fileNameText = Ui<Text>("fileName", ui);
+		ShowTipScript tip = Ui<ShowTipScript>("TipImage", ui);
+		js.TipImage = tip.GetComponent<RectTransform>();
+		tip.GlobalControl = g.transform;
+		tip.TargetPos = Uis("TipTarget", 10, ui);
+		tip.ShowPos = Ui("TipShow", ui);
+		tip.HelpIcon = Ui("HelpIcon", ui);
+		tip.TouchTip = Ui("TouchTip", ui);
+
+		FlowSetScript flow = Add<FlowSetScript>(g);
+		flow.NextButtonTextPanel = Ui<UISwitchScript>("NextButtonText", ui).GetComponent<RectTransform>();
+		flow.TitleTextPanel = Ui<UISwitchScript>("TitleText", ui).GetComponent<RectTransform>();
+		Add<UISwitchScript>(g);
+		WaitingLogoScript wait = Add<WaitingLogoScript>(g);
+		RectTransform help = Ui("Help", ui);
+		Add<ShowHelpScript>(help.gameObject).HelpImageButton = Ui("HelpButton", help);
+		wait.WaitingHelp = Ui("WaitingHelp", help);
+		wait.WaitingPanel = Ui<Image>("WaitingPanel", ui).GetComponent<RectTransform>();
+		wait.WaitingCenter = Ui("WaitingCenter", wait.WaitingPanel);
+		wait.WaitingLogo = Uis("WaitingLogo", 2, wait.WaitingPanel);
+		wait.WaitingPText = Ui("WaitingPText", wait.WaitingPanel);
+		wait.ProceText = Ui<Text>("ProceText", wait.WaitingPanel);
+		hh h = Add<hh>(g);
+		Add<Pjson>(g);
+		h.imagePlane = Obj("imagePlane", r);
+		h.imagePlane2 = Obj("imagePlane2", r);
+		h.markParent = Obj("marks", h.imagePlane.transform).transform;
+		foreach (string n in LandmarkNames()) Obj(n, h.markParent);
+		TimeSlider ts = Add<TimeSlider>(g);
+		ts.cacuface = cf.transform;
+		ts.StampControl = js.StampControl;
+		Add<LocalizeControlScript>(g).Langs = new[] { "zh_cn", "zh_tw", "en_us" };
+		Add<IsAndoridScript>(g);
+		CameraControllScript cam = Add<CameraControllScript>(g);
+		cam.cacuface = cf.transform;
+		Add<SolveModeScript>(g).CoverText = js.CoverText;
+		Add<SaveModelScript>(g).cacuface = cf.transform;
+		Add<SaveLoadSuitJSScript>(g);
+		Add<SuitSlotScript>(g);
+		Add<BakeFaceTextureScript>(g);
+		Add<AskUIScript>(g);
+		Add<NewFeatureTipScript>(g);
+		cf.GlobalControl = g.transform;
+		cf.imagePlane = h.imagePlane;
 		root.SetActive(true);
+	}
+
+	static RectTransform[] Uis(string name, int n, Transform parent)
+	{
+		RectTransform[] a = new RectTransform[n];
+		for (int i = 0; i < n; i++) a[i] = Ui(name + i, parent);
+		return a;
+	}
+
+	// The 83 landmark names of the face analysis JSON (result[0].landmark.<name>), one marker each.
+	public static string[] LandmarkNames()
+	{
+		System.Collections.Generic.List<string> l = new System.Collections.Generic.List<string> { "contour_chin", "nose_contour_lower_middle", "nose_left", "nose_right", "nose_tip", "mouth_left_corner", "mouth_right_corner", "mouth_lower_lip_bottom", "mouth_lower_lip_top", "mouth_upper_lip_bottom", "mouth_upper_lip_top" };
+		foreach (string s in new[] { "left", "right" })
+		{
+			for (int i = 1; i < 10; i++) l.Add("contour_" + s + i);
+			for (int i = 1; i < 4; i++) { l.Add("nose_contour_" + s + i); l.Add("mouth_lower_lip_" + s + "_contour" + i); l.Add("mouth_upper_lip_" + s + "_contour" + i); }
+			foreach (string e in "bottom center left_corner lower_left_quarter lower_right_quarter pupil right_corner top upper_left_quarter upper_right_quarter".Split(' ')) l.Add(s + "_eye_" + e);
+			foreach (string e in "left_corner lower_left_quarter lower_middle lower_right_quarter right_corner upper_left_quarter upper_middle upper_right_quarter".Split(' ')) l.Add(s + "_eyebrow_" + e);
+		}
+		return l.ToArray();
 	}
 }

@@ -34,6 +34,7 @@ public class RenderTests
 		GameObject g = new GameObject(name);
 		Renderer r = (Renderer)g.AddComponent(typeof(Renderer).IsAssignableFrom(t) && t != typeof(Renderer) ? t : typeof(MeshRenderer));
 		r.sharedMaterial = new Material(Shader.Find(name));
+		if (t == typeof(RectTransform)) g.AddComponent<UnityEngine.UI.Image>();
 		return t == typeof(Transform) ? g.transform : g.GetComponent(t) ?? g.AddComponent(t);
 	}
 
@@ -67,11 +68,13 @@ public class RenderTests
 
 		gc.AddComponent<SuitSlotScript>().AccessoriesUnique = new Transform[1];
 		Wire(gc.GetComponent<SuitSlotScript>(), 0).HasLight = true;
-		gc.AddComponent<FlowSetScript>().BrushControl = Wire(new GameObject("BrushControl").AddComponent<hairColorPaintScript>()).transform;
+		FlowSetScript flow = Wire(gc.AddComponent<FlowSetScript>());
+		flow.startUpScript = null;
+		flow.BrushControl = Wire(new GameObject("BrushControl").AddComponent<hairColorPaintScript>()).transform;
 		Wire(gc.AddComponent<WaitingLogoScript>());
 		Wire(gc.AddComponent<SquashMeshScript>(), 0);
 		Wire(gc.AddComponent<FacePaintingScript>(), 0);
-		Wire(gc.AddComponent<AdjustLightScript>());
+		Wire(gc.AddComponent<AdjustLightScript>()).SelectedLight = true;
 		Wire(gc.AddComponent<UISwitchScript>());
 		gc.AddComponent<HairModifyScript>().hairModifyPanel = Wire(new GameObject("Panel").AddComponent<RectTransform>().gameObject.AddComponent<UISwitchScript>()).GetComponent<RectTransform>();
 		CameraControllScript cams = gc.AddComponent<CameraControllScript>();
@@ -79,6 +82,17 @@ public class RenderTests
 		Wire(cams);
 		StampControllScript stamp = new GameObject("StampControl").AddComponent<StampControllScript>();
 		stamp.GlobalControl = gc.transform;
+		stamp.JsonEdge = new Transform[4];
+		for (int i = 0; i < 4; i++)
+		{
+			stamp.JsonEdge[i] = new GameObject("Edge" + i, typeof(LineRenderer)).transform;
+			stamp.JsonEdge[i].SetParent(stamp.transform);
+			stamp.JsonEdge[i].gameObject.AddComponent<DrawLineScript>().Target = new[] { stamp.JsonEdge[i] };
+		}
+		foreach (string f in new[] { "StampObj", "StampRObj", "JsonMask" })
+			typeof(StampControllScript).GetField(f).SetValue(stamp, ((Transform)Make(typeof(Transform), f)).gameObject.AddComponent<flashColorScript>().transform);
+		stamp.StampUiPanel = Wire(new GameObject("StampUi").AddComponent<RectTransform>().gameObject.AddComponent<UISwitchScript>()).GetComponent<RectTransform>();
+		stamp.LiqufyControll = Wire(new GameObject("Liquify").AddComponent<LiquifyPlaneScript>()).transform;
 		Wire(stamp);
 		rs.StampControl = stamp.transform;
 
@@ -99,6 +113,7 @@ public class RenderTests
 		}
 		finally { Console.SetOut(stdout); }
 
+		File.WriteAllText("/tmp/i8_exc.txt", string.Join("\n----\n", StandInPlayer.Exceptions)); File.WriteAllText("/tmp/i8_out.txt", output.ToString());
 		Assert.Empty(StandInPlayer.Exceptions);
 		Assert.True(done);
 		Texture2D saved = new Texture2D(2, 2);

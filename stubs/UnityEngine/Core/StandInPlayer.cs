@@ -47,6 +47,7 @@ namespace UnityEngine
 			PlayerPrefs.s_Prefs.Clear();
 			Random.InitState(0);
 			Time.Reset();
+			Graphics.ResetState();
 			Input.Reset();
 			SetScreen(1080, 1920);
 		}
