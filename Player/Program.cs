@@ -23,11 +23,11 @@ public static class Program
 		}
 	}
 
-	// Runs frames until no coroutine is left (or a long time has passed).
+	// Runs frames until no coroutine is left and the waiting overlay is down (or a long time has passed).
 	public static void Settle()
 	{
 		StandInPlayer.Frame();
-		for (int i = 0; i < 9000 && StandInPlayer.Busy; i++) StandInPlayer.Frame();
+		for (int i = 0; i < 9000 && (StandInPlayer.Busy || common.Waiting); i++) StandInPlayer.Frame();
 	}
 
 	// A scene object: its serialized fields come out of the scene file set, as the player gives them
@@ -72,6 +72,15 @@ public static class Program
 		s.ScriptStObj.gameObject.SetActive(false);
 		sm.SetActive(true);
 		StandInPlayer.RegisterScene(1, BuildHead);
+		// A downloaded accessory bundle (the file <name>/<name> under persistentDataPath): a hair style.
+		GameObject hair = new GameObject("hair");
+		Add<MeshRenderer>(hair).sharedMaterial = new Material(Shader.Find("Standard"));
+		ClickAndSelectScript click = Add<ClickAndSelectScript>(hair);
+		click.Mats = new[] { hair.GetComponent<MeshRenderer>().sharedMaterial };
+		ObjectSlotScript slot = Add<ObjectSlotScript>(hair);
+		slot.ObjectSlot = 1;
+		slot.ObjectColor = new[] { Color.white };
+		StandInPlayer.RegisterAssetBundle("hair", hair);
 	}
 
 	// The head scene: the root "Script" (ScriptJs, the target of the native app's messages), GlobalControl
@@ -115,8 +124,9 @@ public static class Program
 		Add<UISwitchScript>(g);
 		WaitingLogoScript wait = Add<WaitingLogoScript>(g);
 		RectTransform help = Ui("Help", ui);
-		Add<ShowHelpScript>(help.gameObject).HelpImageButton = Ui("HelpButton", help);
-		wait.WaitingHelp = Ui("WaitingHelp", help);
+		ShowHelpScript showHelp = Add<ShowHelpScript>(help.gameObject);
+		showHelp.HelpImageButton = Ui("HelpButton", help);
+		showHelp.WaitingHelp = wait.WaitingHelp = Ui("WaitingHelp", help);
 		wait.WaitingPanel = Ui<Image>("WaitingPanel", ui).GetComponent<RectTransform>();
 		wait.WaitingCenter = Ui("WaitingCenter", wait.WaitingPanel);
 		wait.WaitingLogo = Uis("WaitingLogo", 2, wait.WaitingPanel);
@@ -137,14 +147,147 @@ public static class Program
 		cam.cacuface = cf.transform;
 		Add<SolveModeScript>(g).CoverText = js.CoverText;
 		Add<SaveModelScript>(g).cacuface = cf.transform;
-		Add<SaveLoadSuitJSScript>(g);
+		SaveLoadSuitJSScript suit = Add<SaveLoadSuitJSScript>(g);
+		suit.HairParent = Obj("HairParent", r).transform;
+		suit.AccParent = Obj("AccParent", r).transform;
+		suit.LoadTimeText = Ui<Text>("SuitLoadTime", ui);
+		suit.LoadSuitData = Ui<Text>("LoadSuitData", ui);
 		Add<SuitSlotScript>(g);
-		Add<BakeFaceTextureScript>(g);
+		BakeFaceTextureScript bake = Add<BakeFaceTextureScript>(g);
+		bake.FaceMat = new Material(Shader.Find("Standard"));
+		bake.FaceViewMat = new Material(Shader.Find("Standard"));
 		Add<AskUIScript>(g);
 		Add<NewFeatureTipScript>(g);
+		SolveModeScript solve = g.GetComponent<SolveModeScript>();
+		solve.CacuFace = cf.transform;
+		solve.PagePanel = Ui("PagePanel", ui);
+		solve.Buttons = Uis("SolveButton", 5, ui);
+
+		// The face: the photo plane with one marker per landmark, the face model whose nodes carry
+		// landmark names, and the cameras (photo view, aligned view, free 3D view).
+		h.imagePlane.transform.rotation = Quaternion.Euler(0, 180, 0);
+		h.markParent.SetParent(r, false);
+		h.markParent.rotation = Quaternion.Euler(0, 0, 90);
 		cf.GlobalControl = g.transform;
 		cf.imagePlane = h.imagePlane;
+		cf.SolvedImagePlane = Obj("SolvedImagePlane", r);
+		cf.LightsParent = Obj("SolvedLights", r).transform;
+		cf.FaceProjector = Add<Projector>(Obj("FaceProjector", r));
+		cf.FaceMesh = Obj("FaceMesh", cf.transform);
+		Add<FacePaintingScript>(g).FaceModel = cf.FaceMesh.transform;
+		string[] names = { "contour_left1", "left_eye_center", "contour_chin", "nose_tip", "right_eye_center", "contour_right1" };
+		Vector3[] v = { new Vector3(0.07f, 0.02f, 0), new Vector3(0.03f, 0.03f, 0.03f), new Vector3(0, -0.09f, 0.02f), new Vector3(0, 0, 0.05f), new Vector3(-0.03f, 0.03f, 0.03f), new Vector3(-0.07f, 0.02f, 0), new Vector3(0, -0.03f, 0.03f) };
+		Transform[] nodes = new Transform[6];
+		for (int i = 0; i < 6; i++) (nodes[i] = Obj(names[i], cf.transform).transform).localPosition = v[i];
+		cf.Left_node = new[] { nodes[0], nodes[1] };
+		cf.Mid_node = new[] { nodes[2], nodes[3] };
+		cf.Right_node = new[] { nodes[4], nodes[5] };
+		Mesh mesh = new Mesh();
+		mesh.vertices = v;
+		mesh.triangles = new[] { 6, 0, 1, 6, 1, 4, 6, 4, 5, 6, 5, 2, 6, 2, 0, 3, 1, 4 };
+		Add<MeshFilter>(cf.FaceMesh).sharedMesh = mesh;
+		cam.cams = new[] { Add<Camera>(Obj("Camera2D", r)), Add<Camera>(Obj("CameraAlign", r)), js.Camera3D };
+		cf.Cam2D = cam.cams[0];
+		cf.SolvedCamera = cam.cams[1];
+		cf.SolvedCamera.fieldOfView = 30;
+		cf.SolvedCamera.transform.position = new Vector3(0, 0, 1);
+		cam.panels = Uis("CamPanel", 3, ui);
+		cam.CamSlider = Ui<Slider>("CamSlider", ui);
+		cam.CamMoveParent = Obj("CamMove", r).transform;
+		cam.PanelShowIn2D = Ui("PanelShowIn2D", ui);
+		cam.imagePlane = h.imagePlane.transform;
+		cam.imagePlaneBolder = Obj("imagePlaneBolder", r).transform;
+		cam.DraftPanel = js.DraftViewPanel;
+		cam.PanelShowInMaskPaint = Uis("MaskPaintPanel", 1, ui);
+		cam.PanelMaskPaintUPos = Uis("MaskPaintPos", 2, ui);
+		AdjustLightScript light = Add<AdjustLightScript>(g);
+		light.ColorPanel = Ui<ShowTipScript>("LightColorPanel", ui).GetComponent<RectTransform>();
+		light.ColorPanel.gameObject.SetActive(false);
+		light.FingerImage = Ui<Image>("Finger", ui).GetComponent<RectTransform>();
+		LinePointScript lp = Add<LinePointScript>(g);
+		lp.CacuFace = cf.transform;
+		lp.JsonParent = Obj("Lines", r).transform;
+		lp.LinePicked = Obj("LinePicked", r).transform;
+		Add<flashColorScript>(lp.LinePicked.gameObject).ObjType = 2;
+		lp.LineColor = new Color[2];
+		lp.imageFlash = Ui("imageFlash", ui);
+		lp.imageFlashP = Ui("imageFlashP", ui);
+		ts.LineFited = new bool[3];
+		ts.PosObjParent = new[] { h.markParent };
+		ts.PosObjParentRef = new Transform[1];
+		ts.PageButtons = new Button[3];
+		for (int i = 0; i < 3; i++) (ts.PageButtons[i] = Ui<Button>("PageButton" + i, ui)).gameObject.AddComponent<Image>();
+		ts.PageNextButton = Ui<Button>("PageNext", ui);
+		ts.PagePreButton = Ui<Button>("PagePre", ui);
+		Transform relax = Obj("ContourLine", r).transform;
+		relax.gameObject.AddComponent<LineRenderer>();
+		Add<DrawLineScript>(relax.gameObject).Target = new[] { h.markParent.Find("contour_left1"), h.markParent.Find("contour_chin"), h.markParent.Find("contour_right1") };
+		Add<LiteLineScript>(relax.gameObject).IsPointLite = new[] { true, true, true };
+		lp.RelaxLine = new[] { relax };
+		HairModifyScript hm = Add<HairModifyScript>(g);
+		hm.MagCam = Add<Camera>(Obj("MagCam", r));
+		hm.MagCamRT = new RenderTexture(64, 64, 16);
+		hm.ClosePanelToggle = Ui<Toggle>("ClosePanel", ui);
+		hm.SubGroupBolder = Ui("SubGroupBolder", ui);
+		hm.ListContent = Ui("AccList", ui);
+		hm.SelectAccTypeToggle = Ui<Toggle>("SelectAccType", ui);
+		hm.SelectAccTypeSlider = Ui<Slider>("SelectAccTypeSlider", ui);
+		Add<ProMatScript>(g);
+		EditArUIScript edit = Ui<EditArUIScript>("EditArCanvas", ui);
+		hm.EditARcanvas = edit.GetComponent<RectTransform>();
+		edit.ToolBar = Ui("ToolBar", edit.transform);
+		edit.ToolPanel = Ui("ToolPanel", edit.transform);
+		edit.ToolEnable = new bool[10];
+		edit.CloseButtonSwitch = Ui<UISwitchScript>("CloseButtons", edit.transform).GetComponent<RectTransform>();
+		hairColorPaintScript brush = Add<hairColorPaintScript>(Obj("BrushControl", r));
+		hm.BrushSet = flow.BrushControl = brush.transform;
+		brush.GlobalControl = g.transform;
+		brush.FillBrushPanel = Ui("FillBrush", ui);
+		brush.FillColorPanel = Ui("FillColor", ui);
+		brush.ButtonParent = Ui("BrushButtons", ui);
+		brush.BrushButton = Ui("BrushButton", ui);
+		SuitSlotScript slots = g.GetComponent<SuitSlotScript>();
+		slots.FaceMesh = cf.FaceMesh.transform;
+		slots.ListContent = hm.ListContent;
+		slots.AccCountText = Ui<Text>("AccCount", ui);
+		// The accessory button template: choosing it selects its accessory.
+		slots.AccButton = Ui("AccButton", hm.ListContent);
+		SelObjButtonScript sel = Add<SelObjButtonScript>(slots.AccButton.gameObject);
+		sel.GlobalControl = g.transform;
+		sel.AccNameText = Ui<Text>("AccName", slots.AccButton);
+		sel.AccThumbImage = Ui<Image>("AccThumb", slots.AccButton);
+		sel.ExpIcon = Ui("AccExp", slots.AccButton);
+		UnityEditor.Events.UnityEventTools.AddPersistentListener(Add<Toggle>(slots.AccButton.gameObject).onValueChanged, sel.SelectThis);
+		PanelPushScript push = Add<PanelPushScript>(slots.AccButton.gameObject);
+		push.PanelHidePos = Ui("AccPanelHide", ui);
+		push.PanelShowPos = Ui("AccPanelShow", ui);
+		slots.AccButton.gameObject.SetActive(false);
+		Add<SquashMeshScript>(g);
+		Add<ComplexControlScript>(g);
+		js.ToggleDetectFaceLocal.onValueChanged.AddListener(on => Detect(js, on));
 		root.SetActive(true);
+	}
+
+	// The local face detector (outside this code; in the scene it listens on ToggleDetectFaceLocal): it
+	// takes the current page's photo and the landmarks and pose found on it (the files
+	// landmark_<photo>.json and <photo>.json beside the photo) and answers FaceDetectComplete or
+	// FaceDetectFail.
+	static void Detect(ScriptJs js, bool on)
+	{
+		if (!on) return;
+		int page = (int)js.PageSlider.value;
+		string photo = Path.Combine(Application.persistentDataPath, common.PicturePath[page]);
+		string marks = Path.Combine(Application.persistentDataPath, "landmark_" + common.PicturePath[page] + ".json");
+		if (!File.Exists(photo) || !File.Exists(marks)) { js.FaceDetectFail(true); return; }
+		Texture2D t = new Texture2D(2, 2);
+		t.LoadImage(File.ReadAllBytes(photo));
+		common.Photos[page] = t;
+		hh h = js.GlobalControl.GetComponent<hh>();
+		if (h.JSONs.Length != common.Photos.Length) { h.JSONs = new string[common.Photos.Length]; h.JSONsInfo = new string[common.Photos.Length]; }
+		h.JSONs[page] = File.ReadAllText(marks);
+		h.JSONsInfo[page] = File.Exists(photo + ".json") ? File.ReadAllText(photo + ".json") : "";
+		if (Array.IndexOf(h.JSONs, null) < 0) h.ReadJson();
+		js.FaceDetectComplete(true);
 	}
 
 	static RectTransform[] Uis(string name, int n, Transform parent)

@@ -28,6 +28,7 @@ public class RenderTests
 	{
 		if (t == typeof(Material)) return new Material(Shader.Find(name));
 		if (t == typeof(Texture2D)) return new Texture2D(4, 4);
+		if (t == typeof(RenderTexture)) return new RenderTexture(32, 32, 16);
 		if (t == typeof(string)) return "_MainTex";
 		if (t.IsValueType) return Activator.CreateInstance(t);
 		if (!typeof(Component).IsAssignableFrom(t) || t.Assembly != typeof(Camera).Assembly) return null;
@@ -57,29 +58,32 @@ public class RenderTests
 		rs.CacuFace = face.transform;
 		rs.RenderArea = new Rect(16, 8, 60, 40);
 		rs.BightLight = face.SolvedLights[0];
-		rs.theCam = (Camera)Make(typeof(Camera), "theCam");
-		rs.theCam.gameObject.AddComponent<HBAO>();
-		rs.theCam.gameObject.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
-		Transform planes = ((Transform)Make(typeof(Transform), "Planes"));
-		planes.SetParent(((Transform)Make(typeof(Transform), "HairImageBase")));
+		// PlaneHair's copies (the 2D capture plane and camera) need a parent and a grandparent.
 		rs.PlaneHair = (Transform)Make(typeof(Transform), "PlaneHair");
-		rs.PlaneHair.SetParent(planes);
-		Wire(rs);
+		rs.PlaneHair.SetParent((Transform)Make(typeof(Transform), "Planes"));
+		rs.PlaneHair.parent.SetParent((Transform)Make(typeof(Transform), "HairImageBase"));
+		Wire(rs).theCam.gameObject.AddComponent<HBAO>();
+		rs.theCam.gameObject.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
 
-		gc.AddComponent<SuitSlotScript>().AccessoriesUnique = new Transform[1];
+		// An accessory whose mesh keeps its own material once the render's occlusion passes are done.
+		Transform acc = (Transform)Make(typeof(Transform), "hat");
+		Material hatMat = acc.GetComponent<Renderer>().sharedMaterial = new Material(Shader.Find("Shader Forge/NewPBRTrans"));
+		acc.gameObject.AddComponent<ObjectSlotScript>();
+		ClickAndSelectScript click = acc.gameObject.AddComponent<ClickAndSelectScript>();
+		click.NeedRestore = new[] { acc };
+		click.Mats = new[] { hatMat };
+		gc.AddComponent<SuitSlotScript>().AccessoriesUnique = new[] { acc };
 		Wire(gc.GetComponent<SuitSlotScript>(), 0).HasLight = true;
 		FlowSetScript flow = Wire(gc.AddComponent<FlowSetScript>());
 		flow.startUpScript = null;
 		flow.BrushControl = Wire(new GameObject("BrushControl").AddComponent<hairColorPaintScript>()).transform;
 		Wire(gc.AddComponent<WaitingLogoScript>());
 		Wire(gc.AddComponent<SquashMeshScript>(), 0);
-		Wire(gc.AddComponent<FacePaintingScript>(), 0);
+		gc.AddComponent<FacePaintingScript>();
 		Wire(gc.AddComponent<AdjustLightScript>()).SelectedLight = true;
 		Wire(gc.AddComponent<UISwitchScript>());
 		gc.AddComponent<HairModifyScript>().hairModifyPanel = Wire(new GameObject("Panel").AddComponent<RectTransform>().gameObject.AddComponent<UISwitchScript>()).GetComponent<RectTransform>();
-		CameraControllScript cams = gc.AddComponent<CameraControllScript>();
-		cams.cacuface = face.transform;
-		Wire(cams);
+		Wire(gc.AddComponent<CameraControllScript>());
 		StampControllScript stamp = new GameObject("StampControl").AddComponent<StampControllScript>();
 		stamp.GlobalControl = gc.transform;
 		stamp.JsonEdge = new Transform[4];
@@ -92,7 +96,12 @@ public class RenderTests
 		foreach (string f in new[] { "StampObj", "StampRObj", "JsonMask" })
 			typeof(StampControllScript).GetField(f).SetValue(stamp, ((Transform)Make(typeof(Transform), f)).gameObject.AddComponent<flashColorScript>().transform);
 		stamp.StampUiPanel = Wire(new GameObject("StampUi").AddComponent<RectTransform>().gameObject.AddComponent<UISwitchScript>()).GetComponent<RectTransform>();
-		stamp.LiqufyControll = Wire(new GameObject("Liquify").AddComponent<LiquifyPlaneScript>()).transform;
+		LiquifyPlaneScript liquify = new GameObject("Liquify").AddComponent<LiquifyPlaneScript>();
+		liquify.PlaneObj = new GameObject("LiquifyPlane", typeof(MeshFilter)).transform;
+		liquify.PlaneObj.GetComponent<MeshFilter>().mesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.right, Vector3.up }, triangles = new[] { 0, 1, 2 } };
+		liquify.PlaneObjs = new Transform[0];
+		liquify.Inited = true;
+		stamp.LiqufyControll = Wire(liquify).transform;
 		Wire(stamp);
 		rs.StampControl = stamp.transform;
 
@@ -113,14 +122,15 @@ public class RenderTests
 		}
 		finally { Console.SetOut(stdout); }
 
-		File.WriteAllText("/tmp/i8_exc.txt", string.Join("\n----\n", StandInPlayer.Exceptions)); File.WriteAllText("/tmp/i8_out.txt", output.ToString());
 		Assert.Empty(StandInPlayer.Exceptions);
 		Assert.True(done);
 		Texture2D saved = new Texture2D(2, 2);
 		Assert.True(saved.LoadImage(File.ReadAllBytes(jpg)));
 		Assert.Equal((head.Jmap.width, head.Jmap.height), (saved.width, saved.height));
-		Assert.Equal(((int)(60 * rs.AOScaleFactor), (int)(40 * rs.AOScaleFactor)), (rs.OccImage.width, rs.OccImage.height));
+		// The occlusion bake and the mask capture are at the RenderArea's size (the bake supersampled 1.5x).
+		Assert.Equal((90, 60), (rs.OccImage.width, rs.OccImage.height));
 		Assert.Equal((60, 40), (rs.MaskImage.width, rs.MaskImage.height));
 		Assert.Contains("SDK.ActivateSaveImage()", output.ToString());
+		Assert.Same(hatMat, acc.GetComponent<Renderer>().sharedMaterial);
 	}
 }

@@ -73,4 +73,169 @@ public class ToolsTests
 		liq.ReverseInite();
 		Assert.Equal(0f, mesh.vertices[12].x, 4);
 	}
+
+	[Fact]
+	public void HairFitsToTheHeadBonesAndTheBakedCopyFollowsThem()
+	{
+		StandInPlayer.Reset();
+		Transform head = new GameObject("HeadBones").transform;
+		Child("Bip_Head", head).position = new Vector3(0, 2, 0);
+
+		// The hair: a bone parent and one skinned part weighted to the bone "Bip_Head" at the origin.
+		FitHair2HeadScript fit = new GameObject("hair01").AddComponent<FitHair2HeadScript>();
+		fit.gameObject.AddComponent<ClickAndSelectScript>();
+		fit.HairBoneParent = Child("Bones", fit.transform);
+		Transform bone = Child("Bip_Head", fit.HairBoneParent);
+		Child("Bip_Tail", fit.HairBoneParent).position = new Vector3(5, 0, 0);
+		Transform root = Child("Hair", fit.transform);
+		SkinnedMeshRenderer skin = Child("strand", root).gameObject.AddComponent<SkinnedMeshRenderer>();
+		skin.sharedMesh = new Mesh
+		{
+			vertices = new[] { new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(0, 1, 0) },
+			triangles = new[] { 0, 1, 2 },
+			boneWeights = new[] { new BoneWeight { weight0 = 1 }, new BoneWeight { weight0 = 1 }, new BoneWeight { weight0 = 1 } },
+			bindposes = new[] { Matrix4x4.identity }
+		};
+		skin.bones = new[] { bone };
+		fit.HairObjects = new[] { root };
+
+		fit.HeadBoneParent = head;
+		StandInPlayer.Frame();
+		Assert.Equal(new Vector3(0, 2, 0), bone.position);
+		Assert.Equal(new Vector3(5, 0, 0), fit.HairBoneParent.Find("Bip_Tail").position);
+
+		fit.StartCloneMesh();
+		StandInPlayer.Frames(10);
+		fit.StartReBakeMesh();
+		StandInPlayer.Frames(10);
+		Assert.True(fit.Baked);
+		Transform baked = fit.HairObjectsRender[0].GetChild(0);
+		Assert.Equal(new Vector3(1, 2, 0), baked.GetComponent<MeshFilter>().sharedMesh.vertices[1]);
+		Assert.True(baked.GetComponent<MeshRenderer>().enabled);
+		Assert.False(skin.enabled);
+		Assert.NotNull(baked.GetComponent<MeshCollider>());
+	}
+
+	// An accessory with two materials: group 0 (colour slot 0) and group 1 (colour slot 1).
+	static HairModifyScript ColourPanel(out Material m0, out Material m1)
+	{
+		HairModifyScript hm = new GameObject("GlobalControl").AddComponent<HairModifyScript>();
+		hm.ColorSlider = new Slider[3];
+		for (int i = 0; i < 3; i++) hm.ColorSlider[i] = new GameObject("ColorSlider" + i).AddComponent<Slider>();
+		GameObject acc = new GameObject("hat01");
+		ClickAndSelectScript cs = acc.AddComponent<ClickAndSelectScript>();
+		m0 = new Material(Shader.Find("Standard")) { color = new Color(1, 1, 1, 0.5f) };
+		m1 = new Material(Shader.Find("Standard")) { color = Color.white };
+		cs.Mats = new[] { m0, m1 };
+		cs.MatsGroup = new[] { 0, 1 };
+		cs.ColorMatGroup = new[] { 0, 1 };
+		cs.ColorChannelGroup = new[] { 0, 0 };
+		acc.AddComponent<ObjectSlotScript>().ObjectColor = new[] { Color.white, Color.white };
+		common.CurrentSelected = acc.transform;
+		hm.hairMaterial = new[] { m0 }; // group 0, as SelectAcc_y picks them
+		hm.ColorSlider[1].value = 1; // hue 0, saturation 1
+		hm.ColorSlider[2].value = 1; // value 1: red
+		return hm;
+	}
+
+	[Fact]
+	public void HairColourSlidersTintTheMaterialsOfTheChosenColourSlot()
+	{
+		StandInPlayer.Reset();
+		HairModifyScript hm = ColourPanel(out Material m0, out Material m1);
+		hm.HairColorR(0);
+		Assert.Equal(new Color(1, 0, 0, 0.5f), m0.color);
+		Assert.Equal(Color.white, m1.color);
+		Assert.Equal(new Color(1, 0, 0, 0.5f), common.CurrentSelected.GetComponent<ObjectSlotScript>().ObjectColor[0]);
+
+		// Slot 1 tints group 1, also when the selection has no group-0 material.
+		hm.hairMaterial = new Material[0];
+		hm.ColorTID = 1;
+		hm.HairColorG(1);
+		Assert.Equal(Color.red, m1.color);
+	}
+
+	static Transform Shown(string name, Material mat)
+	{
+		GameObject g = new GameObject(name);
+		g.AddComponent<MeshRenderer>().sharedMaterial = mat;
+		return g.transform;
+	}
+
+	static Material Mat() { return new Material(Shader.Find("Unlit/Texture")); }
+
+	[Fact]
+	public void CommittingAStampCapturesTheCompositeIntoThePhotoAndStartsABlankStamp()
+	{
+		StandInPlayer.Reset();
+		GameObject gc = new GameObject("GlobalControl");
+		gc.AddComponent<hh>().Jmap = new Texture2D(64, 48);
+		WaitingLogoScript wait = gc.AddComponent<WaitingLogoScript>();
+		wait.isWaiting = true;
+		wait.enabled = false;
+		StampControllScript st = new GameObject("StampControlS").AddComponent<StampControllScript>();
+		st.GlobalControl = gc.transform;
+		st.RenderArea = new Rect(0, 0, 64, 48);
+		st.StampObj = Shown("Stamp", Mat());
+		st.StampObj.gameObject.AddComponent<flashColorScript>();
+		st.StampObj.localPosition = new Vector3(1, 2, 0.3f);
+		st.StampRObj = new GameObject("StampR").transform;
+		st.StampR2Obj = new GameObject("StampR2").transform;
+		st.PointerFlash = new GameObject("PointerFlash").AddComponent<RectTransform>();
+		st.PointerFlash.gameObject.SetActive(false);
+		st.theCamRender = new GameObject("CamRender").AddComponent<Camera>();
+		st.tmpCam2D = new GameObject("tmpCam2D").AddComponent<Camera>();
+		st.EraseCanvas = Shown("EraseCanvas", Mat());
+		Texture2D earlier = new Texture2D(64, 48);
+		Material comp = Mat();
+		comp.mainTexture = earlier;
+		st.StampComp = Shown("StampComp", comp);
+		st.StampCompMat = Mat();
+		st.StampCompRenderMat = Mat();
+		st.PlaneHair = new[] { new GameObject("PlaneHair").transform };
+		st.PhotoPlaneCroped = new GameObject("PhotoPlaneCroped").transform;
+		st.JsonMask = new GameObject("JsonMask").transform;
+		st.AllStampComp = new[] { new GameObject("face image").transform };
+		st.CanvasObj = Shown("Canvas", Mat());
+		st.photoAllMat = Mat();
+		st.canvasTexture = new RenderTexture(64, 48, 0);
+		st.StampMaskMat = Mat();
+		st.PhotoMats = new[] { Mat(), Mat() };
+		st.brushContainer = new GameObject("brushes").transform;
+		Child("stroke", st.brushContainer);
+		st.PhotoImageCroped = new Texture2D(64, 48);
+		st.EraserMap = new Texture2D(64, 48);
+		st.StampImage = new Texture2D(64, 48);
+
+		st.StartCoroutine(st.CompleteNewStamp_y(0, "test"));
+		StandInPlayer.Frames(40);
+
+		Assert.Empty(StandInPlayer.Exceptions);
+		Assert.Equal(64, st.finalImage.width);
+		Assert.Same(st.finalImage, st.PhotoMats[1].mainTexture);
+		Assert.Same(st.finalImage, st.StampObj.GetComponent<Renderer>().sharedMaterial.GetTexture("_MainTex"));
+		// the composite shows the new capture, with the painted stamp as its decal, over the earlier stamps
+		Assert.Same(st.StampCompImage, st.StampComp.GetComponent<Renderer>().material.mainTexture);
+		Assert.Same(st.StampCompPaintImage, st.StampCompRenderMat.GetTexture("_Decal"));
+		Assert.Same(earlier, st.StampCompMat.mainTexture);
+		Assert.Same(st.EraserMap, st.EraseCanvas.GetComponent<Renderer>().material.GetTexture("_MainMask"));
+		// a blank half-size stamp, at paint depth in the centre, with the strokes gone
+		Assert.Equal(new Vector2(32, 24), new Vector2(st.StampImage.width, st.StampImage.height));
+		Assert.Equal(Color.black, st.StampImage.GetPixel(5, 5));
+		Assert.Same(st.StampImage, st.StampMaskMat.mainTexture);
+		Assert.Equal(new Vector3(0, 0, 0.3f), st.StampObj.localPosition);
+		Assert.Equal(0, st.brushContainer.childCount);
+	}
+
+	[Fact]
+	public void ValueSliderSetsTheSlotsValueChannelAndKeepsItsColour()
+	{
+		StandInPlayer.Reset();
+		HairModifyScript hm = ColourPanel(out Material m0, out Material _);
+		hm.HairColorR(0);
+		common.CurrentSelected.GetComponent<ClickAndSelectScript>().ValueChannelGroup = new[] { 1 };
+		hm.SetFloatValue(0.7f);
+		Assert.Equal(0.7f, m0.GetFloat("_SpecValue"));
+		Assert.Equal(new Color(1, 0, 0, 0.5f), common.CurrentSelected.GetComponent<ObjectSlotScript>().ObjectColor[0]);
+	}
 }

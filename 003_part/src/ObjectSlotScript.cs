@@ -110,7 +110,7 @@ public class ObjectSlotScript : MonoBehaviour {
 		if(ColorMatGroup.Length>ColorID)
 			theGroupID=ColorMatGroup[ColorID];
 
-		Color tempC2=default(Color);
+		Color tempC2=ObjectColor[ColorID];
 		for(int i=0;i<theMats.Length;i++){
 			int MatGID=0;
 			if(MatGroups.Length>i)
@@ -123,16 +123,16 @@ public class ObjectSlotScript : MonoBehaviour {
 				// When the channel has a component index, the rest of the existing colour is kept
 				// and only that component is replaced.
 				if(ValueChannelSub[theChannelId]>=0){
-					Color tempC =theMats[i].GetColor(ColorChannelNames[theChannelId]);
+					Color tempC =theMats[i].GetColor(ValueChannelNames[theChannelId]);
 		            tempC2=tempC;
 					tempC2[ValueChannelSub[theChannelId]]=theValue;
-					theMats[i].SetColor(ColorChannelNames[theChannelId],tempC2);
+					theMats[i].SetColor(ValueChannelNames[theChannelId],tempC2);
 				}else
-					theMats[i].SetFloat(ColorChannelNames[theChannelId],theValue);
+					theMats[i].SetFloat(ValueChannelNames[theChannelId],theValue);
 			}
 		}
-		// ObjectColor records the colour of the last matching material, or default(Color) when
-		// nothing matched or the float path was taken.
+		// ObjectColor records the colour of the last matching material; it is kept when nothing
+		// matched or the float path was taken.
 		ObjectColor[ColorID]=tempC2;
 	}
 	

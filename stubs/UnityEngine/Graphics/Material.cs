@@ -18,8 +18,9 @@ namespace UnityEngine
 			if (!s_Found.TryGetValue(name, out Shader s) || s == null) s_Found[name] = s = new Shader { name = name };
 			return s;
 		}
-		public static int PropertyToID(string name) { int i = s_Ids.IndexOf(name); if (i < 0) { s_Ids.Add(name); i = s_Ids.Count - 1; } return i; }
-		internal static string IdName(int id) => s_Ids[id];
+		// Ids start at 1; an id no name was given (as 0) names no property, as in Unity, and does not throw.
+		public static int PropertyToID(string name) { int i = s_Ids.IndexOf(name); if (i < 0) { s_Ids.Add(name); i = s_Ids.Count - 1; } return i + 1; }
+		internal static string IdName(int id) => id > 0 && id <= s_Ids.Count ? s_Ids[id - 1] : "#" + id;
 		public bool isSupported => true;
 	}
 
