@@ -74,7 +74,7 @@ public static class Program
 		StandInPlayer.RegisterScene(1, BuildHead);
 		// A downloaded accessory bundle (the file <name>/<name> under persistentDataPath): a hair style.
 		GameObject hair = new GameObject("hair");
-		Add<MeshRenderer>(hair).sharedMaterial = new Material(Shader.Find("Standard"));
+		Add<MeshRenderer>(hair).sharedMaterial = new Material(Shader.Find("Standard")) { color = Color.gray };
 		ClickAndSelectScript click = Add<ClickAndSelectScript>(hair);
 		click.Mats = new[] { hair.GetComponent<MeshRenderer>().sharedMaterial };
 		ObjectSlotScript slot = Add<ObjectSlotScript>(hair);
@@ -150,6 +150,9 @@ public static class Program
 		SaveLoadSuitJSScript suit = Add<SaveLoadSuitJSScript>(g);
 		suit.HairParent = Obj("HairParent", r).transform;
 		suit.AccParent = Obj("AccParent", r).transform;
+		cam.HairParent = suit.HairParent;
+		suit.MaskParent = Obj("MaskParent", r).transform;
+		Add<Array2DCScript>(suit.MaskParent.gameObject).Nums = new[] { -1, -1 };
 		suit.LoadTimeText = Ui<Text>("SuitLoadTime", ui);
 		suit.LoadSuitData = Ui<Text>("LoadSuitData", ui);
 		Add<SuitSlotScript>(g);
@@ -170,7 +173,7 @@ public static class Program
 		h.markParent.rotation = Quaternion.Euler(0, 0, 90);
 		cf.GlobalControl = g.transform;
 		cf.imagePlane = h.imagePlane;
-		cf.SolvedImagePlane = Obj("SolvedImagePlane", r);
+		cf.SolvedImagePlane = Obj("SolvedImagePlane", Obj("SolvedPlaneParent", r).transform);
 		cf.LightsParent = Obj("SolvedLights", r).transform;
 		cf.FaceProjector = Add<Projector>(Obj("FaceProjector", r));
 		cf.FaceMesh = Obj("FaceMesh", cf.transform);
@@ -196,6 +199,7 @@ public static class Program
 		cam.CamMoveParent = Obj("CamMove", r).transform;
 		cam.PanelShowIn2D = Ui("PanelShowIn2D", ui);
 		cam.imagePlane = h.imagePlane.transform;
+		cam.imagePlaneCamera = cf.SolvedCamera.transform;
 		cam.imagePlaneBolder = Obj("imagePlaneBolder", r).transform;
 		cam.DraftPanel = js.DraftViewPanel;
 		cam.PanelShowInMaskPaint = Uis("MaskPaintPanel", 1, ui);
@@ -204,6 +208,11 @@ public static class Program
 		light.ColorPanel = Ui<ShowTipScript>("LightColorPanel", ui).GetComponent<RectTransform>();
 		light.ColorPanel.gameObject.SetActive(false);
 		light.FingerImage = Ui<Image>("Finger", ui).GetComponent<RectTransform>();
+		light.ColorPanel.GetComponent<ShowTipScript>().TargetPos = Uis("LightTip", 7, ui);
+		light.cacuFace = cf.transform;
+		light.LightButtons = new[] { Ui<Image>("LightButton", ui).GetComponent<RectTransform>() };
+		Add<SelectLightScript>(light.LightButtons[0].gameObject);
+		light.SelectMark = Ui<Image>("LightSelectMark", ui).GetComponent<RectTransform>();
 		LinePointScript lp = Add<LinePointScript>(g);
 		lp.CacuFace = cf.transform;
 		lp.JsonParent = Obj("Lines", r).transform;
@@ -212,9 +221,17 @@ public static class Program
 		lp.LineColor = new Color[2];
 		lp.imageFlash = Ui("imageFlash", ui);
 		lp.imageFlashP = Ui("imageFlashP", ui);
+		SaveLoadSceneScript scene = Add<SaveLoadSceneScript>(g);
+		scene.cacuFace = cf.transform;
+		scene.PT3dParent = cf.transform;
+		scene.PT2dParent = h.markParent;
+		scene.ST2dParent = lp.JsonParent;
+		scene.Camera3D = cf.SolvedCamera.transform;
+		scene.Camera2D = cf.Cam2D;
+		scene.Plane3D = cf.SolvedImagePlane.transform;
 		ts.LineFited = new bool[3];
-		ts.PosObjParent = new[] { h.markParent };
-		ts.PosObjParentRef = new Transform[1];
+		ts.PosObjParent = new[] { h.markParent, cf.transform };
+		ts.PosObjParentRef = new Transform[2];
 		ts.PageButtons = new Button[3];
 		for (int i = 0; i < 3; i++) (ts.PageButtons[i] = Ui<Button>("PageButton" + i, ui)).gameObject.AddComponent<Image>();
 		ts.PageNextButton = Ui<Button>("PageNext", ui);
@@ -233,6 +250,19 @@ public static class Program
 		hm.SelectAccTypeToggle = Ui<Toggle>("SelectAccType", ui);
 		hm.SelectAccTypeSlider = Ui<Slider>("SelectAccTypeSlider", ui);
 		Add<ProMatScript>(g);
+		Add<RenderImageScript>(g).CacuFace = cf.transform;
+		hm.ColorCountText = Ui<Text>("ColorCount", ui);
+		hm.MorphCountText = Ui<Text>("MorphCount", ui);
+		hm.ShapePanelSubEn = new bool[4];
+		hm.ColorSlider = new[] { Ui<Slider>("Red", ui), Ui<Slider>("Green", ui), Ui<Slider>("Blue", ui) };
+		hm.HasMatValue = Ui("HasMatValue", ui);
+		hm.ShapeDefaultPanel = Ui("ShapeDefault", ui);
+		hm.ShapeCustomPanel = Ui("ShapeCustom", ui);
+		hm.InfoPanelToggle = Ui("InfoToggle", ui);
+		hm.MatButton = Ui("MatButton", hm.ListContent);
+		Add<Toggle>(hm.MatButton.gameObject);
+		Add<SelectSubMatScript>(hm.MatButton.gameObject).MatThumb = Ui<Image>("MatThumb", hm.MatButton);
+		hm.MatButton.gameObject.SetActive(false);
 		EditArUIScript edit = Ui<EditArUIScript>("EditArCanvas", ui);
 		hm.EditARcanvas = edit.GetComponent<RectTransform>();
 		edit.ToolBar = Ui("ToolBar", edit.transform);
@@ -258,12 +288,12 @@ public static class Program
 		sel.AccThumbImage = Ui<Image>("AccThumb", slots.AccButton);
 		sel.ExpIcon = Ui("AccExp", slots.AccButton);
 		UnityEditor.Events.UnityEventTools.AddPersistentListener(Add<Toggle>(slots.AccButton.gameObject).onValueChanged, sel.SelectThis);
-		PanelPushScript push = Add<PanelPushScript>(slots.AccButton.gameObject);
-		push.PanelHidePos = Ui("AccPanelHide", ui);
-		push.PanelShowPos = Ui("AccPanelShow", ui);
+		PanelPush(slots.AccButton, ui);
 		slots.AccButton.gameObject.SetActive(false);
 		Add<SquashMeshScript>(g);
-		Add<ComplexControlScript>(g);
+		ComplexControlScript complex = Add<ComplexControlScript>(g);
+		complex.ToolBar = Ui("AccToolBar", ui);
+		PanelPush(complex.ToolBarShow = Ui("AccToolBarShow", ui), ui);
 		js.ToggleDetectFaceLocal.onValueChanged.AddListener(on => Detect(js, on));
 		root.SetActive(true);
 	}
@@ -288,6 +318,13 @@ public static class Program
 		h.JSONsInfo[page] = File.Exists(photo + ".json") ? File.ReadAllText(photo + ".json") : "";
 		if (Array.IndexOf(h.JSONs, null) < 0) h.ReadJson();
 		js.FaceDetectComplete(true);
+	}
+
+	static void PanelPush(RectTransform t, Transform ui)
+	{
+		PanelPushScript push = Add<PanelPushScript>(t.gameObject);
+		push.PanelHidePos = Ui(t.name + "Hide", ui);
+		push.PanelShowPos = Ui(t.name + "Show", ui);
 	}
 
 	static RectTransform[] Uis(string name, int n, Transform parent)

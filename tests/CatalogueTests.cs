@@ -132,16 +132,14 @@ public class CatalogueTests
 		return g;
 	}
 
-	[Fact]
-	public void PaintingAMaskPartIntoAGroupGivesItThatGroupsColour()
+	// A mask with one style of two baked parts, both in the white group 0; group 1 is red and current.
+	static ComplexAcc TwoGroupMask(out Transform[] parts)
 	{
-		StandInPlayer.Reset();
-		// A mask with one style of two baked parts, both in the white group 0; group 1 is red.
 		ComplexAcc mask = new GameObject("ComplexMask").AddComponent<ComplexAcc>();
 		Transform style = Child("Style0", mask.transform);
 		Transform bakedRoot = Child("HairBaked", style);
 		Material styleMat = new Material(Shader.Find("Standard"));
-		Transform[] parts = { Child("part0", bakedRoot), Child("part1", bakedRoot) };
+		parts = new[] { Child("part0", bakedRoot), Child("part1", bakedRoot) };
 		Transform g0 = Group("Group0", mask.transform, style, Color.white, (Transform[])parts.Clone(), new[] { 0, 1 });
 		Transform g1 = Group("Group1", mask.transform, style, Color.red, new Transform[0], new int[0]);
 		foreach (Transform p in parts)
@@ -160,6 +158,15 @@ public class CatalogueTests
 		mask.PartsGroup = new[] { g0, g1 };
 		mask.StyleAccs = new[] { style };
 		mask.CurrenGroup = g1;
+		return mask;
+	}
+
+	[Fact]
+	public void PaintingAMaskPartIntoAGroupGivesItThatGroupsColour()
+	{
+		StandInPlayer.Reset();
+		ComplexAcc mask = TwoGroupMask(out Transform[] parts);
+		Transform g0 = mask.PartsGroup[0], g1 = mask.PartsGroup[1];
 
 		GameObject gc = new GameObject("GlobalControl");
 		ComplexControlScript cc = gc.AddComponent<ComplexControlScript>();
@@ -177,5 +184,123 @@ public class CatalogueTests
 		Assert.Equal(new[] { parts[0] }, g0.GetComponent<Array2DCScript>().Tms);
 		Assert.Equal(new[] { parts[1] }, g1.GetComponent<Array2DCScript>().Tms);
 		Assert.True(parts[1].gameObject.activeSelf && parts[1].GetComponent<Renderer>().enabled);
+	}
+
+	static Transform Accessory(string name)
+	{
+		GameObject g = new GameObject(name);
+		g.AddComponent<ObjectSlotScript>();
+		ClickAndSelectScript cs = g.AddComponent<ClickAndSelectScript>();
+		cs.Mats = new[] { new Material(Shader.Find("Standard")) };
+		cs.ProMats = new ProceduralMaterial[0];
+		return g.transform;
+	}
+
+	[Fact]
+	public void LoadingAnAccessoryIntoTakenSlotsReplacesTheOldOne()
+	{
+		StandInPlayer.Reset();
+		GameObject gc = new GameObject("GlobalControl");
+		gc.AddComponent<FacePaintingScript>();
+		SuitSlotScript slots = gc.AddComponent<SuitSlotScript>();
+		slots.FaceMesh = new GameObject("FaceMesh").transform;
+		Transform oldHat = Accessory("hat01"), newHat = Accessory("hat02");
+		Material oldMat = oldHat.GetComponent<ClickAndSelectScript>().Mats[0];
+		slots.AccessoriesUnique = new Transform[3];
+		slots.AccessoriesSpecial = slots.AccessoriesOverlay = slots.Painting = new Transform[0];
+		slots.AccessoriesUnique[2] = oldHat;
+
+		// as the suit loader does: find the taken slots (growing the table), empty them, fill them
+		int[] taken = slots.CheckUniSlotInt(new[] { 2, 3 });
+		Assert.Equal(new[] { 2 }, taken);
+		Assert.Equal(4, slots.AccessoriesUnique.Length);
+		slots.StartCoroutine(slots.EmptySlotInt_y(taken, null));
+		StandInPlayer.Frames(3);
+		slots.FillSlotInt(newHat, new[] { 2, 3 }, new int[0]);
+
+		Assert.Empty(StandInPlayer.Exceptions);
+		Assert.True(oldHat == null && oldMat == null);
+		Assert.Equal(new[] { null, null, newHat, newHat }, slots.AccessoriesUnique);
+		Assert.Equal(new[] { slots.FaceMesh, newHat }, slots.GetAllAccs());
+	}
+
+	[Fact]
+	public void TheDefaultMaskGroupHoldsTheBakedStylePartsInItsOwnColouredMaterials()
+	{
+		StandInPlayer.Reset();
+		GameObject gc = new GameObject("GlobalControl");
+		Transform head = new GameObject("HeadBones").transform;
+		Child("Bip_Head", head).position = new Vector3(0, 1, 0);
+		gc.AddComponent<SaveLoadSuitJSScript>().HeadBoneParent = head;
+
+		ComplexAcc mask = new GameObject("ComplexMask").AddComponent<ComplexAcc>();
+		mask.GlobalControll = gc.transform;
+		mask.gameObject.AddComponent<ObjectSlotScript>();
+		mask.gameObject.AddComponent<ClickAndSelectScript>();
+		// Style 0: a skinned hair of two parts in one red material.
+		Transform style = Child("Style0", mask.transform);
+		Material styleMat = new Material(Shader.Find("Standard")) { name = "Hair", color = Color.red };
+		style.gameObject.AddComponent<Array2DCScript>().Mats = new[] { styleMat };
+		style.gameObject.AddComponent<ClickAndSelectScript>();
+		FitHair2HeadScript fit = style.gameObject.AddComponent<FitHair2HeadScript>();
+		fit.HairBoneParent = Child("Bones", style);
+		Transform bone = Child("Bip_Head", fit.HairBoneParent);
+		Transform root = Child("Hair", style);
+		Transform[] src = new Transform[2];
+		for (int i = 0; i < 2; i++)
+		{
+			src[i] = Child("part" + i, root);
+			SkinnedMeshRenderer skin = src[i].gameObject.AddComponent<SkinnedMeshRenderer>();
+			skin.sharedMesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.right * (i + 1), Vector3.up }, triangles = new[] { 0, 1, 2 } };
+			skin.sharedMaterials = new[] { styleMat };
+		}
+		fit.HairObjects = new[] { root };
+		ComplexAccStyleScript styleInfo = style.gameObject.AddComponent<ComplexAccStyleScript>();
+		styleInfo.StylePartsData = Child("PartsData", style);
+		styleInfo.StylePartsData.gameObject.AddComponent<Array2DCScript>().Tms = src;
+		mask.StyleAccs = new[] { style };
+		mask.PartsGroup = new Transform[0];
+		mask.PartsGroupObj = new GameObject("GroupTemplate").transform;
+		mask.PartsGroupObj.gameObject.AddComponent<Array2DCScript>();
+		mask.PartsGroupObj.gameObject.AddComponent<ComplexAccGroupScript>().GroupMatValue = new[] { 0.2f, 0.8f };
+
+		mask.StartCoroutine(mask.MakeDefaultGroup_y());
+		StandInPlayer.Frames(60);
+
+		Assert.Empty(StandInPlayer.Exceptions);
+		Assert.Equal(new Vector3(0, 1, 0), bone.position);
+		Assert.Single(mask.PartsGroup);
+		Transform[] parts = mask.PartsGroup[0].GetComponent<Array2DCScript>().Tms;
+		Assert.Equal(fit.HairObjectsRender[0], parts[1].parent);
+		Assert.Equal(Vector3.right * 2, parts[1].GetComponent<MeshFilter>().sharedMesh.vertices[1]);
+		Material groupMat = parts[1].GetComponent<Renderer>().sharedMaterial;
+		Assert.Equal("Hair_C_0", groupMat.name);
+		Assert.Equal(Color.red, groupMat.color);
+		Assert.Equal(0.2f, groupMat.GetFloat("_SpecValue"));
+		Assert.Same(groupMat, parts[0].GetComponent<Renderer>().sharedMaterial);
+		Assert.True(parts[0].gameObject.activeSelf && parts[0].GetComponent<Renderer>().enabled);
+		Assert.Equal(new[] { groupMat }, mask.GetComponent<ClickAndSelectScript>().Mats);
+		Assert.Equal(new[] { Color.red }, mask.GetComponent<ObjectSlotScript>().ObjectColor);
+	}
+
+	[Fact]
+	public void ANewGroupFromTheSelectionTakesTheSelectedParts()
+	{
+		StandInPlayer.Reset();
+		ComplexAcc mask = TwoGroupMask(out Transform[] parts);
+		ComplexAccStyleScript style = mask.StyleAccs[0].GetComponent<ComplexAccStyleScript>();
+		style.StyleCloned = style.StyleBaked = true;
+		mask.PartsGroupObj = new GameObject("GroupTemplate").transform;
+		mask.PartsGroupObj.gameObject.AddComponent<Array2DCScript>();
+		mask.PartsGroupObj.gameObject.AddComponent<ComplexAccGroupScript>();
+
+		mask.StartCoroutine(mask.MakeNewGroup_y(new[] { parts[1] }, Color.green));
+		StandInPlayer.Frames(2);
+
+		Assert.Equal(3, mask.PartsGroup.Length);
+		Assert.Equal(new[] { parts[1] }, mask.PartsGroup[2].GetComponent<Array2DCScript>().Tms);
+		Assert.Equal(Color.green, mask.PartsGroup[2].GetComponent<ComplexAccGroupScript>().GroupColor);
+		Assert.Equal(new[] { parts[0] }, mask.PartsGroup[0].GetComponent<Array2DCScript>().Tms);
+		Assert.Equal(new[] { 0, 2 }, mask.PartInGroup);
 	}
 }

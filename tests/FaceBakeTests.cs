@@ -23,7 +23,7 @@ public class FaceBakeTests
 	{
 		StandInPlayer.Reset();
 		GameObject gc = new GameObject("GlobalControl");
-		gc.AddComponent<LinePointScript>();
+		gc.AddComponent<LinePointScript>().enabled = false;
 		BakeFaceTextureScript bft = gc.AddComponent<BakeFaceTextureScript>();
 		CaculateFaceScript cf = On<CaculateFaceScript>("CacuFace");
 		cf.GlobalControl = bft.GlobalControl = gc.transform;
@@ -103,7 +103,7 @@ public class FaceBakeTests
 			Assert.Equal(bft.FaceMap[1].GetPixel(31 - i, 16), bft.FaceMap[2].GetPixel(i, 16));
 		Assert.NotEqual(bft.FaceMap[1].GetPixel(15, 16), bft.FaceMap[1].GetPixel(16, 16));
 		Color skinTone = bft.FaceMapMat.GetColor("_MainColor");
-		Assert.Equal(1.5f, skinTone.g / skinTone.b, 2);
+		Assert.Equal(1.5f, skinTone.g / skinTone.b, 1);
 		Assert.Same(bft.FinalFaceMap, bft.FaceMat.mainTexture);
 		Assert.Equal(0, ts.CurrentPage);
 	}

@@ -126,6 +126,7 @@ public class SaveLoadTests
 		cf.CreatLights(6);
 		for (int i = 0; i < 6; i++) cf.SolvedLights[i].color = new Color(0.1f * i, 0.5f, 0.25f);
 		cf.LightsParent.localEulerAngles = new Vector3(0, 30, 0);
+		Vector3 light3 = cf.SolvedLights[3].transform.localPosition;
 		AdjustLightScript als = gc.AddComponent<AdjustLightScript>();
 		als.cacuFace = cf.transform;
 		als.LightButtons = new[] { new GameObject("LightButton").AddComponent<RectTransform>() };
@@ -179,6 +180,7 @@ public class SaveLoadTests
 		Assert.Equal(new Vector3(5, 5, 5), sls.Plane3D.parent.localScale);
 		Assert.Equal(10, cf.SolvedLights.Length);
 		Assert.Equal(new Color(0.3f, 0.5f, 0.25f, 1), cf.SolvedLights[3].color);
+		Assert.Equal(light3, cf.SolvedLights[3].transform.localPosition);
 		Assert.Equal(30, cf.LightsParent.localEulerAngles.y, 3);
 		Assert.Equal(~((1 << 11) | (1 << 4)), sls.Camera2D.cullingMask);
 		Assert.Equal(6, als.LightButtons.Length);

@@ -70,6 +70,12 @@ public class ToolsTests
 		liq.Drag();
 		Assert.InRange(mesh.vertices[12].x, 0.2f, 0.28f);
 
+		// relax pulls the centre toward its neighbours' average
+		float before = mesh.vertices[12].x;
+		liq.SetSmoothOn(true);
+		liq.Drag();
+		Assert.InRange(mesh.vertices[12].x, 0f, before - 0.05f);
+
 		liq.ReverseInite();
 		Assert.Equal(0f, mesh.vertices[12].x, 4);
 	}
@@ -99,10 +105,17 @@ public class ToolsTests
 		skin.bones = new[] { bone };
 		fit.HairObjects = new[] { root };
 
-		fit.HeadBoneParent = head;
+		SuitSlotScript slots = new GameObject("GlobalControl").AddComponent<SuitSlotScript>();
+		slots.AccessoriesUnique = new[] { fit.transform };
+		slots.headBoneParent = head;
+		slots.FitAllAccs();
 		StandInPlayer.Frame();
 		Assert.Equal(new Vector3(0, 2, 0), bone.position);
 		Assert.Equal(new Vector3(5, 0, 0), fit.HairBoneParent.Find("Bip_Tail").position);
+		head.GetChild(0).position = new Vector3(0, 3, 0);
+		slots.FitAllAccs();
+		StandInPlayer.Frame();
+		Assert.Equal(new Vector3(0, 3, 0), bone.position);
 
 		fit.StartCloneMesh();
 		StandInPlayer.Frames(10);
@@ -110,7 +123,7 @@ public class ToolsTests
 		StandInPlayer.Frames(10);
 		Assert.True(fit.Baked);
 		Transform baked = fit.HairObjectsRender[0].GetChild(0);
-		Assert.Equal(new Vector3(1, 2, 0), baked.GetComponent<MeshFilter>().sharedMesh.vertices[1]);
+		Assert.Equal(new Vector3(1, 3, 0), baked.GetComponent<MeshFilter>().sharedMesh.vertices[1]);
 		Assert.True(baked.GetComponent<MeshRenderer>().enabled);
 		Assert.False(skin.enabled);
 		Assert.NotNull(baked.GetComponent<MeshCollider>());
@@ -237,5 +250,53 @@ public class ToolsTests
 		hm.SetFloatValue(0.7f);
 		Assert.Equal(0.7f, m0.GetFloat("_SpecValue"));
 		Assert.Equal(new Color(1, 0, 0, 0.5f), common.CurrentSelected.GetComponent<ObjectSlotScript>().ObjectColor[0]);
+	}
+
+	static Transform Locator(Transform parent, Vector3 pos, Color color)
+	{
+		Transform l = Child("Locator", parent);
+		l.position = pos;
+		HairGroupLocatorScript loc = l.gameObject.AddComponent<HairGroupLocatorScript>();
+		loc.InGroup = new GameObject("Group").transform;
+		loc.InGroup.gameObject.AddComponent<HairGroupScript>().GroupColor = color;
+		return l;
+	}
+
+	[Fact]
+	public void ScatteredStrandsLieOnTheHeadAndTakeTheNearestGroupsColour()
+	{
+		StandInPlayer.Reset();
+		HairGroupSplitScript split = new GameObject("HairGroupSplit").AddComponent<HairGroupSplitScript>();
+		split.HeadMesh = new GameObject("Head");
+		split.HeadMesh.AddComponent<MeshFilter>().sharedMesh = new Mesh
+		{
+			vertices = new[] { new Vector3(0, 0, 0), new Vector3(2, 0, 0), new Vector3(0, 2, 0) },
+			normals = new[] { Vector3.back, Vector3.back, Vector3.back },
+			triangles = new[] { 0, 1, 2 }
+		};
+		split.HairDesity = 2; // twice the area 2: 8 strands, give or take the rounding jitter
+		split.HairObj = new GameObject("Strand").transform;
+		split.HairObj.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+		split.HairObj.gameObject.AddComponent<HairLineScript>().RanVs = new float[0];
+		split.HairObjParent = new GameObject("Strands").transform;
+		split.HairObjs = new Transform[0];
+		split.AreaPoints = new Vector3[0];
+		split.HairGroupLocatorParent = new GameObject("Locators").transform;
+		Locator(split.HairGroupLocatorParent, Vector3.zero, Color.red);
+		Locator(split.HairGroupLocatorParent, new Vector3(2, 0, 0), Color.blue);
+
+		split.ScatterHair();
+		StandInPlayer.Frame();
+
+		Assert.InRange(split.HairObjs.Length, 8, 9);
+		Assert.Equal(10 * split.HairObjs.Length, split.AreaPoints.Length, 10f);
+		foreach (Transform h in split.HairObjs)
+		{
+			Vector3 p = h.position;
+			Assert.True(p.x >= 0 && p.y >= 0 && p.x + p.y <= 2.0001f && Mathf.Abs(p.z) < 1e-4f);
+			Assert.True((h.up - Vector3.back).magnitude < 1e-4f);
+			Assert.Equal(p.x < 1 ? Color.red : Color.blue, h.GetComponent<Renderer>().sharedMaterial.color);
+		}
+		Assert.Empty(StandInPlayer.Exceptions);
 	}
 }

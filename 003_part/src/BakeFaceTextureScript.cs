@@ -323,9 +323,7 @@ public class BakeFaceTextureScript : MonoBehaviour
             {
                 for (int j = 0; j < bmpWidth; j++)
                 {
-                    // bmpWidth - i reads one pixel past the right edge when i is 0, so the result
-                    // depends on the texture's wrap mode.
-                    Color pcol = FaceMap[1].GetPixel(bmpWidth - i, j);
+                    Color pcol = FaceMap[1].GetPixel(bmpWidth - 1 - i, j);
                     FaceMap[2].SetPixel(i, j, pcol);
                 }
             }

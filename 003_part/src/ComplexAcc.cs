@@ -527,6 +527,7 @@ public virtual IEnumerator MakeNewGroup_y(Transform[] SelectParts, Color tcolor)
 			if (Parts[i]==SelectParts[k]){
 				PartsGroup[PartInGroup[i]].GetComponent<Array2DCScript>().Tms[PartInGroupID[i]]=null;
 				PartsGroup[PartInGroup[i]].GetComponent<Array2DCScript>().Nums[PartInGroupID[i]]=0;
+				PartInGroup[i]=PartsGroup.Length;
 				// SelectPartIDs lines up with SelectParts by position. A selected transform that
 				// is not in Parts keeps ID 0.
 				SelectPartIDs[k]=i;
