@@ -136,7 +136,7 @@ public static class Program
 		Add<Pjson>(g);
 		h.imagePlane = Obj("imagePlane", r);
 		h.imagePlane2 = Obj("imagePlane2", r);
-		h.markParent = Obj("marks", h.imagePlane.transform).transform;
+		h.markParent = Obj("marks", r).transform;
 		foreach (string n in LandmarkNames()) Obj(n, h.markParent);
 		TimeSlider ts = Add<TimeSlider>(g);
 		ts.cacuface = cf.transform;
@@ -169,7 +169,6 @@ public static class Program
 		// The face: the photo plane with one marker per landmark, the face model whose nodes carry
 		// landmark names, and the cameras (photo view, aligned view, free 3D view).
 		h.imagePlane.transform.rotation = Quaternion.Euler(0, 180, 0);
-		h.markParent.SetParent(r, false);
 		h.markParent.rotation = Quaternion.Euler(0, 0, 90);
 		cf.GlobalControl = g.transform;
 		cf.imagePlane = h.imagePlane;

@@ -186,7 +186,8 @@ public class SaveLoadTests
 		Assert.Equal(6, als.LightButtons.Length);
 	}
 
-	// GlobalControl with the scripts a suit save and load pass through (their UI as bare objects).
+	// GlobalControl with the scripts a suit save and load pass through (their UI as bare objects);
+	// scripts whose own Start or Update would run other flows are disabled, their methods still called.
 	static SaveLoadSuitJSScript SuitRig()
 	{
 		GameObject gc = new GameObject("GlobalControl");

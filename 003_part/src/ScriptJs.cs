@@ -434,7 +434,7 @@ public partial class ScriptJs : MonoBehaviour
 		print("+++Loadface");
 
 		common.proceValue++;
-		yield return StartCoroutine(loadFace(fileName, "2", facePoseJson, faceMarkJson));
+		yield return StartCoroutine(loadFace_y(fileName, "2", facePoseJson, faceMarkJson));
 		DraftViewPanel.gameObject.SetActive(true);
 		// Set false then true so the style list refresh fires even if the toggle was already on.
 		RefStyleList.isOn = false;
