@@ -46,10 +46,7 @@ public class SelectListStyleScript : MonoBehaviour {
 
 						if (base.gameObject.activeInHierarchy) {
 
-								// Time.time is added every frame, so this passes 1 almost at once;
-								// after that every frame starts another LoadStylesIcon until the
-								// coroutine clears LoadingIcon.
-								LoadingIconTime += Time.time;
+								LoadingIconTime += Time.deltaTime;
 
 								if (LoadingIconTime > 1) {
 
