@@ -116,7 +116,10 @@ public static class Program
 		tip.TargetPos = Uis("TipTarget", 10, ui);
 		tip.ShowPos = Ui("TipShow", ui);
 		tip.HelpIcon = Ui("HelpIcon", ui);
-		tip.TouchTip = Ui("TouchTip", ui);
+		tip.TouchTip = Ui<Image>("TouchTip", ui).GetComponent<RectTransform>();
+		Add<FadeOutScript>(tip.TouchTip.gameObject);
+		tip.PopUp = new[] { true, true, true, true, true, true, true, true, true, true };
+		tip.ShowTime = new int[10];
 
 		FlowSetScript flow = Add<FlowSetScript>(g);
 		flow.NextButtonTextPanel = Ui<UISwitchScript>("NextButtonText", ui).GetComponent<RectTransform>();
@@ -141,7 +144,12 @@ public static class Program
 		TimeSlider ts = Add<TimeSlider>(g);
 		ts.cacuface = cf.transform;
 		ts.StampControl = js.StampControl;
-		Add<LocalizeControlScript>(g).Langs = new[] { "zh_cn", "zh_tw", "en_us" };
+		LocalizeControlScript loc = Add<LocalizeControlScript>(g);
+		loc.Langs = new[] { "zh_cn", "zh_tw", "en_us" };
+		loc.LangParent = new Transform[] { ui };
+		// A localized label: one variant per language, the one of the current language shown.
+		RectTransform title = Ui("TitleLabel", ui);
+		Add<LocalizeSetScript>(title.gameObject).LocalizeObjs = Array.ConvertAll(loc.Langs, l => Ui<Text>(l, title).gameObject);
 		Add<IsAndoridScript>(g);
 		CameraControllScript cam = Add<CameraControllScript>(g);
 		cam.cacuface = cf.transform;
@@ -160,7 +168,8 @@ public static class Program
 		bake.FaceMat = new Material(Shader.Find("Standard"));
 		bake.FaceViewMat = new Material(Shader.Find("Standard"));
 		Add<AskUIScript>(g);
-		Add<NewFeatureTipScript>(g);
+		Add<NewFeatureTipScript>(g).NFPanel = Ui("NewFeaturePanel", ui);
+		g.GetComponent<NewFeatureTipScript>().NFPanel.gameObject.SetActive(false);
 		SolveModeScript solve = g.GetComponent<SolveModeScript>();
 		solve.CacuFace = cf.transform;
 		solve.PagePanel = Ui("PagePanel", ui);

@@ -8,27 +8,94 @@ using Xunit;
 
 public class StartTests
 {
+	// A saved face model and one suit (a hair style, the bundle "hair/hair" that Player registers).
+	const string Model = "{\"position\":{\"nose_tip\":{\"x\":\"0\",\"y\":\"0.01\",\"z\":\"0.07\"},\"contour_chin\":{\"x\":\"0\",\"y\":\"-0.1\",\"z\":\"0.02\"}}}";
+	const string Suit = "{\"id\":\"7\",\"Accessories\":[{\"name\":\"Hair\",\"slot\":1,\"url\":\"hair/hair\",\"color\":[{\"r\":200,\"g\":100,\"b\":50}]}]}";
+	const string Pose = "{\"face\":[{\"attribute\":{\"pose\":{\"pitch_angle\":{\"value\":0},\"yaw_angle\":{\"value\":10},\"roll_angle\":{\"value\":0}}}}]}";
+
 	static void Send(string obj, string method, string arg)
 	{
 		StandInPlayer.SendMessage(obj, method, arg);
 		Program.Settle();
 	}
 
+	static string Pdp(string name) => Path.Combine(Application.persistentDataPath, name);
+
 	static void Png(string name, int w, int h, Color c)
 	{
 		Texture2D t = new Texture2D(w, h);
 		t.SetPixels(Enumerable.Repeat(c, w * h).ToArray());
-		File.WriteAllBytes(Path.Combine(Application.persistentDataPath, name), t.EncodeToPNG());
+		Directory.CreateDirectory(Path.GetDirectoryName(Pdp(name)));
+		File.WriteAllBytes(Pdp(name), t.EncodeToPNG());
+	}
+
+	// The photo's landmarks (percent of the photo), moved right by shift.
+	static string Marks(float shift)
+	{
+		JsonData marks = new JsonData();
+		string[] lm = Program.LandmarkNames();
+		for (int i = 0; i < lm.Length; i++)
+		{
+			marks[lm[i]] = new JsonData();
+			marks[lm[i]]["x"] = 50 + shift + 15 * Mathf.Cos(i * 0.3f);
+			marks[lm[i]]["y"] = 50 + 20 * Mathf.Sin(i * 0.3f);
+		}
+		return "{\"result\":[{\"landmark\":" + marks.ToJson() + "}]}";
+	}
+
+	// A photo with the detector's landmark and pose files beside it.
+	static void Photo(string name, int w, int h, float shift)
+	{
+		Png(name, w, h, new Color(0.8f, 0.6f, 0.5f));
+		File.WriteAllText(Pdp("landmark_" + name + ".json"), Marks(shift));
+		File.WriteAllText(Pdp(name + ".json"), Pose);
+	}
+
+	// The files under persistentDataPath, then the start: scene 0 and `loadhead`.
+	static Transform Open()
+	{
+		StandInPlayer.Reset();
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		common.CurrentStep = 0;
+		Photo("start_photo.png", 30, 40, 0);
+		Png("lorvero/start_photo.png", 30, 40, new Color(0.8f, 0.6f, 0.5f));
+		Png("start_map.png", 8, 8, new Color(0.9f, 0.7f, 0.6f));
+		Directory.CreateDirectory(Pdp("hair"));
+		File.WriteAllBytes(Pdp("hair/hair"), "hair"u8.ToArray().Select(b => (byte)(b ^ 8)).ToArray());
+		Program.BuildScenes();
+		Program.Settle();
+		Send("SceneManager", "loadhead", null);
+		return GameObject.Find("/Script").GetComponent<ScriptJs>().GlobalControl;
+	}
+
+	static string Data(params object[] items)
+	{
+		JsonData data = new JsonData();
+		foreach (object o in items) data.Add(o is JsonData j ? j : new JsonData(o));
+		JsonData all = new JsonData();
+		all["data"] = data;
+		return all.ToJson();
+	}
+
+	static void AssertModelAndMap(Transform g)
+	{
+		Assert.Empty(StandInPlayer.Exceptions);
+		Assert.Equal(new Vector3(0, 0.01f, 0.07f), GameObject.Find("CacuFace/nose_tip").transform.localPosition);
+		Assert.Equal(0.9f, g.GetComponent<BakeFaceTextureScript>().FinalFaceMap.GetPixel(3, 3).r, 2);
+	}
+
+	static void AssertSuit(Transform g)
+	{
+		Transform hair = GameObject.Find("HairParent").transform.GetChild(0);
+		Assert.Equal(new Color(200 / 255f, 100 / 255f, 50 / 255f), hair.GetComponent<MeshRenderer>().sharedMaterial.color);
+		Assert.Equal("7", g.GetComponent<SuitSlotScript>().SuitID);
 	}
 
 	[Fact]
 	public void StartLoadsTheHeadAndThePayQuestionIsAnsweredUnpaid()
 	{
-		StandInPlayer.Reset();
 		ButtonPayState.IsPayed = true;
-		Program.BuildScenes();
-		Program.Settle();
-		Send("SceneManager", "loadhead", null);
+		Open();
 		GameObject head = GameObject.Find("/Script");
 		Assert.NotNull(head.GetComponent<ScriptJs>());
 		Assert.Same(head, GameObject.Find("SceneManager").GetComponent<SceneManagerScript>().ScriptObj);
@@ -49,49 +116,95 @@ public class StartTests
 	}
 
 	[Fact]
+	public void SetLanguageShowsTheTextsOfThatLanguage()
+	{
+		Open();
+		Send("Script", "SetLanguage", "zh_tw");
+		Transform title = GameObject.Find("TitleLabel").transform;
+		Assert.Equal("zh_tw", common.Lang);
+		Assert.Equal(new[] { false, true, false }, Enumerable.Range(0, 3).Select(i => title.GetChild(i).gameObject.activeSelf));
+	}
+
+	[Fact]
+	public void CreateHeadDetectsBothPhotosAndSolvesTheFace()
+	{
+		Transform g = Open();
+		Photo("face_0_me.png", 60, 80, 0);
+		Photo("face_1_me.png", 60, 80, 3);
+		Send("Script", "CreateHead", "me.png");
+		Assert.Empty(StandInPlayer.Exceptions);
+		Assert.Equal(2, g.GetComponent<TimeSlider>().RefImages.Length);
+		Assert.Equal(80, g.GetComponent<hh>().Jmap.height);
+		Assert.True(GameObject.Find("CacuFace").GetComponent<CaculateFaceScript>().ShiftMode);
+		Assert.Equal(3, common.CurrentStep);
+	}
+
+	[Fact]
 	public void LoadARAppliesThePhotoTheModelAndTheSuit()
 	{
-		StandInPlayer.Reset();
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		Png("start_photo.png", 30, 40, new Color(0.8f, 0.6f, 0.5f));
-		Png("start_map.png", 8, 8, new Color(0.9f, 0.7f, 0.6f));
-		Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "hair"));
-		File.WriteAllBytes(Path.Combine(Application.persistentDataPath, "hair", "hair"), "hair"u8.ToArray().Select(b => (byte)(b ^ 8)).ToArray());
-		// The photo's landmarks (percent of the photo) and pose, the saved face model and one suit.
-		JsonData marks = new JsonData();
-		string[] lm = Program.LandmarkNames();
-		for (int i = 0; i < lm.Length; i++)
-		{
-			marks[lm[i]] = new JsonData();
-			marks[lm[i]]["x"] = 50 + 15 * Mathf.Cos(i * 0.3f);
-			marks[lm[i]]["y"] = 50 + 20 * Mathf.Sin(i * 0.3f);
-		}
-		string mark = "{\"result\":[{\"landmark\":" + marks.ToJson() + "}]}";
-		string pose = "{\"face\":[{\"attribute\":{\"pose\":{\"pitch_angle\":{\"value\":0},\"yaw_angle\":{\"value\":10},\"roll_angle\":{\"value\":0}}}}]}";
-		string model = "{\"position\":{\"nose_tip\":{\"x\":\"0\",\"y\":\"0.01\",\"z\":\"0.07\"},\"contour_chin\":{\"x\":\"0\",\"y\":\"-0.1\",\"z\":\"0.02\"}}}";
-		string suit = "{\"id\":\"7\",\"Accessories\":[{\"name\":\"Hair\",\"slot\":1,\"url\":\"hair/hair\",\"color\":[{\"r\":200,\"g\":100,\"b\":50}]}]}";
-		JsonData data = new JsonData();
-		foreach (object o in new object[] { "start_photo.png", mark, pose, model, null, "start_map.png" }) data.Add(o == null ? new JsonData() : new JsonData(o));
-		data[4].Add(suit);
-		JsonData all = new JsonData();
-		all["data"] = data;
-
-		Program.BuildScenes();
-		Program.Settle();
-		Send("SceneManager", "loadhead", null);
-		Send("Script", "LoadAR", all.ToJson());
-
-		Assert.Empty(StandInPlayer.Exceptions);
-		Transform g = GameObject.Find("/Script").GetComponent<ScriptJs>().GlobalControl;
+		Transform g = Open();
+		JsonData suits = new JsonData();
+		suits.Add(Suit);
+		Send("Script", "LoadAR", Data("start_photo.png", Marks(0), Pose, Model, suits, "start_map.png"));
+		AssertModelAndMap(g);
 		Texture2D photo = g.GetComponent<hh>().Jmap;
 		Assert.Equal(40, photo.height);
 		Assert.Equal(0.8f, photo.GetPixel(3, 3).r, 2);
-		Assert.Equal(0.9f, g.GetComponent<BakeFaceTextureScript>().FinalFaceMap.GetPixel(3, 3).r, 2);
-		Assert.Equal(new Vector3(0, 0.01f, 0.07f), GameObject.Find("CacuFace/nose_tip").transform.localPosition);
 		Assert.True(GameObject.Find("CacuFace").GetComponent<CaculateFaceScript>().ShiftMode);
-		Transform hair = GameObject.Find("HairParent").transform.GetChild(0);
-		Assert.Equal(new Color(200 / 255f, 100 / 255f, 50 / 255f), hair.GetComponent<MeshRenderer>().sharedMaterial.color);
-		Assert.Equal("7", g.GetComponent<SuitSlotScript>().SuitID);
+		AssertSuit(g);
 		Assert.Equal(2, common.CurrentStep);
+	}
+
+	[Fact]
+	public void LoadARLocalAppliesTheModelTheKeptSuitAndSolvesThePhoto()
+	{
+		Transform g = Open();
+		Send("Script", "KeepString", Suit);
+		Send("Script", "LoadARLocal", Data("start_photo.png", Model, "start_map.png"));
+		AssertModelAndMap(g);
+		AssertSuit(g);
+		Assert.Equal("www1", g.GetComponent<hh>().Jmap.name);
+		CaculateFaceScript cf = GameObject.Find("CacuFace").GetComponent<CaculateFaceScript>();
+		Assert.True(cf.ShiftMode && cf.ChangeHairOnly);
+		Assert.Equal(2, common.CurrentStep);
+	}
+
+	[Fact]
+	public void EditARAppliesTheModelInTheEditStep()
+	{
+		Transform g = Open();
+		Send("Script", "EditAR", Data(Model, "start_map.png"));
+		AssertModelAndMap(g);
+		Assert.Equal(4, common.CurrentStep);
+		Assert.Equal(4, g.position.x);
+	}
+
+	[Fact]
+	public void ReadSceneAppliesTheSceneTheMapAndThePhoto()
+	{
+		Transform g = Open();
+		string scene = "{\"PT3D\":{},\"PT2D\":{},\"ST2D\":{},\"PT2DParent\":" + Tm(0) + ",\"CamImage\":{\"Cam3D\":" + Tm(2) + ",\"Plane3D\":" + Tm(-1)
+			+ "},\"Lights\":[{\"position\":{\"x\":\"1\",\"y\":\"1\",\"z\":\"1\"},\"rotation\":{\"x\":\"30\",\"y\":\"0\",\"z\":\"0\"},\"Color\":{\"r\":\"1\",\"g\":\"0.5\",\"b\":\"0.25\"}}],\"LightsParent\":" + Tm(0) + "}";
+		Send("Script", "ReadScene", Data("start_photo.png", scene, "start_map.png"));
+		Assert.Empty(StandInPlayer.Exceptions);
+		Assert.Equal("facemap", g.GetComponent<BakeFaceTextureScript>().FinalFaceMap.name);
+		Assert.Equal(40, g.GetComponent<hh>().Jmap.height);
+		CaculateFaceScript cf = GameObject.Find("CacuFace").GetComponent<CaculateFaceScript>();
+		Assert.Equal(new Color(1, 0.5f, 0.25f), cf.SolvedLights[0].color);
+		Assert.False(cf.ShiftMode);
+		Assert.Equal(20, common.CurrentStep);
+	}
+
+	static string Tm(float z) => "{\"position\":{\"x\":\"0\",\"y\":\"0\",\"z\":\"" + z + "\"},\"rotation\":{\"x\":\"0\",\"y\":\"0\",\"z\":\"0\"},\"Scale\":{\"x\":\"1\",\"y\":\"1\",\"z\":\"1\"}}";
+
+	[Fact]
+	public void DownLoadDoneLoadsTheDownloadedSuit()
+	{
+		Transform g = Open();
+		Directory.CreateDirectory(Pdp("suit9"));
+		File.WriteAllText(Pdp("suit9/suit9.json"), Suit);
+		Send("Script", "DownLoadDone", "suit9");
+		Assert.Empty(StandInPlayer.Exceptions);
+		AssertSuit(g);
 	}
 }
