@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour m_Owner;
 		internal IEnumerator m_Routine;
-		internal string m_Method;
 		internal bool m_Done;
 		internal int m_Kind, m_Frame;   // m_Kind: 0 next frame, 1 seconds, 2 end of frame, 3 operation, 4 nested coroutine
 		internal float m_Until;
@@ -36,9 +35,6 @@ namespace UnityEngine
 	{
 		internal bool m_Done = true;
 		public bool isDone => m_Done;
-		public float progress => m_Done ? 1f : 0f;
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 
 	public abstract class CustomYieldInstruction : IEnumerator

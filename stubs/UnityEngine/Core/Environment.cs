@@ -1,7 +1,6 @@
-// Stands in for Unity's Time, Screen, Application, SystemInfo, Debug, Random and PlayerPrefs, and the
+// Stands in for Unity's Time, Screen, Application, SystemInfo, Debug and Random, and the
 // enums RuntimePlatform, SystemLanguage and DeviceType.
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
@@ -30,8 +29,6 @@ namespace UnityEngine
 
 		public static float time => (float)s_Time;
 		public static float deltaTime => Step * timeScale;
-		public static float unscaledDeltaTime => Step;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount => s_Frame;
 		public static float realtimeSinceStartup => (float)s_Real.Elapsed.TotalSeconds;
@@ -62,8 +59,6 @@ namespace UnityEngine
 
 		// The player runs as the mobile app it is built for, not as the editor.
 		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isEditor => false;
-		public static bool isPlaying => true;
 		public static bool runInBackground { get; set; }
 
 		public static SystemLanguage systemLanguage
@@ -96,12 +91,7 @@ namespace UnityEngine
 	{
 		static string Text(object message) => message is null ? "Null" : message.ToString();
 		public static void Log(object message) => Console.Out.WriteLine(Text(message));
-		public static void Log(object message, Object context) => Log(message);
-		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-		public static void LogWarning(object message) => Console.Out.WriteLine(Text(message));
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Console.Error.WriteLine(Text(message));
-		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception exception) { StandInPlayer.Exceptions.Add(exception); Console.Error.WriteLine(exception); }
 		public static void LogException(Exception exception, Object context) => LogException(exception);
 	}
@@ -111,21 +101,6 @@ namespace UnityEngine
 		static System.Random s_Random = new System.Random(0);
 		public static void InitState(int seed) => s_Random = new System.Random(seed);
 		public static float value => (float)s_Random.NextDouble();
-		public static float Range(float min, float max) => min + (max - min) * value;
 		public static int Range(int min, int max) => min < max ? s_Random.Next(min, max) : min;
-	}
-
-	public class PlayerPrefs
-	{
-		internal static readonly Dictionary<string, object> s_Prefs = new Dictionary<string, object>();
-		public static void SetInt(string key, int value) => s_Prefs[key] = value;
-		public static void SetFloat(string key, float value) => s_Prefs[key] = value;
-		public static void SetString(string key, string value) => s_Prefs[key] = value;
-		public static int GetInt(string key, int defaultValue = 0) => s_Prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) => s_Prefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => s_Prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-		public static bool HasKey(string key) => s_Prefs.ContainsKey(key);
-		public static void DeleteKey(string key) => s_Prefs.Remove(key);
-		public static void DeleteAll() => s_Prefs.Clear();
 	}
 }

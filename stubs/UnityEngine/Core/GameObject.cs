@@ -36,8 +36,6 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public bool activeSelf => m_Active;
 		public bool activeInHierarchy => m_Active && !m_Asset && (m_Transform.m_Parent is null || m_Transform.m_Parent.m_GameObject.activeInHierarchy);
-		public Scene scene => new Scene { m_Index = m_Transform.root.m_GameObject.m_Scene };
-		public bool CompareTag(string tag) => this.tag == tag;
 
 		public void SetActive(bool value)
 		{
@@ -59,9 +57,6 @@ namespace UnityEngine
 		{
 			if (typeof(Transform).IsAssignableFrom(componentType))
 				return componentType == typeof(RectTransform) && !(m_Transform is RectTransform) ? m_Transform.ToRect() : null;
-			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var q in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (q != null && GetComponent(q) is null) AddComponent(q);
 			var c = Attach(componentType);
 			if (c is MonoBehaviour b && activeInHierarchy) StandInPlayer.Wake(b);
 			return c;
@@ -70,12 +65,7 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
 		public Component GetComponent(Type type) => m_Components.Find(type.IsInstanceOfType);
-		public Component GetComponent(string type) => m_Components.Find(c => c.GetType().Name == type);
 		public T GetComponent<T>() { foreach (var c in m_Components) if (c is T t) return t; return default; }
-		public Component[] GetComponents(Type type) => m_Components.FindAll(type.IsInstanceOfType).ToArray();
-		public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in m_Components) if (c is T t) l.Add(t); return l.ToArray(); }
-		public T GetComponentInChildren<T>() { var a = GetComponentsInChildren<T>(false); return a.Length > 0 ? a[0] : default; }
-		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
@@ -91,16 +81,7 @@ namespace UnityEngine
 			foreach (var ch in g.m_Transform.m_Children) Collect(ch.m_GameObject, all, l);
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			for (var t = m_Transform; t is object; t = t.m_Parent)
-				foreach (var c in t.m_GameObject.m_Components) if (c is T r) return r;
-			return default;
-		}
-
-		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{

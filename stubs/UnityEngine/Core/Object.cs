@@ -1,5 +1,5 @@
 // Stands in for UnityEngine.Object: identity, name, "destroyed equals null", Destroy and Instantiate
-// (a hierarchy copy with serialized fields, as the engine does), plus HideFlags and SendMessageOptions.
+// (a hierarchy copy with serialized fields, as the engine does), plus SendMessageOptions.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,9 +8,6 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Object
@@ -20,15 +17,12 @@ namespace UnityEngine
 		internal string m_Name;
 		internal bool m_Destroyed;
 
-		public HideFlags hideFlags { get; set; }
-
 		public string name
 		{
 			get { var g = (this as Component)?.m_GameObject; return g is null ? m_Name : g.m_Name; }
 			set { var g = (this as Component)?.m_GameObject; if (g is null) m_Name = value; else g.m_Name = value; }
 		}
 
-		public int GetInstanceID() => m_InstanceID;
 		internal void NewId() => m_InstanceID = s_NextId++;
 
 		protected internal virtual Object CloneForInstantiate()
@@ -54,18 +48,11 @@ namespace UnityEngine
 		public override string ToString() => m_Destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
 		// ---- Instantiate ----
-		public static Object Instantiate(Object original) => Clone(original, null, false, null, default);
-		public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null, default);
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace, null, default);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, false, position, rotation);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, false, position, rotation);
-		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, default);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, default);
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null, default);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, false, position, rotation);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, false, position, rotation);
+		public static Object Instantiate(Object original) => Clone(original, null, default);
+		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, default);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, position, rotation);
 
-		static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion rotation)
+		static Object Clone(Object original, Vector3? position, Quaternion rotation)
 		{
 			if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
 			var src = original as GameObject ?? (original as Component)?.m_GameObject;
@@ -83,11 +70,6 @@ namespace UnityEngine
 			root.m_Name = src.m_Name + "(Clone)";
 			var t = root.m_Transform;
 			t.m_Parent = null;
-			if (parent is object)
-			{
-				t.SetParent(parent, false);
-				if (worldStays) { t.position = src.m_Transform.position; t.rotation = src.m_Transform.rotation; }
-			}
 			if (position.HasValue) { t.position = position.Value; t.rotation = rotation; }
 			StandInPlayer.Activate(root, true);
 			return (Object)map[original];
@@ -179,12 +161,6 @@ namespace UnityEngine
 		public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
 		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => StandInPlayer.DestroyNow(obj);
 
-		public static void DontDestroyOnLoad(Object target)
-		{
-			var g = target as GameObject ?? (target as Component)?.m_GameObject;
-			if (g is object) g.m_Transform.root.m_GameObject.m_Scene = -1;
-		}
-
 		// ---- Find ----
 		public static Object[] FindObjectsOfType(Type type)
 		{
@@ -199,7 +175,5 @@ namespace UnityEngine
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
-		public static Object FindObjectOfType(Type type) { var a = FindObjectsOfType(type); return a.Length > 0 ? a[0] : null; }
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 	}
 }

@@ -1,6 +1,5 @@
-// Stands in for Unity's Resources, AssetBundle (+ requests), WWW and UnityEngine.Networking's
-// UnityWebRequest: assets are what the host registered by name (Unity's binary formats are not read),
-// and web requests read local files only (there is no network).
+// Stands in for Unity's Resources, AssetBundle (+ requests) and WWW: assets are what the host registered
+// by name (Unity's binary formats are not read), and web requests read local files only (there is no network).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,7 +12,6 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 
 		public static Object Load(string path) => Load(path, typeof(Object));
-		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
 		// A texture nobody registered loads as a blank placeholder, kept under its path.
 		public static Object Load(string path, Type systemTypeInstance)
@@ -45,15 +43,11 @@ namespace UnityEngine
 		}
 
 		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) => new AssetBundleCreateRequest { assetBundle = LoadFromMemory(binary) };
-		public static AssetBundle LoadFromFile(string path) => LoadFromMemory(File.Exists(path) ? File.ReadAllBytes(path) : null);
 
 		public string[] GetAllAssetNames() => Array.ConvertAll(m_Assets, a => a.name.ToLowerInvariant());
-		public Object[] LoadAllAssets() => (Object[])m_Assets.Clone();
 		public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
-		public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
 		public Object LoadAsset(string name, Type type) => Array.Find(m_Assets, a => string.Equals(a.name, name, StringComparison.OrdinalIgnoreCase) && type.IsInstanceOfType(a));
 		public AssetBundleRequest LoadAssetAsync(string name) => new AssetBundleRequest { asset = LoadAsset(name) };
-		public AssetBundleRequest LoadAssetAsync(string name, Type type) => new AssetBundleRequest { asset = LoadAsset(name, type) };
 
 		public void Unload(bool unloadAllLoadedObjects)
 		{
@@ -80,14 +74,12 @@ namespace UnityEngine
 		// file:// URLs and plain paths are read at once; any other URL fails as with no network.
 		public WWW(string url)
 		{
-			this.url = url;
 			if (url.Contains("://") && !url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) { error = "Cannot resolve destination host"; return; }
 			var path = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? Uri.UnescapeDataString(url.Substring(7)) : url;
 			try { m_Bytes = File.ReadAllBytes(path); }
 			catch (Exception) { error = "Couldn't open file " + path; }
 		}
 
-		public string url { get; }
 		public string error { get; }
 		public byte[] bytes => m_Bytes;
 		public string text => new StreamReader(new MemoryStream(m_Bytes), Encoding.UTF8, true).ReadToEnd();
@@ -109,34 +101,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Networking
 {
-	public class DownloadHandler
-	{
-		internal byte[] m_Data = new byte[0];
-		public byte[] data => m_Data;
-		public string text => new System.IO.StreamReader(new System.IO.MemoryStream(m_Data), System.Text.Encoding.UTF8, true).ReadToEnd();
-	}
-
-	public class UnityWebRequestAsyncOperation : AsyncOperation
-	{
-		public UnityWebRequest webRequest { get; internal set; }
-	}
-
-	public class UnityWebRequest
-	{
-		public string url { get; set; }
-		public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
-		public string error { get; private set; }
-		public bool isDone { get; private set; }
-		public bool isNetworkError => error != null;
-		public static UnityWebRequest Get(string uri) => new UnityWebRequest { url = uri };
-
-		public UnityWebRequestAsyncOperation SendWebRequest()
-		{
-			var w = new WWW(url);
-			error = w.error;
-			downloadHandler.m_Data = w.bytes;
-			isDone = true;
-			return new UnityWebRequestAsyncOperation { webRequest = this };
-		}
-	}
+	// The scripts name this namespace in a using directive; nothing in it is called.
+	public class UnityWebRequest { }
 }

@@ -10,10 +10,7 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		internal int m_Index;
-		public int buildIndex => m_Index;
 		public bool isLoaded => SceneManager.s_Loaded.Contains(m_Index);
-		public bool IsValid() => isLoaded || StandInPlayer.s_Scenes.ContainsKey(m_Index);
-		public int rootCount => GetRootGameObjects().Length;
 
 		public GameObject[] GetRootGameObjects()
 		{
@@ -28,10 +25,7 @@ namespace UnityEngine.SceneManagement
 		internal static int s_Active;
 		internal static int? s_Loading;
 
-		public static int sceneCount => s_Loaded.Count;
-		public static Scene GetActiveScene() => new Scene { m_Index = s_Active };
 		public static Scene GetSceneByBuildIndex(int buildIndex) => new Scene { m_Index = buildIndex };
-		public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
 
 		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
 		{

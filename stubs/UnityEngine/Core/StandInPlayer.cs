@@ -44,7 +44,6 @@ namespace UnityEngine
 			SceneManager.s_Loaded.Add(0);
 			SceneManager.s_Active = 0;
 			SceneManager.s_Loading = null;
-			PlayerPrefs.s_Prefs.Clear();
 			Random.InitState(0);
 			Time.Reset();
 			Graphics.ResetState();
@@ -207,9 +206,9 @@ namespace UnityEngine
 		}
 
 		// ---- coroutines ----
-		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			var c = new Coroutine { m_Owner = owner, m_Routine = routine, m_Method = method };
+			var c = new Coroutine { m_Owner = owner, m_Routine = routine };
 			s_Routines.Add(c);
 			Step(c);
 			return c;
@@ -236,7 +235,7 @@ namespace UnityEngine
 				c.m_Kind = 0;
 				c.m_Child = null;
 				var n = y as Coroutine;
-				if (y is IEnumerator e) n = c.m_Child = StartRoutine(c.m_Owner, e, null);
+				if (y is IEnumerator e) n = c.m_Child = StartRoutine(c.m_Owner, e);
 				if (n != null)
 				{
 					if (n.m_Done) continue;

@@ -29,14 +29,13 @@ namespace UnityEngine
 		public Quaternion rotation { get => m_Parent is null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; set => m_LocalRotation = m_Parent is null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => m_Parent is null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
-		public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
+		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 		public Matrix4x4 localToWorldMatrix => m_Parent is null ? Matrix4x4.TRS(LP, m_LocalRotation, m_LocalScale) : m_Parent.localToWorldMatrix * Matrix4x4.TRS(LP, m_LocalRotation, m_LocalScale);
 		public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
 
 		public Transform parent { get => m_Parent; set => SetParent(value, true); }
-		public Transform root => m_Parent is null ? this : m_Parent.root;
 		public int childCount => m_Children.Count;
 		public int GetChildCount() => m_Children.Count;
 		public Transform GetChild(int index) => m_Children[index];
@@ -76,8 +75,6 @@ namespace UnityEngine
 			return m_Parent is null ? v : m_Parent.TransformPoint(v);
 		}
 
-		public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
-
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			var v = m_Parent is null ? p : m_Parent.InverseTransformPoint(p);
@@ -87,12 +84,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-		public Vector3 TransformVector(Vector3 v)
-		{
-			var r = m_LocalRotation * Vector3.Scale(m_LocalScale, v);
-			return m_Parent is null ? r : m_Parent.TransformVector(r);
-		}
-
 		public Vector3 InverseTransformVector(Vector3 v)
 		{
 			var r = m_Parent is null ? v : m_Parent.InverseTransformVector(v);
@@ -101,9 +92,7 @@ namespace UnityEngine
 
 		public void Translate(Vector3 translation) => Translate(translation, Space.Self);
 		public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
 		public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
-		public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
 
 		public void Rotate(Vector3 eulers, Space relativeTo)
 		{
@@ -111,8 +100,6 @@ namespace UnityEngine
 			else rotation = Quaternion.Euler(eulers) * rotation;
 		}
 
-		public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
-		public void Rotate(Vector3 axis, float angle, Space relativeTo) => rotation = Quaternion.AngleAxis(angle, relativeTo == Space.Self ? TransformDirection(axis) : axis) * rotation;
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
@@ -121,8 +108,6 @@ namespace UnityEngine
 			rotation = q * rotation;
 		}
 
-		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-		public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
 		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -169,12 +154,8 @@ namespace UnityEngine
 			set { var a = AnchorReference(); m_AnchoredPosition = new Vector2(value.x - a.x, value.y - a.y); m_LocalPosition.z = value.z; }
 		}
 
-		public Vector2 anchorMin { get => m_AnchorMin; set => m_AnchorMin = value; }
-		public Vector2 anchorMax { get => m_AnchorMax; set => m_AnchorMax = value; }
-		public Vector2 pivot { get => m_Pivot; set => m_Pivot = value; }
 		public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
 		public Vector2 anchoredPosition { get => m_AnchoredPosition; set => m_AnchoredPosition = value; }
-		public Vector3 anchoredPosition3D { get => new Vector3(m_AnchoredPosition.x, m_AnchoredPosition.y, m_LocalPosition.z); set { m_AnchoredPosition = new Vector2(value.x, value.y); m_LocalPosition.z = value.z; } }
 
 		public Rect rect
 		{

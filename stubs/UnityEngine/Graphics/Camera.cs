@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Camera: real projection math (perspective, orthographic or a set projection matrix,
-// view from the transform's position and rotation); Render only clears the target, no geometry is drawn.
-using System.Linq;
+// view from the transform's position and rotation); no geometry is drawn.
 
 namespace UnityEngine
 {
@@ -11,21 +10,13 @@ namespace UnityEngine
 		public float farClipPlane { get; set; } = 1000f;
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
-		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
 		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public Color backgroundColor { get; set; } = new Color(0.192156866f, 0.3019608f, 0.4745098f, 0.0196078438f);
 		public RenderTexture targetTexture { get; set; }
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-		public bool allowHDR { get; set; }
-		public bool allowMSAA { get; set; } = true;
-		bool customAspect, customProjection;
-		float m_Aspect;
+		bool customProjection;
 		Matrix4x4 m_Projection;
-
-		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera");
-		public static Camera[] allCameras => Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
-		public static int allCamerasCount => allCameras.Length;
 
 		public Rect pixelRect
 		{
@@ -37,10 +28,7 @@ namespace UnityEngine
 				return new Rect(x0, y0, Mathf.Clamp01(r.xMax) * tw - x0, Mathf.Clamp01(r.yMax) * th - y0);
 			}
 		}
-		public int pixelWidth => (int)pixelRect.width;
-		public int pixelHeight => (int)pixelRect.height;
-		public float aspect { get => customAspect ? m_Aspect : (pixelRect.height > 0f ? pixelRect.width / pixelRect.height : 1f); set { m_Aspect = value; customAspect = true; } }
-		public void ResetAspect() => customAspect = false;
+		public float aspect => pixelRect.height > 0f ? pixelRect.width / pixelRect.height : 1f;
 
 		public Matrix4x4 projectionMatrix
 		{
@@ -91,10 +79,5 @@ namespace UnityEngine
 			return new Ray(o, c2w.MultiplyPoint3x4(b) - o);
 		}
 		public Ray ScreenPointToRay(Vector3 p) => ViewportPointToRay(ScreenToViewportPoint(p));
-
-		public void Render()
-		{
-			if (targetTexture != null && (clearFlags == CameraClearFlags.SolidColor || clearFlags == CameraClearFlags.Skybox)) targetTexture.Fill(backgroundColor);
-		}
 	}
 }

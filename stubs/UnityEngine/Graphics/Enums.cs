@@ -11,7 +11,6 @@ namespace UnityEngine
 	public enum LightShadows { None = 0, Hard = 1, Soft = 2 }
 	public enum LightRenderMode { Auto = 0, ForcePixel = 1, ForceVertex = 2 }
 	public enum ProceduralPropertyType { Boolean = 0, Float = 1, Vector2 = 2, Vector3 = 3, Vector4 = 4, Color3 = 5, Color4 = 6, Enum = 7, Texture = 8, String = 9 }
-	public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
 }
 
 namespace UnityEngine.Rendering

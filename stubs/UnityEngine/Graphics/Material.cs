@@ -10,7 +10,6 @@ namespace UnityEngine
 	public class Shader : Object
 	{
 		static readonly Dictionary<string, Shader> s_Found = new Dictionary<string, Shader>();
-		static readonly List<string> s_Ids = new List<string>();
 
 		public static Shader Find(string name)
 		{
@@ -18,10 +17,6 @@ namespace UnityEngine
 			if (!s_Found.TryGetValue(name, out Shader s) || s == null) s_Found[name] = s = new Shader { name = name };
 			return s;
 		}
-		// Ids start at 1; an id no name was given (as 0) names no property, as in Unity, and does not throw.
-		public static int PropertyToID(string name) { int i = s_Ids.IndexOf(name); if (i < 0) { s_Ids.Add(name); i = s_Ids.Count - 1; } return i + 1; }
-		internal static string IdName(int id) => id > 0 && id <= s_Ids.Count ? s_Ids[id - 1] : "#" + id;
-		public bool isSupported => true;
 	}
 
 	public class Material : Object
@@ -30,34 +25,22 @@ namespace UnityEngine
 		internal object instanceOwner;
 
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { CopyPropertiesFromMaterial(source); shader = source.shader; name = source.name; }
 
 		public Shader shader { get; set; }
-		public int renderQueue { get; set; } = 2000;
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 
 		public bool HasProperty(string name) => props.ContainsKey(name);
-		public bool HasProperty(int id) => HasProperty(Shader.IdName(id));
 		public void SetFloat(string name, float value) => props[name] = value;
-		public void SetFloat(int id, float value) => SetFloat(Shader.IdName(id), value);
 		public float GetFloat(string name) => props.TryGetValue(name, out object v) && v is float f ? f : 0f;
-		public float GetFloat(int id) => GetFloat(Shader.IdName(id));
-		public void SetInt(string name, int value) => SetFloat(name, value);
-		public int GetInt(string name) => (int)GetFloat(name);
 		public void SetVector(string name, Vector4 value) => props[name] = value;
-		public void SetVector(int id, Vector4 value) => SetVector(Shader.IdName(id), value);
 		public Vector4 GetVector(string name) => props.TryGetValue(name, out object v) && v is Vector4 c ? c : Vector4.zero;
-		public Vector4 GetVector(int id) => GetVector(Shader.IdName(id));
 		public void SetColor(string name, Color value) => SetVector(name, value);
-		public void SetColor(int id, Color value) => SetVector(id, value);
 		public Color GetColor(string name) => GetVector(name);
-		public Color GetColor(int id) => GetVector(id);
 		public void SetTexture(string name, Texture value) => props[name] = new TexRef(value);
-		public void SetTexture(int id, Texture value) => SetTexture(Shader.IdName(id), value);
+		// No property name is given an id here, so an id (as 0 in Unity) names no property; it does not throw.
+		public void SetTexture(int id, Texture value) => SetTexture("#" + id, value);
 		public Texture GetTexture(string name) => props.TryGetValue(name, out object v) && v is TexRef t ? t.tex : null;
-		public Texture GetTexture(int id) => GetTexture(Shader.IdName(id));
-		public void CopyPropertiesFromMaterial(Material mat) { props = new Dictionary<string, object>(mat.props); }
 
 		protected internal override Object CloneForInstantiate()
 		{
@@ -86,17 +69,11 @@ namespace UnityEngine
 		public static bool isSupported => true;
 		public bool isProcessing => false;
 		public bool isCachedDataAvailable => false;
-		public bool isReadable { get; set; }
 
 		public float GetProceduralFloat(string name) => inputs.TryGetValue(name, out object v) && v is float f ? f : 0f;
 		public void SetProceduralFloat(string name, float value) => inputs[name] = value;
-		public bool GetProceduralBoolean(string name) => GetProceduralFloat(name) != 0f;
-		public void SetProceduralBoolean(string name, bool value) => inputs[name] = value ? 1f : 0f;
 		public Vector4 GetProceduralVector(string name) => inputs.TryGetValue(name, out object v) && v is Vector4 c ? c : Vector4.zero;
 		public void SetProceduralVector(string name, Vector4 value) => inputs[name] = value;
-		public Color GetProceduralColor(string name) => GetProceduralVector(name);
-		public void SetProceduralColor(string name, Color value) => inputs[name] = (Vector4)value;
-		public Texture2D GetProceduralTexture(string name) => inputs.TryGetValue(name, out object v) && v is TexRef t ? t.tex as Texture2D : null;
 		public void SetProceduralTexture(string name, Texture2D value) => inputs[name] = new TexRef(value);
 		public ProceduralPropertyDescription[] GetProceduralPropertyDescriptions() => inputs.Select(p => new ProceduralPropertyDescription
 		{
@@ -105,7 +82,6 @@ namespace UnityEngine
 		}).ToArray();
 		public Texture[] GetGeneratedTextures() => props.Values.OfType<TexRef>().Select(t => t.tex).Where(t => t != null).ToArray();
 		public void RebuildTextures() { }
-		public void RebuildTexturesImmediately() { }
 		public void ClearCache() { }
 
 		// The preset is the float and vector inputs as "name=v[,v,v,v]" separated by ';'.

@@ -35,7 +35,6 @@ namespace UnityEngine
 		public Color[] colors { get => C(col); set => col = C(value); }
 		public BoneWeight[] boneWeights { get => C(bw); set => bw = C(value); }
 		public Matrix4x4[] bindposes { get => C(bp); set => bp = C(value); }
-		public int vertexCount => v.Length;
 		public Bounds bounds { get; set; }
 		public int subMeshCount { get => subs.Length; set { var s = new int[Math.Max(1, value)][]; for (int i = 0; i < s.Length; i++) s[i] = i < subs.Length ? subs[i] : new int[0]; subs = s; } }
 		public int[] triangles { get => subs.SelectMany(t => t).ToArray(); set { subs = new int[1][]; subs[0] = new int[0]; SetTriangles(value, 0); } }
@@ -68,22 +67,11 @@ namespace UnityEngine
 		}
 
 		public int blendShapeCount => shapes.Count;
-		public string GetBlendShapeName(int index) => shapes[index].name;
-		public int GetBlendShapeIndex(string name) => shapes.FindIndex(s => s.name == name);
-		public int GetBlendShapeFrameCount(int index) => shapes[index].weights.Count;
-		public float GetBlendShapeFrameWeight(int index, int frame) => shapes[index].weights[frame];
-		public void ClearBlendShapes() { shapes = new List<Shape>(); }
 		public void AddBlendShapeFrame(string name, float weight, Vector3[] deltaVertices, Vector3[] deltaNormals, Vector3[] deltaTangents)
 		{
 			Shape s = shapes.Find(x => x.name == name);
 			if (s == null) shapes.Add(s = new Shape { name = name });
 			s.weights.Add(weight); s.dv.Add(C(deltaVertices)); s.dn.Add(deltaNormals == null ? new Vector3[v.Length] : C(deltaNormals));
-		}
-		public void GetBlendShapeFrameVertices(int index, int frame, Vector3[] deltaVertices, Vector3[] deltaNormals, Vector3[] deltaTangents)
-		{
-			Shape s = shapes[index];
-			if (deltaVertices != null) Array.Copy(s.dv[frame], deltaVertices, s.dv[frame].Length);
-			if (deltaNormals != null) Array.Copy(s.dn[frame], deltaNormals, s.dn[frame].Length);
 		}
 
 		// Adds blend shape `index` at `weight` to pos/nor, interpolating between its frames as Unity does.

@@ -7,25 +7,21 @@ namespace UnityEngine
 {
 	public struct RaycastHit
 	{
-		internal Vector3 m_Point, m_Normal, m_Bary;
+		internal Vector3 m_Point, m_Normal;
 		internal float m_Distance;
-		internal int m_Triangle;
 		internal Vector2 m_UV;
 		internal Collider m_Collider;
 
 		public Vector3 point { get => m_Point; set => m_Point = value; }
 		public Vector3 normal { get => m_Normal; set => m_Normal = value; }
 		public float distance { get => m_Distance; set => m_Distance = value; }
-		public Vector3 barycentricCoordinate { get => m_Bary; set => m_Bary = value; }
-		public int triangleIndex => m_Triangle;
 		public Vector2 textureCoord => m_UV;
-		public Collider collider => m_Collider;
 		public Transform transform => m_Collider != null ? m_Collider.transform : null;
 	}
 
 	public class Physics
 	{
-		public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = -5, AllLayers = -1;
+		public const int DefaultRaycastLayers = -5;
 		public static bool queriesHitBackfaces { get; set; }
 		public static bool queriesHitTriggers { get; set; } = true;
 
@@ -37,9 +33,6 @@ namespace UnityEngine
 			hitInfo = all.OrderBy(h => h.distance).First();
 			return true;
 		}
-		public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(ray, out _, maxDistance, layerMask);
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-			Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
 			var hits = new List<RaycastHit>();
@@ -84,7 +77,6 @@ namespace UnityEngine
 		Mesh m_Mesh;
 		bool meshTaken;
 
-		public bool convex { get; set; }
 		public Mesh sharedMesh
 		{
 			get { if (!meshTaken) { meshTaken = true; m_Mesh = GetComponent<MeshFilter>()?.sharedMesh; } return m_Mesh; }
@@ -112,9 +104,8 @@ namespace UnityEngine
 				if (bu < 0f || bv < 0f || bu + bv > 1f || dist < 0f || (found && dist >= hit.m_Distance)) continue;
 				found = true;
 				float w1 = flip ? bv : bu, w2 = flip ? bu : bv;
-				hit.m_Distance = dist; hit.m_Point = ray.GetPoint(dist); hit.m_Normal = n.normalized; hit.m_Triangle = i / 3;
-				hit.m_Bary = new Vector3(1f - bu - bv, w1, w2);
-				hit.m_UV = uv.Length == v.Length ? uv[t[i]] * hit.m_Bary.x + uv[t[i + 1]] * w1 + uv[t[i + 2]] * w2 : Vector2.zero;
+				hit.m_Distance = dist; hit.m_Point = ray.GetPoint(dist); hit.m_Normal = n.normalized;
+				hit.m_UV = uv.Length == v.Length ? uv[t[i]] * (1f - bu - bv) + uv[t[i + 1]] * w1 + uv[t[i + 2]] * w2 : Vector2.zero;
 			}
 			return found;
 		}

@@ -13,8 +13,6 @@ namespace UnityEngine
 
 		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
 		public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
-		public bool receiveShadows { get; set; } = true;
-		public bool isVisible => m_Enabled && gameObject.activeInHierarchy;
 
 		public Material[] sharedMaterials { get => (Material[])mats.Clone(); set => mats = value == null ? new Material[0] : (Material[])value.Clone(); }
 		public Material sharedMaterial
@@ -69,10 +67,7 @@ namespace UnityEngine
 
 		public Mesh sharedMesh { get => m_Mesh; set => m_Mesh = value; }
 		public Transform[] bones { get => (Transform[])m_Bones.Clone(); set => m_Bones = value == null ? new Transform[0] : (Transform[])value.Clone(); }
-		public Transform rootBone { get; set; }
-		public bool updateWhenOffscreen { get; set; }
 
-		public float GetBlendShapeWeight(int index) => index >= 0 && index < weights.Length ? weights[index] : 0f;
 		public void SetBlendShapeWeight(int index, float value)
 		{
 			if (m_Mesh == null || index < 0 || index >= m_Mesh.blendShapeCount) return;
@@ -118,24 +113,17 @@ namespace UnityEngine
 		public float endWidth { get; set; } = 1f;
 		public Color startColor { get; set; } = Color.white;
 		public Color endColor { get; set; } = Color.white;
-		public bool useWorldSpace { get; set; } = true;
 		public int positionCount { get => points.Length; set => System.Array.Resize(ref points, value); }
-		public int numPositions { get => positionCount; set => positionCount = value; }
 
 		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
 		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
 		public void SetVertexCount(int count) => positionCount = count;
 		public void SetPosition(int index, Vector3 position) => points[index] = position;
 		public Vector3 GetPosition(int index) => points[index];
-		public void SetPositions(Vector3[] positions) { for (int i = 0; i < positions.Length && i < points.Length; i++) points[i] = positions[i]; }
-		public int GetPositions(Vector3[] positions) { int k = 0; for (; k < positions.Length && k < points.Length; k++) positions[k] = points[k]; return k; }
 	}
 
 	public class TextMesh : Component
 	{
 		public string text { get; set; } = "Hello World";
-		public Color color { get; set; } = Color.white;
-		public int fontSize { get; set; }
-		public float characterSize { get; set; } = 1f;
 	}
 }

@@ -10,11 +10,10 @@ namespace UnityEngine
 		internal int w, h;
 		internal Color[] px = new Color[0];
 
-		public virtual int width { get => w; set => Alloc(value, h); }
-		public virtual int height { get => h; set => Alloc(w, value); }
+		public int width => w;
+		public int height => h;
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 		public TextureWrapMode wrapMode { get; set; }
-		public int anisoLevel { get; set; } = 1;
 
 		internal virtual bool HDR => false;
 		internal virtual bool NoAlpha => false;
@@ -25,15 +24,6 @@ namespace UnityEngine
 			if (wrapMode == TextureWrapMode.Clamp) { x = Mathf.Clamp(x, 0, w - 1); y = Mathf.Clamp(y, 0, h - 1); }
 			else { x = (x % w + w) % w; y = (y % h + h) % h; }
 			return px[y * w + x];
-		}
-		internal Color Sample(float u, float v)
-		{
-			float fx = u * w - 0.5f, fy = v * h - 0.5f;
-			int x0 = Mathf.FloorToInt(fx), y0 = Mathf.FloorToInt(fy);
-			Color P(int x, int y) => px[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)];
-			if (filterMode == FilterMode.Point) return P(Mathf.FloorToInt(u * w), Mathf.FloorToInt(v * h));
-			float tx = fx - x0, ty = fy - y0;
-			return Color.LerpUnclamped(Color.LerpUnclamped(P(x0, y0), P(x0 + 1, y0), tx), Color.LerpUnclamped(P(x0, y0 + 1), P(x0 + 1, y0 + 1), tx), ty);
 		}
 		internal void Fill(Color c) { c = Q(c); for (int i = 0; i < px.Length; i++) px[i] = c; }
 		protected internal override Object CloneForInstantiate()
@@ -47,42 +37,27 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		TextureFormat fmt;
-		bool mip;
 
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true, false) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height, format, mipmap, false) { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear) { fmt = format; mip = mipmap; Alloc(width, height); }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear) { fmt = format; Alloc(width, height); }
 
-		public TextureFormat format => fmt;
-		public int mipmapCount => mip ? 1 + (int)Math.Floor(Math.Log(Math.Max(1, Math.Max(w, h)), 2)) : 1;
 		internal override bool HDR => fmt >= TextureFormat.RHalf && fmt <= TextureFormat.RGBAFloat;
 		internal override bool NoAlpha => fmt == TextureFormat.RGB24 || fmt == TextureFormat.RGB565 || fmt == TextureFormat.DXT1 || fmt == TextureFormat.ETC_RGB4;
 
 		public static Texture2D blackTexture { get { var t = new Texture2D(4, 4, TextureFormat.RGBA32, false) { name = "UnityBlack" }; t.Fill(new Color(0f, 0f, 0f, 0f)); return t; } }
-		public static Texture2D whiteTexture { get { var t = new Texture2D(4, 4, TextureFormat.RGBA32, false) { name = "UnityWhite" }; t.Fill(Color.white); return t; } }
 
 		public Color GetPixel(int x, int y) => Get(x, y);
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) px[y * w + x] = Q(c); }
-		public Color GetPixelBilinear(float u, float v) => Sample(u, v);
 		public Color[] GetPixels() => (Color[])px.Clone();
-		public Color[] GetPixels(int miplevel) => GetPixels();
-		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-		{
-			var r = new Color[blockWidth * blockHeight];
-			for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) r[j * blockWidth + i] = px[(y + j) * w + x + i];
-			return r;
-		}
 		public void SetPixels(Color[] colors) => SetPixels(0, 0, w, h, colors);
-		public void SetPixels(Color[] colors, int miplevel) => SetPixels(colors);
 		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
 		{
 			if (colors == null || colors.Length < blockWidth * blockHeight) throw new ArgumentException("Texture2D.SetPixels: array size does not match the block size");
 			for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) SetPixel(x + i, y + j, colors[j * blockWidth + i]);
 		}
 		public Color32[] GetPixels32() { var r = new Color32[px.Length]; for (int i = 0; i < r.Length; i++) r[i] = Color32.Round(px[i]); return r; }
-		public Color32[] GetPixels32(int miplevel) => GetPixels32();
 		public void SetPixels32(Color32[] colors) => SetPixels32(0, 0, w, h, colors);
-		public void SetPixels32(Color32[] colors, int miplevel) => SetPixels32(colors);
 		public void SetPixels32(int x, int y, int blockWidth, int blockHeight, Color32[] colors)
 		{
 			var c = new Color[colors.Length];
@@ -92,10 +67,6 @@ namespace UnityEngine
 		// The CPU pixels are the only copy: there is no GPU copy to upload to.
 		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-		public bool Resize(int width, int height) { Alloc(width, height); return true; }
-		public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) { fmt = format; mip = hasMipMap; return Resize(width, height); }
-		public void Compress(bool highQuality) { fmt = NoAlpha ? TextureFormat.DXT1 : TextureFormat.DXT5; }
 
 		public void ReadPixels(Rect source, int destX, int destY) => ReadPixels(source, destX, destY, true);
 		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
@@ -158,29 +129,18 @@ namespace UnityEngine
 
 	public class Cubemap : Texture
 	{
-		public Cubemap(int size, TextureFormat format, bool mipmap) { w = size; h = size; }
 	}
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
-		public float pixelsPerUnit { get; private set; }
 		public bool packed => false;
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f);
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) =>
-			new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit };
 	}
 
 	public class TextAsset : Object
 	{
 		readonly byte[] data;
-		public TextAsset() : this("") { }
 		public TextAsset(string text) { data = System.Text.Encoding.UTF8.GetBytes(text ?? ""); }
 		public string text => System.Text.Encoding.UTF8.GetString(data);
-		public byte[] bytes => (byte[])data.Clone();
 		public override string ToString() => text;
 	}
 }

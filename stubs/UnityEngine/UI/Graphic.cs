@@ -1,33 +1,29 @@
-// Stand-in for the UnityEngine.UI graphics: Graphic, MaskableGraphic, Image, RawImage, Text (they hold their values; nothing is drawn).
+// Stand-in for the UnityEngine.UI graphics: Graphic, Image, RawImage, Text (they hold their values; nothing is drawn).
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
 	public abstract class Graphic : UIBehaviour
 	{
-		[SerializeField] private Color m_Color = Color.white;
+		private Color m_Color = Color.white;
 		public virtual Color color { get { return m_Color; } set { m_Color = value; } }
 	}
 
-	public abstract class MaskableGraphic : Graphic
+	public class Image : Graphic
 	{
-	}
-
-	public class Image : MaskableGraphic
-	{
-		[SerializeField] private Sprite m_Sprite;
+		private Sprite m_Sprite;
 		public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
 	}
 
-	public class RawImage : MaskableGraphic
+	public class RawImage : Graphic
 	{
-		[SerializeField] private Texture m_Texture;
+		private Texture m_Texture;
 		public Texture texture { get { return m_Texture; } set { m_Texture = value; } }
 	}
 
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
-		[SerializeField] protected string m_Text = string.Empty;
+		protected string m_Text = string.Empty;
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? string.Empty; } }
 	}
 }

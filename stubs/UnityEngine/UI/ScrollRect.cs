@@ -5,7 +5,7 @@ namespace UnityEngine.UI
 {
 	public class ScrollRect : UIBehaviour
 	{
-		[SerializeField] private float m_Elasticity = 0.1f;
+		private float m_Elasticity = 0.1f;
 		public float elasticity { get { return m_Elasticity; } set { m_Elasticity = value; } }
 	}
 }

@@ -9,29 +9,29 @@ namespace UnityEngine.UI
 {
 	public class Selectable : UIBehaviour
 	{
-		[SerializeField] private bool m_Interactable = true;
+		private bool m_Interactable = true;
 		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 	}
 
 	public class Button : Selectable
 	{
 		[Serializable] public class ButtonClickedEvent : UnityEvent { }
-		[SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+		private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+		public ButtonClickedEvent onClick { get { return m_OnClick; } }
 	}
 
 	public class Toggle : Selectable
 	{
 		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
 		public ToggleEvent onValueChanged = new ToggleEvent();
-		[SerializeField] private ToggleGroup m_Group;
-		[SerializeField] private bool m_IsOn;
+		private ToggleGroup m_Group;
+		private bool m_IsOn;
 
 		public ToggleGroup group { get { return m_Group; } set { m_Group = value; SetToggleGroup(value, true); } }
 		public bool isOn { get { return m_IsOn; } set { Set(value, true); } }
 
-		protected override void OnEnable() { base.OnEnable(); SetToggleGroup(m_Group, false); }
-		protected override void OnDisable() { SetToggleGroup(null, false); base.OnDisable(); }
+		protected void OnEnable() { SetToggleGroup(m_Group, false); }
+		protected void OnDisable() { SetToggleGroup(null, false); }
 
 		private void SetToggleGroup(ToggleGroup newGroup, bool setMemberValue)
 		{
@@ -46,7 +46,7 @@ namespace UnityEngine.UI
 		{
 			if (m_IsOn == value) return;
 			m_IsOn = value;
-			if (m_Group != null && IsActive() && (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff)))
+			if (m_Group != null && IsActive() && (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.m_AllowSwitchOff)))
 			{
 				m_IsOn = true;
 				m_Group.NotifyToggleOn(this);
@@ -57,12 +57,11 @@ namespace UnityEngine.UI
 
 	public class ToggleGroup : UIBehaviour
 	{
-		[SerializeField] private bool m_AllowSwitchOff;
+		internal bool m_AllowSwitchOff;
 		// Kept outside the instance fields: as in Unity the list is not serialized, so a copy starts empty and its toggles register on enable.
 		private static readonly ConditionalWeakTable<ToggleGroup, List<Toggle>> s_Toggles = new ConditionalWeakTable<ToggleGroup, List<Toggle>>();
 		private List<Toggle> m_Toggles { get { return s_Toggles.GetOrCreateValue(this); } }
 
-		public bool allowSwitchOff { get { return m_AllowSwitchOff; } set { m_AllowSwitchOff = value; } }
 
 		public void NotifyToggleOn(Toggle toggle)
 		{
@@ -87,28 +86,14 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
-		[Serializable] public class SliderEvent : UnityEvent<float> { }
-		[SerializeField] private float m_MinValue;
-		[SerializeField] private float m_MaxValue = 1f;
-		[SerializeField] private bool m_WholeNumbers;
-		[SerializeField] protected float m_Value;
-		[SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
+		private float m_MinValue;
+		private float m_MaxValue = 1f;
+		protected float m_Value;
 
-		public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 		public float minValue { get { return m_MinValue; } set { if (m_MinValue != value) { m_MinValue = value; Set(m_Value); } } }
 		public float maxValue { get { return m_MaxValue; } set { if (m_MaxValue != value) { m_MaxValue = value; Set(m_Value); } } }
-		public bool wholeNumbers { get { return m_WholeNumbers; } set { if (m_WholeNumbers != value) { m_WholeNumbers = value; Set(m_Value); } } }
-		public virtual float value { get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value); } }
+		public virtual float value { get { return m_Value; } set { Set(value); } }
 
-		protected virtual void Set(float input) { Set(input, true); }
-
-		protected virtual void Set(float input, bool sendCallback)
-		{
-			float v = Mathf.Clamp(input, minValue, maxValue);
-			if (m_WholeNumbers) v = Mathf.Round(v);
-			if (m_Value == v) return;
-			m_Value = v;
-			if (sendCallback) m_OnValueChanged.Invoke(v);
-		}
+		protected virtual void Set(float input) { m_Value = Mathf.Clamp(input, minValue, maxValue); }
 	}
 }
