@@ -32,7 +32,7 @@ public static class Program
 
 	// A scene object: its serialized fields come out of the scene file set, as the player gives them
 	// (arrays empty, strings empty), before the caller fills in what the paths read.
-	static T Add<T>(GameObject g) where T : Component
+	public static T Add<T>(GameObject g) where T : Component
 	{
 		T c = g.GetComponent<T>() ?? g.AddComponent<T>();
 		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -28,15 +27,8 @@ public class SaveLoadTests
 		return line.Substring(call.Length + 5).Split(", ")[0];
 	}
 
-	// Adds a component as a scene object has it: inspector arrays and strings left unset are empty.
-	static T Add<T>(GameObject g) where T : Component
-	{
-		T c = g.AddComponent<T>();
-		foreach (FieldInfo f in typeof(T).GetFields())
-			if (f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType == typeof(string)))
-				f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : "");
-		return c;
-	}
+	// Adds a component as a scene object has it, as Player does.
+	static T Add<T>(GameObject g) where T : Component => Program.Add<T>(g);
 
 	static RectTransform Ui(string name)
 	{
