@@ -2,12 +2,14 @@
 // and fields that the start and the opening messages read) and for the native app, which sends each line
 // of standard input `Object Method [argument]` as UnitySendMessage.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public static class Program
+public static partial class Program
 {
 	public static void Main(string[] args)
 	{
@@ -16,11 +18,74 @@ public static class Program
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
-			string[] p = line.Trim().Split(' ', 3);
-			if (p.Length < 2) continue;
-			StandInPlayer.SendMessage(p[0], p[1], p.Length > 2 ? p[2] : null);
+			Send(line);
 			Settle();
 		}
+	}
+
+	// One input line: `Input mouse x y [down|up]` or `Input touch [x1 y1 [x2 y2]]` (the device's screen),
+	// else `Object Method [argument]`, the argument typed as the method takes it (int, float, bool), as a
+	// button, slider or toggle of the scene passes its value. The store's answers come from the store alone.
+	public static void Send(string line)
+	{
+		string[] p = line.Trim().Split(' ', 3);
+		if (p.Length < 2) return;
+		if (p[0] == "Input") { Pointer(p[1], p.Length > 2 ? p[2] : ""); return; }
+		if (p[1] == "AnswerPay" || p[1] == "BuyDone" || p[1] == "SetPayed") { Debug.LogError(p[1] + " is the store's answer"); return; }
+		GameObject o = GameObject.Find(p[0]);
+		if (o == null) { Debug.LogError("SendMessage: object " + p[0] + " not found!"); return; }
+		o.SendMessage(p[1], p.Length > 2 ? Typed(o, p[1], p[2]) : null, SendMessageOptions.RequireReceiver);
+	}
+
+	static object Typed(GameObject o, string method, string arg)
+	{
+		foreach (MonoBehaviour b in o.GetComponents<MonoBehaviour>())
+			foreach (MethodInfo m in b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (m.Name != method || m.GetParameters().Length != 1) continue;
+				Type t = m.GetParameters()[0].ParameterType;
+				if (t == typeof(string)) return arg;
+				if (t == typeof(int)) return int.Parse(arg, CultureInfo.InvariantCulture);
+				if (t == typeof(float)) return float.Parse(arg, CultureInfo.InvariantCulture);
+				if (t == typeof(bool)) return bool.Parse(arg);
+			}
+		return arg;
+	}
+
+	static bool pressed, dragging;
+
+	// The screen: sets the stand-in's Input for the next frames and sends the view's pointer events as the
+	// scene's event trigger on the view does (the first move after a press begins a drag; a release ends
+	// it, or is a click when there was no drag). `Input touch` with no points lifts every finger.
+	static void Pointer(string kind, string args)
+	{
+		string[] a = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		bool mouse = kind == "mouse";
+		int n = a.Length - (mouse && a.Length > 2 ? 1 : 0);
+		Vector2[] points = new Vector2[n / 2];
+		for (int i = 0; i < points.Length; i++) points[i] = new Vector2(float.Parse(a[2 * i], CultureInfo.InvariantCulture), float.Parse(a[2 * i + 1], CultureInfo.InvariantCulture));
+		bool down = mouse ? (a.Length > 2 ? a[2] == "down" : pressed) : points.Length > 0;
+		if (!mouse) StandInPlayer.SetTouches(points);
+		StandInPlayer.SetMouse(points.Length > 0 ? (Vector3)points[0] : Input.mousePosition, 0, down);
+		StandInPlayer.Frame();
+		CameraControllScript view = Scene.GetComponent<CameraControllScript>();
+		BaseEventData e = new BaseEventData();
+		try
+		{
+			if (down && !pressed) pressed = true;
+			else if (down)
+			{
+				if (!dragging) { dragging = true; view.DragBegin(e); }
+				view.Drag(e);
+			}
+			else if (pressed)
+			{
+				pressed = false;
+				if (dragging) { dragging = false; view.DragEnd(e); }
+				else view.PointClick(e);
+			}
+		}
+		catch (Exception ex) { Debug.LogException(ex, view); }
 	}
 
 	// Runs frames until no coroutine is left and the waiting overlay is down (or a long time has passed).
@@ -62,6 +127,7 @@ public static class Program
 	// Scene 0 (SceneManagerScript) now, and the head scene for build index 1.
 	public static void BuildScenes()
 	{
+		pressed = dragging = false;
 		GameObject sm = Obj("SceneManager", null);
 		sm.SetActive(false);
 		SceneManagerScript s = Add<SceneManagerScript>(sm);
@@ -85,13 +151,26 @@ public static class Program
 
 	// The head scene: the root "Script" (ScriptJs, the target of the native app's messages), GlobalControl
 	// with its managers, CacuFace with CaculateFaceScript.
+	// The head scene's GlobalControl, its root and canvas, as the parts of the scene built in the other
+	// files of Program find them.
+	static GameObject Scene;
+	static Transform Root, Canvas;
+
+	// The parts of the head scene that the step flow, the face, the catalogue, the editing tools and the
+	// render read, each built in its own file.
+	static partial void BuildFlow(ScriptJs js, CaculateFaceScript cf);
+	static partial void BuildFace(ScriptJs js, CaculateFaceScript cf);
+	static partial void BuildCatalogue(ScriptJs js, CaculateFaceScript cf);
+	static partial void BuildTools(ScriptJs js, CaculateFaceScript cf);
+	static partial void BuildRender(ScriptJs js, CaculateFaceScript cf);
+
 	static void BuildHead()
 	{
 		GameObject root = Obj("Script", null);
 		root.SetActive(false);
-		Transform r = root.transform;
+		Transform r = Root = root.transform;
 		ScriptJs js = Add<ScriptJs>(root);
-		GameObject g = Obj("GlobalControl", r);
+		GameObject g = Scene = Obj("GlobalControl", r);
 		js.GlobalControl = g.transform;
 		CaculateFaceScript cf = Add<CaculateFaceScript>(Obj("CacuFace", r));
 		js.CacuFace = cf.transform;
@@ -100,7 +179,7 @@ public static class Program
 		js.ArlightParent = Obj("ArLight", r).transform;
 		js.Camera3D = Add<Camera>(Obj("Camera3D", r));
 		js.StampControl = Obj("StampControl", Obj("StampPanel", r).transform).transform;
-		Transform ui = Ui("Canvas", r);
+		Transform ui = Canvas = Ui("Canvas", r);
 		js.CoverPanel = Ui("Cover", ui);
 		js.CoverText = Ui<Text>("CoverText", js.CoverPanel);
 		js.DraftViewPanel = Ui("DraftView", ui);
@@ -303,6 +382,11 @@ public static class Program
 		complex.ToolBar = Ui("AccToolBar", ui);
 		PanelPush(complex.ToolBarShow = Ui("AccToolBarShow", ui), ui);
 		js.ToggleDetectFaceLocal.onValueChanged.AddListener(on => Detect(js, on));
+		BuildFlow(js, cf);
+		BuildFace(js, cf);
+		BuildCatalogue(js, cf);
+		BuildTools(js, cf);
+		BuildRender(js, cf);
 		root.SetActive(true);
 	}
 

@@ -9,19 +9,22 @@ using Xunit;
 public class StartTests
 {
 	// A saved face model and one suit (a hair style, the bundle "hair/hair" that Player registers).
-	const string Model = "{\"position\":{\"nose_tip\":{\"x\":\"0\",\"y\":\"0.01\",\"z\":\"0.07\"},\"contour_chin\":{\"x\":\"0\",\"y\":\"-0.1\",\"z\":\"0.02\"}}}";
-	const string Suit = "{\"id\":\"7\",\"Accessories\":[{\"name\":\"Hair\",\"slot\":1,\"url\":\"hair/hair\",\"color\":[{\"r\":200,\"g\":100,\"b\":50}]}]}";
-	const string Pose = "{\"face\":[{\"attribute\":{\"pose\":{\"pitch_angle\":{\"value\":0},\"yaw_angle\":{\"value\":10},\"roll_angle\":{\"value\":0}}}}]}";
+	internal const string Model = "{\"position\":{\"nose_tip\":{\"x\":\"0\",\"y\":\"0.01\",\"z\":\"0.07\"},\"contour_chin\":{\"x\":\"0\",\"y\":\"-0.1\",\"z\":\"0.02\"}}}";
+	internal const string Suit = "{\"id\":\"7\",\"Accessories\":[{\"name\":\"Hair\",\"slot\":1,\"url\":\"hair/hair\",\"color\":[{\"r\":200,\"g\":100,\"b\":50}]}]}";
+	internal const string Pose = "{\"face\":[{\"attribute\":{\"pose\":{\"pitch_angle\":{\"value\":0},\"yaw_angle\":{\"value\":10},\"roll_angle\":{\"value\":0}}}}]}";
 
-	static void Send(string obj, string method, string arg)
+	// A line of the user or the native app, as Player reads it, then the frames until the scripts settle.
+	internal static void Send(string line)
 	{
-		StandInPlayer.SendMessage(obj, method, arg);
+		Program.Send(line);
 		Program.Settle();
 	}
 
-	static string Pdp(string name) => Path.Combine(Application.persistentDataPath, name);
+	internal static void Send(string obj, string method, string arg) => Send(obj + " " + method + (arg == null ? "" : " " + arg));
 
-	static void Png(string name, int w, int h, Color c)
+	internal static string Pdp(string name) => Path.Combine(Application.persistentDataPath, name);
+
+	internal static void Png(string name, int w, int h, Color c)
 	{
 		Texture2D t = new Texture2D(w, h);
 		t.SetPixels(Enumerable.Repeat(c, w * h).ToArray());
@@ -30,7 +33,7 @@ public class StartTests
 	}
 
 	// The photo's landmarks (percent of the photo), moved right by shift.
-	static string Marks(float shift)
+	internal static string Marks(float shift)
 	{
 		JsonData marks = new JsonData();
 		string[] lm = Program.LandmarkNames();
@@ -44,7 +47,7 @@ public class StartTests
 	}
 
 	// A photo with the detector's landmark and pose files beside it.
-	static void Photo(string name, int w, int h, float shift)
+	internal static void Photo(string name, int w, int h, float shift)
 	{
 		Png(name, w, h, new Color(0.8f, 0.6f, 0.5f));
 		File.WriteAllText(Pdp("landmark_" + name + ".json"), Marks(shift));
@@ -52,7 +55,7 @@ public class StartTests
 	}
 
 	// The files under persistentDataPath, then the start: scene 0 and `loadhead`.
-	static Transform Open()
+	internal static Transform Open()
 	{
 		StandInPlayer.Reset();
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
@@ -68,7 +71,7 @@ public class StartTests
 		return GameObject.Find("/Script").GetComponent<ScriptJs>().GlobalControl;
 	}
 
-	static string Data(params object[] items)
+	internal static string Data(params object[] items)
 	{
 		JsonData data = new JsonData();
 		foreach (object o in items) data.Add(o is JsonData j ? j : new JsonData(o));

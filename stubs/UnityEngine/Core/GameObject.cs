@@ -66,6 +66,7 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) => m_Components.Find(type.IsInstanceOfType);
 		public T GetComponent<T>() { foreach (var c in m_Components) if (c is T t) return t; return default; }
+		public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in m_Components) if (c is T t) l.Add(t); return l.ToArray(); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
