@@ -382,6 +382,18 @@ public static partial class Program
 		complex.ToolBar = Ui("AccToolBar", ui);
 		PanelPush(complex.ToolBarShow = Ui("AccToolBarShow", ui), ui);
 		js.ToggleDetectFaceLocal.onValueChanged.AddListener(on => Detect(js, on));
+		// The objects that several parts join: the flow's and the view's links to the face, the lines, the
+		// stamps (StampPanel holds the StampControl object with its script) and the liquify plane.
+		flow.cacuface = cf.transform;
+		flow.startScript = flow.GetComponent<AskUIScript>().startScript = r;
+		flow.JsonParent = lp.JsonParent;
+		flow.StampControl = js.StampControl.parent;
+		flow.StampControlS = cam.StampControl = js.StampControl;
+		Add<StampControllScript>(js.StampControl.gameObject).PointerFlash = Ui("StampPointerFlash", ui);
+		js.StampControl.GetComponent<StampControllScript>().PointerFlash.gameObject.SetActive(false);
+		cam.LiquifyControl = Obj("LiquifyControl", r).transform;
+		Add<LiquifyPlaneScript>(cam.LiquifyControl.gameObject).ShiftBrush = Ui<Image>("LiquifyBrush", ui).GetComponent<RectTransform>();
+		cam.BrushControl = brush.transform;
 		BuildFlow(js, cf);
 		BuildFace(js, cf);
 		BuildCatalogue(js, cf);
