@@ -92,8 +92,17 @@ namespace UnityEngine.UI
 
 		public float minValue { get { return m_MinValue; } set { if (m_MinValue != value) { m_MinValue = value; Set(m_Value); } } }
 		public float maxValue { get { return m_MaxValue; } set { if (m_MaxValue != value) { m_MaxValue = value; Set(m_Value); } } }
+		[Serializable] public class SliderEvent : UnityEvent<float> { }
+		public SliderEvent onValueChanged = new SliderEvent();
 		public virtual float value { get { return m_Value; } set { Set(value); } }
 
-		protected virtual void Set(float input) { m_Value = Mathf.Clamp(input, minValue, maxValue); }
+		// As Unity's Set(input, sendCallback: true): a new value fires onValueChanged.
+		protected virtual void Set(float input)
+		{
+			float v = Mathf.Clamp(input, minValue, maxValue);
+			if (m_Value == v) return;
+			m_Value = v;
+			onValueChanged.Invoke(v);
+		}
 	}
 }
