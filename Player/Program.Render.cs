@@ -50,6 +50,9 @@ public static partial class Program
 		// What the render and the light step read of the other parts, where no part built it yet.
 		HairModifyScript hm = g.GetComponent<HairModifyScript>();
 		if (hm.hairModifyPanel == null) hm.hairModifyPanel = Ui<UISwitchScript>("HairModifyPanel", ui).GetComponent<RectTransform>();
+		FlowSetScript flow = g.GetComponent<FlowSetScript>();
+		if (flow.RefStyleList == null) flow.RefStyleList = js.RefStyleList;
+		if (flow.DelStyleList == null) flow.DelStyleList = js.DeleteStyleDoneToggle;
 		if (wait.WaitingTipText.Length == 0) wait.WaitingTipText = Uis("WaitingTip", 2, wait.WaitingPanel);
 
 		// The render: theCam sees the head from the solved camera, theCam2D the image planes under

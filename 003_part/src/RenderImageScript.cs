@@ -439,10 +439,10 @@ public partial class RenderImageScript : MonoBehaviour {
 
 		byte[] ImageByte = RfinalImage.EncodeToJPG();
 		yield return StartCoroutine(common.WaitFrame());
-		// The file is written only after the camera and render texture are released. Only the
-		// encoded bytes are kept.
+		// The file is written only after the camera and render texture are released. The image
+		// is kept in TMPImage for the filter step.
 		System.IO.File.WriteAllBytes(ImagePath, ImageByte);
-		Destroy(RfinalImage);
+		TMPImage = RfinalImage;
 		yield return new WaitForSeconds(0.2f);
 		yield return StartCoroutine(common.WaitFrame());
 		// Unused assets are unloaded and a collection is forced here to lower peak memory after
@@ -466,8 +466,7 @@ public partial class RenderImageScript : MonoBehaviour {
 	public virtual 	IEnumerator SaveImageGotoFilter () {
 		yield return StartCoroutine(SaveImage_y());
 		yield return new WaitForEndOfFrame();
-		// This passes TMPImage, which holds the last ScaleCapAndBack_y result, not the JPEG just
-		// written.
+		// TMPImage holds the image SaveImage_y just wrote.
 		GetComponent<ImageSaveScript>().SaveImageList(TMPImage);
 	}
 
