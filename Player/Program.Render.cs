@@ -53,6 +53,13 @@ public static partial class Program
 		FlowSetScript flow = g.GetComponent<FlowSetScript>();
 		if (flow.RefStyleList == null) flow.RefStyleList = js.RefStyleList;
 		if (flow.DelStyleList == null) flow.DelStyleList = js.DeleteStyleDoneToggle;
+		// The photo view's camera: orthographic, in front of the photo plane (which faces +z).
+		if (!cam.cams[0].orthographic)
+		{
+			cam.cams[0].orthographic = true;
+			cam.cams[0].transform.position = new Vector3(0, 0, 10);
+			cam.cams[0].transform.rotation = Quaternion.Euler(0, 180, 0);
+		}
 		if (wait.WaitingTipText.Length == 0) wait.WaitingTipText = Uis("WaitingTip", 2, wait.WaitingPanel);
 
 		// The render: theCam sees the head from the solved camera, theCam2D the image planes under

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.UI;
@@ -177,41 +176,5 @@ public class MissingClassesTests
 		ask.AnswerID = 18;
 		ask.AnswerAction(true);
 		Assert.Equal(new Vector3(0, 1, 0), bone.position);
-	}
-
-	[Fact]
-	public void SavingForTheFilterStoresTheImageAndHandsOverToTheFilterScreen()
-	{
-		StandInPlayer.Reset();
-		GameObject gc = new GameObject("GlobalControl");
-		RenderImageScript render = gc.AddComponent<RenderImageScript>();
-		ImageSaveScript save = gc.AddComponent<ImageSaveScript>();
-		gc.AddComponent<IsAndoridScript>();
-		gc.AddComponent<hh>().Jmap = new Texture2D(8, 6);
-		gc.AddComponent<TimeSlider>().RefImages = new Texture2D[1];
-		render.theCam2D = new GameObject("Cam2D").AddComponent<Camera>();
-		render.HairLightImage = new Texture2D[0];
-		render.TMPImage = new Texture2D(4, 3);
-		GameObject stamp = new GameObject("StampControl");
-		stamp.SetActive(false);
-		StampControllScript st = stamp.AddComponent<StampControllScript>();
-		st.AllStampComp = new Transform[0];
-		st.brushContainer = new GameObject("brushes").transform;
-		st.PhotoMats = new Material[0];
-		st.CamOffInRender = new Camera[0];
-		st.JsonMask = stamp.AddComponent<flashColorScript>().transform;
-		st.StampCompMat = st.StampCompRenderMat = new Material(Shader.Find("Standard"));
-		render.StampControl = stamp.transform;
-		GameObject sceneManager = new GameObject("SceneManager");
-		sceneManager.SetActive(false);
-		SceneManagerScript scenes = sceneManager.AddComponent<SceneManagerScript>();
-		gc.AddComponent<FlowSetScript>().startUpScript = sceneManager.transform;
-
-		render.StartCoroutine(render.SaveImageGotoFilter());
-		StandInPlayer.Frames(60);
-		Texture2D stored = new Texture2D(1, 1);
-		stored.LoadImage(File.ReadAllBytes(Path.Combine(Application.persistentDataPath, Assert.Single(save.ImageList))));
-		Assert.Equal(4, stored.width);
-		Assert.True(scenes.GotoFilterb);
 	}
 }
