@@ -60,7 +60,7 @@ public static partial class Program
 			cam.cams[0].transform.position = new Vector3(0, 0, 10);
 			cam.cams[0].transform.rotation = Quaternion.Euler(0, 180, 0);
 		}
-		if (wait.WaitingTipText.Length == 0) wait.WaitingTipText = Uis("WaitingTip", 2, wait.WaitingPanel);
+		if (wait.WaitingTipText.Length == 0) wait.WaitingTipText = Uis("WaitingTip", 1, wait.WaitingPanel);
 
 		// The render: theCam sees the head from the solved camera, theCam2D the image planes under
 		// HairImageBase (the crop of the render over the photo).
@@ -124,8 +124,7 @@ public static partial class Program
 		rs.bolderObj = new[] { rs.ImgPlanes[6] };
 		rs.bolderObjChannel = new[] { "_BolderMask" };
 		rs.UIpanel = Ui("RenderPanel", ui);
-		rs.renderTimePanel = Ui("RenderTime", rs.UIpanel);
-		rs.renderTimeText = Ui<Text>("RenderTimeText", rs.renderTimePanel);
+		rs.renderTimeText = Ui<Text>("RenderTimeText", rs.UIpanel);
 		rs.HairLineButton = Ui("HairLineButton", rs.UIpanel);
 		rs.HasLightPanel = Ui("HasLightPanel", rs.UIpanel);
 		rs.NoLightPanel = Ui("NoLightPanel", rs.UIpanel);
@@ -149,17 +148,13 @@ public static partial class Program
 		light.ColorShadowPanel = Ui<UISwitchScript>("ColorShadowPanel", lights).GetComponent<RectTransform>();
 		light.HairLineSelectMark = Ui<Image>("HairLineSelectMark", lights).GetComponent<RectTransform>();
 		light.ShadowSelectMark = Ui<Image>("ShadowSelectMark", lights).GetComponent<RectTransform>();
-		light.HairLineSelectButton = Ui("HairLineSelectButton", lights);
-		light.ShadowSelectButton = Ui("ShadowSelectButton", lights);
 		light.SelectMarkImage = new[] { new Sprite(), new Sprite(), new Sprite() };
-		light.LightPanel = lights;
 		light.LightButtons[0].GetComponent<SelectLightScript>().GlobalControll = g.transform;
 
 		// The photo editor after render: the stamp (its planes under HairImageBase, its materials and
 		// toggles), and the liquify plane over the photo that the view's camera shows.
 		StampControllScript st = Add<StampControllScript>(js.StampControl.gameObject);
 		st.GlobalControl = g.transform;
-		st.Camera2D = st.CameraView = cam.cams[0];
 		st.theCamRender = rs.theCam2D;
 		st.HairImageBase = rs.HairImageBase;
 		st.FaceCropBase = rs.FaceCropBase;
@@ -189,10 +184,6 @@ public static partial class Program
 		st.canvasTexture = new RenderTexture(64, 64, 0);
 		st.canvasMaskRT = new RenderTexture(64, 64, 0);
 		st.StampMaskMat = Mat("StampMask");
-		st.StampPaintMat = Mat("StampPaint");
-		st.CanvasMat = Mat("Canvas");
-		st.TranMat = Mat("Tran");
-		st.MaskMat = Mat("Mask");
 		st.StampCompMat = Mat("StampComp");
 		st.StampCompRenderMat = Mat("StampCompRender");
 		st.EraserCompMat = Mat("EraserComp");
@@ -201,7 +192,6 @@ public static partial class Program
 		st.JsonEdgeMatB = Mat("JsonEdgeB");
 		st.JsonLineMat = Mat("JsonLine");
 		st.photoAllMat = Mat("PhotoAll");
-		st.AlphaMat = Mat("Alpha");
 		st.PhotoMats = new[] { st.PhotoPlaneCroped.GetComponent<Renderer>().sharedMaterial, rs.TestObj.sharedMaterial };
 		st.StampColor = new Color(1, 0.5f, 0, 1);
 		st.EraserColor = new Color(0, 0.5f, 1, 1);
