@@ -60,6 +60,9 @@ public static partial class Program
 			cam.cams[0].transform.position = new Vector3(0, 0, 10);
 			cam.cams[0].transform.rotation = Quaternion.Euler(0, 180, 0);
 		}
+		// The photo plane's renderer (the way back from render puts the solved plane's material on it).
+		GameObject photo = g.GetComponent<hh>().imagePlane;
+		if (photo.GetComponent<Renderer>() == null) Add<MeshRenderer>(photo).sharedMaterial = Mat("Photo");
 		if (wait.WaitingTipText.Length == 0) wait.WaitingTipText = Uis("WaitingTip", 1, wait.WaitingPanel);
 
 		// The render: theCam sees the head from the solved camera, theCam2D the image planes under
@@ -209,7 +212,7 @@ public static partial class Program
 		liq.Camera2D = cam.cams[0];
 		liq.ShiftBrushRadius = 40;
 		liq.ShiftBrushFlow = 0.5f;
-		liq.PlaneObj = LiquifyPlane(g.GetComponent<hh>().imagePlane.transform);
+		liq.PlaneObj = LiquifyPlane(photo.transform);
 		liq.NeibVerts = new Transform[6];
 		liq.NeibVerts[0] = Obj("Neib0", cam.LiquifyControl).transform;
 		Add<Array2DScript>(liq.NeibVerts[0].gameObject);
