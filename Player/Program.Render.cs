@@ -131,8 +131,6 @@ public static partial class Program
 		rs.HairLineButton = Ui("HairLineButton", rs.UIpanel);
 		rs.HasLightPanel = Ui("HasLightPanel", rs.UIpanel);
 		rs.NoLightPanel = Ui("NoLightPanel", rs.UIpanel);
-		rs.TurnOffInRender = new[] { js.ToggleDraftView };
-		rs.TurnOffInRenderState = new bool[1];
 		rs.WaterMarkObj = Plane("WaterMark", rs.HairImageBase);
 		rs.WaterMarkObj.gameObject.SetActive(false);
 		rs.WaterMarkPos = Obj("WaterMarkPos", rs.HairImageBase).transform;
@@ -195,7 +193,8 @@ public static partial class Program
 		st.JsonEdgeMatB = Mat("JsonEdgeB");
 		st.JsonLineMat = Mat("JsonLine");
 		st.photoAllMat = Mat("PhotoAll");
-		st.PhotoMats = new[] { st.PhotoPlaneCroped.GetComponent<Renderer>().sharedMaterial, rs.TestObj.sharedMaterial };
+		// The cropped photo and the composed photo shown over it.
+		st.PhotoMats = new[] { st.PhotoPlaneCroped.GetComponent<Renderer>().sharedMaterial, Plane("ComposedPhoto", rs.HairImageBase).GetComponent<Renderer>().sharedMaterial };
 		st.StampColor = new Color(1, 0.5f, 0, 1);
 		st.EraserColor = new Color(0, 0.5f, 1, 1);
 		RectTransform stampUi = Ui("StampUi", ui);
