@@ -60,16 +60,17 @@ public class RenderTests
 	{
 		Transform g = ModelStep();
 		Light[] lights = Lights();
-		Color other = lights[1].color;
-		StartTests.Send("LightButton SelectLight");
+		Color other = lights[0].color;
+		StartTests.Send("GlobalControl DuplicateButton");
+		StartTests.Send("LightButton(Clone) SelectLight"); // the first copy: light 1's button
 		StartTests.Send("LightColorR Set 0.5");
 		Assert.Empty(StandInPlayer.Exceptions);
 		// Hue 0.5 of the photo's warm colour: cyan, as the light's button and the hair plane show it.
-		Color c = lights[0].color;
+		Color c = lights[1].color;
 		Assert.True(c.b > c.r && c.g > c.r);
-		Assert.Equal(c, GameObject.Find("LightButton").GetComponent<Image>().color);
-		Assert.Equal(c, g.GetComponent<AdjustLightScript>().hairShowPlane.GetComponent<Renderer>().material.GetColor("_Hair1Color"));
-		Assert.Equal(other, lights[1].color);
+		Assert.Equal(c, GameObject.Find("LightButton(Clone)").GetComponent<Image>().color);
+		Assert.Equal(c, g.GetComponent<AdjustLightScript>().hairShowPlane.GetComponent<Renderer>().material.GetColor("_Hair2Color"));
+		Assert.Equal(other, lights[0].color);
 
 		StartTests.Send("GlobalControl SelectLight 6");
 		StartTests.Send("ShadowFace Set 0.4");
