@@ -272,10 +272,6 @@ public static partial class Program
 		cf.Left_node = new[] { nodes[0], nodes[1] };
 		cf.Mid_node = new[] { nodes[2], nodes[3] };
 		cf.Right_node = new[] { nodes[4], nodes[5] };
-		Mesh mesh = new Mesh();
-		mesh.vertices = v;
-		mesh.triangles = new[] { 6, 0, 1, 6, 1, 4, 6, 4, 5, 6, 5, 2, 6, 2, 0, 3, 1, 4 };
-		Add<MeshFilter>(cf.FaceMesh).sharedMesh = mesh;
 		cam.cams = new[] { Add<Camera>(Obj("Camera2D", r)), Add<Camera>(Obj("CameraAlign", r)), js.Camera3D };
 		cf.Cam2D = cam.cams[0];
 		cf.SolvedCamera = cam.cams[1];
@@ -285,7 +281,7 @@ public static partial class Program
 		cam.CamSlider = Ui<Slider>("CamSlider", ui);
 		cam.CamMoveParent = Obj("CamMove", r).transform;
 		cam.PanelShowIn2D = Ui("PanelShowIn2D", ui);
-		cam.imagePlane = h.imagePlane.transform;
+		cam.imagePlane = cf.SolvedImagePlane.transform;
 		cam.imagePlaneCamera = cf.SolvedCamera.transform;
 		cam.imagePlaneBolder = Obj("imagePlaneBolder", r).transform;
 		cam.DraftPanel = js.DraftViewPanel;
@@ -420,7 +416,16 @@ public static partial class Program
 		if (h.JSONs.Length != common.Photos.Length) { h.JSONs = new string[common.Photos.Length]; h.JSONsInfo = new string[common.Photos.Length]; }
 		h.JSONs[page] = File.ReadAllText(marks);
 		h.JSONsInfo[page] = File.Exists(photo + ".json") ? File.ReadAllText(photo + ".json") : "";
-		if (Array.IndexOf(h.JSONs, null) < 0) h.ReadJson();
+		if (Array.IndexOf(h.JSONs, null) < 0)
+		{
+			// The landmarks are laid out on the photo plane as the photo's aspect shapes it; the page
+			// shown gets its own landmarks back (ReadJson puts page 0's on the markers).
+			h.Jmap = common.Photos[0];
+			h.fixAspect();
+			h.ReadJson();
+			int shown = js.GlobalControl.GetComponent<TimeSlider>().CurrentPage;
+			foreach (Transform m in h.marks) m.localPosition = m.GetComponent<PostionInTime>().PosFrame[shown];
+		}
 		js.FaceDetectComplete(true);
 	}
 
