@@ -94,14 +94,9 @@ public static partial class Program
 		WaitingLogoScript wait = g.GetComponent<WaitingLogoScript>();
 		if (wait.WaitingTipText.Length == 0) wait.WaitingTipText = new[] { Ui("SceneSavedTip", wait.WaitingPanel) };
 
-		// The pages: the buttons switch pages; the thumbnails show the photos.
+		// The page buttons' thumbnails show the photos.
 		ts.PageImages = new RawImage[3];
 		for (int i = 0; i < 3; i++) ts.PageImages[i] = Ui<RawImage>("PageImage" + i, ts.PageButtons[i].transform);
-		ts.PageButtons[0].onClick.AddListener(ts.SwitchPage1);
-		ts.PageButtons[1].onClick.AddListener(ts.SwitchPage2);
-		ts.PageButtons[2].onClick.AddListener(ts.SwitchPage3);
-		ts.PageNextButton.onClick.AddListener(ts.SwitchPageNext);
-		ts.PagePreButton.onClick.AddListener(ts.SwitchPagePre);
 
 		// The landmark markers: a template face on the photo plane (the detector moves them), each a
 		// visible point that keeps its pins per page.
@@ -151,6 +146,8 @@ public static partial class Program
 				hv.points = draw.Target;
 			}
 		}
+
+		lp.GetAllLine();
 
 		// The cameras: the photo view orthographic in front of the photo, the aligned view through the
 		// solved plane, the free view on a rig that turns around the face; the projector aligned to the

@@ -23,7 +23,7 @@ public static partial class Program
 		}
 	}
 
-	// One input line: `Input mouse x y [down|up]` or `Input touch [x1 y1 [x2 y2]]` (the device's screen),
+	// One input line: `Input mouse x y [down [button]|up]` or `Input touch [x1 y1 [x2 y2]]` (the device's screen),
 	// else `Object Method [argument]`, the argument typed as the method takes it (int, float, bool), as a
 	// button, slider or toggle of the scene passes its value. The store's answers come from the store alone.
 	public static void Send(string line)
@@ -53,10 +53,12 @@ public static partial class Program
 	}
 
 	static bool pressed, dragging;
+	static int button;
 
 	// The screen: sets the stand-in's Input for the next frames and sends the view's pointer events as the
 	// scene's event trigger on the view does (the first move after a press begins a drag; a release ends
-	// it, or is a click when there was no drag). `Input touch` with no points lifts every finger.
+	// it, or is a click when there was no drag). A mouse press holds button 0 (left) or the one given (1
+	// right, 2 middle) until its release. `Input touch` with no points lifts every finger.
 	static void Pointer(string kind, string args)
 	{
 		string[] a = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -66,7 +68,8 @@ public static partial class Program
 		for (int i = 0; i < points.Length; i++) points[i] = new Vector2(float.Parse(a[2 * i], CultureInfo.InvariantCulture), float.Parse(a[2 * i + 1], CultureInfo.InvariantCulture));
 		bool down = mouse ? (a.Length > 2 ? a[2] == "down" : pressed) : points.Length > 0;
 		if (!mouse) StandInPlayer.SetTouches(points);
-		StandInPlayer.SetMouse(points.Length > 0 ? (Vector3)points[0] : Input.mousePosition, 0, down);
+		if (mouse && a.Length > 2 && a[2] == "down") button = a.Length > 3 ? int.Parse(a[3]) : 0;
+		StandInPlayer.SetMouse(points.Length > 0 ? (Vector3)points[0] : Input.mousePosition, mouse ? button : 0, down);
 		StandInPlayer.Frame();
 		CameraControllScript view = Scene.GetComponent<CameraControllScript>();
 		BaseEventData e = new BaseEventData();

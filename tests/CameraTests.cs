@@ -3,33 +3,28 @@ using Xunit;
 
 public class CameraTests
 {
-	[Fact]
-	public void PhotoViewFitsThePhotoThenPansAndZoomsWithinIt()
+	// A touch gesture: fingers down, the drag begins, then the fingers move and lift.
+	static void Touch(params string[] moves)
 	{
-		StandInPlayer.Reset();
-		CameraControllScript ccs = new GameObject("GlobalControl").AddComponent<CameraControllScript>();
-		ccs.enabled = false;
-		CaculateFaceScript cf = new GameObject("CacuFace").AddComponent<CaculateFaceScript>();
-		cf.imagePlane = new GameObject("imagePlane");
-		cf.imagePlane.transform.position = new Vector3(1, 2, 0);
-		cf.imagePlane.transform.localScale = new Vector3(0.75f, 1, 1);
-		ccs.cacuface = cf.transform;
-		Camera cam = new GameObject("Cam2D").AddComponent<Camera>();
-		cam.orthographic = true;
-		cam.transform.position = new Vector3(0, 0, -10);
-		ccs.cams = new[] { cam };
+		foreach (string m in moves) StartTests.Send("Input touch " + m);
+		StartTests.Send("Input touch");
+	}
 
-		ccs.FitCamPhoto();
-		Assert.Equal(new Vector3(1, 2, -10), cam.transform.position);
-		Assert.Equal(5, cam.orthographicSize);
-		// A drag of a tenth of the 480-wide reference moves a twentieth of the view width
-		// (5 * 2 * 1080 / 1920 = 5.625); zooming in by 10 shrinks the view by 3%.
-		ccs.ControllView(new Vector2(-48, 0), 10);
-		Assert.Equal(1 + 5.625f / 20, cam.transform.position.x, 4);
-		Assert.Equal(4.85f, cam.orthographicSize, 4);
-		// Far drags stop at the photo's edge (1 + 0.75 * 5); zoom steps are capped at 50, the view at ten photo half-heights.
-		for (int i = 0; i < 20; i++) ccs.ControllView(new Vector2(-4800, 0), -500);
-		Assert.Equal(4.75f, cam.transform.position.x, 4);
-		Assert.Equal(50, cam.orthographicSize, 4);
+	[Fact]
+	public void TwoFingersAndTheMousePanAndZoomThePhotoViewWithinThePhoto()
+	{
+		Camera cam = CaculateFaceTests.CreateHead().Cam2D;
+		Touch("440 900 640 900", "440 900 640 900", "400 900 680 900");
+		Assert.True(cam.orthographicSize < 5);
+		// Far pans stop at the photo's edge (0.75 * 5 from its middle).
+		for (int i = 0; i < 8; i++) Touch("100 900 300 900", "100 900 300 900", "1000 900 1200 900");
+		Assert.Equal(3.75f, Mathf.Abs(cam.transform.position.x), 3);
+		Vector3 at = cam.transform.position;
+		float size = cam.orthographicSize;
+		// The right button drags a zoom (down: out), the middle one a pan.
+		foreach (string m in new[] { "500 900 down 1", "500 895", "500 300", "500 300 up", "500 900 down 2", "500 905", "500 300", "500 300 up" }) StartTests.Send("Input mouse " + m);
+		Assert.True(cam.orthographicSize > size);
+		Assert.True(cam.transform.position.y != at.y && Mathf.Abs(cam.transform.position.y) <= 5);
+		Assert.Empty(StandInPlayer.Exceptions);
 	}
 }

@@ -129,17 +129,20 @@ public class StartTests
 	}
 
 	[Fact]
-	public void CreateHeadDetectsBothPhotosAndSolvesTheFace()
+	public void CreateHeadDetectsBothPhotosAndSolvesTheCameraOfEach()
 	{
-		Transform g = Open();
-		Photo("face_0_me.png", 60, 80, 0);
-		Photo("face_1_me.png", 60, 80, 3);
-		Send("Script", "CreateHead", "me.png");
+		// The landmarks were seen from (0, 0, 0.6) head-on and from 0.7 away at yaw 20.
+		CaculateFaceScript cf = CaculateFaceTests.CreateHead();
+		Transform g = cf.GlobalControl;
 		Assert.Empty(StandInPlayer.Exceptions);
 		Assert.Equal(2, g.GetComponent<TimeSlider>().RefImages.Length);
 		Assert.Equal(80, g.GetComponent<hh>().Jmap.height);
-		Assert.True(GameObject.Find("CacuFace").GetComponent<CaculateFaceScript>().ShiftMode);
+		Assert.True(cf.ShiftMode);
 		Assert.Equal(3, common.CurrentStep);
+		Assert.True((cf.CamPosFrame[0] - new Vector3(0, 0, 0.6f)).magnitude < 1e-3f);
+		Assert.True((cf.CamPosFrame[1] - new Vector3(-0.7f * Mathf.Sin(20 * Mathf.Deg2Rad), 0, 0.7f * Mathf.Cos(20 * Mathf.Deg2Rad))).magnitude < 1e-3f);
+		Assert.Equal(160, cf.CamRotFrame[1].eulerAngles.y, 2);
+		Assert.Equal(cf.CamPosFrame[0], cf.SolvedCamera.transform.position);
 	}
 
 	[Fact]
