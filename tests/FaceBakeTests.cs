@@ -7,6 +7,7 @@ public class FaceBakeTests
 	public void TheModelStepBakesTheFaceMapFromThePhotos()
 	{
 		CaculateFaceScript cf = CaculateFaceTests.CreateHead();
+		Vector3[] seen = System.Array.ConvertAll(cf.AllNodes(), n => n.position);
 		StartTests.Send("GlobalControl", "CreateModel", null);
 		Assert.Empty(StandInPlayer.Exceptions);
 		BakeFaceTextureScript bake = cf.GlobalControl.GetComponent<BakeFaceTextureScript>();
@@ -18,5 +19,8 @@ public class FaceBakeTests
 		Assert.Equal(bake.FaceMap[1].GetPixel(10, 32), bake.FaceMap[2].GetPixel(53, 32));
 		Assert.Same(bake.FinalFaceMap, bake.FaceMat.mainTexture);
 		Assert.Equal(7, common.CurrentStep);
+		// Fitted on each page with that page's camera, the face nodes stay where both photos saw them.
+		for (int i = 0; i < seen.Length; i++) Assert.True((cf.AllNodes()[i].position - seen[i]).magnitude < 2e-3f);
+		Assert.True((cf.CamPosFrame[1] - new Vector3(-0.2388f, 0, 0.6578f)).magnitude < 2e-3f);
 	}
 }

@@ -251,11 +251,13 @@ public class CaculateFaceScript : MonoBehaviour {
 			GlobalControl.GetComponent<SuitSlotScript>().ReFitAllAccs();
 		} else {
 			yield return StartCoroutine(GlobalControl.GetComponent<BakeFaceTextureScript>().BakeFace_y());
+			LoadFramePos3D(CurrentPage);
 		}
 	}
 
 	public virtual void Align2D() {
 		if (PairNodes == null) GetPairs();
+		LoadFramePos3D(LivePage());
 		AlignPage(LivePage());
 	}
 
