@@ -24,10 +24,9 @@ public static partial class Program
 	static partial void BuildFace(ScriptJs js, CaculateFaceScript cf)
 	{
 		GameObject g = Scene;
-		Transform r = Root, ui = Canvas;
+		Transform r = Root;
 		hh h = g.GetComponent<hh>();
 		TimeSlider ts = g.GetComponent<TimeSlider>();
-		CameraControllScript cam = g.GetComponent<CameraControllScript>();
 		BakeFaceTextureScript bake = g.GetComponent<BakeFaceTextureScript>();
 		LinePointScript lp = g.GetComponent<LinePointScript>();
 
@@ -166,6 +165,5 @@ public static partial class Program
 		align.TargetPlane = cf.SolvedImagePlane.transform;
 		align.CamRender = h.CamRender = Add<Camera>(Obj("CamRender", cf.FaceProjector.transform));
 		h.CamRender.enabled = false;
-		cam.imagePlaneCamera = cf.FaceProjector.transform;
 	}
 }

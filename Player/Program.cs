@@ -269,7 +269,7 @@ public static partial class Program
 		cf.FaceMesh = Obj("FaceMesh", cf.transform);
 		Add<FacePaintingScript>(g).FaceModel = cf.FaceMesh.transform;
 		string[] names = { "contour_left1", "left_eye_center", "contour_chin", "nose_tip", "right_eye_center", "contour_right1" };
-		Vector3[] v = { new Vector3(0.07f, 0.02f, 0), new Vector3(0.03f, 0.03f, 0.03f), new Vector3(0, -0.09f, 0.02f), new Vector3(0, 0, 0.05f), new Vector3(-0.03f, 0.03f, 0.03f), new Vector3(-0.07f, 0.02f, 0), new Vector3(0, -0.03f, 0.03f) };
+		Vector3[] v = { new Vector3(0.07f, 0.02f, 0), new Vector3(0.03f, 0.03f, 0.03f), new Vector3(0, -0.09f, 0.02f), new Vector3(0, 0, 0.05f), new Vector3(-0.03f, 0.03f, 0.03f), new Vector3(-0.07f, 0.02f, 0) };
 		Transform[] nodes = new Transform[6];
 		for (int i = 0; i < 6; i++) (nodes[i] = Obj(names[i], cf.transform).transform).localPosition = v[i];
 		cf.Left_node = new[] { nodes[0], nodes[1] };
@@ -285,7 +285,7 @@ public static partial class Program
 		cam.CamMoveParent = Obj("CamMove", r).transform;
 		cam.PanelShowIn2D = Ui("PanelShowIn2D", ui);
 		cam.imagePlane = cf.SolvedImagePlane.transform;
-		cam.imagePlaneCamera = cf.SolvedCamera.transform;
+		cam.imagePlaneCamera = cf.FaceProjector.transform;
 		cam.imagePlaneBolder = Obj("imagePlaneBolder", r).transform;
 		cam.DraftPanel = js.DraftViewPanel;
 		cam.PanelShowInMaskPaint = Uis("MaskPaintPanel", 1, ui);
