@@ -8,7 +8,8 @@ using UnityEngine.UI;
 public static partial class Program
 {
 	// The landmark lines: name, points (landmark names, a closed line repeats its first point), key
-	// points (every n-th point and the last), line order (0: an ear line, its points the contour's).
+	// points (every n-th point and the last; an ear line has none), line order (0: an ear line, its points
+	// the contour's).
 	static readonly string[][] FaceLines = {
 		new[] { "Contour", "contour_left1 contour_left2 contour_left3 contour_left4 contour_left5 contour_left6 contour_left7 contour_left8 contour_left9 contour_chin contour_right9 contour_right8 contour_right7 contour_right6 contour_right5 contour_right4 contour_right3 contour_right2 contour_right1", "3", "1" },
 		new[] { "LeftEye", "left_eye_left_corner left_eye_upper_left_quarter left_eye_top left_eye_upper_right_quarter left_eye_right_corner left_eye_lower_right_quarter left_eye_bottom left_eye_lower_left_quarter left_eye_left_corner", "2", "1" },
@@ -17,8 +18,8 @@ public static partial class Program
 		new[] { "RightEyebrow", "right_eyebrow_left_corner right_eyebrow_upper_left_quarter right_eyebrow_upper_middle right_eyebrow_upper_right_quarter right_eyebrow_right_corner", "2", "1" },
 		new[] { "Nose", "nose_contour_left1 nose_contour_left2 nose_contour_left3 nose_left nose_contour_lower_middle nose_right nose_contour_right3 nose_contour_right2 nose_contour_right1", "2", "1" },
 		new[] { "Mouth", "mouth_left_corner mouth_upper_lip_left_contour1 mouth_upper_lip_left_contour2 mouth_upper_lip_top mouth_upper_lip_right_contour2 mouth_upper_lip_right_contour1 mouth_right_corner mouth_lower_lip_right_contour2 mouth_lower_lip_bottom mouth_lower_lip_left_contour2 mouth_left_corner", "2", "1" },
-		new[] { "LeftEar", "contour_left1 contour_left2 contour_left3", "2", "0" },
-		new[] { "RightEar", "contour_right1 contour_right2 contour_right3", "2", "0" },
+		new[] { "LeftEar", "contour_left1 contour_left2 contour_left3", "0", "0" },
+		new[] { "RightEar", "contour_right1 contour_right2 contour_right3", "0", "0" },
 	};
 
 	static partial void BuildFace(ScriptJs js, CaculateFaceScript cf)
@@ -130,22 +131,25 @@ public static partial class Program
 			DrawLineScript draw = Add<DrawLineScript>(line);
 			draw.Target = System.Array.ConvertAll(p, s => h.markParent.Find(s));
 			draw.LineOrder = int.Parse(l[3]);
-			int every = int.Parse(l[2]);
-			if (!ear) Add<LiteLineScript>(line).IsPointLite = System.Array.ConvertAll(p, s => false);
-			for (int i = 0; i < p.Length && !ear; i++) line.GetComponent<LiteLineScript>().IsPointLite[i] = i % every == 0 || i == p.Length - 1;
 			if (ear)
 			{
 				Add<LineVisibleScript>(line).cacuface = cf.transform;
 				lp.EarLine = common.AppendTmArray(lp.EarLine, line.transform);
 			}
-			else if (l[0] == "Contour")
+			else
+			{
+				bool[] keys = new bool[p.Length];
+				for (int i = 0; i < p.Length; i++) keys[i] = i % int.Parse(l[2]) == 0 || i == p.Length - 1;
+				Add<LiteLineScript>(line).IsPointLite = keys;
+			}
+			if (l[0] == "Contour")
 			{
 				HairlineVisibleScript hv = Add<HairlineVisibleScript>(line);
 				hv.cacuface = cf.transform;
 				hv.points = draw.Target;
 			}
 		}
-
+		// The scene holds the lines in AllLines already (the start reads them before LinePointScript.Start).
 		lp.GetAllLine();
 
 		// The cameras: the photo view orthographic in front of the photo, the aligned view through the
