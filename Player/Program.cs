@@ -23,7 +23,7 @@ public static partial class Program
 		}
 	}
 
-	// One input line: `Input mouse x y [down|up]` or `Input touch [x1 y1 [x2 y2]]` (the device's screen),
+	// One input line: `Input mouse x y [down [button]|up]` or `Input touch [x1 y1 [x2 y2]]` (the device's screen),
 	// else `Object Method [argument]`, the argument typed as the method takes it (int, float, bool), as a
 	// button, slider or toggle of the scene passes its value. The store's answers come from the store alone.
 	public static void Send(string line)
@@ -53,10 +53,12 @@ public static partial class Program
 	}
 
 	static bool pressed, dragging;
+	static int button;
 
 	// The screen: sets the stand-in's Input for the next frames and sends the view's pointer events as the
 	// scene's event trigger on the view does (the first move after a press begins a drag; a release ends
-	// it, or is a click when there was no drag). `Input touch` with no points lifts every finger.
+	// it, or is a click when there was no drag). A mouse press holds button 0 (left) or the one given (1
+	// right, 2 middle) until its release. `Input touch` with no points lifts every finger.
 	static void Pointer(string kind, string args)
 	{
 		string[] a = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -66,7 +68,8 @@ public static partial class Program
 		for (int i = 0; i < points.Length; i++) points[i] = new Vector2(float.Parse(a[2 * i], CultureInfo.InvariantCulture), float.Parse(a[2 * i + 1], CultureInfo.InvariantCulture));
 		bool down = mouse ? (a.Length > 2 ? a[2] == "down" : pressed) : points.Length > 0;
 		if (!mouse) StandInPlayer.SetTouches(points);
-		StandInPlayer.SetMouse(points.Length > 0 ? (Vector3)points[0] : Input.mousePosition, 0, down);
+		if (mouse && a.Length > 2 && a[2] == "down") button = a.Length > 3 ? int.Parse(a[3]) : 0;
+		StandInPlayer.SetMouse(points.Length > 0 ? (Vector3)points[0] : Input.mousePosition, mouse ? button : 0, down);
 		StandInPlayer.Frame();
 		CameraControllScript view = Scene.GetComponent<CameraControllScript>();
 		BaseEventData e = new BaseEventData();
@@ -266,16 +269,12 @@ public static partial class Program
 		cf.FaceMesh = Obj("FaceMesh", cf.transform);
 		Add<FacePaintingScript>(g).FaceModel = cf.FaceMesh.transform;
 		string[] names = { "contour_left1", "left_eye_center", "contour_chin", "nose_tip", "right_eye_center", "contour_right1" };
-		Vector3[] v = { new Vector3(0.07f, 0.02f, 0), new Vector3(0.03f, 0.03f, 0.03f), new Vector3(0, -0.09f, 0.02f), new Vector3(0, 0, 0.05f), new Vector3(-0.03f, 0.03f, 0.03f), new Vector3(-0.07f, 0.02f, 0), new Vector3(0, -0.03f, 0.03f) };
+		Vector3[] v = { new Vector3(0.07f, 0.02f, 0), new Vector3(0.03f, 0.03f, 0.03f), new Vector3(0, -0.09f, 0.02f), new Vector3(0, 0, 0.05f), new Vector3(-0.03f, 0.03f, 0.03f), new Vector3(-0.07f, 0.02f, 0) };
 		Transform[] nodes = new Transform[6];
 		for (int i = 0; i < 6; i++) (nodes[i] = Obj(names[i], cf.transform).transform).localPosition = v[i];
 		cf.Left_node = new[] { nodes[0], nodes[1] };
 		cf.Mid_node = new[] { nodes[2], nodes[3] };
 		cf.Right_node = new[] { nodes[4], nodes[5] };
-		Mesh mesh = new Mesh();
-		mesh.vertices = v;
-		mesh.triangles = new[] { 6, 0, 1, 6, 1, 4, 6, 4, 5, 6, 5, 2, 6, 2, 0, 3, 1, 4 };
-		Add<MeshFilter>(cf.FaceMesh).sharedMesh = mesh;
 		cam.cams = new[] { Add<Camera>(Obj("Camera2D", r)), Add<Camera>(Obj("CameraAlign", r)), js.Camera3D };
 		cf.Cam2D = cam.cams[0];
 		cf.SolvedCamera = cam.cams[1];
@@ -285,8 +284,8 @@ public static partial class Program
 		cam.CamSlider = Ui<Slider>("CamSlider", ui);
 		cam.CamMoveParent = Obj("CamMove", r).transform;
 		cam.PanelShowIn2D = Ui("PanelShowIn2D", ui);
-		cam.imagePlane = h.imagePlane.transform;
-		cam.imagePlaneCamera = cf.SolvedCamera.transform;
+		cam.imagePlane = cf.SolvedImagePlane.transform;
+		cam.imagePlaneCamera = cf.FaceProjector.transform;
 		cam.imagePlaneBolder = Obj("imagePlaneBolder", r).transform;
 		cam.DraftPanel = js.DraftViewPanel;
 		cam.PanelShowInMaskPaint = Uis("MaskPaintPanel", 1, ui);
@@ -420,7 +419,16 @@ public static partial class Program
 		if (h.JSONs.Length != common.Photos.Length) { h.JSONs = new string[common.Photos.Length]; h.JSONsInfo = new string[common.Photos.Length]; }
 		h.JSONs[page] = File.ReadAllText(marks);
 		h.JSONsInfo[page] = File.Exists(photo + ".json") ? File.ReadAllText(photo + ".json") : "";
-		if (Array.IndexOf(h.JSONs, null) < 0) h.ReadJson();
+		if (Array.IndexOf(h.JSONs, null) < 0)
+		{
+			// The landmarks are laid out on the photo plane as the photo's aspect shapes it; the page
+			// shown gets its own landmarks back (ReadJson puts page 0's on the markers).
+			h.Jmap = common.Photos[0];
+			h.fixAspect();
+			h.ReadJson();
+			int shown = js.GlobalControl.GetComponent<TimeSlider>().CurrentPage;
+			foreach (Transform m in h.marks) m.localPosition = m.GetComponent<PostionInTime>().PosFrame[shown];
+		}
 		js.FaceDetectComplete(true);
 	}
 
