@@ -53,16 +53,6 @@ public static partial class Program
 		FlowSetScript flow = g.GetComponent<FlowSetScript>();
 		if (flow.RefStyleList == null) flow.RefStyleList = js.RefStyleList;
 		if (flow.DelStyleList == null) flow.DelStyleList = js.DeleteStyleDoneToggle;
-		// The photo view's camera: orthographic, in front of the photo plane (which faces +z).
-		if (!cam.cams[0].orthographic)
-		{
-			cam.cams[0].orthographic = true;
-			cam.cams[0].transform.position = new Vector3(0, 0, 10);
-			cam.cams[0].transform.rotation = Quaternion.Euler(0, 180, 0);
-		}
-		// The photo plane's renderer (the way back from render puts the solved plane's material on it).
-		GameObject photo = g.GetComponent<hh>().imagePlane;
-		if (photo.GetComponent<Renderer>() == null) Add<MeshRenderer>(photo).sharedMaterial = Mat("Photo");
 		if (wait.WaitingTipText.Length == 0) wait.WaitingTipText = Uis("WaitingTip", 1, wait.WaitingPanel);
 
 		// The render: theCam sees the head from the solved camera, theCam2D the image planes under
@@ -92,10 +82,8 @@ public static partial class Program
 		rs.ImgPlanes[1] = rs.PlaneHair;
 		for (int i = 2; i < 6; i++) rs.ImgPlanes[i] = Plane("ImgPlane" + i, rs.FaceCropBase);
 		rs.ImgPlanes[6] = Plane("HairLinePlane", rs.FaceCropBase);
-		rs.imagePlane = Add<MeshRenderer>(cf.SolvedImagePlane);
-		if (rs.imagePlane.sharedMaterial == null) rs.imagePlane.sharedMaterial = Mat("SolvedPhoto");
-		rs.FaceObj = Add<MeshRenderer>(cf.FaceMesh);
-		if (rs.FaceObj.sharedMaterial == null) rs.FaceObj.sharedMaterial = bake.FaceViewMat;
+		rs.imagePlane = cf.SolvedImagePlane.GetComponent<MeshRenderer>();
+		rs.FaceObj = cf.FaceMesh.GetComponent<MeshRenderer>();
 		rs.HeadSphere = Plane("HeadSphere", cf.transform);
 		rs.HeadSphere.GetComponent<Renderer>().enabled = false;
 		rs.Proj = cf.FaceProjector;
@@ -211,7 +199,7 @@ public static partial class Program
 		liq.Camera2D = cam.cams[0];
 		liq.ShiftBrushRadius = 40;
 		liq.ShiftBrushFlow = 0.5f;
-		liq.PlaneObj = LiquifyPlane(photo.transform);
+		liq.PlaneObj = LiquifyPlane(g.GetComponent<hh>().imagePlane.transform);
 		liq.NeibVerts = new Transform[6];
 		liq.NeibVerts[0] = Obj("Neib0", cam.LiquifyControl).transform;
 		Add<Array2DScript>(liq.NeibVerts[0].gameObject);
