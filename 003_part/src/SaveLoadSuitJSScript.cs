@@ -2460,9 +2460,7 @@ public class SaveLoadSuitJSScript : MonoBehaviour
         yield return StartCoroutine(common.WaitFrame());
         // A saved suit with no accessories holds a single "-1" entry, which is tested for here and
         // skips the load loop.
-        print("+++++" + AccessoryJson.Count + "[" + AccessoryJson[0] + "]" + (AccessoryJson[0].ToString() == "-1"));
         print(AccessoryJson.Count);
-        print("[" + AccessoryJson[0] + "]");
         if (AccessoryJson.Count == 1 && AccessoryJson[0].ToString() == "-1")
         {
 

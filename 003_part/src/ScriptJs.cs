@@ -523,7 +523,7 @@ public partial class ScriptJs : MonoBehaviour
 	{
 		print("+++DownLoadModelPercent" + DPercent);
 		common.CacuTime = Time.time;
-		common.Waiting = true;
+		GlobalControl.GetComponent<WaitingLogoScript>().StartWaitingNoBG();
 		int num = int.Parse(DPercent);
 		// proceValue becomes half of proceValueM at 100 percent, e.g. proceValueM 34 and DPercent
 		// "50" gives 34/200*50 = 8.5; a non-numeric DPercent makes int.Parse throw before the

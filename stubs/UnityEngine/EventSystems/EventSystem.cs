@@ -9,4 +9,8 @@ namespace UnityEngine.EventSystems
 	public class BaseEventData
 	{
 	}
+
+	public class PointerEventData : BaseEventData
+	{
+	}
 }

@@ -53,6 +53,10 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { AddCall(call); }
+		public void Invoke()
+		{
+			foreach (Delegate d in PrepareInvoke(new Type[0], new object[0])) ((UnityAction)d)();
+		}
 	}
 
 	[Serializable]

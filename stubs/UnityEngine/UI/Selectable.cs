@@ -18,6 +18,12 @@ namespace UnityEngine.UI
 		[Serializable] public class ButtonClickedEvent : UnityEvent { }
 		private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 		public ButtonClickedEvent onClick { get { return m_OnClick; } }
+
+		// The event system's click on the button: only an active, interactable button calls its listeners.
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+			if (IsActive() && interactable) onClick.Invoke();
+		}
 	}
 
 	public class Toggle : Selectable
