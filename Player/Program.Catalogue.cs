@@ -44,7 +44,7 @@ public static partial class Program
 			(acc.NewStyleListNamesBLocalize[i] = Add<Array2DCScript>(Obj("ListNames" + i, panel).gameObject).transform).GetComponent<Array2DCScript>().Strs = new[] { "All" };
 		}
 		acc.AccTypeIDs = new[] { "1" };
-		acc.AccNameIsFree = new[] { "hair_kakaxi" };
+		acc.AccNameIsFree = new[] { "hair_kakaxi", "hat01" };
 		acc.MaskParent = suit.MaskParent;
 		suit.MaskParent.GetComponent<Array2DCScript>().Tms = new Transform[10];
 		acc.LoadSuitData = suit.LoadSuitData;
@@ -128,7 +128,7 @@ public static partial class Program
 
 		// The accessory bundles named by the code (the default hair) and by the catalogue's suits.
 		RegisterAccessory("hair_kakaxi", "Hair Kakaxi", 1, new Color(0.5f, 0.5f, 0.5f));
-		RegisterAccessory("hat01", "Hat", 2, new Color(0.8f, 0.2f, 0.2f));
+		RegisterAccessory("hat01", "Hat", 4, new Color(0.8f, 0.2f, 0.2f));
 	}
 
 	// A downloaded accessory bundle (the file <name>/<name> under persistentDataPath): a placeholder with

@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,111 +14,156 @@ public class CatalogueTests
 		return t;
 	}
 
-	static RectTransform Template(string name, Transform parent)
+	// Runs the lines while capturing standard output (where the SDK calls print).
+	static string Out(params string[] lines)
 	{
-		RectTransform t = new GameObject(name).AddComponent<RectTransform>();
-		t.SetParent(parent, false);
-		return t;
+		TextWriter old = Console.Out;
+		StringWriter sw = new StringWriter();
+		Console.SetOut(sw);
+		try { foreach (string l in lines) StartTests.Send(l); }
+		finally { Console.SetOut(old); }
+		return sw.ToString();
 	}
 
-	static Transform Holder(params string[] strs)
+	// A downloaded accessory bundle (the name, each byte XOR 8) and a suit file <id>/<id>.json.
+	static void Files(string id, string suit, params string[] bundles)
 	{
-		Transform t = new GameObject("Array2D").transform;
-		Array2DCScript a = t.gameObject.AddComponent<Array2DCScript>();
-		a.Strs = strs;
-		a.Tms = new Transform[4];
-		a.Rtms = new RectTransform[2];
-		a.Nums = new int[2];
-		return t;
+		foreach (string b in bundles)
+		{
+			Directory.CreateDirectory(StartTests.Pdp(b));
+			File.WriteAllBytes(StartTests.Pdp(b + "/" + b), System.Text.Encoding.UTF8.GetBytes(b).Select(x => (byte)(x ^ 8)).ToArray());
+		}
+		if (id == null) return;
+		Directory.CreateDirectory(StartTests.Pdp(id));
+		File.WriteAllText(StartTests.Pdp(id + "/" + id + ".json"), suit);
 	}
 
-	static void Write(string name, string json)
-	{
-		Directory.CreateDirectory(Application.persistentDataPath);
-		File.WriteAllText(Path.Combine(Application.persistentDataPath, name), json);
-	}
+	const string HairAndHat = "{\"id\":\"8\",\"Accessories\":[{\"name\":\"Hair\",\"slot\":1,\"url\":\"hair_kakaxi/hair_kakaxi\",\"color\":[{\"r\":200,\"g\":100,\"b\":50}]},"
+		+ "{\"name\":\"Hat\",\"slot\":4,\"url\":\"hat01/hat01\",\"color\":[{\"r\":10,\"g\":20,\"b\":30}]}]}";
 
-	// The catalogue panel as the scene wires it: type buttons, group lists and style rows are templates.
-	static AddAccsScript Catalogue()
+	static Color Tint(Transform acc) => acc.GetComponent<MeshRenderer>().sharedMaterial.color;
+
+	static SelectStyleButtonScript Row(int id) => GameObject.Find("StyleRow_" + id).GetComponent<SelectStyleButtonScript>();
+
+	[Fact]
+	public void TheCatalogueShowsTheStylesAndAPickLoadsOrDownloadsOne()
 	{
-		System.Globalization.CultureInfo.CurrentUICulture = System.Globalization.CultureInfo.InvariantCulture;
-		AddAccsScript acc = new GameObject("AddAccs").AddComponent<AddAccsScript>();
-		acc.AccTypeNamesLocalize = new[] { Holder("Suits", "Hats") };
-		acc.NewStyleListNamesBLocalize = new[] { Holder("All", "All") };
-		acc.AccNameIsFree = new[] { "beret" };
-		acc.MaskParent = Holder();
-		acc.AccTypesListObj = Child("TypeData", new GameObject("AccDataParent").transform);
-		acc.AccTypesListObj.gameObject.AddComponent<AccTypeListScript>();
-		acc.AccTypesListObj.gameObject.AddComponent<Array2DCScript>();
-		acc.NewAccTypeLists = new RectTransform[0];
-		acc.NewAccTypeListObj = Template("TypeButton", new GameObject("TypeBar").AddComponent<RectTransform>());
-		SelectAccTypeButtonScript typeButton = acc.NewAccTypeListObj.gameObject.AddComponent<SelectAccTypeButtonScript>();
-		typeButton.TypeName = Template("Name", acc.NewAccTypeListObj).gameObject.AddComponent<Text>();
-		typeButton.AddAccsControl = acc.transform;
-		Toggle typeToggle = acc.NewAccTypeListObj.gameObject.AddComponent<Toggle>();
-		UnityEditor.Events.UnityEventTools.AddPersistentListener(typeToggle.onValueChanged, typeButton.SelectThisType);
-		acc.NewStyleListDrop = Template("StyleListDrop", new GameObject("DropParent").AddComponent<RectTransform>());
-		acc.StyleListDropDown = Template("StyleListDropDown", null);
-		acc.StyleListDropDown.gameObject.AddComponent<Array2DCScript>().Rtms = new RectTransform[2];
-		acc.SelectAccTypeSlider = new GameObject("TypeSlider").AddComponent<Slider>();
-		acc.SwitchTypeButton = new GameObject("SwitchType").AddComponent<Toggle>();
-		acc.NewStyleLists = new RectTransform[0];
-		acc.NewStyleList = Template("StyleList", new GameObject("Lists").AddComponent<RectTransform>());
-		SelectListStyleScript list = acc.NewStyleList.gameObject.AddComponent<SelectListStyleScript>();
-		list.GlobalControl = acc.transform;
-		list.ListName = Template("ListName", acc.NewStyleList).gameObject.AddComponent<Text>();
-		list.ListIcon = new[] { Template("Icon0", acc.NewStyleList), Template("Icon1", acc.NewStyleList) };
-		list.ListIcon[1].gameObject.SetActive(false);
-		list.ListStyles = new RectTransform[0];
-		list.ListStyle = Template("Row", Template("Rows", acc.NewStyleList));
-		SelectStyleButtonScript row = list.ListStyle.gameObject.AddComponent<SelectStyleButtonScript>();
-		row.StyleName = Template("StyleName", list.ListStyle).gameObject.AddComponent<Text>();
-		row.StyleIcon = Template("StyleIcon", list.ListStyle).gameObject.AddComponent<RawImage>();
-		row.flashIcon = Template("Flash", list.ListStyle).gameObject.AddComponent<Image>();
-		list.ListStyle.gameObject.AddComponent<Button>();
-		list.ListStyle.gameObject.AddComponent<ButtonPayState>();
-		return acc;
+		Transform g = StartTests.Open();
+		StartTests.Png("hat01.png", 4, 4, Color.green);
+		Files(null, null, "hat01");
+		File.Delete(StartTests.Pdp("hat01/hat01.json"));
+		AddAccsScript acc = GameObject.Find("AddAccs").GetComponent<AddAccsScript>();
+		Assert.Equal(new[] { "Suits", "Hats" }, acc.NewAccTypeLists.Select(b => b.GetComponent<SelectAccTypeButtonScript>().TypeName.text));
+		StartTests.Send("TypeButton_3 SelectThisType true");
+		StandInPlayer.Frames(60);
+		Assert.Equal(new[] { "Caps", "Crowns" }, acc.NewStyleLists.Select(l => l.GetComponent<SelectListStyleScript>().ListName.text));
+		Assert.Equal("Cap", Row(21).StyleName.text);
+		Assert.Equal(Color.green, ((Texture2D)Row(21).StyleIcon.texture).GetPixel(1, 1));
+		Assert.True(Row(21).GetComponent<Button>().interactable);
+		Assert.False(Row(22).GetComponent<Button>().interactable);
+
+		// The paid crown stays locked; the free cap is not on disk: the native app is asked for it, then it loads.
+		Assert.DoesNotContain("SDK.ActivateDownLoadModel", Out("StyleRow_22 OnPointerClick"));
+		Assert.Contains("SDK.ActivateDownLoadModel(u21)", Out("StyleRow_21 OnPointerClick"));
+		Files("hat01", "{\"id\":\"21\",\"Accessories\":[{\"name\":\"Cap\",\"slot\":4,\"url\":\"hat01/hat01\",\"color\":[{\"r\":0,\"g\":0,\"b\":255}]}]}");
+		StartTests.Send("Script DownLoadDone hat01");
+		Assert.Empty(StandInPlayer.Exceptions);
+		Transform hat = GameObject.Find("AccParent").transform.GetChild(0);
+		Assert.Equal(Color.blue, Tint(hat));
+		Assert.Same(hat, acc.AccTypesListData[1].GetComponent<Array2DCScript>().Tms[0]);
 	}
 
 	[Fact]
-	public void CatalogueJsonFillsTheTypeListsAndTheStyleRows()
+	public void ASavedSuitLoadsOnATapAndALongPressDeletesIt()
 	{
-		StandInPlayer.Reset();
-		ButtonPayState.IsPayed = false;
-		Write("suit_list_List", "{\"Lists\":[{\"filename\":\"1\",\"nameLocalize\":[\"Suits\"],\"SubGroups\":[{\"nameLocalize\":[\"Mine\"],\"id\":[0]}]},"
-			+ "{\"filename\":\"3\",\"nameLocalize\":[\"Hats\"],\"SubGroups\":[{\"nameLocalize\":[\"Caps\"],\"id\":[0,1],\"icon\":1},{\"nameLocalize\":[\"Crowns\"],\"id\":[2]}]}]}");
-		Write("suit_list_1", "{\"1\":[{\"Name\":\"Suit A\",\"Path\":\"suitA.png\",\"AFileUrl\":\"u1\",\"id\":11}]}");
-		Write("suit_list_3", "{\"3\":[{\"Name\":\"Cap\",\"Path\":\"cap.png\",\"AFileUrl\":\"u2\",\"id\":21,\"price\":1},"
-			+ "{\"Name\":\"Crown\",\"Path\":\"crown\",\"AFileUrl\":\"u3\",\"id\":22,\"Price\":2},{\"Name\":\"Beret\",\"Path\":\"beret\",\"AFileUrl\":\"u4\",\"id\":23,\"price\":0}]}");
-		AddAccsScript acc = Catalogue();
-		StandInPlayer.Frames(5);
+		Transform g = StartTests.Open();
+		Files("suit7", StartTests.Suit);
+		Vector3 p = Row(7).transform.position - new Vector3(0, 45f * Screen.width / 600, 0);
+		string at = " " + p.x + " " + p.y;
+		StartTests.Send("Input mouse" + at + " down");
+		StartTests.Send("StyleRow_7 OnPointerClick");
+		StartTests.Send("Input mouse" + at + " up");
+		Assert.Equal(new Color(200 / 255f, 100 / 255f, 50 / 255f), Tint(GameObject.Find("HairParent").transform.GetChild(0)));
 
-		Assert.Equal(new[] { "1", "3" }, acc.AccTypeIDs);
-		Assert.Equal(new[] { true, false }, acc.AccTypeIsFree);
-		AccTypeListScript hats = acc.AccTypesListData[1].GetComponent<AccTypeListScript>();
-		Assert.Equal("Hats", hats.TypeName);
-		Assert.Equal(new[] { "Cap", "Crown", "Beret" }, hats.AccName);
-		Assert.Equal(new[] { "cap", "crown", "beret" }, hats.AccPath);
-		Assert.Equal(new[] { "u2", "u3", "u4" }, hats.AccFileUrl);
-		Assert.Equal(new[] { 21, 22, 23 }, hats.AccID);
-		Assert.Equal(new[] { 1, 2, 0 }, hats.AccSubType);
-		Assert.Equal(new[] { 0, 0, 1 }, new[] { hats.SubTypeGroup[0], hats.SubTypeGroup[1], hats.SubTypeGroup[2] });
-		Assert.Equal(new[] { "Caps", "Crowns" }, hats.AccSubTypeName);
-		Assert.Same(acc.AccTypesListData[1], acc.MaskParent.GetComponent<Array2DCScript>().Tms[1]);
-		Assert.Equal(2, acc.NewAccTypeLists.Length);
-		Assert.Equal("Hats", acc.NewAccTypeLists[1].GetComponent<SelectAccTypeButtonScript>().TypeName.text);
+		StartTests.Send("Input mouse" + at + " down");
+		for (int i = 0; i < 25; i++) StartTests.Send("Input mouse" + at);
+		StartTests.Send("Input mouse" + at + " up");
+		Assert.Equal(new[] { 0, 0 }, g.GetComponent<SaveLoadSuitJSScript>().MaskParent.GetComponent<Array2DCScript>().Nums);
+		// The dialog's yes (`GlobalControl AnswerAction true` once the dialog is in the scene) answers through AnswerDeleteSuit.
+		Assert.Contains("SDK.ActivateDeleteSuit(7)", Out("GlobalControl AnswerDeleteSuit"));
+		File.WriteAllText(StartTests.Pdp("suit_list_1"), "{\"1\":[]}");
+		StartTests.Send("Script DeleteDone");
+		Assert.Null(GameObject.Find("StyleRow_7"));
+	}
 
-		// Picking the hat type lists each group's styles, the free ones first; paid rows are locked.
-		acc.SelectAccTypeByUI(3);
-		Assert.Equal(2, acc.NewStyleLists.Length);
-		SelectListStyleScript caps = acc.NewStyleLists[0].GetComponent<SelectListStyleScript>();
-		Assert.Equal("Caps", caps.ListName.text);
-		Assert.True(caps.ListIcon[1].gameObject.activeSelf);
-		Assert.Equal(new[] { "Beret", "Cap" }, System.Array.ConvertAll(caps.ListStyles, r => r.GetComponent<SelectStyleButtonScript>().StyleName.text));
-		Assert.True(caps.ListStyles[0].GetComponent<Button>().interactable);
-		Assert.False(caps.ListStyles[1].GetComponent<Button>().interactable);
-		Assert.Equal("Crown", acc.NewStyleLists[1].GetComponent<SelectListStyleScript>().ListStyles[0].GetComponent<SelectStyleButtonScript>().StyleName.text);
+	[Fact]
+	public void TheDefaultHairLoadsAndASuitReplacesItInItsSlot()
+	{
+		Transform g = StartTests.Open();
+		Files("suit8", HairAndHat, "hair_kakaxi", "hat01");
+		StartTests.Send("GlobalControl LoadDefaultHair1");
+		Transform hair = g.GetComponent<SuitSlotScript>().AccessoriesUnique[0];
+		Assert.Equal(new Color(131 / 255f, 131 / 255f, 131 / 255f), Tint(hair));
+		StartTests.Send("Script DownLoadDone suit8");
 		Assert.Empty(StandInPlayer.Exceptions);
+		Assert.True(hair == null);
+		Assert.Equal(new Color(200 / 255f, 100 / 255f, 50 / 255f), Tint(g.GetComponent<SuitSlotScript>().AccessoriesUnique[0]));
+	}
+
+	[Fact]
+	public void ASavedSuitLoadsBackWithItsAccessoriesSlotsAndColours()
+	{
+		Transform g = StartTests.Open();
+		Files("suit8", HairAndHat, "hair_kakaxi", "hat01");
+		StartTests.Send("Script", "EditAR", StartTests.Data(StartTests.Model, "start_map.png"));
+		StartTests.Send("Script DownLoadDone suit8");
+		string line = Out("GlobalControl SaveAs").Split('\n').First(l => l.StartsWith("SDK.ActivateSaveSuit("));
+		string json = line.Substring(21, line.LastIndexOf(", Suit") - 21);
+		Assert.True(File.Exists(StartTests.Pdp("Suit" + LitJson.JsonMapper.ToObject(json)["id"] + "Thumb.png")));
+
+		g = StartTests.Open();
+		Files("saved", json);
+		StartTests.Send("Script DownLoadDone saved");
+		Assert.Empty(StandInPlayer.Exceptions);
+		Transform[] slots = g.GetComponent<SuitSlotScript>().AccessoriesUnique;
+		Assert.Equal("hair_kakaxi/hair_kakaxi", slots[0].GetComponent<ObjectSlotScript>().ObjectUrl);
+		Assert.Same(GameObject.Find("HairParent").transform, slots[0].parent);
+		Assert.Equal(new Color(200 / 255f, 100 / 255f, 50 / 255f), Tint(slots[0]));
+		Assert.Same(GameObject.Find("AccParent").transform, slots[2].parent);
+		Assert.Equal(new Color(10 / 255f, 20 / 255f, 30 / 255f), Tint(slots[2]));
+	}
+
+	[Fact]
+	public void TheHiddenSaveOfTheExitHandsTheSuitOverAfterTheUnload()
+	{
+		StartTests.Open();
+		Files("suit8", HairAndHat, "hair_kakaxi", "hat01");
+		StartTests.Send("Script DownLoadDone suit8");
+		string line = Out("GlobalControl SaveSuitAndExit true").Split('\n').First(l => l.StartsWith("SDK.ActivateSaveSuit("));
+		Assert.EndsWith("Thumb.png, true)", line);
+		Assert.Contains("\"url\":\"hat01/hat01\"", line);
+		Assert.Null(GameObject.Find("GlobalControl"));
+	}
+
+	[Fact]
+	public void ASuitWithNoAccessoriesLoadsAndTheLoaderEnds()
+	{
+		Transform g = StartTests.Open();
+		Files("empty", "{\"id\":\"9\",\"Accessories\":[]}");
+		StartTests.Send("Script DownLoadDone empty");
+		Assert.Empty(StandInPlayer.Exceptions);
+		Assert.False(StandInPlayer.Busy);
+		Assert.Equal("9", g.GetComponent<SuitSlotScript>().SuitID);
+	}
+
+	[Fact]
+	public void AFailedDownloadTakesTheWaitingDown()
+	{
+		Transform g = StartTests.Open();
+		StartTests.Send("Script DownLoadModelPercent 40");
+		StartTests.Send("Script DownLoadModelFail");
+		Assert.False(common.Waiting);
+		Assert.False(g.GetComponent<WaitingLogoScript>().WaitingPanel.gameObject.activeSelf);
 	}
 
 	static Transform Group(string name, Transform mask, Transform style, Color color, Transform[] parts, int[] nums)
@@ -184,44 +231,6 @@ public class CatalogueTests
 		Assert.Equal(new[] { parts[0] }, g0.GetComponent<Array2DCScript>().Tms);
 		Assert.Equal(new[] { parts[1] }, g1.GetComponent<Array2DCScript>().Tms);
 		Assert.True(parts[1].gameObject.activeSelf && parts[1].GetComponent<Renderer>().enabled);
-	}
-
-	static Transform Accessory(string name)
-	{
-		GameObject g = new GameObject(name);
-		g.AddComponent<ObjectSlotScript>();
-		ClickAndSelectScript cs = g.AddComponent<ClickAndSelectScript>();
-		cs.Mats = new[] { new Material(Shader.Find("Standard")) };
-		cs.ProMats = new ProceduralMaterial[0];
-		return g.transform;
-	}
-
-	[Fact]
-	public void LoadingAnAccessoryIntoTakenSlotsReplacesTheOldOne()
-	{
-		StandInPlayer.Reset();
-		GameObject gc = new GameObject("GlobalControl");
-		gc.AddComponent<FacePaintingScript>();
-		SuitSlotScript slots = gc.AddComponent<SuitSlotScript>();
-		slots.FaceMesh = new GameObject("FaceMesh").transform;
-		Transform oldHat = Accessory("hat01"), newHat = Accessory("hat02");
-		Material oldMat = oldHat.GetComponent<ClickAndSelectScript>().Mats[0];
-		slots.AccessoriesUnique = new Transform[3];
-		slots.AccessoriesSpecial = slots.AccessoriesOverlay = slots.Painting = new Transform[0];
-		slots.AccessoriesUnique[2] = oldHat;
-
-		// as the suit loader does: find the taken slots (growing the table), empty them, fill them
-		int[] taken = slots.CheckUniSlotInt(new[] { 2, 3 });
-		Assert.Equal(new[] { 2 }, taken);
-		Assert.Equal(4, slots.AccessoriesUnique.Length);
-		slots.StartCoroutine(slots.EmptySlotInt_y(taken, null));
-		StandInPlayer.Frames(3);
-		slots.FillSlotInt(newHat, new[] { 2, 3 }, new int[0]);
-
-		Assert.Empty(StandInPlayer.Exceptions);
-		Assert.True(oldHat == null && oldMat == null);
-		Assert.Equal(new[] { null, null, newHat, newHat }, slots.AccessoriesUnique);
-		Assert.Equal(new[] { slots.FaceMesh, newHat }, slots.GetAllAccs());
 	}
 
 	[Fact]

@@ -58,8 +58,13 @@ public class StartTests
 	internal static Transform Open()
 	{
 		StandInPlayer.Reset();
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
 		common.CurrentStep = 0;
+		// The catalogue's lists as the native app keeps them: saved suits (type 1), hats (type 3: a free cap, a paid crown).
+		File.WriteAllText(Pdp("suit_list_List"), "{\"Lists\":[{\"filename\":\"1\",\"nameLocalize\":[\"Suits\"],\"SubGroups\":[{\"nameLocalize\":[\"Mine\"],\"id\":[0]}]},"
+			+ "{\"filename\":\"3\",\"nameLocalize\":[\"Hats\"],\"SubGroups\":[{\"nameLocalize\":[\"Caps\"],\"id\":[0,1],\"icon\":1},{\"nameLocalize\":[\"Crowns\"],\"id\":[2]}]}]}");
+		File.WriteAllText(Pdp("suit_list_1"), "{\"1\":[{\"Name\":\"Suit 7\",\"Path\":\"suit7.png\",\"AFileUrl\":\"u7\",\"id\":7}]}");
+		File.WriteAllText(Pdp("suit_list_3"), "{\"3\":[{\"Name\":\"Cap\",\"Path\":\"hat01.png\",\"AFileUrl\":\"u21\",\"id\":21,\"price\":1},{\"Name\":\"Crown\",\"Path\":\"crown01\",\"AFileUrl\":\"u22\",\"id\":22,\"Price\":2}]}");
 		Photo("start_photo.png", 30, 40, 0);
 		Png("lorvero/start_photo.png", 30, 40, new Color(0.8f, 0.6f, 0.5f));
 		Png("start_map.png", 8, 8, new Color(0.9f, 0.7f, 0.6f));
@@ -103,19 +108,6 @@ public class StartTests
 		Assert.NotNull(head.GetComponent<ScriptJs>());
 		Assert.Same(head, GameObject.Find("SceneManager").GetComponent<SceneManagerScript>().ScriptObj);
 		Assert.False(ButtonPayState.IsPayed);
-
-		// A style list row: a paid style stays locked, a free one can be used.
-		SelectListStyleScript list = new GameObject("StyleList").AddComponent<SelectListStyleScript>();
-		list.ListStyle = new GameObject("Row").AddComponent<RectTransform>();
-		list.ListStyle.gameObject.AddComponent<SelectStyleButtonScript>().StyleName = new GameObject("Name").AddComponent<Text>();
-		list.ListStyle.gameObject.AddComponent<Button>();
-		list.ListStyle.gameObject.AddComponent<ButtonPayState>();
-		string[] names = { "paid", "free" };
-		RectTransform paid = list.newStyleButton(names, names, 0, false);
-		RectTransform free = list.newStyleButton(names, names, 1, true);
-		StandInPlayer.Frame();
-		Assert.False(paid.GetComponent<Button>().interactable);
-		Assert.True(free.GetComponent<Button>().interactable);
 	}
 
 	[Fact]
