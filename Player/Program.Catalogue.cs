@@ -7,7 +7,8 @@ using UnityEngine.UI;
 public static partial class Program
 {
 	// Stands in for the names the scene gives nothing: a type button becomes TypeButton_<type id> and a style
-	// row StyleRow_<style id> (the ids of the list files), so that an input line can reach them.
+	// row StyleRow_<style id> (the ids of the list files), so that an input line can reach them; it tells
+	// where on the screen the control is, for the touch lines.
 	public class LineName : MonoBehaviour
 	{
 		public AddAccsScript Catalogue;
@@ -17,6 +18,7 @@ public static partial class Program
 			SelectStyleButtonScript row = GetComponent<SelectStyleButtonScript>();
 			if (row != null) name = "StyleRow_" + Catalogue.AccTypesListData[Catalogue.CurrentAccType].GetComponent<AccTypeListScript>().AccIDs[row.StyleID];
 			else name = "TypeButton_" + Catalogue.AccTypeIDs[GetComponent<SelectAccTypeButtonScript>().typeId];
+			Debug.Log(name + " at " + (Vector2)transform.position);
 		}
 	}
 
@@ -100,7 +102,7 @@ public static partial class Program
 		// The style lists of the current type, one per group, each with its rows.
 		RectTransform lists = Ui("StyleLists", panel);
 		lists.sizeDelta = new Vector2(1080, 1400);
-		lists.anchoredPosition = new Vector2(0, -60);
+		lists.anchoredPosition = new Vector2(0, 900);
 		acc.NewStyleList = Ui("StyleList", lists);
 		SelectListStyleScript list = Add<SelectListStyleScript>(acc.NewStyleList.gameObject);
 		list.GlobalControl = acc.transform;
@@ -125,6 +127,28 @@ public static partial class Program
 		Add<LineName>(list.ListStyle.gameObject).Catalogue = acc;
 		list.ListStyle.gameObject.SetActive(false);
 		acc.NewStyleList.gameObject.SetActive(false);
+
+		// The hair picker: a button per hair thumbnail (the first is the template itself) loads that hair, a
+		// resource, onto the head.
+		LoadHairScript hairs = Add<LoadHairScript>(g);
+		hairs.cacuface = cf.transform;
+		hairs.HairParent = suit.HairParent;
+		hairs.HairAssetNames = new[] { "Hair01" };
+		hairs.HairObjs = new GameObject[1];
+		hairs.HairThumbs = new[] { new Sprite() };
+		hairs.HairButton = Ui<Image>("HairButton", ui).GetComponent<RectTransform>();
+		Add<Button>(hairs.HairButton.gameObject);
+		Add<LoadHairButtonScript>(hairs.HairButton.gameObject).GlobalControl = g.transform;
+		GameObject hair = new GameObject("Hair01");
+		FitHair2HeadScript fit = Add<FitHair2HeadScript>(hair);
+		fit.HairBoneParent = Obj("Bones", hair.transform).transform;
+		fit.HairObjects = new[] { Obj("Hair", hair.transform).transform };
+		Add<MeshRenderer>(fit.HairObjects[0].gameObject).sharedMaterial = new Material(Shader.Find("Standard"));
+		StandInPlayer.RegisterResource("Hair01", hair);
+		// The custom shape panel: its pages, one shown at a time.
+		RectTransform shape = g.GetComponent<HairModifyScript>().ShapeCustomPanel;
+		Add<CustomShapePanelScript>(shape.gameObject);
+		Add<UISwitchScript>(shape.gameObject).UIPanels = Uis("ShapePage", 2, shape);
 
 		// The accessory bundles named by the code (the default hair) and by the catalogue's suits.
 		RegisterAccessory("hair_kakaxi", "Hair Kakaxi", 1, new Color(0.5f, 0.5f, 0.5f));

@@ -111,6 +111,19 @@ public class CatalogueTests
 	}
 
 	[Fact]
+	public void TheHairPickerPutsItsHairOnTheHeadInPlaceOfTheOneThere()
+	{
+		StartTests.Open();
+		Files("suit7", StartTests.Suit);
+		StartTests.Send("Script DownLoadDone suit7");
+		StartTests.Send("HairButton OnPointerClick");
+		Assert.Empty(StandInPlayer.Exceptions);
+		Transform parent = GameObject.Find("HairParent").transform;
+		Assert.Equal(1, parent.childCount);
+		Assert.Equal("Hair01(Clone)", parent.GetChild(0).name);
+	}
+
+	[Fact]
 	public void ASavedSuitLoadsBackWithItsAccessoriesSlotsAndColours()
 	{
 		Transform g = StartTests.Open();
