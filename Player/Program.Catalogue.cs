@@ -86,7 +86,6 @@ public static partial class Program
 		acc.NewAccTypeListObj = Ui("TypeButton", bar);
 		SelectAccTypeButtonScript typeButton = Add<SelectAccTypeButtonScript>(acc.NewAccTypeListObj.gameObject);
 		typeButton.AddAccsControl = acc.transform;
-		typeButton.GlobalControl = g.transform;
 		typeButton.TypeName = Ui<Text>("TypeName", acc.NewAccTypeListObj);
 		Toggle typeToggle = Add<Toggle>(acc.NewAccTypeListObj.gameObject);
 		typeToggle.group = types;
@@ -110,8 +109,7 @@ public static partial class Program
 		list.ListName = Ui<Text>("ListName", acc.NewStyleList);
 		list.ListIcon = Uis("ListIcon", 2, acc.NewStyleList);
 		foreach (RectTransform icon in list.ListIcon) icon.gameObject.SetActive(false);
-		SelectNewStyleGroupScript group = Add<SelectNewStyleGroupScript>(acc.NewStyleList.gameObject);
-		group.GlobalControl = acc.transform;
+		Add<SelectNewStyleGroupScript>(acc.NewStyleList.gameObject);
 		UnityEditor.Events.UnityEventTools.AddPersistentListener(Add<Toggle>(acc.NewStyleList.gameObject).onValueChanged, list.SelectListGroup);
 		RectTransform rows = Ui("Rows", acc.NewStyleList);
 		rows.anchoredPosition = new Vector2(0, 600);
