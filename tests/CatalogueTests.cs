@@ -48,14 +48,14 @@ public class CatalogueTests
 	[Fact]
 	public void TheCatalogueShowsTheStylesAndAPickLoadsOrDownloadsOne()
 	{
-		Transform g = StartTests.Open();
+		StartTests.Open();
 		StartTests.Png("hat01.png", 4, 4, Color.green);
 		Files(null, null, "hat01");
 		File.Delete(StartTests.Pdp("hat01/hat01.json"));
 		AddAccsScript acc = GameObject.Find("AddAccs").GetComponent<AddAccsScript>();
 		Assert.Equal(new[] { "Suits", "Hats" }, acc.NewAccTypeLists.Select(b => b.GetComponent<SelectAccTypeButtonScript>().TypeName.text));
 		StartTests.Send("TypeButton_3 SelectThisType true");
-		StandInPlayer.Frames(60);
+		StandInPlayer.Frames(60); // two seconds on screen: the rows load their icons
 		Assert.Equal(new[] { "Caps", "Crowns" }, acc.NewStyleLists.Select(l => l.GetComponent<SelectListStyleScript>().ListName.text));
 		Assert.Equal("Cap", Row(21).StyleName.text);
 		Assert.Equal(Color.green, ((Texture2D)Row(21).StyleIcon.texture).GetPixel(1, 1));
