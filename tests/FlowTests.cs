@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The step flow and its dialogs through Player's own scene and the lines a user sends.
+public class FlowTests
+{
+	static AskUIScript Ask(Transform g) => g.GetComponent<AskUIScript>();
+
+	// The dialog is up with the text of that id alone.
+	static void AssertAsking(Transform g, int id)
+	{
+		AskUIScript ask = Ask(g);
+		Assert.True(ask.AskPanel.gameObject.activeSelf && common.Asking);
+		Assert.Equal(id, Array.FindIndex(ask.AskText, t => t.gameObject.activeSelf));
+	}
+
+	// The standard output of the lines (SDK calls print there).
+	static string Output(params string[] lines)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try { foreach (string l in lines) StartTests.Send(l); }
+		finally { Console.SetOut(console); }
+		return output.ToString();
+	}
+
+	static Transform Head()
+	{
+		Transform g = StartTests.Open();
+		StartTests.Photo("face_0_me.png", 60, 80, 0);
+		StartTests.Photo("face_1_me.png", 60, 80, 3);
+		StartTests.Send("Script CreateHead me.png");
+		return g;
+	}
+
+	[Fact]
+	public void NextAndBackAnsweredMoveThroughTheSteps()
+	{
+		Transform g = Head();
+		StartTests.Send("GlobalControl NextStep");
+		AssertAsking(g, 1);
+		Assert.False(Ask(g).PanelHaveCancel.gameObject.activeSelf);
+		StartTests.Send("GlobalControl AnswerAction false");
+		Assert.False(Ask(g).AskPanel.gameObject.activeSelf || common.Asking);
+		Assert.Equal(3, g.position.x);
+
+		StartTests.Send("GlobalControl NextStep");
+		StartTests.Send("GlobalControl AnswerAction true");
+		Assert.Equal(7, g.position.x);
+		Assert.Equal(2, g.GetComponent<FlowSetScript>().CurrentProce);
+		Assert.True(g.GetComponent<UISwitchScript>().UIPanels[1].gameObject.activeSelf);
+
+		StartTests.Send("GlobalControl NextStep");
+		AssertAsking(g, 4);
+		Assert.True(Ask(g).PanelHaveCancel.gameObject.activeSelf);
+		StartTests.Send("GlobalControl AnswerCancel");
+		StartTests.Send("GlobalControl BacktoModel1");
+		Assert.Equal(12, g.position.x);
+		StartTests.Send("GlobalControl NextStep");
+		Assert.Equal(20, common.CurrentStep);
+	}
+
+	[Fact]
+	public void BackAtTheFirstStepAnsweredYesExitsAndAHeadLoadsAgain()
+	{
+		Transform g = Head();
+		SceneManagerScript sm = GameObject.Find("SceneManager").GetComponent<SceneManagerScript>();
+		GameObject first = sm.ScriptObj;
+		StartTests.Send("GlobalControl PreStep");
+		AssertAsking(g, 2);
+		string output = Output("GlobalControl AnswerAction true");
+		Assert.True(first == null);
+		Assert.False(sm.HeadLoaded);
+		Assert.Contains("SDK.ActivateHideUnity()", output);
+
+		StartTests.Send("SceneManager loadhead");
+		Assert.True(sm.ScriptObj != null && sm.ScriptObj != first);
+		Assert.Equal("ScriptB", sm.ScriptStObj.name);
+	}
+
+	[Fact]
+	public void AMissingPhotoAlertsAndOkAsksForThePhotoAgain()
+	{
+		Transform g = StartTests.Open();
+		StartTests.Send("Script CreateHead nobody.png");
+		AssertAsking(g, 19);
+		Assert.True(Ask(g).PanelOK.gameObject.activeSelf);
+		Assert.Contains("SDK.ActivateGetPhoto(face_0_nobody.png)", Output("GlobalControl AnswerAlert"));
+		Assert.False(Ask(g).AskPanel.gameObject.activeSelf);
+	}
+
+	// Typed arguments and the touch screen; the store's answers are refused from input.
+	[Fact]
+	public void LinesTypeTheirArgumentsTouchTheViewAndCannotAnswerThePay()
+	{
+		Transform g = Head();
+		Camera photoView = g.GetComponent<CameraControllScript>().cams[0];
+		float size = photoView.orthographicSize;
+		StartTests.Send("Input touch 100 100 200 200");
+		StartTests.Send("Input touch 90 90 210 210");
+		StartTests.Send("Input touch 80 80 220 220");
+		StartTests.Send("Input touch");
+		Assert.True(photoView.orthographicSize < size);
+
+		StartTests.Send("Script ShowNewFeature 1");
+		Assert.True(g.GetComponent<NewFeatureTipScript>().NFPanel.gameObject.activeSelf);
+		Assert.Contains("SDK.ActivateShowedFeature(2)", Output("GlobalControl SetNotAgain true", "GlobalControl HidePanel"));
+
+		Output("Script AnswerPay true", "Script SetPayed true");
+		Assert.False(ButtonPayState.IsPayed);
+	}
+}
