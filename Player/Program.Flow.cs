@@ -62,7 +62,7 @@ public static partial class Program
 		flow.RefStyleList = js.RefStyleList;
 		flow.DelStyleList = Ui<Toggle>("DelStyleList", ui);
 		flow.Camera3D = js.Camera3D;
-		VisibleInProceScript shown = Ui<VisibleInProceScript>("PageButtons", ui);
+		VisibleInProceScript shown = Ui<VisibleInProceScript>("ProcePanel", ui);
 		shown.Visible = new[] { true, true, false, false, false, true };
 		flow.VisObjInProce = new Transform[] { shown.transform };
 
@@ -71,14 +71,12 @@ public static partial class Program
 		cam.camNotWait = new[] { Add<Camera>(Obj("CameraPhotoView", cam.cams[0].transform)) };
 		cam.camNotWaitEn = new bool[1];
 
-		// The waiting overlay's tip texts and its count.
-		WaitingLogoScript wait = g.GetComponent<WaitingLogoScript>();
-		wait.WaitingTipText = Uis("WaitingTip", 3, wait.WaitingPanel);
-		wait.CountTimeText = Ui<Text>("CountTime", wait.WaitingPanel);
+		// The waiting overlay's tip texts.
+		g.GetComponent<WaitingLogoScript>().WaitingTipText = Uis("WaitingTip", 3, g.GetComponent<WaitingLogoScript>().WaitingPanel);
 
 		// The help: its pictures (Resources help/<name><language>), one overlay per picture, the objects
-		// off while it shows (GlobalControl first: its x is the step that picks the pictures), the
-		// cameras blurred behind it.
+		// off while it shows (GlobalControl: its x is the step that picks the pictures; closing the help
+		// and every stop of the waiting overlay turn them on again), the cameras blurred behind it.
 		ShowHelpScript help = ui.Find("Help").GetComponent<ShowHelpScript>();
 		help.HelpImage = Ui<RawImage>("HelpImage", help.HelpImageButton).GetComponent<RectTransform>();
 		help.HelpUIs = Uis("HelpUI", 7, help.HelpImageButton);
@@ -89,7 +87,7 @@ public static partial class Program
 			foreach (string l in g.GetComponent<LocalizeControlScript>().Langs)
 				StandInPlayer.RegisterResource("help/help" + i + l, new Texture2D(4, 4) { name = "help" + i + l });
 		}
-		help.DisableWhenHelp = new[] { g, steps.UIPanels[1].gameObject };
+		help.DisableWhenHelp = new[] { g };
 		help.Cameras = new[] { cam.cams[1], cam.cams[2] };
 		foreach (Camera c in help.Cameras) Add<BlurOptimized>(c.gameObject).enabled = false;
 		help.HelpImageButton.gameObject.SetActive(false);

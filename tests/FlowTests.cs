@@ -51,7 +51,7 @@ public class FlowTests
 		StartTests.Send("GlobalControl AnswerAction true");
 		Assert.Equal(7, g.position.x);
 		Assert.Equal(2, g.GetComponent<FlowSetScript>().CurrentProce);
-		Assert.True(g.GetComponent<UISwitchScript>().UIPanels[1].gameObject.activeSelf);
+		Assert.Equal(new[] { false, false, false, true, false, false }, Array.ConvertAll(g.GetComponent<UISwitchScript>().UIPanels, p => p.gameObject.activeSelf));
 
 		StartTests.Send("GlobalControl NextStep");
 		AssertAsking(g, 4);
@@ -90,6 +90,24 @@ public class FlowTests
 		Assert.True(Ask(g).PanelOK.gameObject.activeSelf);
 		Assert.Contains("SDK.ActivateGetPhoto(face_0_nobody.png)", Output("GlobalControl AnswerAlert"));
 		Assert.False(Ask(g).AskPanel.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void HelpShowsThePicturesOfTheStepAndATipItsPicture()
+	{
+		Transform g = Head();
+		ShowHelpScript help = GameObject.Find("Help").GetComponent<ShowHelpScript>();
+		StartTests.Send("Help ShowHelp");
+		Assert.Equal("help0en_us", help.HelpImage.GetComponent<UnityEngine.UI.RawImage>().texture.name);
+		Assert.False(g.gameObject.activeSelf);
+		StartTests.Send("Help HideHelp");
+		Assert.Equal("help1en_us", help.HelpImage.GetComponent<UnityEngine.UI.RawImage>().texture.name);
+		StartTests.Send("Help HideHelp");
+		Assert.True(g.gameObject.activeSelf && !help.HelpImageButton.gameObject.activeSelf);
+
+		StartTests.Send("TipImage ShowTipIn1 true");
+		StartTests.Send("TipImage ShowTipCu");
+		Assert.Equal("tip1", GameObject.Find("TipImage").GetComponent<UnityEngine.UI.RawImage>().texture.name);
 	}
 
 	// Typed arguments and the touch screen; the store's answers are refused from input.
