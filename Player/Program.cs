@@ -18,7 +18,9 @@ public static partial class Program
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
-			Send(line);
+			// A value that is not of the type the method takes is refused, as the player refuses it.
+			try { Send(line); }
+			catch (FormatException e) { Debug.LogError(line + ": " + e.Message); }
 			Settle();
 		}
 	}
