@@ -97,6 +97,7 @@ public class FlowTests
 	{
 		Transform g = Head();
 		ShowHelpScript help = GameObject.Find("Help").GetComponent<ShowHelpScript>();
+		StartTests.Send("Script SetLanguage en_us");
 		StartTests.Send("Help ShowHelp");
 		Assert.Equal("help0en_us", help.HelpImage.GetComponent<UnityEngine.UI.RawImage>().texture.name);
 		Assert.False(g.gameObject.activeSelf);
