@@ -112,7 +112,7 @@ public static partial class Program
 
 		// The panel scripts on the panels they move: the right step panel slides out by its width, the
 		// material list grows and shrinks, the tool button opens its panel in the tool bar, the draft
-		// toggle swaps its icon, the help picture springs back after a drag.
+		// toggle hides its icon while on, the help picture springs back to its rest pose.
 		PanelSlideScript slide = Add<PanelSlideScript>(steps.UIRPanels[0].gameObject);
 		slide.BaseTm = Ui("StepRPanelHome", ui);
 		slide.MoveDir = new Vector2(1, 0);
