@@ -90,9 +90,6 @@ public static partial class Program
 		Add<MeshRenderer>(bake.FaceMapCanvas.gameObject);
 		bake.FaceCartonMaker = new ProceduralMaterial(Shader.Find("FaceCarton"));
 		bake.FaceCartonMat = new Material(Shader.Find("Unlit/Texture"));
-		// The waiting overlay's tip that the scene save shows.
-		WaitingLogoScript wait = g.GetComponent<WaitingLogoScript>();
-		if (wait.WaitingTipText.Length == 0) wait.WaitingTipText = new[] { Ui("SceneSavedTip", wait.WaitingPanel) };
 
 		// The page buttons' thumbnails show the photos.
 		ts.PageImages = new RawImage[3];

@@ -51,9 +51,6 @@ public static partial class Program
 		HairModifyScript hm = g.GetComponent<HairModifyScript>();
 		if (hm.hairModifyPanel == null) hm.hairModifyPanel = Ui<UISwitchScript>("HairModifyPanel", ui).GetComponent<RectTransform>();
 		FlowSetScript flow = g.GetComponent<FlowSetScript>();
-		if (flow.RefStyleList == null) flow.RefStyleList = js.RefStyleList;
-		if (flow.DelStyleList == null) flow.DelStyleList = js.DeleteStyleDoneToggle;
-		if (wait.WaitingTipText.Length == 0) wait.WaitingTipText = Uis("WaitingTip", 1, wait.WaitingPanel);
 
 		// The render: theCam sees the head from the solved camera, theCam2D the image planes under
 		// HairImageBase (the crop of the render over the photo).
@@ -70,9 +67,6 @@ public static partial class Program
 		rs.theCam2D.transform.localPosition = new Vector3(0, 0, 10);
 		rs.theCam2D.transform.localRotation = Quaternion.Euler(0, 180, 0);
 		rs.theCam2D.enabled = false;
-		// In the photo view the render's 2D camera shows the image planes over the photo; it waits
-		// (is off) while the waiting overlay is up.
-		if (cam.camNotWait.Length == 0) { cam.camNotWait = new[] { rs.theCam2D }; cam.camNotWaitEn = new bool[1]; }
 		rs.FaceCropBase = Obj("FaceCropBase", rs.HairImageBase).transform;
 		rs.TestObj = Plane("TestObj", rs.HairImageBase).GetComponent<Renderer>();
 		rs.PlaneShadow = Plane("PlaneShadow", rs.FaceCropBase);

@@ -89,8 +89,7 @@ public class CatalogueTests
 		for (int i = 0; i < 25; i++) StartTests.Send("Input mouse" + at);
 		StartTests.Send("Input mouse" + at + " up");
 		Assert.Equal(new[] { 0, 0 }, g.GetComponent<SaveLoadSuitJSScript>().MaskParent.GetComponent<Array2DCScript>().Nums);
-		// The dialog's yes (`GlobalControl AnswerAction true` once the dialog is in the scene) answers through AnswerDeleteSuit.
-		Assert.Contains("SDK.ActivateDeleteSuit(7)", Out("GlobalControl AnswerDeleteSuit"));
+		Assert.Contains("SDK.ActivateDeleteSuit(7)", Out("GlobalControl AnswerAction true"));
 		File.WriteAllText(StartTests.Pdp("suit_list_1"), "{\"1\":[]}");
 		StartTests.Send("Script DeleteDone");
 		Assert.Null(GameObject.Find("StyleRow_7"));
