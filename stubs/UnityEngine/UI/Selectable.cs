@@ -36,6 +36,12 @@ namespace UnityEngine.UI
 		public ToggleGroup group { get { return m_Group; } set { m_Group = value; SetToggleGroup(value, true); } }
 		public bool isOn { get { return m_IsOn; } set { Set(value, true); } }
 
+		// The event system's click on the toggle: an active, interactable toggle flips.
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+			if (IsActive() && interactable) isOn = !isOn;
+		}
+
 		protected void OnEnable() { SetToggleGroup(m_Group, false); }
 		protected void OnDisable() { SetToggleGroup(null, false); }
 
