@@ -32,7 +32,7 @@ public static partial class Program
 		if (p.Length < 2) return;
 		if (p[0] == "Input") { Pointer(p[1], p.Length > 2 ? p[2] : ""); return; }
 		if (p[1] == "AnswerPay" || p[1] == "BuyDone" || p[1] == "SetPayed") { Debug.LogError(p[1] + " is the store's answer"); return; }
-		GameObject o = GameObject.Find(p[0]);
+		GameObject o = Find(p[0]);
 		if (o == null) { Debug.LogError("SendMessage: object " + p[0] + " not found!"); return; }
 		o.SendMessage(p[1], p.Length > 2 ? Typed(o, p[1], p[2]) : null, SendMessageOptions.RequireReceiver);
 	}

@@ -94,6 +94,15 @@ namespace UnityEngine.UI
 		public float maxValue { get { return m_MaxValue; } set { if (m_MaxValue != value) { m_MaxValue = value; Set(m_Value); } } }
 		public virtual float value { get { return m_Value; } set { Set(value); } }
 
-		protected virtual void Set(float input) { m_Value = Mathf.Clamp(input, minValue, maxValue); }
+		[Serializable] public class SliderEvent : UnityEvent<float> { }
+		public SliderEvent onValueChanged = new SliderEvent();
+
+		protected virtual void Set(float input)
+		{
+			float v = Mathf.Clamp(input, minValue, maxValue);
+			if (m_Value == v) return;
+			m_Value = v;
+			onValueChanged.Invoke(v);
+		}
 	}
 }
