@@ -33,6 +33,17 @@ public static partial class Program
 		SuitSlotScript slots = g.GetComponent<SuitSlotScript>();
 		SaveLoadSuitJSScript suit = g.GetComponent<SaveLoadSuitJSScript>();
 		slots.hairPaintControl = brush.transform;
+		// The special slots (1: the complex mask), which deleting an accessory reads.
+		if (slots.AccessoriesSpecial.Length < 2) slots.AccessoriesSpecial = new Transform[2];
+		// The head model under the complex mask, shrunk by its blend shape while a mask is on.
+		ComplexControlScript complex = g.GetComponent<ComplexControlScript>();
+		if (complex.FaceModel == null)
+		{
+			SkinnedMeshRenderer head = Add<SkinnedMeshRenderer>(Obj("HeadModel", r));
+			head.sharedMesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.up, Vector3.right }, triangles = new[] { 0, 1, 2 } };
+			head.sharedMesh.AddBlendShapeFrame("shrink", 100, new[] { Vector3.zero, new Vector3(0, -0.1f, 0), new Vector3(-0.1f, 0, 0) }, null, null);
+			complex.FaceModel = head.transform;
+		}
 		// The head's fitting bones, which the hair's bones of the same name are moved to.
 		if (suit.HeadBoneParent == null)
 		{
@@ -148,8 +159,9 @@ public static partial class Program
 	{
 		GameObject hair = new GameObject("hair_edit");
 		Transform h = hair.transform;
-		Material mat = new Material(Shader.Find("Standard")) { name = "hair_edit" };
-		Material tip = new Material(Shader.Find("Standard")) { name = "hair_edit_tip" };
+		Material mat = new Material(Shader.Find("Standard")) { name = "hair_edit", color = Color.white };
+		Material tip = new Material(Shader.Find("Standard")) { name = "hair_edit_tip", color = Color.white };
+		mat.SetColor("_SpecColor", Color.white);
 		Mesh quad(float z) => new Mesh
 		{
 			vertices = new[] { new Vector3(-0.1f, 0, z), new Vector3(0.1f, 0, z), new Vector3(-0.1f, 0.2f, z), new Vector3(0.1f, 0.2f, z) },
@@ -212,7 +224,7 @@ public static partial class Program
 		squash.magnetBackParent = Obj("MagnetsBack", h).transform;
 		SquashBallScript magnet = Add<SquashBallScript>(Obj("Magnet", squash.magnetParent));
 		magnet.ForcePush = 0.2f;
-		magnet.ForceRadius = 0.1f;
+		magnet.ForceRadius = 0.2f;
 		magnet.OnOff = true;
 
 		HairPaintBrushShaveScript set = Add<HairPaintBrushShaveScript>(Obj("BrushShave", h));
@@ -228,7 +240,7 @@ public static partial class Program
 			hairPaintBrushSetScript b = Add<hairPaintBrushSetScript>(Obj(cut ? "Shave" : "Brush", cut ? set.ShavesParent : set.BrushsParent));
 			b.PaintColor = new[] { Color.red, Color.green, Color.blue };
 			b.PaintColorEn = new[] { true, true, true };
-			b.PaintRadius = 0.1f;
+			b.PaintRadius = 0.2f;
 			b.Paintfalloff = 1;
 			b.IsCut = cut;
 			b.CutLength = 0.5f;

@@ -1,5 +1,4 @@
 using System.IO;
-using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -38,40 +37,6 @@ public class MissingClassesTests
 		StandInPlayer.Frame();
 		Assert.True(paid.GetComponent<Toggle>().interactable);
 		ButtonPayState.IsPayed = false;
-	}
-
-	[Fact]
-	public void ChoosingAColourChannelButtonMakesItTheTintChannel()
-	{
-		StandInPlayer.Reset();
-		HairModifyScript hm = new GameObject("GlobalControl").AddComponent<HairModifyScript>();
-		hm.ColorSlider = new[] { new GameObject().AddComponent<Slider>(), new GameObject().AddComponent<Slider>(), new GameObject().AddComponent<Slider>() };
-		hm.ChannelButtons = new RectTransform[0];
-		hm.ColorTID = -1;
-		GameObject template = new GameObject("ChannelButton", typeof(RectTransform));
-		template.transform.SetParent(new GameObject("Channels", typeof(RectTransform)).transform, false);
-		ColorChannelButtonScript channel = template.AddComponent<ColorChannelButtonScript>();
-		channel.ChannelNameText = new GameObject("Name").AddComponent<Text>();
-		UnityEventTools.AddPersistentListener(template.AddComponent<Toggle>().onValueChanged, channel.SelectThisChannel);
-		hm.ChannelButton = template.GetComponent<RectTransform>();
-
-		// Colour entries 0 and 2 belong to material group 0.
-		GameObject acc = new GameObject("hat");
-		ClickAndSelectScript click = acc.AddComponent<ClickAndSelectScript>();
-		click.Mats = new[] { new Material(Shader.Find("Standard")) };
-		click.MatsGroup = new[] { 0 };
-		click.ColorMatGroup = new[] { 0, 1, 0 };
-		click.ColorChannelGroup = new[] { 0, 0, 2 };
-		ObjectSlotScript slot = acc.AddComponent<ObjectSlotScript>();
-		slot.ObjectColor = new[] { Color.red, Color.green, Color.blue };
-		slot.ColorChannelThumb = new Sprite[0];
-		common.CurrentSelected = acc.transform;
-
-		hm.GetMatGroup(0);
-		Assert.Equal(0, hm.ColorTID);
-		hm.ChannelButtons[1].GetComponent<Toggle>().isOn = true;
-		Assert.Equal(2, hm.ColorTID);
-		Assert.Equal(2f / 3f, hm.ColorSlider[0].value, 3); // blue's hue
 	}
 
 	[Fact]
@@ -139,44 +104,6 @@ public class MissingClassesTests
 		StandInPlayer.Frame();
 		Assert.Empty(paint.FacePaintMesh);
 		Assert.True(copy == null);
-	}
-
-	[Fact]
-	public void FreeMoveHandleMovesThePoseAndResetPutsItBack()
-	{
-		StandInPlayer.Reset();
-		GameObject gc = new GameObject("GlobalControl");
-		HairModifyScript hm = gc.AddComponent<HairModifyScript>();
-		hm.FMoCam = new GameObject("FMoCam").AddComponent<Camera>();
-		FreeMoveControl free = gc.AddComponent<FreeMoveControl>();
-		GameObject ball = new GameObject("FreeMoveButton", typeof(RectTransform));
-		ball.AddComponent<SquashBallButtonScript>().GlobalControl = gc.transform;
-		free.SquashBallButton = ball.GetComponent<RectTransform>();
-		AskUIScript ask = gc.AddComponent<AskUIScript>();
-		ask.AskPanel = new GameObject("AskPanel", typeof(RectTransform)).GetComponent<RectTransform>();
-
-		// An accessory with one free-move point at its base, moving one bone.
-		Transform hat = Point("hat", Vector3.zero);
-		Transform bone = Point("bone", Vector3.zero, Point("boneRoot", new Vector3(0, 1, 0), hat));
-		FreeMovePose pose = Point("axis", new Vector3(0, 1, 0), hat).gameObject.AddComponent<FreeMovePose>();
-		pose.PosAxis = pose.transform;
-		pose.PosAxisBase = Point("axisBase", new Vector3(0, 1, 0), hat);
-		pose.PoseBones = new[] { bone };
-		hat.gameObject.AddComponent<ObjectSlotScript>().FreeMoves = new[] { pose.transform };
-		common.CurrentSelected = hat;
-
-		hm.ShowingFreeMove(true);
-		free.SquashBalls[0].GetComponent<SquashBallButtonScript>().SelectThisFreeMove(true);
-		SquashBallAxisScript axis = new GameObject("AxisX").AddComponent<SquashBallAxisScript>();
-		axis.GlobalControl = gc.transform;
-		axis.PositionObj = Point("knob", new Vector3(0.5f, 0, 0), Point("knobRoot", Vector3.zero));
-		axis.PressUpObj();
-		Assert.Equal(new Vector3(0.5f, 1, 0), bone.position);
-		Assert.Equal("0.5", gc.AddComponent<SaveLoadSuitJSScript>().GetObjTMJson(pose.transform)["position"]["x"].ToString());
-
-		ask.AnswerID = 18;
-		ask.AnswerAction(true);
-		Assert.Equal(new Vector3(0, 1, 0), bone.position);
 	}
 
 	[Fact]

@@ -1,9 +1,116 @@
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class ToolsTests
 {
+	// A head (a saved model, edited), then the suit "edit": the hair "hair_edit" that Player registers (three colour
+	// entries), loaded and selected; the free view on.
+	internal static Transform Edit()
+	{
+		StartTests.Open();
+		StartTests.Send("Script", "EditAR", StartTests.Data(StartTests.Model, "start_map.png"));
+		Directory.CreateDirectory(StartTests.Pdp("hair_edit"));
+		File.WriteAllBytes(StartTests.Pdp("hair_edit/hair_edit"), "hair_edit"u8.ToArray().Select(b => (byte)(b ^ 8)).ToArray());
+		Suit("edit", "{\"id\":\"5\",\"Accessories\":[{\"name\":\"Hair\",\"slot\":1,\"url\":\"hair_edit/hair_edit\",\"color\":[{\"r\":200,\"g\":100,\"b\":50},{\"r\":255,\"g\":255,\"b\":255},{\"r\":10,\"g\":20,\"b\":30}]}]}");
+		StartTests.Send("GlobalControl SwitchCamera 2");
+		return common.CurrentSelected;
+	}
+
+	internal static void Suit(string id, string json)
+	{
+		Directory.CreateDirectory(StartTests.Pdp(id));
+		File.WriteAllText(StartTests.Pdp(id + "/" + id + ".json"), json);
+		StartTests.Send("Script DownLoadDone " + id);
+	}
+
+	// A tap on the screen (the free view shows the hair's cap at the centre).
+	internal static void Tap(params string[] moves)
+	{
+		StartTests.Send("Input mouse 540 960 down");
+		foreach (string m in moves) StartTests.Send("Input mouse " + m);
+		StartTests.Send("Input mouse " + (moves.Length > 0 ? moves[^1] : "540 960") + " up");
+	}
+
+	internal static void Send(params string[] lines)
+	{
+		foreach (string l in lines) StartTests.Send(l);
+	}
+
+	static Vector3 Baked(SkinnedMeshRenderer s)
+	{
+		Mesh m = new Mesh();
+		s.BakeMesh(m);
+		return m.vertices[2];
+	}
+
+	[Fact]
+	public void AMaterialButtonAChannelAndTheSlidersTintAndSetTheValue()
+	{
+		Transform hair = Edit();
+		Send("GlobalControl SetShowMatButton true", "AccButton(Clone) SelectThis true", "MatButton(Clone)#1 SelectThis true", "ChannelButton(Clone)#1 SelectThisChannel true");
+		Send("Green set_value 1", "Blue set_value 1", "Red set_value 0.5", "ValueSlider set_value 0.7");
+		Assert.Empty(StandInPlayer.Exceptions);
+		Material m = hair.GetComponent<ClickAndSelectScript>().Mats[0];
+		Assert.Equal(new Color(0, 1, 1, 1), m.GetColor("_SpecColor"));
+		Assert.Equal(new Color(0, 1, 1, 1), hair.GetComponent<ObjectSlotScript>().ObjectColor[1]);
+		Assert.Equal(new Color(200 / 255f, 100 / 255f, 50 / 255f), m.color);
+		Assert.Equal(0.7f, m.GetFloat("_SpecValue"));
+	}
+
+	[Fact]
+	public void AMorphSliderMovesTheBlendShape()
+	{
+		Transform hair = Edit();
+		SkinnedMeshRenderer strand = hair.GetComponent<ClickAndSelectScript>().NeedRestore[0].GetComponent<SkinnedMeshRenderer>();
+		float x = Baked(strand).x;
+		Send("MorphSlider(Clone) set_value 50");
+		Assert.Equal(x - 0.05f, Baked(strand).x, 4);
+		Assert.Equal(50, hair.GetComponent<ObjectSlotScript>().ObjectMorph[0]);
+	}
+
+	[Fact]
+	public void FreeMoveByTouchMovesThePointAndResetPutsItBack()
+	{
+		Transform hair = Edit();
+		Transform bow = hair.Find("BowRoot/Bow");
+		Send("GlobalControl ShowDefaultFreeMovePanel true", "GlobalControl SetFreeMoveMode true");
+		Tap();
+		Assert.True((hair.Find("FreeMove").position - new Vector3(0, 0.1f, 0.05f)).magnitude < 1e-5f);
+		Assert.True((bow.position - new Vector3(0, 0.1f, 0.05f)).magnitude < 1e-5f);
+		// the dialog's answer 18
+		Send("GlobalControl ResetFreeMove");
+		Assert.Equal(Vector3.zero, bow.position);
+	}
+
+	[Fact]
+	public void FittingBakesTheCopyOnTheHeadBone()
+	{
+		Transform hair = Edit();
+		FitHair2HeadScript fit = hair.GetComponent<FitHair2HeadScript>();
+		Assert.True(fit.Cloned && !fit.Baked);
+		GameObject.Find("HeadBones/Bip_Head").transform.position = new Vector3(0, 0.3f, 0);
+		Send("GlobalControl FitAllAccs", "GlobalControl RebakeAll_y");
+		Assert.True(fit.Baked);
+		MeshFilter copy = fit.HairObjectsRender[0].GetComponentsInChildren<MeshFilter>()[0];
+		Assert.Equal(new Vector3(0.1f, 0.5f, 0), copy.transform.TransformPoint(copy.sharedMesh.vertices[3]));
+		Assert.NotNull(copy.GetComponent<MeshCollider>());
+		Assert.False(hair.GetComponentsInChildren<SkinnedMeshRenderer>()[0].enabled);
+	}
+
+	[Fact]
+	public void DeleteRemovesTheSelection()
+	{
+		Transform hair = Edit();
+		// the dialog's answer 6
+		Send("GlobalControl DelSelection_y");
+		Assert.Equal("", string.Join("\n", StandInPlayer.Exceptions));
+		Assert.True(hair == null);
+		Assert.Equal(0, GameObject.Find("HairParent").transform.childCount);
+	}
+
 	static Transform Child(string name, Transform parent)
 	{
 		Transform t = new GameObject(name).transform;
@@ -80,94 +187,6 @@ public class ToolsTests
 		Assert.Equal(0f, mesh.vertices[12].x, 4);
 	}
 
-	[Fact]
-	public void HairFitsToTheHeadBonesAndTheBakedCopyFollowsThem()
-	{
-		StandInPlayer.Reset();
-		Transform head = new GameObject("HeadBones").transform;
-		Child("Bip_Head", head).position = new Vector3(0, 2, 0);
-
-		// The hair: a bone parent and one skinned part weighted to the bone "Bip_Head" at the origin.
-		FitHair2HeadScript fit = new GameObject("hair01").AddComponent<FitHair2HeadScript>();
-		fit.gameObject.AddComponent<ClickAndSelectScript>();
-		fit.HairBoneParent = Child("Bones", fit.transform);
-		Transform bone = Child("Bip_Head", fit.HairBoneParent);
-		Child("Bip_Tail", fit.HairBoneParent).position = new Vector3(5, 0, 0);
-		Transform root = Child("Hair", fit.transform);
-		SkinnedMeshRenderer skin = Child("strand", root).gameObject.AddComponent<SkinnedMeshRenderer>();
-		skin.sharedMesh = new Mesh
-		{
-			vertices = new[] { new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(0, 1, 0) },
-			triangles = new[] { 0, 1, 2 },
-			boneWeights = new[] { new BoneWeight { weight0 = 1 }, new BoneWeight { weight0 = 1 }, new BoneWeight { weight0 = 1 } },
-			bindposes = new[] { Matrix4x4.identity }
-		};
-		skin.bones = new[] { bone };
-		fit.HairObjects = new[] { root };
-
-		SuitSlotScript slots = new GameObject("GlobalControl").AddComponent<SuitSlotScript>();
-		slots.AccessoriesUnique = new[] { fit.transform };
-		slots.headBoneParent = head;
-		slots.FitAllAccs();
-		StandInPlayer.Frame();
-		Assert.Equal(new Vector3(0, 2, 0), bone.position);
-		Assert.Equal(new Vector3(5, 0, 0), fit.HairBoneParent.Find("Bip_Tail").position);
-		head.GetChild(0).position = new Vector3(0, 3, 0);
-		slots.FitAllAccs();
-		StandInPlayer.Frame();
-		Assert.Equal(new Vector3(0, 3, 0), bone.position);
-
-		fit.StartCloneMesh();
-		StandInPlayer.Frames(10);
-		fit.StartReBakeMesh();
-		StandInPlayer.Frames(10);
-		Assert.True(fit.Baked);
-		Transform baked = fit.HairObjectsRender[0].GetChild(0);
-		Assert.Equal(new Vector3(1, 3, 0), baked.GetComponent<MeshFilter>().sharedMesh.vertices[1]);
-		Assert.True(baked.GetComponent<MeshRenderer>().enabled);
-		Assert.False(skin.enabled);
-		Assert.NotNull(baked.GetComponent<MeshCollider>());
-	}
-
-	// An accessory with two materials: group 0 (colour slot 0) and group 1 (colour slot 1).
-	static HairModifyScript ColourPanel(out Material m0, out Material m1)
-	{
-		HairModifyScript hm = new GameObject("GlobalControl").AddComponent<HairModifyScript>();
-		hm.ColorSlider = new Slider[3];
-		for (int i = 0; i < 3; i++) hm.ColorSlider[i] = new GameObject("ColorSlider" + i).AddComponent<Slider>();
-		GameObject acc = new GameObject("hat01");
-		ClickAndSelectScript cs = acc.AddComponent<ClickAndSelectScript>();
-		m0 = new Material(Shader.Find("Standard")) { color = new Color(1, 1, 1, 0.5f) };
-		m1 = new Material(Shader.Find("Standard")) { color = Color.white };
-		cs.Mats = new[] { m0, m1 };
-		cs.MatsGroup = new[] { 0, 1 };
-		cs.ColorMatGroup = new[] { 0, 1 };
-		cs.ColorChannelGroup = new[] { 0, 0 };
-		acc.AddComponent<ObjectSlotScript>().ObjectColor = new[] { Color.white, Color.white };
-		common.CurrentSelected = acc.transform;
-		hm.hairMaterial = new[] { m0 }; // group 0, as SelectAcc_y picks them
-		hm.ColorSlider[1].value = 1; // hue 0, saturation 1
-		hm.ColorSlider[2].value = 1; // value 1: red
-		return hm;
-	}
-
-	[Fact]
-	public void HairColourSlidersTintTheMaterialsOfTheChosenColourSlot()
-	{
-		StandInPlayer.Reset();
-		HairModifyScript hm = ColourPanel(out Material m0, out Material m1);
-		hm.HairColorR(0);
-		Assert.Equal(new Color(1, 0, 0, 0.5f), m0.color);
-		Assert.Equal(Color.white, m1.color);
-		Assert.Equal(new Color(1, 0, 0, 0.5f), common.CurrentSelected.GetComponent<ObjectSlotScript>().ObjectColor[0]);
-
-		// Slot 1 tints group 1, also when the selection has no group-0 material.
-		hm.hairMaterial = new Material[0];
-		hm.ColorTID = 1;
-		hm.HairColorG(1);
-		Assert.Equal(Color.red, m1.color);
-	}
-
 	static Transform Shown(string name, Material mat)
 	{
 		GameObject g = new GameObject(name);
@@ -238,18 +257,6 @@ public class ToolsTests
 		Assert.Same(st.StampImage, st.StampMaskMat.mainTexture);
 		Assert.Equal(new Vector3(0, 0, 0.3f), st.StampObj.localPosition);
 		Assert.Equal(0, st.brushContainer.childCount);
-	}
-
-	[Fact]
-	public void ValueSliderSetsTheSlotsValueChannelAndKeepsItsColour()
-	{
-		StandInPlayer.Reset();
-		HairModifyScript hm = ColourPanel(out Material m0, out Material _);
-		hm.HairColorR(0);
-		common.CurrentSelected.GetComponent<ClickAndSelectScript>().ValueChannelGroup = new[] { 1 };
-		hm.SetFloatValue(0.7f);
-		Assert.Equal(0.7f, m0.GetFloat("_SpecValue"));
-		Assert.Equal(new Color(1, 0, 0, 0.5f), common.CurrentSelected.GetComponent<ObjectSlotScript>().ObjectColor[0]);
 	}
 
 	static Transform Locator(Transform parent, Vector3 pos, Color color)

@@ -137,6 +137,7 @@ public class SquashMeshScript : MonoBehaviour {
 	}
 
 	public virtual void ResetSquashImage() {
+		if (SquashImage == null) return;
 		Neutral(SquashImage);
 		AssignMat();
 	}

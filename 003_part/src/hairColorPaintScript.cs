@@ -107,9 +107,11 @@ public class hairColorPaintScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Back to the base colours (BaseColor along the strand), uncut, in a new texture.
+	/// Back to the base colours (BaseColor along the strand), uncut, in a new texture; with no
+	/// accessory's brush set taken yet there is nothing to reset.
 	/// </summary>
 	public virtual void ResetImage1() {
+		if (BrushSet == null) return;
 		BrushSet.BakedTexture = new Texture2D[] { new Texture2D(ImageSize, ImageSize, TextureFormat.ARGB32, false) };
 		PaintBrush(null);
 	}
