@@ -100,6 +100,41 @@ public class ToolsTests
 		Assert.False(hair.GetComponentsInChildren<SkinnedMeshRenderer>()[0].enabled);
 	}
 
+	// Every tool's edit, then the suit as the save writes it (SuitToJson, as SaveSuitProce runs it), loaded back.
+	[Fact]
+	public void TheSuitSavedAndLoadedBackKeepsTheEdits()
+	{
+		Transform hair = Edit();
+		Send("GlobalControl SetShowMatButton true", "AccButton(Clone) SelectThis true", "MatButton(Clone)#1 SelectThis true", "ChannelButton(Clone)#1 SelectThisChannel true", "Green set_value 1", "Red set_value 0.5");
+		Send("MorphSlider(Clone) set_value 50", "ParaSlider(Clone)#1 set_value 150");
+		Send("GlobalControl ShowDefaultFreeMovePanel true", "GlobalControl SetFreeMoveMode true");
+		Tap();
+		Send("MatButton(Clone) SelectThis true", "GlobalControl SetBrushMode true");
+		Tap();
+		Send("GlobalControl ShowDefaultMagniPanel true", "GlobalControl SetMagnitoMode true");
+		Tap("560 960");
+		Send("GlobalControl ShowDefaultMagniPanel false");
+		Color brushed = hair.GetComponent<ObjectSlotScript>().BrushShave.GetComponent<HairPaintBrushShaveScript>().BakedTexture[0].GetPixel(0, 255);
+		Color warped = hair.GetComponent<SquashSetScript>().BakedTexture.GetPixel(0, 0);
+		Assert.True(brushed != Color.white && warped.r < 0.45f);
+		GameObject g = GameObject.Find("GlobalControl");
+		SaveLoadSuitJSScript save = g.GetComponent<SaveLoadSuitJSScript>();
+		save.StartCoroutine(save.SuitToJson(g.GetComponent<SuitSlotScript>().GetAllAccsUSaveOnly(), "s1", false, true));
+		Program.Settle();
+		Suit("back", GameObject.Find("SceneManager").GetComponent<SceneManagerScript>().LastSaveString);
+		Assert.Empty(StandInPlayer.Exceptions);
+
+		Transform back = GameObject.Find("HairParent").transform.GetChild(0);
+		Assert.True(hair == null && back != null);
+		ObjectSlotScript slot = back.GetComponent<ObjectSlotScript>();
+		Assert.Equal(new Color(0, 1, 1, 1), back.GetComponent<ClickAndSelectScript>().Mats[0].GetColor("_SpecColor"));
+		Assert.Equal(50, slot.ObjectMorph[0]);
+		Assert.True((back.Find("BowRoot/Bow").position - new Vector3(0, 0.1f, 0.05f)).magnitude < 1e-4f);
+		Assert.Equal(150, back.GetComponent<ClickAndSelectScript>().ProMats[0].GetProceduralFloat("HairNumber"));
+		Assert.Equal(brushed, slot.BrushShave.GetComponent<HairPaintBrushShaveScript>().BakedTexture[0].GetPixel(0, 255));
+		Assert.Equal(warped, back.GetComponent<SquashSetScript>().BakedTexture.GetPixel(0, 0));
+	}
+
 	[Fact]
 	public void DeleteRemovesTheSelection()
 	{
