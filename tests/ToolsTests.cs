@@ -116,7 +116,7 @@ public class ToolsTests
 		Send("GlobalControl ShowDefaultMagniPanel false");
 		Color brushed = hair.GetComponent<ObjectSlotScript>().BrushShave.GetComponent<HairPaintBrushShaveScript>().BakedTexture[0].GetPixel(0, 255);
 		Color warped = hair.GetComponent<SquashSetScript>().BakedTexture.GetPixel(0, 0);
-		Assert.True(brushed != Color.white && warped.r < 0.45f);
+		Assert.True(brushed.r < 0.9f && warped.r < 0.45f);
 		GameObject g = GameObject.Find("GlobalControl");
 		SaveLoadSuitJSScript save = g.GetComponent<SaveLoadSuitJSScript>();
 		save.StartCoroutine(save.SuitToJson(g.GetComponent<SuitSlotScript>().GetAllAccsUSaveOnly(), "s1", false, true));
