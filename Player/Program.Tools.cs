@@ -130,6 +130,116 @@ public static partial class Program
 		}
 
 		StandInPlayer.RegisterAssetBundle("hair_edit", EditHair());
+		BuildMask(js, g, ui, r);
+	}
+
+	// The complex mask: the style button holding the current style (Tms[0]) and the mask (Tms[1]), the style list
+	// (names and paths, the style buttons), the group toggles, the group colours, the paint history, the tool
+	// panels; the resource "ComplexMask" and the style bundle "mask_style".
+	static void BuildMask(ScriptJs js, GameObject g, Transform ui, Transform r)
+	{
+		ComplexControlScript complex = g.GetComponent<ComplexControlScript>();
+		SaveLoadSuitJSScript suit = g.GetComponent<SaveLoadSuitJSScript>();
+		complex.Stylebutton = Ui("Stylebutton", ui);
+		Add<Array2DCScript>(complex.Stylebutton.gameObject).Tms = new Transform[2];
+		if (suit.ChangStyleButton == null) suit.ChangStyleButton = complex.Stylebutton;
+		string[] styles = { "", "mask_style" };
+		complex.CompStyleListButton = Ui<Toggle>("CompStyleList", ui);
+		Add<Array2DCScript>(complex.CompStyleListButton.gameObject).Strs = styles;
+		Join(complex.CompStyleListButton, complex.GetStyleList);
+		complex.AfterAddMaskToggle = Ui<Toggle>("AddMask", ui);
+		Add<Array2DCScript>(complex.AfterAddMaskToggle.gameObject).Strs = styles;
+		Join(complex.AfterAddMaskToggle, complex.AddMaskByUI);
+		complex.StyleListIcons = new[] { new Texture2D(8, 8) };
+		complex.StyleListbutton = Ui("StyleButton", Ui("StyleList", ui));
+		SelectComplexStyleScript style = Add<SelectComplexStyleScript>(complex.StyleListbutton.gameObject);
+		style.GlobalControll = g.transform;
+		style.CheckMarket = Ui<Image>("Check", complex.StyleListbutton);
+		Array2DCScript styleArr = Add<Array2DCScript>(style.gameObject);
+		styleArr.Nums = new int[1];
+		styleArr.RImgs = new[] { Ui<RawImage>("Icon", complex.StyleListbutton) };
+		Add<Button>(style.gameObject);
+		Add<ButtonPayState>(style.gameObject);
+		complex.StyleListbutton.gameObject.SetActive(false);
+		complex.SelectedGroupToggleObj = Ui("GroupToggle", Ui("GroupToggles", ui));
+		SelectGroupButton group = Add<SelectGroupButton>(complex.SelectedGroupToggleObj.gameObject);
+		group.ComplexControl = g.transform;
+		group.ToggleBG = Ui<Image>("BG", group.transform).GetComponent<RectTransform>();
+		group.GroupThumb = Ui<RawImage>("Thumb", group.transform);
+		group.GroupPaintIcon = Ui<RawImage>("PaintIcon", group.transform);
+		Join(Add<Toggle>(group.gameObject), group.SelectThisGroup);
+		complex.SelectedGroupToggleObj.gameObject.SetActive(false);
+		complex.GroupColors = new[] { Color.red, Color.blue, Color.black };
+		complex.EmptyGroupIcon = new Texture2D(8, 8);
+		complex.EraseGroupIcon = new Texture2D(8, 8);
+		complex.DefaultMaterial = new Material(Shader.Find("Standard"));
+		complex.EmptyMaterial = new Material(Shader.Find("Standard"));
+		complex.theCam3D = js.Camera3D;
+		foreach (Camera c in g.GetComponent<CameraControllScript>().cams) Add<HighlightingEffect>(c.gameObject);
+		EditArUIScript edit = g.GetComponent<HairModifyScript>().EditARcanvas.GetComponent<EditArUIScript>();
+		if (edit.ToolBarShow == null) edit.ToolBarShow = complex.ToolBarShow;
+		complex.PointIcon = Ui("PointIcon", ui);
+		complex.ToolPanel = Ui("MaskToolPanel", ui);
+		PanelPush(complex.ToolPanelShow = Ui("MaskToolPanelShow", ui), ui);
+		complex.ShowComplexGroupToggle = g.GetComponent<HairModifyScript>().ShowComplexGroupToggle = Ui<Toggle>("ShowComplexGroup", ui);
+		ToolButtonScript tool = Add<ToolButtonScript>(complex.ShowComplexGroupToggle.gameObject);
+		tool.ToolSetPanel = complex.ToolPanelShow;
+		tool.ToolPanel = complex.ToolPanel;
+		complex.PaintModeToggle = Ui<Toggle>("PaintMode", ui);
+		Join(complex.PaintModeToggle, complex.SetPaintMode);
+		complex.PaintHistoryItemObj = Obj("HistoryItem", Obj("PaintHistory", r).transform).transform;
+		Add<Array2DCScript>(complex.PaintHistoryItemObj.gameObject);
+
+		// The mask: a default style (three parts), the hiding style (for the eraser group) and the group template.
+		GameObject mask = new GameObject("ComplexMask");
+		ComplexAcc acc = Add<ComplexAcc>(mask);
+		Add<ClickAndSelectScript>(mask);
+		Add<ObjectSlotScript>(mask).ObjectName = "ComplexMask";
+		acc.StyleAccs = new[] { MaskStyle("MaskDefault", Color.gray), MaskStyle("MaskHide", Color.clear) };
+		foreach (Transform t in acc.StyleAccs) t.SetParent(mask.transform, false);
+		acc.PartsGroupObj = Obj("GroupTemplate", mask.transform).transform;
+		Add<Array2DCScript>(acc.PartsGroupObj.gameObject);
+		Add<ComplexAccGroupScript>(acc.PartsGroupObj.gameObject).GroupMatValue = new[] { 0.5f, 0.5f };
+		StandInPlayer.RegisterResource("ComplexMask", mask);
+		GameObject other = MaskStyle("mask_style", Color.white).gameObject;
+		other.GetComponent<ComplexAccStyleScript>().StyleURL = "mask_style";
+		StandInPlayer.RegisterAssetBundle("mask_style", other);
+	}
+
+	// A style of the mask: three skinned parts side by side on the bone Bip_Head, cloned and baked onto the head
+	// (its baked parts are what the groups hold), one material.
+	static Transform MaskStyle(string name, Color color)
+	{
+		GameObject s = new GameObject(name);
+		Material m = new Material(Shader.Find("Standard")) { name = name, color = color };
+		FitHair2HeadScript fit = Add<FitHair2HeadScript>(s);
+		fit.HairBoneParent = Obj("Bones", s.transform).transform;
+		Transform bone = Obj("Bip_Head", fit.HairBoneParent).transform;
+		fit.HairObjects = new[] { Obj("Hair", s.transform).transform };
+		fit.ViewMat = fit.RenderMat = m;
+		Transform[] parts = new Transform[3];
+		for (int i = 0; i < 3; i++)
+		{
+			SkinnedMeshRenderer p = Add<SkinnedMeshRenderer>(Obj("part" + i, fit.HairObjects[0]));
+			float x = 0.2f * i - 0.3f;
+			p.sharedMesh = new Mesh
+			{
+				vertices = new[] { new Vector3(x, -0.1f, 0.05f), new Vector3(x + 0.2f, -0.1f, 0.05f), new Vector3(x, 0.1f, 0.05f), new Vector3(x + 0.2f, 0.1f, 0.05f) },
+				uv = new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(0, 1), new Vector2(1, 1) },
+				triangles = new[] { 0, 2, 1, 1, 2, 3 },
+				boneWeights = new[] { new BoneWeight { weight0 = 1 }, new BoneWeight { weight0 = 1 }, new BoneWeight { weight0 = 1 }, new BoneWeight { weight0 = 1 } },
+				bindposes = new[] { Matrix4x4.identity }
+			};
+			p.bones = new[] { bone };
+			p.sharedMaterials = new[] { m };
+			parts[i] = p.transform;
+		}
+		Add<ClickAndSelectScript>(s);
+		ComplexAccStyleScript st = Add<ComplexAccStyleScript>(s);
+		st.StylePartsData = fit.HairObjects[0];
+		Add<Array2DCScript>(fit.HairObjects[0].gameObject).Tms = parts;
+		Add<Array2DCScript>(s).Mats = new[] { m };
+		return s.transform;
 	}
 
 	// A handle button template (SquashBallButtonScript placed over its point by the view's camera), its toggle
