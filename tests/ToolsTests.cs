@@ -135,6 +135,60 @@ public class ToolsTests
 		Assert.Equal(warped, back.GetComponent<SquashSetScript>().BakedTexture.GetPixel(0, 0));
 	}
 
+	static string Group(string color, int style, string slots) => "{\"Color\":[" + color + "],\"MatValue\":[\"0.5\",\"0.5\"],\"partStyleID\":\"" + style + "\"" + slots + "}";
+
+	// A head, the style list (the style "mask_style" downloaded), a suit with the complex mask as it starts (all
+	// parts in group 0, two empty groups and the eraser), the free view on, group 1 chosen and painted by a touch
+	// on the middle part.
+	static ComplexAcc Mask()
+	{
+		StartTests.Open();
+		StartTests.Send("Script", "EditAR", StartTests.Data(StartTests.Model, "start_map.png"));
+		Directory.CreateDirectory(StartTests.Pdp("mask_style"));
+		File.WriteAllBytes(StartTests.Pdp("mask_style/mask_style"), "mask_style"u8.ToArray().Select(b => (byte)(b ^ 8)).ToArray());
+		StartTests.Send("CompStyleList set_isOn true");
+		string mask = "{\"partGroups\":[" + string.Join(",", Group("\"0.5\",\"0.5\",\"0.5\"", 0, ",\"Slots\":[\"0\",\"1\",\"2\"]"), Group("\"1\",\"0\",\"0\"", 0, ""), Group("\"0\",\"0\",\"1\"", 0, ""), Group("\"0\",\"0\",\"0\"", 1, "")) + "],\"partstyles\":[{\"StyleURL\":\"\"},{\"StyleURL\":\"\"}]}";
+		Suit("mask", "{\"id\":\"6\",\"Accessories\":[{\"name\":\"Mask\",\"slot\":0,\"url\":\"\",\"color\":[],\"complex\":" + mask + "}]}");
+		Send("GlobalControl SwitchCamera 2", "GroupToggle(Clone)#1 SelectThisGroup true");
+		Tap();
+		return GameObject.Find("GlobalControl").GetComponent<ComplexControlScript>().ComplexAcc.GetComponent<ComplexAcc>();
+	}
+
+	[Fact]
+	public void APartPaintedByTouchTakesTheGroupUndoAndRedo()
+	{
+		ComplexAcc acc = Mask();
+		Assert.Empty(StandInPlayer.Exceptions);
+		Assert.Equal(4, acc.PartsGroup.Length);
+		Assert.Equal(new[] { 0, 1, 0 }, acc.PartInGroup);
+		Send("GlobalControl UndoPaint");
+		Assert.Equal(new[] { 0, 0, 0 }, acc.PartInGroup);
+		Send("GlobalControl RedoPaint");
+		Assert.Equal(new[] { 0, 1, 0 }, acc.PartInGroup);
+	}
+
+	[Fact]
+	public void AGroupsStyleSpecAndGlossAreKeptBySaveAndLoad()
+	{
+		Mask();
+		Send("StyleButton(Clone)#1 SelectThisStyle", "SpecSlider set_value 0.8", "GlossSlider set_value 0.3");
+		GameObject g = GameObject.Find("GlobalControl");
+		SaveLoadSuitJSScript save = g.GetComponent<SaveLoadSuitJSScript>();
+		save.StartCoroutine(save.SuitToJson(g.GetComponent<SuitSlotScript>().GetAllAccsUSaveOnly(), "s2", false, true));
+		Program.Settle();
+		Suit("back", GameObject.Find("SceneManager").GetComponent<SceneManagerScript>().LastSaveString);
+		Assert.Empty(StandInPlayer.Exceptions);
+		ComplexAcc acc = g.GetComponent<ComplexControlScript>().ComplexAcc.GetComponent<ComplexAcc>();
+		Assert.Equal(new[] { 0, 1, 0 }, acc.PartInGroup);
+		Transform group = acc.PartsGroup[1];
+		Assert.Equal("mask_style", group.GetComponent<ComplexAccGroupScript>().GroupStyleObj.GetComponent<ComplexAccStyleScript>().StyleURL);
+		Assert.Equal("mask_style(Clone)-BakedPart-1-part1", Assert.Single(group.GetComponent<Array2DCScript>().Tms).name);
+		Material m = Assert.Single(group.GetComponent<Array2DCScript>().Mats);
+		Assert.Equal(0.8f, m.GetFloat("_SpecValue"));
+		Assert.Equal(0.3f, m.GetFloat("_GlossValue"));
+		Assert.Equal(Color.red, m.color);
+	}
+
 	[Fact]
 	public void DeleteRemovesTheSelection()
 	{
