@@ -142,6 +142,7 @@ public static partial class Program
 		SaveLoadSuitJSScript suit = g.GetComponent<SaveLoadSuitJSScript>();
 		complex.Stylebutton = Ui("Stylebutton", ui);
 		Add<Array2DCScript>(complex.Stylebutton.gameObject).Tms = new Transform[2];
+		Join(Add<Toggle>(complex.Stylebutton.gameObject), complex.ChangeStyle);
 		if (suit.ChangStyleButton == null) suit.ChangStyleButton = complex.Stylebutton;
 		string[] styles = { "", "mask_style" };
 		complex.CompStyleListButton = Ui<Toggle>("CompStyleList", ui);
