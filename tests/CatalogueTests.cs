@@ -14,17 +14,6 @@ public class CatalogueTests
 		return t;
 	}
 
-	// Runs the lines while capturing standard output (where the SDK calls print).
-	static string Out(params string[] lines)
-	{
-		TextWriter old = Console.Out;
-		StringWriter sw = new StringWriter();
-		Console.SetOut(sw);
-		try { foreach (string l in lines) StartTests.Send(l); }
-		finally { Console.SetOut(old); }
-		return sw.ToString();
-	}
-
 	// A downloaded accessory bundle (the name, each byte XOR 8) and a suit file <id>/<id>.json.
 	static void Files(string id, string suit, params string[] bundles)
 	{
@@ -63,8 +52,8 @@ public class CatalogueTests
 		Assert.False(Row(22).GetComponent<Button>().interactable);
 
 		// The paid crown stays locked; the free cap is not on disk: the native app is asked for it, then it loads.
-		Assert.DoesNotContain("SDK.ActivateDownLoadModel", Out("StyleRow_22 OnPointerClick"));
-		Assert.Contains("SDK.ActivateDownLoadModel(u21)", Out("StyleRow_21 OnPointerClick"));
+		Assert.DoesNotContain("SDK.ActivateDownLoadModel", StartTests.Output("StyleRow_22 OnPointerClick"));
+		Assert.Contains("SDK.ActivateDownLoadModel(u21)", StartTests.Output("StyleRow_21 OnPointerClick"));
 		Files("hat01", "{\"id\":\"21\",\"Accessories\":[{\"name\":\"Cap\",\"slot\":4,\"url\":\"hat01/hat01\",\"color\":[{\"r\":0,\"g\":0,\"b\":255}]}]}");
 		StartTests.Send("Script DownLoadDone hat01");
 		Assert.Empty(StandInPlayer.Exceptions);
@@ -89,7 +78,7 @@ public class CatalogueTests
 		for (int i = 0; i < 25; i++) StartTests.Send("Input mouse" + at);
 		StartTests.Send("Input mouse" + at + " up");
 		Assert.Equal(new[] { 0, 0 }, g.GetComponent<SaveLoadSuitJSScript>().MaskParent.GetComponent<Array2DCScript>().Nums);
-		Assert.Contains("SDK.ActivateDeleteSuit(7)", Out("GlobalControl AnswerAction true"));
+		Assert.Contains("SDK.ActivateDeleteSuit(7)", StartTests.Output("GlobalControl AnswerAction true"));
 		File.WriteAllText(StartTests.Pdp("suit_list_1"), "{\"1\":[]}");
 		StartTests.Send("Script DeleteDone");
 		Assert.Null(GameObject.Find("StyleRow_7"));
@@ -129,7 +118,7 @@ public class CatalogueTests
 		Files("suit8", HairAndHat, "hair_kakaxi", "hat01");
 		StartTests.Send("Script", "EditAR", StartTests.Data(StartTests.Model, "start_map.png"));
 		StartTests.Send("Script DownLoadDone suit8");
-		string line = Out("GlobalControl SaveAs").Split('\n').First(l => l.StartsWith("SDK.ActivateSaveSuit("));
+		string line = StartTests.Output("GlobalControl SaveAs").Split('\n').First(l => l.StartsWith("SDK.ActivateSaveSuit("));
 		string json = line.Substring(21, line.LastIndexOf(", Suit") - 21);
 		Assert.True(File.Exists(StartTests.Pdp("Suit" + LitJson.JsonMapper.ToObject(json)["id"] + "Thumb.png")));
 
@@ -151,7 +140,7 @@ public class CatalogueTests
 		StartTests.Open();
 		Files("suit8", HairAndHat, "hair_kakaxi", "hat01");
 		StartTests.Send("Script DownLoadDone suit8");
-		string line = Out("GlobalControl SaveSuitAndExit true").Split('\n').First(l => l.StartsWith("SDK.ActivateSaveSuit("));
+		string line = StartTests.Output("GlobalControl SaveSuitAndExit true").Split('\n').First(l => l.StartsWith("SDK.ActivateSaveSuit("));
 		Assert.EndsWith("Thumb.png, true)", line);
 		Assert.Contains("\"url\":\"hat01/hat01\"", line);
 		Assert.Null(GameObject.Find("GlobalControl"));

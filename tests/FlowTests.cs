@@ -16,17 +16,6 @@ public class FlowTests
 		Assert.Equal(id, Array.FindIndex(ask.AskText, t => t.gameObject.activeSelf));
 	}
 
-	// The standard output of the lines (SDK calls print there).
-	static string Output(params string[] lines)
-	{
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		try { foreach (string l in lines) StartTests.Send(l); }
-		finally { Console.SetOut(console); }
-		return output.ToString();
-	}
-
 	static Transform Head()
 	{
 		Transform g = StartTests.Open();
@@ -71,7 +60,7 @@ public class FlowTests
 		GameObject first = sm.ScriptObj;
 		StartTests.Send("GlobalControl PreStep");
 		AssertAsking(g, 2);
-		string output = Output("GlobalControl AnswerAction true");
+		string output = StartTests.Output("GlobalControl AnswerAction true");
 		Assert.True(first == null);
 		Assert.False(sm.HeadLoaded);
 		Assert.Contains("SDK.ActivateHideUnity()", output);
@@ -88,7 +77,7 @@ public class FlowTests
 		StartTests.Send("Script CreateHead nobody.png");
 		AssertAsking(g, 19);
 		Assert.True(Ask(g).PanelOK.gameObject.activeSelf);
-		Assert.Contains("SDK.ActivateGetPhoto(face_0_nobody.png)", Output("GlobalControl AnswerAlert"));
+		Assert.Contains("SDK.ActivateGetPhoto(face_0_nobody.png)", StartTests.Output("GlobalControl AnswerAlert"));
 		Assert.False(Ask(g).AskPanel.gameObject.activeSelf);
 	}
 
@@ -126,9 +115,9 @@ public class FlowTests
 
 		StartTests.Send("Script ShowNewFeature 1");
 		Assert.True(g.GetComponent<NewFeatureTipScript>().NFPanel.gameObject.activeSelf);
-		Assert.Contains("SDK.ActivateShowedFeature(2)", Output("GlobalControl SetNotAgain true", "GlobalControl HidePanel"));
+		Assert.Contains("SDK.ActivateShowedFeature(2)", StartTests.Output("GlobalControl SetNotAgain true", "GlobalControl HidePanel"));
 
-		Output("Script AnswerPay true", "Script SetPayed true");
+		StartTests.Output("Script AnswerPay true", "Script SetPayed true");
 		Assert.False(ButtonPayState.IsPayed);
 	}
 }

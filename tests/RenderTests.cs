@@ -21,17 +21,6 @@ public class RenderTests
 		return g;
 	}
 
-	// Runs lines with the native app's calls (printed) caught.
-	static string Output(params string[] lines)
-	{
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try { foreach (string l in lines) StartTests.Send(l); }
-		finally { Console.SetOut(console); }
-		return output.ToString();
-	}
-
 	static Light[] Lights() => GameObject.Find("CacuFace").GetComponent<CaculateFaceScript>().SolvedLights;
 
 	[Fact]
@@ -85,7 +74,7 @@ public class RenderTests
 	{
 		Transform g = ModelStep();
 		File.Delete(StartTests.Pdp("rendering.jpg"));
-		string output = Output("GlobalControl EditToRender", "GlobalControl SaveAs");
+		string output = StartTests.Output("GlobalControl EditToRender", "GlobalControl SaveAs");
 		Assert.Empty(StandInPlayer.Exceptions);
 		Assert.Equal(17, common.CurrentStep);
 		RenderImageScript rs = g.GetComponent<RenderImageScript>();
@@ -103,7 +92,7 @@ public class RenderTests
 	{
 		Transform g = ModelStep();
 		File.Delete(StartTests.Pdp("rendering0.jpg"));
-		string output = Output("GlobalControl EditToRender", "GlobalControl NextStep");
+		string output = StartTests.Output("GlobalControl EditToRender", "GlobalControl NextStep");
 		Assert.Empty(StandInPlayer.Exceptions);
 		Assert.Equal(new[] { "rendering0.jpg" }, g.GetComponent<ImageSaveScript>().ImageList);
 		Texture2D stored = new Texture2D(2, 2);

@@ -15,16 +15,11 @@ public class SaveLoadTests
 		return t;
 	}
 
-	// Runs the action while capturing standard output; returns the arguments of the named SDK call.
-	static string[] SdkArgs(string call, Action run)
+	// The arguments of the named SDK call that the line makes.
+	static string[] SdkArgs(string call, string line)
 	{
-		TextWriter old = Console.Out;
-		StringWriter sw = new StringWriter();
-		Console.SetOut(sw);
-		try { run(); }
-		finally { Console.SetOut(old); }
-		string line = sw.ToString().Split('\n').First(l => l.StartsWith("SDK." + call + "("));
-		return line.Substring(call.Length + 5).TrimEnd(')').Split(", ");
+		string printed = StartTests.Output(line).Split('\n').First(l => l.StartsWith("SDK." + call + "("));
+		return printed.Substring(call.Length + 5).TrimEnd(')').Split(", ");
 	}
 
 	static Texture2D Solid(Color c)
@@ -41,7 +36,7 @@ public class SaveLoadTests
 		CaculateFaceScript cf = CaculateFaceTests.CreateHead();
 		StartTests.Send("GlobalControl", "CreateModel", null);
 		Vector3[] nodes = Array.ConvertAll(cf.AllNodes(), n => n.localPosition);
-		string[] save = SdkArgs("ActivateFaceSave", () => StartTests.Send("GlobalControl", "StartSave", null));
+		string[] save = SdkArgs("ActivateFaceSave", "GlobalControl StartSave");
 		Assert.True(File.Exists(StartTests.Pdp(save[1])) && File.Exists(StartTests.Pdp(save[2])));
 		Assert.StartsWith("person_", save[1]);
 
@@ -60,7 +55,7 @@ public class SaveLoadTests
 		// The camera of the page saved is the one its photo was seen from.
 		Vector3 eye = GameObject.Find("marks/left_eye_center").transform.localPosition, cam = new Vector3(0, 0, 0.6f);
 		Color light = cf.SolvedLights[1].color;
-		string[] save = SdkArgs("ActivateSaveScene", () => StartTests.Send("GlobalControl", "SaveScene", "0"));
+		string[] save = SdkArgs("ActivateSaveScene", "GlobalControl SaveScene 0");
 		Assert.Equal("face_0_me.png", save[1]);
 		Directory.CreateDirectory(StartTests.Pdp("lorvero"));
 		File.Copy(StartTests.Pdp(save[1]), StartTests.Pdp("lorvero/" + save[1]), true);

@@ -22,6 +22,17 @@ public class StartTests
 
 	internal static void Send(string obj, string method, string arg) => Send(obj + " " + method + (arg == null ? "" : " " + arg));
 
+	// The lines, sent as Send does, with their standard output (where the native app's calls print) caught.
+	internal static string Output(params string[] lines)
+	{
+		TextWriter console = System.Console.Out;
+		StringWriter output = new StringWriter();
+		System.Console.SetOut(output);
+		try { foreach (string l in lines) Send(l); }
+		finally { System.Console.SetOut(console); }
+		return output.ToString();
+	}
+
 	internal static string Pdp(string name) => Path.Combine(Application.persistentDataPath, name);
 
 	internal static void Png(string name, int w, int h, Color c)
