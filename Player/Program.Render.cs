@@ -47,9 +47,9 @@ public static partial class Program
 		CameraControllScript cam = g.GetComponent<CameraControllScript>();
 		BakeFaceTextureScript bake = g.GetComponent<BakeFaceTextureScript>();
 		WaitingLogoScript wait = g.GetComponent<WaitingLogoScript>();
-		// What the render and the light step read of the other parts, where no part built it yet.
+		// The hair editing panel, which the render and the light step switch.
 		HairModifyScript hm = g.GetComponent<HairModifyScript>();
-		if (hm.hairModifyPanel == null) hm.hairModifyPanel = Ui<UISwitchScript>("HairModifyPanel", ui).GetComponent<RectTransform>();
+		hm.hairModifyPanel = Ui<UISwitchScript>("HairModifyPanel", ui).GetComponent<RectTransform>();
 		FlowSetScript flow = g.GetComponent<FlowSetScript>();
 
 		// The render: theCam sees the head from the solved camera, theCam2D the image planes under

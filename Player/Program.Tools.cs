@@ -34,29 +34,16 @@ public static partial class Program
 		SaveLoadSuitJSScript suit = g.GetComponent<SaveLoadSuitJSScript>();
 		slots.hairPaintControl = brush.transform;
 		// The special slots (1: the complex mask), which deleting an accessory reads.
-		if (slots.AccessoriesSpecial.Length < 2) slots.AccessoriesSpecial = new Transform[2];
+		slots.AccessoriesSpecial = new Transform[2];
 		// The head model under the complex mask, shrunk by its blend shape while a mask is on.
 		ComplexControlScript complex = g.GetComponent<ComplexControlScript>();
-		if (complex.FaceModel == null)
-		{
-			SkinnedMeshRenderer head = Add<SkinnedMeshRenderer>(Obj("HeadModel", r));
-			head.sharedMesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.up, Vector3.right }, triangles = new[] { 0, 1, 2 } };
-			head.sharedMesh.AddBlendShapeFrame("shrink", 100, new[] { Vector3.zero, new Vector3(0, -0.1f, 0), new Vector3(-0.1f, 0, 0) }, null, null);
-			complex.FaceModel = head.transform;
-		}
+		SkinnedMeshRenderer head = Add<SkinnedMeshRenderer>(Obj("HeadModel", r));
+		head.sharedMesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.up, Vector3.right }, triangles = new[] { 0, 1, 2 } };
+		head.sharedMesh.AddBlendShapeFrame("shrink", 100, new[] { Vector3.zero, new Vector3(0, -0.1f, 0), new Vector3(-0.1f, 0, 0) }, null, null);
+		complex.FaceModel = head.transform;
 		// The head's fitting bones, which the hair's bones of the same name are moved to.
-		if (suit.HeadBoneParent == null)
-		{
-			suit.HeadBoneParent = Obj("HeadBones", r).transform;
-			Obj("Bip_Head", suit.HeadBoneParent).transform.localPosition = new Vector3(0, 0.1f, 0);
-		}
-		if (slots.headBoneParent == null) slots.headBoneParent = suit.HeadBoneParent;
-		// The free view orbits the head: its camera sits on a pivot at the head, a metre in front of it.
-		if (js.Camera3D.transform.parent == r)
-		{
-			js.Camera3D.transform.SetParent(Obj("Camera3DPivot", r).transform, false);
-			js.Camera3D.transform.localPosition = new Vector3(0, 0.1f, -1);
-		}
+		suit.HeadBoneParent = slots.headBoneParent = Obj("HeadBones", r).transform;
+		Obj("Bip_Head", suit.HeadBoneParent).transform.localPosition = new Vector3(0, 0.1f, 0);
 
 		// Colour: the three HSV sliders tint the chosen colour channel, the value slider sets its value channel; the
 		// material buttons open a material group (or the brush), the channel buttons pick a colour of that group.
@@ -133,24 +120,22 @@ public static partial class Program
 		BuildMask(js, g, ui, r);
 	}
 
-	// The complex mask: the style button holding the current style (Tms[0]) and the mask (Tms[1]), the style list
-	// (names and paths, the style buttons), the group toggles, the group colours, the paint history, the tool
+	// The complex mask, joined to the catalogue's controls: its ChangStyleButton is the style button holding the
+	// current style (Tms[0]) and the mask (Tms[1]) and applies the style, its AddMask toggle adds the mask, its
+	// CompStyleList and AfterAddMask hold the style list's names and paths (from the list of type "5") and the first
+	// loads the list. Then the style buttons, the group toggles, the group colours, the paint history, the tool
 	// panels; the resource "ComplexMask" and the style bundle "mask_style".
 	static void BuildMask(ScriptJs js, GameObject g, Transform ui, Transform r)
 	{
 		ComplexControlScript complex = g.GetComponent<ComplexControlScript>();
 		SaveLoadSuitJSScript suit = g.GetComponent<SaveLoadSuitJSScript>();
-		complex.Stylebutton = Ui("Stylebutton", ui);
-		Add<Array2DCScript>(complex.Stylebutton.gameObject).Tms = new Transform[2];
-		Join(Add<Toggle>(complex.Stylebutton.gameObject), complex.ChangeStyle);
-		if (suit.ChangStyleButton == null) suit.ChangStyleButton = complex.Stylebutton;
-		string[] styles = { "", "mask_style" };
-		complex.CompStyleListButton = Ui<Toggle>("CompStyleList", ui);
-		Add<Array2DCScript>(complex.CompStyleListButton.gameObject).Strs = styles;
+		AddAccsScript cat = ui.Find("AddAccs").GetComponent<AddAccsScript>();
+		complex.Stylebutton = suit.ChangStyleButton;
+		Join(cat.ChangStyleButton, complex.ChangeStyle);
+		complex.CompStyleListButton = cat.CompStyleListButton;
 		Join(complex.CompStyleListButton, complex.GetStyleList);
-		complex.AfterAddMaskToggle = Ui<Toggle>("AddMask", ui);
-		Add<Array2DCScript>(complex.AfterAddMaskToggle.gameObject).Strs = styles;
-		Join(complex.AfterAddMaskToggle, complex.AddMaskByUI);
+		complex.AfterAddMaskToggle = cat.AfterAddMaskToggle;
+		Join(cat.AddMask, complex.AddMaskByUI);
 		complex.StyleListIcons = new[] { new Texture2D(8, 8) };
 		complex.StyleListbutton = Ui("StyleButton", Ui("StyleList", ui));
 		SelectComplexStyleScript style = Add<SelectComplexStyleScript>(complex.StyleListbutton.gameObject);
@@ -178,7 +163,7 @@ public static partial class Program
 		complex.theCam3D = js.Camera3D;
 		foreach (Camera c in g.GetComponent<CameraControllScript>().cams) Add<HighlightingEffect>(c.gameObject);
 		EditArUIScript edit = g.GetComponent<HairModifyScript>().EditARcanvas.GetComponent<EditArUIScript>();
-		if (edit.ToolBarShow == null) edit.ToolBarShow = complex.ToolBarShow;
+		edit.ToolBarShow = complex.ToolBarShow;
 		complex.PointIcon = Ui("PointIcon", ui);
 		complex.ToolPanel = Ui("MaskToolPanel", ui);
 		PanelPush(complex.ToolPanelShow = Ui("MaskToolPanelShow", ui), ui);
@@ -207,7 +192,8 @@ public static partial class Program
 		StandInPlayer.RegisterAssetBundle("mask_style", other);
 	}
 
-	// A style of the mask: three skinned parts side by side on the bone Bip_Head, cloned and baked onto the head
+	// A style of the mask: three skinned parts side by side on the bone Bip_Head (the middle one at the centre of the
+	// free view once fitted), cloned and baked onto the head
 	// (its baked parts are what the groups hold), one material.
 	static Transform MaskStyle(string name, Color color)
 	{
@@ -225,9 +211,9 @@ public static partial class Program
 			float x = 0.2f * i - 0.3f;
 			p.sharedMesh = new Mesh
 			{
-				vertices = new[] { new Vector3(x, -0.1f, 0.05f), new Vector3(x + 0.2f, -0.1f, 0.05f), new Vector3(x, 0.1f, 0.05f), new Vector3(x + 0.2f, 0.1f, 0.05f) },
+				vertices = new[] { new Vector3(x, -0.2f, 0.05f), new Vector3(x + 0.2f, -0.2f, 0.05f), new Vector3(x, 0, 0.05f), new Vector3(x + 0.2f, 0, 0.05f) },
 				uv = new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(0, 1), new Vector2(1, 1) },
-				triangles = new[] { 0, 2, 1, 1, 2, 3 },
+				triangles = new[] { 0, 1, 2, 1, 3, 2 },
 				boneWeights = new[] { new BoneWeight { weight0 = 1 }, new BoneWeight { weight0 = 1 }, new BoneWeight { weight0 = 1 }, new BoneWeight { weight0 = 1 } },
 				bindposes = new[] { Matrix4x4.identity }
 			};
@@ -264,7 +250,8 @@ public static partial class Program
 	}
 
 	// The hair "hair_edit" as its bundle holds it: a skinned strand on the bone Bip_Head with a blend shape (fitted to
-	// the head's bone and baked into a copy), a cap (the touched, painted and warped mesh), two material groups with
+	// the head's bone and baked into a copy), a cap before the face (the touched, painted and warped mesh, at the
+	// centre of the free view, which looks at the face from the front), two material groups with
 	// three colour entries, one free-move point, a Substance material, a magnet, a brush and a shave.
 	static GameObject EditHair()
 	{
@@ -273,11 +260,11 @@ public static partial class Program
 		Material mat = new Material(Shader.Find("Standard")) { name = "hair_edit", color = Color.white };
 		Material tip = new Material(Shader.Find("Standard")) { name = "hair_edit_tip", color = Color.white };
 		mat.SetColor("_SpecColor", Color.white);
-		Mesh quad(float z) => new Mesh
+		Mesh quad(float y, float z) => new Mesh
 		{
-			vertices = new[] { new Vector3(-0.1f, 0, z), new Vector3(0.1f, 0, z), new Vector3(-0.1f, 0.2f, z), new Vector3(0.1f, 0.2f, z) },
+			vertices = new[] { new Vector3(-0.1f, y, z), new Vector3(0.1f, y, z), new Vector3(-0.1f, y + 0.2f, z), new Vector3(0.1f, y + 0.2f, z) },
 			uv = new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(0, 1), new Vector2(1, 1) },
-			triangles = new[] { 0, 2, 1, 1, 2, 3 }
+			triangles = new[] { 0, 1, 2, 1, 3, 2 }
 		};
 
 		FitHair2HeadScript fit = Add<FitHair2HeadScript>(hair);
@@ -285,7 +272,7 @@ public static partial class Program
 		Transform bone = Obj("Bip_Head", fit.HairBoneParent).transform;
 		fit.HairObjects = new[] { Obj("Hair", h).transform };
 		SkinnedMeshRenderer strand = Add<SkinnedMeshRenderer>(Obj("strand", fit.HairObjects[0]));
-		Mesh m = quad(0);
+		Mesh m = quad(0, 0);
 		m.boneWeights = new[] { new BoneWeight { weight0 = 1 }, new BoneWeight { weight0 = 1 }, new BoneWeight { weight0 = 1 }, new BoneWeight { weight0 = 1 } };
 		m.bindposes = new[] { Matrix4x4.identity };
 		m.AddBlendShapeFrame("Volume", 100, new[] { Vector3.zero, Vector3.zero, new Vector3(-0.1f, 0, 0), new Vector3(0.1f, 0, 0) }, null, null);
@@ -296,7 +283,7 @@ public static partial class Program
 
 		GameObject cap = Obj("cap", h);
 		cap.layer = 15;
-		Add<MeshFilter>(cap).sharedMesh = quad(0.05f);
+		Add<MeshFilter>(cap).sharedMesh = quad(-0.1f, 0.12f);
 		Add<MeshRenderer>(cap).sharedMaterial = mat;
 		Add<MeshCollider>(cap);
 

@@ -26,7 +26,7 @@ public class ToolsTests
 		StartTests.Send("Script DownLoadDone " + id);
 	}
 
-	// A tap on the screen (the free view shows the hair's cap at the centre).
+	// A tap on the screen (the free view, from the front, shows the hair's cap at the centre).
 	internal static void Tap(params string[] moves)
 	{
 		StartTests.Send("Input mouse 540 960 down");
@@ -78,8 +78,8 @@ public class ToolsTests
 		Transform bow = hair.Find("BowRoot/Bow");
 		Send("GlobalControl ShowDefaultFreeMovePanel true", "GlobalControl SetFreeMoveMode true");
 		Tap();
-		Assert.True((hair.Find("FreeMove").position - new Vector3(0, 0.1f, 0.05f)).magnitude < 1e-5f);
-		Assert.True((bow.position - new Vector3(0, 0.1f, 0.05f)).magnitude < 1e-5f);
+		Assert.True((hair.Find("FreeMove").position - new Vector3(0, 0, 0.12f)).magnitude < 1e-5f);
+		Assert.True((bow.position - new Vector3(0, 0, 0.12f)).magnitude < 1e-5f);
 		// the dialog's answer 18
 		Send("GlobalControl ResetFreeMove");
 		Assert.Equal(Vector3.zero, bow.position);
@@ -129,7 +129,7 @@ public class ToolsTests
 		ObjectSlotScript slot = back.GetComponent<ObjectSlotScript>();
 		Assert.Equal(new Color(0, 1, 1, 1), back.GetComponent<ClickAndSelectScript>().Mats[0].GetColor("_SpecColor"));
 		Assert.Equal(50, slot.ObjectMorph[0]);
-		Assert.True((back.Find("BowRoot/Bow").position - new Vector3(0, 0.1f, 0.05f)).magnitude < 1e-4f);
+		Assert.True((back.Find("BowRoot/Bow").position - new Vector3(0, 0, 0.12f)).magnitude < 1e-4f);
 		Assert.Equal(150, back.GetComponent<ClickAndSelectScript>().ProMats[0].GetProceduralFloat("HairNumber"));
 		Assert.Equal(brushed, slot.BrushShave.GetComponent<HairPaintBrushShaveScript>().BakedTexture[0].GetPixel(0, 255));
 		Assert.Equal(warped, back.GetComponent<SquashSetScript>().BakedTexture.GetPixel(0, 0));
@@ -137,16 +137,18 @@ public class ToolsTests
 
 	static string Group(string color, int style, string slots) => "{\"Color\":[" + color + "],\"MatValue\":[\"0.5\",\"0.5\"],\"partStyleID\":\"" + style + "\"" + slots + "}";
 
-	// A head, the style list (the style "mask_style" downloaded), a suit with the complex mask as it starts (all
-	// parts in group 0, two empty groups and the eraser), the free view on, group 1 chosen and painted by a touch
-	// on the middle part.
+	// A head with the catalogue's lists holding the mask type "5" (read at loadhead: its style "mask_style",
+	// downloaded), a suit with the complex mask as it starts (all parts in group 0, two empty groups and the eraser),
+	// the free view on, group 1 chosen and painted by a touch on the middle part.
 	static ComplexAcc Mask()
 	{
 		StartTests.Open();
-		StartTests.Send("Script", "EditAR", StartTests.Data(StartTests.Model, "start_map.png"));
+		File.WriteAllText(StartTests.Pdp("suit_list_List"), "{\"Lists\":[{\"filename\":\"1\",\"nameLocalize\":[\"Suits\"],\"SubGroups\":[{\"nameLocalize\":[\"Mine\"],\"id\":[0]}]},{\"filename\":\"5\",\"nameLocalize\":[\"Masks\"],\"SubGroups\":[{\"nameLocalize\":[\"All\"],\"id\":[0]}]}]}");
+		File.WriteAllText(StartTests.Pdp("suit_list_5"), "{\"5\":[{\"Name\":\"Style\",\"Path\":\"mask_style.png\",\"AFileUrl\":\"u31\",\"id\":31}]}");
 		Directory.CreateDirectory(StartTests.Pdp("mask_style"));
 		File.WriteAllBytes(StartTests.Pdp("mask_style/mask_style"), "mask_style"u8.ToArray().Select(b => (byte)(b ^ 8)).ToArray());
-		StartTests.Send("CompStyleList set_isOn true");
+		StartTests.Send("SceneManager loadhead");
+		StartTests.Send("Script", "EditAR", StartTests.Data(StartTests.Model, "start_map.png"));
 		string mask = "{\"partGroups\":[" + string.Join(",", Group("\"0.5\",\"0.5\",\"0.5\"", 0, ",\"Slots\":[\"0\",\"1\",\"2\"]"), Group("\"1\",\"0\",\"0\"", 0, ""), Group("\"0\",\"0\",\"1\"", 0, ""), Group("\"0\",\"0\",\"0\"", 1, "")) + "],\"partstyles\":[{\"StyleURL\":\"\"},{\"StyleURL\":\"\"}]}";
 		Suit("mask", "{\"id\":\"6\",\"Accessories\":[{\"name\":\"Mask\",\"slot\":0,\"url\":\"\",\"color\":[],\"complex\":" + mask + "}]}");
 		Send("GlobalControl SwitchCamera 2", "GroupToggle(Clone)#1 SelectThisGroup true");
