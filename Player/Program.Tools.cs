@@ -116,6 +116,14 @@ public static partial class Program
 			Join(Add<Toggle>(layer.gameObject), layer.SwitchColor);
 		}
 
+		// The buttons that ask before an edit is undone: delete the selection (dialog 6), reset the free moves (18),
+		// the magnets' warp (20), the brushes' paint (22); the dialog's yes does it.
+		AskUIScript ask = g.GetComponent<AskUIScript>();
+		Ui<Button>("DeleteSelection", ui).onClick.AddListener(slots.AskSelection);
+		Ui<Button>("ResetFreeMove", free.SquashBallButton.parent).onClick.AddListener(() => ask.AskAction(18));
+		Ui<Button>("ResetMagnets", squash.ToolSetPanel).onClick.AddListener(() => ask.AskAction(20));
+		Ui<Button>("ResetPaint", brush.FillBrushPanel).onClick.AddListener(() => ask.AskAction(22));
+
 		StandInPlayer.RegisterAssetBundle("hair_edit", EditHair());
 		BuildMask(js, g, ui, r);
 	}

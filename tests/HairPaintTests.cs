@@ -24,8 +24,7 @@ public class HairPaintTests
 		Assert.Equal(0.707f, set.BakedTexture[0].GetPixel(0, 255).a, 2);
 		Assert.Equal(1, set.BakedTexture[0].GetPixel(0, 0).a);
 
-		// the dialog's answer 22
-		ToolsTests.Send("BrushControl ResetImage1");
+		ToolsTests.Send("ResetPaint OnPointerClick", "GlobalControl AnswerAction true");
 		Assert.Equal(Color.white, set.BakedTexture[0].GetPixel(0, 255));
 	}
 
@@ -33,7 +32,7 @@ public class HairPaintTests
 	public void ResetBeforeAnyBrushIsTakenDoesNothing()
 	{
 		StartTests.Open();
-		StartTests.Send("BrushControl ResetImage1");
+		ToolsTests.Send("ResetPaint OnPointerClick", "GlobalControl AnswerAction true");
 		Assert.Empty(StandInPlayer.Exceptions);
 	}
 }

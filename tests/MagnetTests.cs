@@ -18,8 +18,7 @@ public class MagnetTests
 		Assert.InRange(img.GetPixel(0, 0).r, 0.3f, 0.45f);
 		Assert.InRange(img.GetPixel(0, 0).g, 0.3f, 0.49f);
 
-		// the dialog's answer 20
-		ToolsTests.Send("GlobalControl ResetSquashImage");
+		ToolsTests.Send("ResetMagnets OnPointerClick", "GlobalControl AnswerAction true");
 		Assert.Equal(0.5f, img.GetPixel(0, 0).r, 2);
 	}
 
@@ -27,7 +26,7 @@ public class MagnetTests
 	public void ResetBeforeTheMagnetPanelOpensDoesNothing()
 	{
 		StartTests.Open();
-		StartTests.Send("GlobalControl ResetSquashImage");
+		ToolsTests.Send("ResetMagnets OnPointerClick", "GlobalControl AnswerAction true");
 		Assert.Empty(StandInPlayer.Exceptions);
 	}
 }

@@ -80,8 +80,7 @@ public class ToolsTests
 		Tap();
 		Assert.True((hair.Find("FreeMove").position - new Vector3(0, 0, 0.12f)).magnitude < 1e-5f);
 		Assert.True((bow.position - new Vector3(0, 0, 0.12f)).magnitude < 1e-5f);
-		// the dialog's answer 18
-		Send("GlobalControl ResetFreeMove");
+		Send("ResetFreeMove OnPointerClick", "GlobalControl AnswerAction true");
 		Assert.Equal(Vector3.zero, bow.position);
 	}
 
@@ -195,8 +194,7 @@ public class ToolsTests
 	public void DeleteRemovesTheSelection()
 	{
 		Transform hair = Edit();
-		// the dialog's answer 6
-		Send("GlobalControl DelSelection_y");
+		Send("DeleteSelection OnPointerClick", "GlobalControl AnswerAction true");
 		Assert.Equal("", string.Join("\n", StandInPlayer.Exceptions));
 		Assert.True(hair == null);
 		Assert.Equal(0, GameObject.Find("HairParent").transform.childCount);
