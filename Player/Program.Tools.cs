@@ -144,6 +144,8 @@ public static partial class Program
 		Join(complex.CompStyleListButton, complex.GetStyleList);
 		complex.AfterAddMaskToggle = cat.AfterAddMaskToggle;
 		Join(cat.AddMask, complex.AddMaskByUI);
+		// The mask type's rows in the catalogue (three, the inline list of type "5") show the mask's thumbnails.
+		cat.NewStyleList.GetComponent<SelectListStyleScript>().MaskThumb = new[] { new Texture2D(8, 8), new Texture2D(8, 8), new Texture2D(8, 8) };
 		complex.StyleListIcons = new[] { new Texture2D(8, 8) };
 		complex.StyleListbutton = Ui("StyleButton", Ui("StyleList", ui));
 		SelectComplexStyleScript style = Add<SelectComplexStyleScript>(complex.StyleListbutton.gameObject);

@@ -134,11 +134,9 @@ public class ToolsTests
 		Assert.Equal(warped, back.GetComponent<SquashSetScript>().BakedTexture.GetPixel(0, 0));
 	}
 
-	static string Group(string color, int style, string slots) => "{\"Color\":[" + color + "],\"MatValue\":[\"0.5\",\"0.5\"],\"partStyleID\":\"" + style + "\"" + slots + "}";
-
 	// A head with the catalogue's lists holding the mask type "5" (read at loadhead: its style "mask_style",
-	// downloaded), a suit with the complex mask as it starts (all parts in group 0, two empty groups and the eraser),
-	// the free view on, group 1 chosen and painted by a touch on the middle part.
+	// downloaded), the free view on, the complex mask added from its row of the catalogue (all parts in group 0, two
+	// empty groups and the eraser), group 1 chosen and painted by a touch on the middle part.
 	static ComplexAcc Mask()
 	{
 		StartTests.Open();
@@ -148,9 +146,7 @@ public class ToolsTests
 		File.WriteAllBytes(StartTests.Pdp("mask_style/mask_style"), "mask_style"u8.ToArray().Select(b => (byte)(b ^ 8)).ToArray());
 		StartTests.Send("SceneManager loadhead");
 		StartTests.Send("Script", "EditAR", StartTests.Data(StartTests.Model, "start_map.png"));
-		string mask = "{\"partGroups\":[" + string.Join(",", Group("\"0.5\",\"0.5\",\"0.5\"", 0, ",\"Slots\":[\"0\",\"1\",\"2\"]"), Group("\"1\",\"0\",\"0\"", 0, ""), Group("\"0\",\"0\",\"1\"", 0, ""), Group("\"0\",\"0\",\"0\"", 1, "")) + "],\"partstyles\":[{\"StyleURL\":\"\"},{\"StyleURL\":\"\"}]}";
-		Suit("mask", "{\"id\":\"6\",\"Accessories\":[{\"name\":\"Mask\",\"slot\":0,\"url\":\"\",\"color\":[],\"complex\":" + mask + "}]}");
-		Send("GlobalControl SwitchCamera 2", "GroupToggle(Clone)#1 SelectThisGroup true");
+		Send("GlobalControl SwitchCamera 2", "TypeButton_5 SelectThisType true", "StyleRow_ OnPointerClick", "GroupToggle(Clone)#1 SelectThisGroup true");
 		Tap();
 		return GameObject.Find("GlobalControl").GetComponent<ComplexControlScript>().ComplexAcc.GetComponent<ComplexAcc>();
 	}
