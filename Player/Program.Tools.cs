@@ -203,8 +203,7 @@ public static partial class Program
 	}
 
 	// A style of the mask: three skinned parts side by side on the bone Bip_Head (the middle one at the centre of the
-	// free view once fitted), cloned and baked onto the head
-	// (its baked parts are what the groups hold), one material.
+	// free view once fitted), cloned and baked onto the head (its baked parts are what the groups hold), one material.
 	static Transform MaskStyle(string name, Color color)
 	{
 		GameObject s = new GameObject(name);
@@ -261,8 +260,9 @@ public static partial class Program
 
 	// The hair "hair_edit" as its bundle holds it: a skinned strand on the bone Bip_Head with a blend shape (fitted to
 	// the head's bone and baked into a copy), a cap before the face (the touched, painted and warped mesh, at the
-	// centre of the free view, which looks at the face from the front), two material groups with
-	// three colour entries, one free-move point, a Substance material, a magnet, a brush and a shave.
+	// centre of the free view, which looks at the face from the front; 0.12 off the origin, as the tools take a hit
+	// nearer than 0.1 for a miss), two material groups with three colour entries, one free-move point, a Substance
+	// material, a magnet, a brush and a shave.
 	static GameObject EditHair()
 	{
 		GameObject hair = new GameObject("hair_edit");
