@@ -51,14 +51,14 @@ public static partial class Program
 		suit.MaskParent.GetComponent<Array2DCScript>().Tms = new Transform[10];
 		acc.LoadSuitData = suit.LoadSuitData;
 		acc.StartWaitButton = Ui<Toggle>("StartWait", panel);
-		UnityEditor.Events.UnityEventTools.AddPersistentListener(acc.StartWaitButton.onValueChanged, g.GetComponent<WaitingLogoScript>().StartWaitingByUI);
+		Join(acc.StartWaitButton, g.GetComponent<WaitingLogoScript>().StartWaitingByUI);
 		acc.LoadSuitButton = Ui<Toggle>("LoadSuit", panel);
-		UnityEditor.Events.UnityEventTools.AddPersistentListener(acc.LoadSuitButton.onValueChanged, suit.StartLoadSuitFromUI);
-		UnityEditor.Events.UnityEventTools.AddPersistentListener(js.DeleteStyleDoneToggle.onValueChanged, acc.DeleteStyleDone);
+		Join(acc.LoadSuitButton, suit.StartLoadSuitFromUI);
+		Join(js.DeleteStyleDoneToggle, acc.DeleteStyleDone);
 		suit.DeleteSuitToggle = Ui<Toggle>("DeleteSuit", panel);
-		UnityEditor.Events.UnityEventTools.AddPersistentListener(suit.DeleteSuitToggle.onValueChanged, acc.AnswerDeleteStyle);
+		Join(suit.DeleteSuitToggle, acc.AnswerDeleteStyle);
 		Toggle askDelete = Ui<Toggle>("AskDeleteStyle", panel);
-		UnityEditor.Events.UnityEventTools.AddPersistentListener(askDelete.onValueChanged, suit.AskDeleteSuit);
+		Join(askDelete, suit.AskDeleteSuit);
 		// The complex mask's holder (Tms[1] the mask once added), shared with the suit loader.
 		acc.ChangStyleButton = Ui<Toggle>("ChangStyleButton", panel);
 		Array2DCScript changStyle = Add<Array2DCScript>(acc.ChangStyleButton.gameObject);
@@ -89,7 +89,7 @@ public static partial class Program
 		typeButton.TypeName = Ui<Text>("TypeName", acc.NewAccTypeListObj);
 		Toggle typeToggle = Add<Toggle>(acc.NewAccTypeListObj.gameObject);
 		typeToggle.group = types;
-		UnityEditor.Events.UnityEventTools.AddPersistentListener(typeToggle.onValueChanged, typeButton.SelectThisType);
+		Join(typeToggle, typeButton.SelectThisType);
 		Add<LineName>(acc.NewAccTypeListObj.gameObject).Catalogue = acc;
 		acc.NewAccTypeListObj.gameObject.SetActive(false);
 
@@ -110,7 +110,7 @@ public static partial class Program
 		list.ListIcon = Uis("ListIcon", 2, acc.NewStyleList);
 		foreach (RectTransform icon in list.ListIcon) icon.gameObject.SetActive(false);
 		Add<SelectNewStyleGroupScript>(acc.NewStyleList.gameObject);
-		UnityEditor.Events.UnityEventTools.AddPersistentListener(Add<Toggle>(acc.NewStyleList.gameObject).onValueChanged, list.SelectListGroup);
+		Join(Add<Toggle>(acc.NewStyleList.gameObject), list.SelectListGroup);
 		RectTransform rows = Ui("Rows", acc.NewStyleList);
 		rows.anchoredPosition = new Vector2(0, 600);
 		list.ListStyle = Ui("StyleRow", rows);

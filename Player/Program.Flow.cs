@@ -104,7 +104,7 @@ public static partial class Program
 		// The new-feature panel: "don't show again" and close.
 		NewFeatureTipScript nf = g.GetComponent<NewFeatureTipScript>();
 		nf.Sver = "2";
-		UnityEventTools.AddPersistentListener(Ui<Toggle>("NotAgain", nf.NFPanel).onValueChanged, nf.SetNotAgain);
+		Join(Ui<Toggle>("NotAgain", nf.NFPanel), nf.SetNotAgain);
 		Ui<Button>("Close", nf.NFPanel).onClick.AddListener(nf.HidePanel);
 
 		// SolveModeScript's test entries start the head through the root.
@@ -129,10 +129,10 @@ public static partial class Program
 		ToolButtonScript tool = Add<ToolButtonScript>(toolToggle.gameObject);
 		tool.ToolSetPanel = g.GetComponent<ComplexControlScript>().ToolBarShow;
 		tool.ToolPanel = Ui("ToolButtonPanel", tool.ToolSetPanel);
-		UnityEventTools.AddPersistentListener(toolToggle.onValueChanged, tool.SelectThisTool);
+		Join(toolToggle, tool.SelectThisTool);
 		ToggleIconScript icon = Add<ToggleIconScript>(js.ToggleDraftView.gameObject);
 		icon.HideWon = Ui<Image>("DraftIcon", js.ToggleDraftView.transform).GetComponent<RectTransform>();
-		UnityEventTools.AddPersistentListener(js.ToggleDraftView.onValueChanged, icon.HideWhenOn);
+		Join(js.ToggleDraftView, icon.HideWhenOn);
 		PanelSpring spring = Add<PanelSpring>(help.HelpImage.gameObject);
 		spring.TargetObj = new[] { help.HelpImage };
 		spring.PosRest = new[] { Ui("HelpImageRest", help.HelpImageButton) };

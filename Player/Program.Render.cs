@@ -29,14 +29,14 @@ public static partial class Program
 	static RectTransform SliderTo(string name, Transform parent, UnityEngine.Events.UnityAction<float> handler)
 	{
 		Slider s = Ui<Slider>(name, parent);
-		UnityEventTools.AddPersistentListener(s.onValueChanged, handler);
+		Join(s, handler);
 		return s.GetComponent<RectTransform>();
 	}
 
 	static Toggle ToggleTo(string name, Transform parent, UnityEngine.Events.UnityAction<bool> handler)
 	{
 		Toggle t = Ui<Toggle>(name, parent);
-		UnityEventTools.AddPersistentListener(t.onValueChanged, handler);
+		Join(t, handler);
 		return t;
 	}
 
@@ -201,7 +201,7 @@ public static partial class Program
 
 		// The view quality switch.
 		Toggle quality = Ui<Toggle>("ViewQuality", ui);
-		UnityEventTools.AddPersistentListener(quality.onValueChanged, Add<ViewQualityScript>(quality.gameObject).SwitchQuality);
+		Join(quality, Add<ViewQualityScript>(quality.gameObject).SwitchQuality);
 	}
 
 	// The photo plane's liquify mesh: an 11x11 grid over the plane's 10x10 (local x/y), uv 0..1.

@@ -8,21 +8,6 @@ using UnityEngine.UI;
 
 public static partial class Program
 {
-	// `Name#n` in an input line: the n-th (from 0) shown object of that name, as the user picks one of several
-	// copies of a button; a plain name is the first one.
-	static GameObject Find(string name)
-	{
-		int k = name.LastIndexOf('#');
-		if (k < 0) return GameObject.Find(name);
-		int n = int.Parse(name.Substring(k + 1));
-		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			if (t.name == name.Substring(0, k) && t.gameObject.activeInHierarchy && n-- == 0) return t.gameObject;
-		return null;
-	}
-
-	static void Join(Slider s, UnityEngine.Events.UnityAction<float> call) => UnityEventTools.AddPersistentListener(s.onValueChanged, call);
-	static void Join(Toggle t, UnityEngine.Events.UnityAction<bool> call) => UnityEventTools.AddPersistentListener(t.onValueChanged, call);
-
 	static partial void BuildTools(ScriptJs js, CaculateFaceScript cf)
 	{
 		GameObject g = Scene;

@@ -39,6 +39,18 @@ public static partial class Program
 		o.SendMessage(p[1], p.Length > 2 ? Typed(o, p[1], p[2]) : null, SendMessageOptions.RequireReceiver);
 	}
 
+	// `Name#n` in an input line: the n-th (from 0) shown object of that name, as the user picks one of several
+	// copies of a button; a plain name is the first one.
+	static GameObject Find(string name)
+	{
+		int k = name.LastIndexOf('#');
+		if (k < 0) return GameObject.Find(name);
+		int n = int.Parse(name.Substring(k + 1));
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			if (t.name == name.Substring(0, k) && t.gameObject.activeInHierarchy && n-- == 0) return t.gameObject;
+		return null;
+	}
+
 	static object Typed(GameObject o, string method, string arg)
 	{
 		foreach (MonoBehaviour b in o.GetComponents<MonoBehaviour>())
@@ -324,6 +336,11 @@ public static partial class Program
 		for (int i = 0; i < 3; i++) (ts.PageButtons[i] = Ui<Button>("PageButton" + i, ui)).gameObject.AddComponent<Image>();
 		ts.PageNextButton = Ui<Button>("PageNext", ui);
 		ts.PagePreButton = Ui<Button>("PagePre", ui);
+		// The page buttons' clicks switch the pages.
+		UnityEngine.Events.UnityAction[] pages = { ts.SwitchPage1, ts.SwitchPage2, ts.SwitchPage3 };
+		for (int i = 0; i < 3; i++) UnityEditor.Events.UnityEventTools.AddPersistentListener(ts.PageButtons[i].onClick, pages[i]);
+		UnityEditor.Events.UnityEventTools.AddPersistentListener(ts.PageNextButton.onClick, ts.SwitchPageNext);
+		UnityEditor.Events.UnityEventTools.AddPersistentListener(ts.PagePreButton.onClick, ts.SwitchPagePre);
 		Transform relax = Obj("ContourLine", r).transform;
 		relax.gameObject.AddComponent<LineRenderer>();
 		Add<DrawLineScript>(relax.gameObject).Target = new[] { h.markParent.Find("contour_left1"), h.markParent.Find("contour_chin"), h.markParent.Find("contour_right1") };
@@ -375,7 +392,7 @@ public static partial class Program
 		sel.AccNameText = Ui<Text>("AccName", slots.AccButton);
 		sel.AccThumbImage = Ui<Image>("AccThumb", slots.AccButton);
 		sel.ExpIcon = Ui("AccExp", slots.AccButton);
-		UnityEditor.Events.UnityEventTools.AddPersistentListener(Add<Toggle>(slots.AccButton.gameObject).onValueChanged, sel.SelectThis);
+		Join(Add<Toggle>(slots.AccButton.gameObject), sel.SelectThis);
 		PanelPush(slots.AccButton, ui);
 		slots.AccButton.gameObject.SetActive(false);
 		Add<SquashMeshScript>(g);
@@ -433,6 +450,10 @@ public static partial class Program
 		}
 		js.FaceDetectComplete(true);
 	}
+
+	// A control's event joined to its handler, as the inspector joins it.
+	static void Join(Slider s, UnityEngine.Events.UnityAction<float> call) => UnityEditor.Events.UnityEventTools.AddPersistentListener(s.onValueChanged, call);
+	static void Join(Toggle t, UnityEngine.Events.UnityAction<bool> call) => UnityEditor.Events.UnityEventTools.AddPersistentListener(t.onValueChanged, call);
 
 	static void PanelPush(RectTransform t, Transform ui)
 	{

@@ -11,7 +11,7 @@ public class PagesTests
 		Transform nose = GameObject.Find("marks/nose_tip").transform, key = GameObject.Find("marks/contour_left4").transform;
 		Vector3 nose0 = nose.localPosition, key0 = key.localPosition;
 
-		StartTests.Send("GlobalControl", "SwitchPage2", null);
+		StartTests.Send("PageButton1 OnPointerClick");
 		Assert.Equal(1, cf.CurrentPage);
 		Assert.Same(ts.RefImages[1], ts.RefMat.mainTexture);
 		Assert.Equal(nose.GetComponent<PostionInTime>().PosFrame[1], nose.localPosition);
@@ -22,11 +22,11 @@ public class PagesTests
 		StartTests.Send("Input mouse " + at.x + " " + (at.y - 60) + " up");
 		Vector3 key1 = key.localPosition;
 
-		StartTests.Send("GlobalControl", "SwitchPage1", null);
+		StartTests.Send("PageButton0 OnPointerClick");
 		Assert.Equal(0, cf.CurrentPage);
 		Assert.True((nose0 - nose.localPosition).magnitude < 1e-4f);
 		Assert.True((key0 - key.localPosition).magnitude < 1e-4f);
-		StartTests.Send("GlobalControl", "SwitchPageNext", null);
+		StartTests.Send("PageNext OnPointerClick");
 		Assert.True((key1 - key.localPosition).magnitude < 1e-4f);
 		Assert.NotEqual(key0, key1);
 		Assert.Empty(StandInPlayer.Exceptions);
