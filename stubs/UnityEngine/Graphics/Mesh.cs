@@ -28,7 +28,17 @@ namespace UnityEngine
 		public Mesh() { }
 
 		static T[] C<T>(T[] a) => a == null ? new T[0] : (T[])a.Clone();
-		public Vector3[] vertices { get => C(v); set { v = C(value); RecalculateBounds(); } }
+		// As the engine: fewer vertices than the triangles reference are refused with an error.
+		public Vector3[] vertices
+		{
+			get => C(v);
+			set
+			{
+				if (subs.Any(t => t.Any(i => i >= value.Length))) { Debug.LogError("Mesh.vertices is too small. The supplied vertex array has less vertices than are referenced by the triangles array."); return; }
+				v = C(value);
+				RecalculateBounds();
+			}
+		}
 		public Vector3[] normals { get => C(n); set => n = C(value); }
 		public Vector2[] uv { get => C(uv0); set => uv0 = C(value); }
 		public Vector2[] uv2 { get => C(uv1); set => uv1 = C(value); }
