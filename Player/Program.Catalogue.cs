@@ -151,6 +151,7 @@ public static partial class Program
 		// The accessory bundles named by the code (the default hair) and by the catalogue's suits.
 		RegisterAccessory("hair_kakaxi", "Hair Kakaxi", 1, new Color(0.5f, 0.5f, 0.5f));
 		RegisterAccessory("hat01", "Hat", 4, new Color(0.8f, 0.2f, 0.2f));
+		RegisterAccessory("paint01", "Face Paint", -1, new Color(0.2f, 0.2f, 0.8f));
 	}
 
 	// A downloaded accessory bundle (the file <name>/<name> under persistentDataPath): a placeholder with

@@ -59,6 +59,8 @@ public static partial class Program
 		cf.FaceMesh.layer = 8;
 		GameObject head = Obj("Head", cf.transform).gameObject;
 		Add<SkinnedMeshRenderer>(head).sharedMesh = Grid();
+		// The face paints are drawn on copies of the skinned head as it is now.
+		g.GetComponent<FacePaintingScript>().FaceModel = head.transform;
 
 		// The face bake: the masks and background (white placeholders, the size of the baked map), the
 		// photo material that the page switch fills and the solved plane shows, the map canvas and its camera.

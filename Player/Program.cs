@@ -281,7 +281,7 @@ public static partial class Program
 		cf.LightsParent = Obj("SolvedLights", r).transform;
 		cf.FaceProjector = Add<Projector>(Obj("FaceProjector", r));
 		cf.FaceMesh = Obj("FaceMesh", cf.transform);
-		Add<FacePaintingScript>(g).FaceModel = cf.FaceMesh.transform;
+		Add<FacePaintingScript>(g);
 		string[] names = { "contour_left1", "left_eye_center", "contour_chin", "nose_tip", "right_eye_center", "contour_right1" };
 		Vector3[] v = { new Vector3(0.07f, 0.02f, 0), new Vector3(0.03f, 0.03f, 0.03f), new Vector3(0, -0.09f, 0.02f), new Vector3(0, 0, 0.05f), new Vector3(-0.03f, 0.03f, 0.03f), new Vector3(-0.07f, 0.02f, 0) };
 		Transform[] nodes = new Transform[6];

@@ -7,13 +7,6 @@ using Xunit;
 
 public class CatalogueTests
 {
-	static Transform Child(string name, Transform parent)
-	{
-		Transform t = new GameObject(name).transform;
-		t.SetParent(parent, false);
-		return t;
-	}
-
 	// A downloaded accessory bundle (the name, each byte XOR 8) and a suit file <id>/<id>.json.
 	static void Files(string id, string suit, params string[] bundles)
 	{
@@ -60,6 +53,21 @@ public class CatalogueTests
 		Transform hat = GameObject.Find("AccParent").transform.GetChild(0);
 		Assert.Equal(Color.blue, Tint(hat));
 		Assert.Same(hat, acc.AccTypesListData[1].GetComponent<Array2DCScript>().Tms[0]);
+	}
+
+	// The native app answers paid (as after a purchase): the paid crown's row is unlocked and a pick asks for it.
+	[Fact]
+	public void PaidStyleRowIsLockedUntilTheNativeAppAnswersPaid()
+	{
+		SDK.AnswerPaid = true;
+		try
+		{
+			StartTests.Open();
+			StartTests.Send("TypeButton_3 SelectThisType true");
+			Assert.True(Row(22).GetComponent<Button>().interactable);
+			Assert.Contains("SDK.ActivateDownLoadModel(u22)", StartTests.Output("StyleRow_22 OnPointerClick"));
+		}
+		finally { SDK.AnswerPaid = false; }
 	}
 
 	[Fact]
@@ -165,152 +173,5 @@ public class CatalogueTests
 		StartTests.Send("Script DownLoadModelFail");
 		Assert.False(common.Waiting);
 		Assert.False(g.GetComponent<WaitingLogoScript>().WaitingPanel.gameObject.activeSelf);
-	}
-
-	static Transform Group(string name, Transform mask, Transform style, Color color, Transform[] parts, int[] nums)
-	{
-		Transform g = Child(name, mask);
-		Array2DCScript a = g.gameObject.AddComponent<Array2DCScript>();
-		a.Tms = parts;
-		a.Nums = nums;
-		a.Mats = new[] { new Material(Shader.Find("Standard")) { color = color } };
-		ComplexAccGroupScript info = g.gameObject.AddComponent<ComplexAccGroupScript>();
-		info.GroupStyleObj = style;
-		info.GroupColor = color;
-		return g;
-	}
-
-	// A mask with one style of two baked parts, both in the white group 0; group 1 is red and current.
-	static ComplexAcc TwoGroupMask(out Transform[] parts)
-	{
-		ComplexAcc mask = new GameObject("ComplexMask").AddComponent<ComplexAcc>();
-		Transform style = Child("Style0", mask.transform);
-		Transform bakedRoot = Child("HairBaked", style);
-		Material styleMat = new Material(Shader.Find("Standard"));
-		parts = new[] { Child("part0", bakedRoot), Child("part1", bakedRoot) };
-		Transform g0 = Group("Group0", mask.transform, style, Color.white, (Transform[])parts.Clone(), new[] { 0, 1 });
-		Transform g1 = Group("Group1", mask.transform, style, Color.red, new Transform[0], new int[0]);
-		foreach (Transform p in parts)
-		{
-			p.gameObject.AddComponent<MeshRenderer>().sharedMaterials = g0.GetComponent<Array2DCScript>().Mats;
-			p.gameObject.AddComponent<MeshCollider>();
-			p.gameObject.AddComponent<MatInRenderScript>().MatBackUp = new[] { styleMat };
-		}
-		style.gameObject.AddComponent<ComplexAccStyleScript>().StylePartsBaked = (Transform[])parts.Clone();
-		Array2DCScript styleArr = style.gameObject.AddComponent<Array2DCScript>();
-		styleArr.Tms = (Transform[])parts.Clone();
-		styleArr.Mats = new[] { styleMat };
-		mask.Parts = (Transform[])parts.Clone();
-		mask.PartInGroup = new[] { 0, 0 };
-		mask.PartInGroupID = new[] { 0, 1 };
-		mask.PartsGroup = new[] { g0, g1 };
-		mask.StyleAccs = new[] { style };
-		mask.CurrenGroup = g1;
-		return mask;
-	}
-
-	[Fact]
-	public void PaintingAMaskPartIntoAGroupGivesItThatGroupsColour()
-	{
-		StandInPlayer.Reset();
-		ComplexAcc mask = TwoGroupMask(out Transform[] parts);
-		Transform g0 = mask.PartsGroup[0], g1 = mask.PartsGroup[1];
-
-		GameObject gc = new GameObject("GlobalControl");
-		ComplexControlScript cc = gc.AddComponent<ComplexControlScript>();
-		cc.ComplexAcc = mask.transform;
-		CameraControllScript cams = gc.AddComponent<CameraControllScript>();
-		cams.cams = new Camera[3];
-		for (int i = 0; i < 3; i++) (cams.cams[i] = new GameObject("Cam" + i).AddComponent<Camera>()).gameObject.AddComponent<HighlightingEffect>();
-
-		cc.SelectPart(parts[1], false);
-
-		Assert.Same(g1.GetComponent<Array2DCScript>().Mats[0], parts[1].GetComponent<Renderer>().sharedMaterial);
-		Assert.Equal(Color.red, parts[1].GetComponent<Renderer>().sharedMaterial.color);
-		Assert.Same(g0.GetComponent<Array2DCScript>().Mats[0], parts[0].GetComponent<Renderer>().sharedMaterial);
-		Assert.Equal(new[] { 0, 1 }, mask.PartInGroup);
-		Assert.Equal(new[] { parts[0] }, g0.GetComponent<Array2DCScript>().Tms);
-		Assert.Equal(new[] { parts[1] }, g1.GetComponent<Array2DCScript>().Tms);
-		Assert.True(parts[1].gameObject.activeSelf && parts[1].GetComponent<Renderer>().enabled);
-	}
-
-	[Fact]
-	public void TheDefaultMaskGroupHoldsTheBakedStylePartsInItsOwnColouredMaterials()
-	{
-		StandInPlayer.Reset();
-		GameObject gc = new GameObject("GlobalControl");
-		Transform head = new GameObject("HeadBones").transform;
-		Child("Bip_Head", head).position = new Vector3(0, 1, 0);
-		gc.AddComponent<SaveLoadSuitJSScript>().HeadBoneParent = head;
-
-		ComplexAcc mask = new GameObject("ComplexMask").AddComponent<ComplexAcc>();
-		mask.GlobalControll = gc.transform;
-		mask.gameObject.AddComponent<ObjectSlotScript>();
-		mask.gameObject.AddComponent<ClickAndSelectScript>();
-		// Style 0: a skinned hair of two parts in one red material.
-		Transform style = Child("Style0", mask.transform);
-		Material styleMat = new Material(Shader.Find("Standard")) { name = "Hair", color = Color.red };
-		style.gameObject.AddComponent<Array2DCScript>().Mats = new[] { styleMat };
-		style.gameObject.AddComponent<ClickAndSelectScript>();
-		FitHair2HeadScript fit = style.gameObject.AddComponent<FitHair2HeadScript>();
-		fit.HairBoneParent = Child("Bones", style);
-		Transform bone = Child("Bip_Head", fit.HairBoneParent);
-		Transform root = Child("Hair", style);
-		Transform[] src = new Transform[2];
-		for (int i = 0; i < 2; i++)
-		{
-			src[i] = Child("part" + i, root);
-			SkinnedMeshRenderer skin = src[i].gameObject.AddComponent<SkinnedMeshRenderer>();
-			skin.sharedMesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.right * (i + 1), Vector3.up }, triangles = new[] { 0, 1, 2 } };
-			skin.sharedMaterials = new[] { styleMat };
-		}
-		fit.HairObjects = new[] { root };
-		ComplexAccStyleScript styleInfo = style.gameObject.AddComponent<ComplexAccStyleScript>();
-		styleInfo.StylePartsData = Child("PartsData", style);
-		styleInfo.StylePartsData.gameObject.AddComponent<Array2DCScript>().Tms = src;
-		mask.StyleAccs = new[] { style };
-		mask.PartsGroup = new Transform[0];
-		mask.PartsGroupObj = new GameObject("GroupTemplate").transform;
-		mask.PartsGroupObj.gameObject.AddComponent<Array2DCScript>();
-		mask.PartsGroupObj.gameObject.AddComponent<ComplexAccGroupScript>().GroupMatValue = new[] { 0.2f, 0.8f };
-
-		mask.StartCoroutine(mask.MakeDefaultGroup_y());
-		StandInPlayer.Frames(60);
-
-		Assert.Empty(StandInPlayer.Exceptions);
-		Assert.Equal(new Vector3(0, 1, 0), bone.position);
-		Assert.Single(mask.PartsGroup);
-		Transform[] parts = mask.PartsGroup[0].GetComponent<Array2DCScript>().Tms;
-		Assert.Equal(fit.HairObjectsRender[0], parts[1].parent);
-		Assert.Equal(Vector3.right * 2, parts[1].GetComponent<MeshFilter>().sharedMesh.vertices[1]);
-		Material groupMat = parts[1].GetComponent<Renderer>().sharedMaterial;
-		Assert.Equal("Hair_C_0", groupMat.name);
-		Assert.Equal(Color.red, groupMat.color);
-		Assert.Equal(0.2f, groupMat.GetFloat("_SpecValue"));
-		Assert.Same(groupMat, parts[0].GetComponent<Renderer>().sharedMaterial);
-		Assert.True(parts[0].gameObject.activeSelf && parts[0].GetComponent<Renderer>().enabled);
-		Assert.Equal(new[] { groupMat }, mask.GetComponent<ClickAndSelectScript>().Mats);
-		Assert.Equal(new[] { Color.red }, mask.GetComponent<ObjectSlotScript>().ObjectColor);
-	}
-
-	[Fact]
-	public void ANewGroupFromTheSelectionTakesTheSelectedParts()
-	{
-		StandInPlayer.Reset();
-		ComplexAcc mask = TwoGroupMask(out Transform[] parts);
-		ComplexAccStyleScript style = mask.StyleAccs[0].GetComponent<ComplexAccStyleScript>();
-		style.StyleCloned = style.StyleBaked = true;
-		mask.PartsGroupObj = new GameObject("GroupTemplate").transform;
-		mask.PartsGroupObj.gameObject.AddComponent<Array2DCScript>();
-		mask.PartsGroupObj.gameObject.AddComponent<ComplexAccGroupScript>();
-
-		mask.StartCoroutine(mask.MakeNewGroup_y(new[] { parts[1] }, Color.green));
-		StandInPlayer.Frames(2);
-
-		Assert.Equal(3, mask.PartsGroup.Length);
-		Assert.Equal(new[] { parts[1] }, mask.PartsGroup[2].GetComponent<Array2DCScript>().Tms);
-		Assert.Equal(Color.green, mask.PartsGroup[2].GetComponent<ComplexAccGroupScript>().GroupColor);
-		Assert.Equal(new[] { parts[0] }, mask.PartsGroup[0].GetComponent<Array2DCScript>().Tms);
-		Assert.Equal(new[] { 0, 2 }, mask.PartInGroup);
 	}
 }

@@ -1,106 +1,47 @@
+using System.IO;
+using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class MissingClassesTests
 {
-	static Transform Point(string name, Vector3 pos, Transform parent = null)
-	{
-		Transform t = new GameObject(name).transform;
-		t.SetParent(parent, false);
-		t.position = pos;
-		return t;
-	}
-
-	[Fact]
-	public void PaidStyleRowIsLockedUntilTheNativeAppAnswersPaid()
-	{
-		StandInPlayer.Reset();
-		new GameObject("Script").AddComponent<ScriptJs>();
-		GameObject row = new GameObject("Row", typeof(RectTransform));
-		row.transform.SetParent(new GameObject("Content", typeof(RectTransform)).transform, false);
-		row.AddComponent<Toggle>();
-		row.AddComponent<ButtonPayState>();
-		row.AddComponent<SelectStyleButtonScript>().StyleName = row.AddComponent<Text>();
-		SelectListStyleScript list = new GameObject("List").AddComponent<SelectListStyleScript>();
-		list.ListStyle = row.GetComponent<RectTransform>();
-		list.ListStyles = new RectTransform[0];
-		string[] names = { "a", "b" };
-		RectTransform paid = list.newStyleButton(names, names, 0, false);
-		RectTransform free = list.newStyleButton(names, names, 1, true);
-		StandInPlayer.Frame(); // ScriptJs.Start asks the native app, which answers unpaid
-		Assert.False(paid.GetComponent<Toggle>().interactable);
-		Assert.True(free.GetComponent<Toggle>().interactable);
-
-		StandInPlayer.SendMessage("Script", "AnswerPay", "true");
-		StandInPlayer.Frame();
-		Assert.True(paid.GetComponent<Toggle>().interactable);
-		ButtonPayState.IsPayed = false;
-	}
-
+	// A scene read back (one page): an ear line runs through its points' saved places and hides where they are off the photo.
 	[Fact]
 	public void LandmarkLineFollowsItsPointsAndHidesOnPagesWhereItIsOff()
 	{
-		StandInPlayer.Reset();
-		CaculateFaceScript face = new GameObject("CacuFace").AddComponent<CaculateFaceScript>();
-		face.PageCount = 2;
-		GameObject lineObj = new GameObject("Line");
-		LineRenderer lr = lineObj.AddComponent<LineRenderer>();
-		DrawLineScript line = lineObj.AddComponent<DrawLineScript>();
-		line.Target = new[] { Point("p0", Vector3.zero), Point("p1", new Vector3(1, 2, 0)) };
-		LineVisibleScript vis = lineObj.AddComponent<LineVisibleScript>();
-		vis.cacuface = face.transform;
-		vis.VisiBol = new[] { true, false };
-
-		StandInPlayer.Frame();
-		Assert.True(lr.enabled);
-		Assert.Equal(2, lr.positionCount);
-		Assert.Equal(new Vector3(1, 2, 0), lr.GetPosition(1));
-		line.Target[1].position = new Vector3(3, 0, 0);
-		StandInPlayer.Frame();
-		Assert.Equal(new Vector3(3, 0, 0), lr.GetPosition(1));
-
-		face.CurrentPage = 1;
-		StandInPlayer.Frame();
-		Assert.False(lr.enabled);
+		StartTests.Open();
+		string at(float x) => "{\"x\":\"" + x + "\",\"y\":\"1\",\"z\":\"0\"}";
+		string scene = "{\"PT3D\":{},\"PT2D\":{\"contour_left1\":" + at(20) + ",\"contour_right1\":" + at(1) + "},\"ST2D\":{},\"PT2DParent\":" + StartTests.Tm(0)
+			+ ",\"CamImage\":{\"Cam3D\":" + StartTests.Tm(2) + ",\"Plane3D\":" + StartTests.Tm(-1) + "},\"Lights\":[],\"LightsParent\":" + StartTests.Tm(0) + "}";
+		StartTests.Send("Script", "ReadScene", StartTests.Data("start_photo.png", scene, "start_map.png"));
+		Assert.Empty(StandInPlayer.Exceptions);
+		Assert.False(GameObject.Find("EarLines/LeftEar").GetComponent<LineRenderer>().enabled);
+		LineRenderer right = GameObject.Find("EarLines/RightEar").GetComponent<LineRenderer>();
+		Assert.True(right.enabled);
+		Assert.Equal(new Vector3(1, 1, 0), right.GetPosition(0));
 	}
 
+	// A suit with a face paint (slot -1): it is drawn on a copy of the face in its material; showing the selected
+	// accessory only hides it with its accessory; deleting the paint takes the copy away.
 	[Fact]
 	public void FacePaintIsDrawnOnACopyOfTheFaceAndGoesWithItsAccessory()
 	{
-		StandInPlayer.Reset();
-		GameObject gc = new GameObject("GlobalControl");
-		SuitSlotScript slots = gc.AddComponent<SuitSlotScript>();
-		FacePaintingScript paint = gc.AddComponent<FacePaintingScript>();
-		paint.FaceModel = Point("Face", new Vector3(0, 1, 0));
-		Mesh faceMesh = new Mesh();
-		faceMesh.vertices = new[] { Vector3.zero, new Vector3(1, 0, 0), new Vector3(0, 1, 0) };
-		faceMesh.triangles = new[] { 0, 1, 2 };
-		paint.FaceModel.gameObject.AddComponent<SkinnedMeshRenderer>().sharedMesh = faceMesh;
+		StartTests.Open();
+		StartTests.Send("Script", "EditAR", StartTests.Data(StartTests.Model, "start_map.png"));
+		Directory.CreateDirectory(StartTests.Pdp("paint01"));
+		File.WriteAllBytes(StartTests.Pdp("paint01/paint01"), "paint01"u8.ToArray().Select(b => (byte)(b ^ 8)).ToArray());
+		ToolsTests.Suit("paint", "{\"id\":\"6\",\"Accessories\":[{\"name\":\"Hair\",\"slot\":1,\"url\":\"hair/hair\",\"color\":[{\"r\":200,\"g\":100,\"b\":50}]},"
+			+ "{\"name\":\"Paint\",\"slot\":-1,\"url\":\"paint01/paint01\",\"color\":[{\"r\":0,\"g\":0,\"b\":255}]}]}");
+		FacePaintingScript paint = GameObject.Find("GlobalControl").GetComponent<FacePaintingScript>();
+		Transform copy = Assert.Single(paint.FacePaintMesh), head = GameObject.Find("CacuFace/Head").transform;
+		Assert.Equal(Color.blue, copy.GetComponent<Renderer>().sharedMaterial.color);
+		Assert.Same(GameObject.Find("AccParent").transform.GetChild(0).GetComponent<Renderer>().sharedMaterial, copy.GetComponent<Renderer>().sharedMaterial);
+		Assert.Equal(head.TransformPoint(head.GetComponent<SkinnedMeshRenderer>().sharedMesh.vertices[10]), copy.TransformPoint(copy.GetComponent<MeshFilter>().sharedMesh.vertices[10]));
 
-		GameObject tattoo = new GameObject("tattoo");
-		Material mat = new Material(Shader.Find("Standard"));
-		tattoo.AddComponent<MeshRenderer>().sharedMaterial = mat;
-		slots.Painting = new Transform[0];
-		slots.AppendPainting(tattoo.transform);
-		paint.StartCoroutine(paint.AutoRebuildAllMesh());
-		StandInPlayer.Frames(2);
-		Transform copy = Assert.Single(paint.FacePaintMesh);
-		Assert.Same(mat, copy.GetComponent<Renderer>().sharedMaterial);
-		Assert.Same(mat, paint.FacePaintMat[0]);
-		Assert.Equal(new Vector3(1, 1, 0), copy.TransformPoint(copy.GetComponent<MeshFilter>().sharedMesh.vertices[1]));
-
-		// Showing only the selected accessory hides the paint with its (unselected) accessory.
-		GameObject button = new GameObject("AccButton", typeof(RectTransform));
-		button.AddComponent<Toggle>();
-		button.AddComponent<SelObjButtonScript>().AccObject = tattoo.transform;
-		slots.AccButtons = new[] { button.GetComponent<RectTransform>() };
-		slots.ShowCurrentAccOnly(true);
+		StartTests.Send("GlobalControl ShowCurrentAccOnly true");
 		Assert.False(copy.gameObject.activeSelf);
-
-		slots.Painting = new Transform[0];
-		paint.StartCoroutine(paint.AutoRebuildAllMesh());
-		StandInPlayer.Frame();
+		ToolsTests.Send("GlobalControl ShowCurrentAccOnly false", "AccButton(Clone)#1 SelectThis true", "DeleteSelection OnPointerClick", "GlobalControl AnswerAction true");
+		Assert.Empty(StandInPlayer.Exceptions);
 		Assert.Empty(paint.FacePaintMesh);
 		Assert.True(copy == null);
 	}

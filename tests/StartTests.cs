@@ -204,7 +204,7 @@ public class StartTests
 		Assert.Equal(20, common.CurrentStep);
 	}
 
-	static string Tm(float z) => "{\"position\":{\"x\":\"0\",\"y\":\"0\",\"z\":\"" + z + "\"},\"rotation\":{\"x\":\"0\",\"y\":\"0\",\"z\":\"0\"},\"Scale\":{\"x\":\"1\",\"y\":\"1\",\"z\":\"1\"}}";
+	internal static string Tm(float z) => "{\"position\":{\"x\":\"0\",\"y\":\"0\",\"z\":\"" + z + "\"},\"rotation\":{\"x\":\"0\",\"y\":\"0\",\"z\":\"0\"},\"Scale\":{\"x\":\"1\",\"y\":\"1\",\"z\":\"1\"}}";
 
 	[Fact]
 	public void DownLoadDoneLoadsTheDownloadedSuit()

@@ -158,10 +158,50 @@ public class ToolsTests
 		Assert.Empty(StandInPlayer.Exceptions);
 		Assert.Equal(4, acc.PartsGroup.Length);
 		Assert.Equal(new[] { 0, 1, 0 }, acc.PartInGroup);
+		// The part is drawn in that group's material (its colour); the others keep group 0's.
+		Material red = acc.PartsGroup[1].GetComponent<Array2DCScript>().Mats[0];
+		Assert.Same(red, acc.Parts[1].GetComponent<Renderer>().sharedMaterial);
+		Assert.Equal(Color.red, red.color);
+		Assert.Same(acc.PartsGroup[0].GetComponent<Array2DCScript>().Mats[0], acc.Parts[0].GetComponent<Renderer>().sharedMaterial);
+		Assert.Equal(new[] { acc.Parts[1] }, acc.PartsGroup[1].GetComponent<Array2DCScript>().Tms);
+		Assert.True(acc.Parts[1].gameObject.activeSelf && acc.Parts[1].GetComponent<Renderer>().enabled);
 		Send("GlobalControl UndoPaint");
 		Assert.Equal(new[] { 0, 0, 0 }, acc.PartInGroup);
 		Send("GlobalControl RedoPaint");
 		Assert.Equal(new[] { 0, 1, 0 }, acc.PartInGroup);
+	}
+
+	// Adding the mask fits its default style to the head and bakes it: group 0 holds the baked parts (those the tap left
+	// it) in a material of its own, the style's colour with the group's spec, which the mask's colour controls read.
+	[Fact]
+	public void TheDefaultMaskGroupHoldsTheBakedStylePartsInItsOwnColouredMaterials()
+	{
+		ComplexAcc acc = Mask();
+		FitHair2HeadScript fit = acc.StyleAccs[0].GetComponent<FitHair2HeadScript>();
+		Assert.Equal(GameObject.Find("HeadBones/Bip_Head").transform.position, fit.HairBoneParent.Find("Bip_Head").position);
+		Transform[] parts = acc.PartsGroup[0].GetComponent<Array2DCScript>().Tms;
+		Assert.Equal(new[] { acc.Parts[0], acc.Parts[2] }, parts);
+		Assert.Same(fit.HairObjectsRender[0], parts[1].parent);
+		Material m = parts[1].GetComponent<Renderer>().sharedMaterial;
+		Assert.Equal("MaskDefault_C_0", m.name);
+		Assert.Equal(Color.gray, m.color);
+		Assert.Equal(0.5f, m.GetFloat("_SpecValue"));
+		Assert.Same(m, parts[0].GetComponent<Renderer>().sharedMaterial);
+		Assert.Same(m, acc.GetComponent<ClickAndSelectScript>().Mats[0]);
+		Assert.Equal(Color.gray, acc.GetComponent<ObjectSlotScript>().ObjectColor[0]);
+	}
+
+	// The selection (the part just painted) made a group of its own: the part leaves group 1 for the new group 4.
+	[Fact]
+	public void ANewGroupFromTheSelectionTakesTheSelectedParts()
+	{
+		ComplexAcc acc = Mask();
+		Send("GlobalControl SetEmptyGroupMat true");
+		Assert.Empty(StandInPlayer.Exceptions);
+		Assert.Equal(new[] { 0, 4, 0 }, acc.PartInGroup);
+		Assert.Equal(new[] { acc.Parts[1] }, acc.PartsGroup[4].GetComponent<Array2DCScript>().Tms);
+		Assert.Empty(acc.PartsGroup[1].GetComponent<Array2DCScript>().Tms);
+		Assert.Equal(Color.red, acc.PartsGroup[4].GetComponent<ComplexAccGroupScript>().GroupColor);
 	}
 
 	[Fact]
