@@ -148,7 +148,7 @@ public static partial class Program
 		Add<CustomShapePanelScript>(shape.gameObject);
 		Add<UISwitchScript>(shape.gameObject).UIPanels = Uis("ShapePage", 2, shape);
 
-		// The accessory bundles named by the code (the default hair) and by the catalogue's suits.
+		// The accessory bundles named by the code (the default hair) and by the catalogue's suits (a hat, a face paint: slot -1).
 		RegisterAccessory("hair_kakaxi", "Hair Kakaxi", 1, new Color(0.5f, 0.5f, 0.5f));
 		RegisterAccessory("hat01", "Hat", 4, new Color(0.8f, 0.2f, 0.2f));
 		RegisterAccessory("paint01", "Face Paint", -1, new Color(0.2f, 0.2f, 0.8f));
