@@ -1,6 +1,7 @@
 // The start: stands in for the Unity player (scene 0 and the head scene, build index 1, with the objects
-// and fields that the start and the opening messages read) and for the native app, which sends each line
-// of standard input `Object Method [argument]` as UnitySendMessage.
+// and fields that the jobs read; the head scene's parts are built in the other Program.*.cs files), for the
+// native app, which sends each line of standard input `Object Method [argument]` as UnitySendMessage, and
+// for the user, whose touches on the screen come as `Input ...` lines.
 using System;
 using System.Globalization;
 using System.IO;
