@@ -157,14 +157,7 @@ public static partial class Program
 		sm.SetActive(true);
 		StandInPlayer.RegisterScene(1, BuildHead);
 		// A downloaded accessory bundle (the file <name>/<name> under persistentDataPath): a hair style.
-		GameObject hair = new GameObject("hair");
-		Add<MeshRenderer>(hair).sharedMaterial = new Material(Shader.Find("Standard")) { color = Color.gray };
-		ClickAndSelectScript click = Add<ClickAndSelectScript>(hair);
-		click.Mats = new[] { hair.GetComponent<MeshRenderer>().sharedMaterial };
-		ObjectSlotScript slot = Add<ObjectSlotScript>(hair);
-		slot.ObjectSlot = 1;
-		slot.ObjectColor = new[] { Color.white };
-		StandInPlayer.RegisterAssetBundle("hair", hair);
+		RegisterAccessory("hair", "Hair", 1, Color.gray);
 	}
 
 	// The head scene: the root "Script" (ScriptJs, the target of the native app's messages), GlobalControl
