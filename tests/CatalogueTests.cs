@@ -126,8 +126,7 @@ public class CatalogueTests
 		Files("suit8", HairAndHat, "hair_kakaxi", "hat01");
 		StartTests.Send("Script", "EditAR", StartTests.Data(StartTests.Model, "start_map.png"));
 		StartTests.Send("Script DownLoadDone suit8");
-		string line = StartTests.Output("GlobalControl SaveAs").Split('\n').First(l => l.StartsWith("SDK.ActivateSaveSuit("));
-		string json = line.Substring(21, line.LastIndexOf(", Suit") - 21);
+		string json = StartTests.SavedSuit();
 		Assert.True(File.Exists(StartTests.Pdp("Suit" + LitJson.JsonMapper.ToObject(json)["id"] + "Thumb.png")));
 
 		g = StartTests.Open();

@@ -33,6 +33,13 @@ public class StartTests
 		return output.ToString();
 	}
 
+	// The suit that `GlobalControl SaveAs` hands to the native app (SDK.ActivateSaveSuit's JSON).
+	internal static string SavedSuit()
+	{
+		string line = Output("GlobalControl SaveAs").Split('\n').First(l => l.StartsWith("SDK.ActivateSaveSuit("));
+		return line.Substring(21, line.LastIndexOf(", Suit") - 21);
+	}
+
 	internal static string Pdp(string name) => Path.Combine(Application.persistentDataPath, name);
 
 	internal static void Png(string name, int w, int h, Color c)

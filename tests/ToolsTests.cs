@@ -99,7 +99,7 @@ public class ToolsTests
 		Assert.False(hair.GetComponentsInChildren<SkinnedMeshRenderer>()[0].enabled);
 	}
 
-	// Every tool's edit, then the suit as the save writes it (SuitToJson, as SaveSuitProce runs it), loaded back.
+	// Every tool's edit, then the suit as SaveAs hands it to the native app, loaded back.
 	[Fact]
 	public void TheSuitSavedAndLoadedBackKeepsTheEdits()
 	{
@@ -116,11 +116,7 @@ public class ToolsTests
 		Color brushed = hair.GetComponent<ObjectSlotScript>().BrushShave.GetComponent<HairPaintBrushShaveScript>().BakedTexture[0].GetPixel(0, 255);
 		Color warped = hair.GetComponent<SquashSetScript>().BakedTexture.GetPixel(0, 0);
 		Assert.True(brushed.r < 0.9f && warped.r < 0.45f);
-		GameObject g = GameObject.Find("GlobalControl");
-		SaveLoadSuitJSScript save = g.GetComponent<SaveLoadSuitJSScript>();
-		save.StartCoroutine(save.SuitToJson(g.GetComponent<SuitSlotScript>().GetAllAccsUSaveOnly(), "s1", false, true));
-		Program.Settle();
-		Suit("back", GameObject.Find("SceneManager").GetComponent<SceneManagerScript>().LastSaveString);
+		Suit("back", StartTests.SavedSuit());
 		Assert.Empty(StandInPlayer.Exceptions);
 
 		Transform back = GameObject.Find("HairParent").transform.GetChild(0);
@@ -209,11 +205,8 @@ public class ToolsTests
 	{
 		Mask();
 		Send("StyleButton(Clone)#1 SelectThisStyle", "SpecSlider set_value 0.8", "GlossSlider set_value 0.3");
+		Suit("back", StartTests.SavedSuit());
 		GameObject g = GameObject.Find("GlobalControl");
-		SaveLoadSuitJSScript save = g.GetComponent<SaveLoadSuitJSScript>();
-		save.StartCoroutine(save.SuitToJson(g.GetComponent<SuitSlotScript>().GetAllAccsUSaveOnly(), "s2", false, true));
-		Program.Settle();
-		Suit("back", GameObject.Find("SceneManager").GetComponent<SceneManagerScript>().LastSaveString);
 		Assert.Empty(StandInPlayer.Exceptions);
 		ComplexAcc acc = g.GetComponent<ComplexControlScript>().ComplexAcc.GetComponent<ComplexAcc>();
 		Assert.Equal(new[] { 0, 1, 0 }, acc.PartInGroup);
