@@ -360,7 +360,7 @@ public class CameraControllScript : MonoBehaviour{
 			if (cam.fieldOfView<10) cam.fieldOfView=10;
 			
 			float maxY=imagePlane.localScale.z*5f;if (maxY<0) maxY=0;
-			float maxX=imagePlane.localScale.x*5f;if (maxX<0) maxX=0;
+			float maxX=imagePlane.localScale.x*5f;if (maxY<0) maxY=0;
 			if (CameraTargetPos.x>maxX)  CameraTargetPos.x=maxX;
 			if (CameraTargetPos.x<-maxX) CameraTargetPos.x=-maxX;
 			if (CameraTargetPos.y>maxY)  CameraTargetPos.y=maxY;
@@ -437,7 +437,7 @@ public class CameraControllScript : MonoBehaviour{
 			// The allowed target offset shrinks as the view widens and reaches zero once the field
 			// of view equals the fit angle, so the zoomed-out view cannot pan off the plane.
 			float maxY=imagePlane.localScale.z*5f*(1-Mathf.Tan(cam.fieldOfView*0.5f/Mathf.Rad2Deg)/Mathf.Tan(fovAlign*0.5f/Mathf.Rad2Deg));if (maxY<0) maxY=0;
-			float maxX=imagePlane.localScale.x*5f*(1-Mathf.Tan(cam.fieldOfView*0.5f/Mathf.Rad2Deg)/Mathf.Tan(fovAlign*0.5f/Mathf.Rad2Deg));if (maxX<0) maxX=0;
+			float maxX=imagePlane.localScale.x*5f*(1-Mathf.Tan(cam.fieldOfView*0.5f/Mathf.Rad2Deg)/Mathf.Tan(fovAlign*0.5f/Mathf.Rad2Deg));if (maxY<0) maxY=0;
 			if (CameraTargetPos.x>maxX)  {CameraTargetPos.x=CameraTargetPos.x-0.005f;Limiting=true;}
 			if (CameraTargetPos.x<-maxX) {CameraTargetPos.x=CameraTargetPos.x+0.005f;Limiting=true;}
 			if (CameraTargetPos.y>maxY) {CameraTargetPos.y=CameraTargetPos.y-0.005f;Limiting=true;}

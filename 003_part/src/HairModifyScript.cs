@@ -302,7 +302,8 @@ public class HairModifyScript : MonoBehaviour
     }
 
     /// <summary>
-    /// The tint is the slider values.
+    /// The loop result only depends on the sliders, so hsv is the slider values whenever there is
+    /// at least one material; with no material it stays black.
     /// </summary>
     public virtual void SetMaskColor()
     {
@@ -314,8 +315,8 @@ public class HairModifyScript : MonoBehaviour
             for (i = 0; i < hairMaterial.Length; i++)
             {
                 hsvcolor = new Vector3(0, 0, 0);
+                for (int int1 = 0; int1 < ColorSlider.Length; int1++) hsvcolor[int1] = ColorSlider[int1].value;
             }
-            for (int int1 = 0; int1 < ColorSlider.Length; int1++) hsvcolor[int1] = ColorSlider[int1].value;
             SetMaskColorRGB(ColorHSV2RGB(hsvcolor));
         }
     }
@@ -338,8 +339,8 @@ public class HairModifyScript : MonoBehaviour
             {
                 print("++SetColor++" + hairMaterial[i] + hairMaterial[i].color);
                 hsvcolor = ColorRGB2HSV(hairMaterial[i].color);
+                for (num = 0; num < ColorSlider.Length; num++) hsvcolor[num] = ColorSlider[num].value;
             }
-            for (num = 0; num < ColorSlider.Length; num++) hsvcolor[num] = ColorSlider[num].value;
             ObjectSlotScript objectSlotScript = common.CurrentSelected.GetComponent<ObjectSlotScript>();
             if (objectSlotScript != null)
             {
@@ -368,8 +369,8 @@ public class HairModifyScript : MonoBehaviour
             for (i = 0; i < hairMaterial.Length; i++)
             {
                 hsvcolor = new Vector3(0, 0, 0);
+                for (int int1 = 0; int1 < ColorSlider.Length; int1++) hsvcolor[int1] = ColorSlider[int1].value;
             }
-            for (int int1 = 0; int1 < ColorSlider.Length; int1++) hsvcolor[int1] = ColorSlider[int1].value;
             SetHairColorRGB(ColorHSV2RGB(hsvcolor));
         }
     }
@@ -418,8 +419,8 @@ public class HairModifyScript : MonoBehaviour
             {
                 print("++SetColor++" + hairMaterial[int1] + hairMaterial[int1].color);
                 hsvcolor = ColorRGB2HSV(hairMaterial[int1].color);
+                for (num = 0; num < ColorSlider.Length; num++) hsvcolor[num] = ColorSlider[num].value;
             }
-            for (num = 0; num < ColorSlider.Length; num++) hsvcolor[num] = ColorSlider[num].value;
             ObjectSlotScript objectSlotScript = common.CurrentSelected.GetComponent<ObjectSlotScript>();
             if (objectSlotScript != null)
             {

@@ -132,8 +132,6 @@ public partial class RenderImageScript : MonoBehaviour
 			}
 			else
 			{
-				matIn = hairMeshesFace[i].gameObject.AddComponent<MatInRenderScript>();
-				matIn.MatInReflect = matIn.MatInLight = hairMeshesFace[i].GetComponent<Renderer>().sharedMaterials;
 				SetAoMat(0, hairMeshesFace[i]);
 			}
 		}

@@ -33,7 +33,7 @@ public partial class RenderImageScript : MonoBehaviour {
             // Original:		yield common.WaitFrame()
             yield return this.StartCoroutine(common.WaitFrame());
         }
-        // Original:		vertPos as (Vector3);
+        // Original:		vertPos as (Vector2);
         var vertPos = default(Vector3[]);
         // Original:		imageSize as (Vector2);
         var imageSize = default(Vector2);

@@ -47,7 +47,7 @@ public class SaveLoadSceneScript : MonoBehaviour
 	   if(jjj !=null){
 	
 	   var jjj2 = jjj.PosCam;
-	   if(jjj2 != null && jjj2.Length >1){
+	   if(jjj2 != null || jjj2.Length >1){
 	   try{
 		   jjj.PosCam[0].x  = UnityBuiltins.parseFloat(obj2Json["ox"].ToString());
 		   jjj.PosCam[0].y  = UnityBuiltins.parseFloat(obj2Json["oy"].ToString());
@@ -236,7 +236,7 @@ public class SaveLoadSceneScript : MonoBehaviour
 		PostionInTime jjj = Fnode.GetComponent( typeof(PostionInTime)) as PostionInTime;
 		if(jjj){
 		var jjj2 = jjj.PosCam;
-		if(jjj2 != null && jjj2.Length >1){
+		if(jjj2 != null || jjj2.Length >1){
 		
 		pos = jjj2[0];
 		

@@ -37,10 +37,10 @@ public class ShowTipScript
 			// moves.
 			try
 			{
-				var img = (UnityEngine.UI.Graphic) GetComponent(typeof(UnityEngine.UI.RawImage));
+				var img = (UnityEngine.UI.RawImage) GetComponent(typeof(UnityEngine.UI.RawImage));
 				if (img == null)
 				{
-					img = (UnityEngine.UI.Graphic) GetComponent(typeof(UnityEngine.UI.Image));
+					GetComponent(typeof(UnityEngine.UI.Image));
 				}
 				img.color = new UnityEngine.Color(1, 1, 1, al);
 				var HelpColor = HelpIcon.GetComponent<UnityEngine.UI.Image>().color;

@@ -30,8 +30,7 @@ public class SquashBallAxisScript : MonoBehaviour
 
     /// <summary>
     /// While the handle is held, the target is moved at most once every 0.2 s, and this runs only
-    /// while itt counts past the threshold. Releasing the mouse ends the drag through the PressUp
-    /// of its mode.
+    /// while itt counts past the threshold. Releasing the mouse ends the drag through PressUp.
     /// </summary>
     public virtual void Update()
     {
@@ -60,9 +59,12 @@ public class SquashBallAxisScript : MonoBehaviour
                 // Time is added after the reset, so the next move needs another full 0.2 s.
                 this.itt += Time.deltaTime;
             }
-            else if (this.Fm) this.PressUpObj();
-            else if (this.BrushMode) this.PressUpBrush();
-            else this.PressUp();
+            else
+            {
+                // PressUp always finishes with MoveMagObj, even when the drag was in free-move or
+                // brush mode.
+                this.PressUp();
+            }
         }
     }
 
