@@ -326,6 +326,10 @@ public static partial class Program
 		ts.LineFited = new bool[3];
 		ts.PosObjParent = new[] { h.markParent, cf.transform };
 		ts.PosObjParentRef = new Transform[2];
+		// Each page's solved camera and photo plane, in frames that the page switch saves and loads.
+		ts.TranformObj = new[] { cf.SolvedCamera.transform, cf.SolvedImagePlane.transform };
+		foreach (Transform t in ts.TranformObj)
+			Add<TransformInTime>(t.gameObject).TmFrame = Array.ConvertAll(new int[3], i => Obj(t.name + "Page", t.parent).transform);
 		ts.PageButtons = new Button[3];
 		for (int i = 0; i < 3; i++) (ts.PageButtons[i] = Ui<Button>("PageButton" + i, ui)).gameObject.AddComponent<Image>();
 		ts.PageNextButton = Ui<Button>("PageNext", ui);

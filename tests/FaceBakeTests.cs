@@ -21,6 +21,6 @@ public class FaceBakeTests
 		Assert.Equal(7, common.CurrentStep);
 		// Fitted on each page with that page's camera, the face nodes stay where both photos saw them.
 		for (int i = 0; i < seen.Length; i++) Assert.True((cf.AllNodes()[i].position - seen[i]).magnitude < 2e-3f);
-		Assert.True((cf.CamPosFrame[1] - new Vector3(-0.2388f, 0, 0.6578f)).magnitude < 2e-3f);
+		Assert.True((cf.SolvedCamera.GetComponent<TransformInTime>().TmFrame[1].position - new Vector3(-0.2388f, 0, 0.6578f)).magnitude < 2e-3f);
 	}
 }

@@ -29,6 +29,9 @@ public class PagesTests
 		StartTests.Send("PageNext OnPointerClick");
 		Assert.True((key1 - key.localPosition).magnitude < 1e-4f);
 		Assert.NotEqual(key0, key1);
+		// With two photos there is no third page: its button leaves the second one shown.
+		StartTests.Send("PageButton2 OnPointerClick");
+		Assert.Equal(1, cf.CurrentPage);
 		Assert.Empty(StandInPlayer.Exceptions);
 	}
 }

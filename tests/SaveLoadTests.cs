@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -47,25 +48,37 @@ public class SaveLoadTests
 		Assert.Equal("FaceMapTexture", cf.GlobalControl.GetComponent<BakeFaceTextureScript>().FinalFaceMap.name);
 	}
 
+	static Vector3 Vector(JsonData v) => new Vector3(float.Parse((string)v["x"], CultureInfo.InvariantCulture), float.Parse((string)v["y"], CultureInfo.InvariantCulture), float.Parse((string)v["z"], CultureInfo.InvariantCulture));
+
+	// The model step's save stores one scene per page, with the camera that page's photo was seen from;
+	// page 2's scene read back gives its points, camera, photo plane and lights.
 	[Fact]
-	public void TheSceneSavedIsReadBackWithItsPointsCameraAndLights()
+	public void EachPageSavesItsSceneWhichIsReadBackWithItsPointsCameraAndLights()
 	{
 		CaculateFaceScript cf = CaculateFaceTests.CreateHead();
-		StartTests.Send("GlobalControl", "CreateModel", null);
-		// The camera of the page saved is the one its photo was seen from.
-		Vector3 eye = GameObject.Find("marks/left_eye_center").transform.localPosition, cam = new Vector3(0, 0, 0.6f);
+		StartTests.Send("GlobalControl NextStep");
+		StartTests.Send("GlobalControl AnswerAction true");
+		Vector3 eye = GameObject.Find("marks/left_eye_center").GetComponent<PostionInTime>().PosFrame[1];
+		Vector3 cam = new Vector3(-0.7f * Mathf.Sin(20 * Mathf.Deg2Rad), 0, 0.7f * Mathf.Cos(20 * Mathf.Deg2Rad));
 		Color light = cf.SolvedLights[1].color;
-		string[] save = SdkArgs("ActivateSaveScene", "GlobalControl SaveScene 0");
-		Assert.Equal("face_0_me.png", save[1]);
+		string[][] saves = StartTests.Output("GlobalControl NextStep", "GlobalControl AnswerAction true").Split('\n')
+			.Where(l => l.StartsWith("SDK.ActivateSaveScene(")).Select(l => l.Substring(22).TrimEnd(')').Split(", ")).ToArray();
+		Assert.Equal(new[] { "face_0_me.png", "face_1_me.png" }, saves.Select(s => s[1]));
+		JsonData[] scenes = saves.Select(s => JsonMapper.ToObject(s[0])).ToArray();
+		Assert.True((Vector(scenes[0]["CamImage"]["Cam3D"]["position"]) - new Vector3(0, 0, 0.6f)).magnitude < 2e-3f);
+		Assert.True((Vector(scenes[1]["CamImage"]["Cam3D"]["position"]) - cam).magnitude < 2e-3f);
 		Directory.CreateDirectory(StartTests.Pdp("lorvero"));
-		File.Copy(StartTests.Pdp(save[1]), StartTests.Pdp("lorvero/" + save[1]), true);
+		File.Copy(StartTests.Pdp(saves[1][1]), StartTests.Pdp("lorvero/" + saves[1][1]), true);
 
 		StartTests.Open();
-		StartTests.Send("Script", "ReadScene", StartTests.Data(save[1], save[0], "start_map.png"));
+		StartTests.Send("Script", "ReadScene", StartTests.Data(saves[1][1], saves[1][0], "start_map.png"));
 		Assert.Empty(StandInPlayer.Exceptions);
 		cf = GameObject.Find("CacuFace").GetComponent<CaculateFaceScript>();
 		Assert.True((GameObject.Find("marks/left_eye_center").transform.localPosition - eye).magnitude < 1e-5f);
-		Assert.True((cf.SolvedCamera.transform.position - cam).magnitude < 1e-3f);
+		Assert.True((cf.SolvedCamera.transform.position - cam).magnitude < 2e-3f);
+		JsonData plane = cf.GlobalControl.GetComponent<SaveLoadSceneScript>().GetObjTMJson(cf.SolvedImagePlane.transform);
+		foreach (string k in new[] { "position", "rotation", "Scale" })
+			Assert.True((Vector(plane[k]) - Vector(scenes[1]["CamImage"]["Plane3D"][k])).magnitude < 1e-4f);
 		Assert.Equal(light, cf.SolvedLights[1].color);
 		// The aligned view shows the saved camera's view of the solved photo plane, upright.
 		Assert.Equal(30, cf.SolvedCamera.fieldOfView, 2);

@@ -149,10 +149,11 @@ public class StartTests
 		Assert.Equal(80, g.GetComponent<hh>().Jmap.height);
 		Assert.True(cf.ShiftMode);
 		Assert.Equal(3, common.CurrentStep);
-		Assert.True((cf.CamPosFrame[0] - new Vector3(0, 0, 0.6f)).magnitude < 1e-3f);
-		Assert.True((cf.CamPosFrame[1] - new Vector3(-0.7f * Mathf.Sin(20 * Mathf.Deg2Rad), 0, 0.7f * Mathf.Cos(20 * Mathf.Deg2Rad))).magnitude < 1e-3f);
-		Assert.Equal(160, cf.CamRotFrame[1].eulerAngles.y, 2);
-		Assert.Equal(cf.CamPosFrame[0], cf.SolvedCamera.transform.position);
+		Transform[] frames = cf.SolvedCamera.GetComponent<TransformInTime>().TmFrame;
+		Assert.True((frames[0].position - new Vector3(0, 0, 0.6f)).magnitude < 1e-3f);
+		Assert.True((frames[1].position - new Vector3(-0.7f * Mathf.Sin(20 * Mathf.Deg2Rad), 0, 0.7f * Mathf.Cos(20 * Mathf.Deg2Rad))).magnitude < 1e-3f);
+		Assert.Equal(160, frames[1].eulerAngles.y, 2);
+		Assert.Equal(frames[0].position, cf.SolvedCamera.transform.position);
 	}
 
 	[Fact]

@@ -44,8 +44,6 @@ public class CaculateFaceScript : MonoBehaviour {
 	[System.NonSerialized] public Vector3[] RestNodes;
 	[System.NonSerialized] public Transform[] PairNodes;
 	[System.NonSerialized] public Transform[] PairMarks;
-	[System.NonSerialized] public Vector3[] CamPosFrame;
-	[System.NonSerialized] public Quaternion[] CamRotFrame;
 	[System.NonSerialized] public Vector3 DragOffset;
 	[System.NonSerialized] public List<Transform[]> UndoPoints = new List<Transform[]>();
 	[System.NonSerialized] public List<Vector3[]> UndoPos = new List<Vector3[]>();
@@ -120,10 +118,12 @@ public class CaculateFaceScript : MonoBehaviour {
 		return new Vector2(c.x / c.z / t / PhotoAspect() + 0.5f, c.y / c.z / t + 0.5f);
 	}
 
-	// Puts the photo plane in the solved camera's view, behind the face, filling the view height.
+	// Puts the photo plane in the solved camera's view, behind the face, filling the view height; its
+	// parent is scaled by the camera's distance, as a scene read back scales it.
 	public virtual void PutPlane() {
 		Transform cam = SolvedCamera.transform;
 		Transform pl = SolvedImagePlane.transform;
+		if (pl.parent != null) pl.parent.localScale = Vector3.one * cam.localPosition.magnitude;
 		float dist = (transform.position - cam.position).magnitude * 2;
 		float h = Mathf.Tan(SolvedCamera.fieldOfView * 0.5f * Mathf.Deg2Rad) * 2 * dist;
 		pl.position = cam.position + cam.forward * dist;
@@ -132,20 +132,23 @@ public class CaculateFaceScript : MonoBehaviour {
 		pl.localScale = new Vector3(h * PhotoAspect() / 10 / ps.x, 1 / ps.y, h / 10 / ps.z);
 	}
 
+	// A page's camera and plane are kept in their TransformInTime frames, which TimeSlider's page
+	// switch also saves and loads.
 	public virtual void SaveFrame(int page) {
-		if (CamPosFrame == null || CamPosFrame.Length < PageCount) {
-			System.Array.Resize(ref CamPosFrame, PageCount);
-			System.Array.Resize(ref CamRotFrame, PageCount);
+		foreach (Transform t in new Transform[] { SolvedCamera.transform, SolvedImagePlane.transform }) {
+			Transform f = t.GetComponent<TransformInTime>().TmFrame[page];
+			f.localPosition = t.localPosition;
+			f.localRotation = t.localRotation;
 		}
-		CamPosFrame[page] = SolvedCamera.transform.position;
-		CamRotFrame[page] = SolvedCamera.transform.rotation;
 	}
 
 	public virtual void LoadFramePos3D(int page) {
-		if (CamPosFrame == null || CamPosFrame.Length <= page) return;
-		SolvedCamera.transform.position = CamPosFrame[page];
-		SolvedCamera.transform.rotation = CamRotFrame[page];
-		PutPlane();
+		foreach (Transform t in new Transform[] { SolvedCamera.transform, SolvedImagePlane.transform }) {
+			Transform f = t.GetComponent<TransformInTime>().TmFrame[page];
+			t.localPosition = f.localPosition;
+			t.localRotation = f.localRotation;
+		}
+		SolvedImagePlane.transform.parent.localScale = Vector3.one * SolvedCamera.transform.localPosition.magnitude;
 	}
 
 	// Moves the camera so that the fitted nodes' projections take the landmarks' place (mean) and

@@ -403,14 +403,14 @@ public class TimeSlider : MonoBehaviour
     }
 
     /// <summary>
-    /// The face calculator's page is updated after SwitchPage, even if SwitchPage refused the
-    /// change.
+    /// The face calculator's page is updated after SwitchPage, to the page SwitchPage leaves
+    /// shown.
     /// </summary>
     public virtual void SwitchPageAll(float Pg)
     {
         print("++SwitchPageAll");
         SwitchPage(Pg);
-        cacuface.GetComponent<CaculateFaceScript>().CurrentPage = (int)Pg;
+        cacuface.GetComponent<CaculateFaceScript>().CurrentPage = CurrentPage;
     }
 
     public virtual void SwitchPage1()
