@@ -202,10 +202,10 @@ public static partial class Program
 		for (int i = 0; i < 3; i++)
 		{
 			SkinnedMeshRenderer p = Add<SkinnedMeshRenderer>(Obj("part" + i, fit.HairObjects[0]));
-			float x = 0.2f * i - 0.3f;
+			float x = 0.05f * i - 0.075f;
 			p.sharedMesh = new Mesh
 			{
-				vertices = new[] { new Vector3(x, -0.2f, 0.05f), new Vector3(x + 0.2f, -0.2f, 0.05f), new Vector3(x, 0, 0.05f), new Vector3(x + 0.2f, 0, 0.05f) },
+				vertices = new[] { new Vector3(x, -0.2f, 0.05f), new Vector3(x + 0.05f, -0.2f, 0.05f), new Vector3(x, 0, 0.05f), new Vector3(x + 0.05f, 0, 0.05f) },
 				uv = new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(0, 1), new Vector2(1, 1) },
 				triangles = new[] { 0, 1, 2, 1, 3, 2 },
 				boneWeights = new[] { new BoneWeight { weight0 = 1 }, new BoneWeight { weight0 = 1 }, new BoneWeight { weight0 = 1 }, new BoneWeight { weight0 = 1 } },

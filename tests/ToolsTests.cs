@@ -187,7 +187,8 @@ public class ToolsTests
 		Assert.Equal(Color.gray, acc.GetComponent<ObjectSlotScript>().ObjectColor[0]);
 	}
 
-	// The selection (the part just painted) made a group of its own: the part leaves group 1 for the new group 4.
+	// The selection (the part just painted) made a group of its own: the part leaves group 1 for the new group 4,
+	// which gets its toggle and takes a style.
 	[Fact]
 	public void ANewGroupFromTheSelectionTakesTheSelectedParts()
 	{
@@ -198,6 +199,13 @@ public class ToolsTests
 		Assert.Equal(new[] { acc.Parts[1] }, acc.PartsGroup[4].GetComponent<Array2DCScript>().Tms);
 		Assert.Empty(acc.PartsGroup[1].GetComponent<Array2DCScript>().Tms);
 		Assert.Equal(Color.red, acc.PartsGroup[4].GetComponent<ComplexAccGroupScript>().GroupColor);
+		// The new group gets its toggle; choosing it and a style is kept in the paint history.
+		ComplexControlScript complex = GameObject.Find("GlobalControl").GetComponent<ComplexControlScript>();
+		Assert.Same(acc.PartsGroup[4], complex.SelectedGroupToggles[4].GetComponent<SelectGroupButton>().GroupObj);
+		int history = complex.PaintHistory.Length;
+		Send("GroupToggle(Clone)#4 SelectThisGroup true", "StyleButton(Clone)#1 SelectThisStyle");
+		Assert.Empty(StandInPlayer.Exceptions);
+		Assert.Equal(history + 1, complex.PaintHistory.Length);
 	}
 
 	[Fact]

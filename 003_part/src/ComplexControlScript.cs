@@ -818,11 +818,13 @@ public class ComplexControlScript : MonoBehaviour {
 		if(SelectedParts.Length > 0 ){
 		Selecting = false;
 		yield return StartCoroutine(ComplexAcc.GetComponent<ComplexAcc>().MakeNewGroup_y(SelectedParts,CurrentGroupColor));
+		ComplexAcc.GetComponent<ComplexAcc>().ChangeToDefaultStyle_y();
 		SelectedParts = new Transform[0];
 
 						GroupCount += 1;
 					ComplexAcc.GetComponent<ComplexAcc>().CurrenGroup.GetComponent<Array2DCScript>().Mats = new Material[] {SelectMaterial};
 						SetGroupMat();
+		ClearGroupToggles();
     	yield return StartCoroutine(DupleGroupToggles_y());
 		ComplexAcc.GetComponent<ComplexAcc>().CurrenGroup = null;
 		}
