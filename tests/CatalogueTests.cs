@@ -10,11 +10,7 @@ public class CatalogueTests
 	// A downloaded accessory bundle (the name, each byte XOR 8) and a suit file <id>/<id>.json.
 	static void Files(string id, string suit, params string[] bundles)
 	{
-		foreach (string b in bundles)
-		{
-			Directory.CreateDirectory(StartTests.Pdp(b));
-			File.WriteAllBytes(StartTests.Pdp(b + "/" + b), System.Text.Encoding.UTF8.GetBytes(b).Select(x => (byte)(x ^ 8)).ToArray());
-		}
+		foreach (string b in bundles) StartTests.Bundle(b);
 		if (id == null) return;
 		Directory.CreateDirectory(StartTests.Pdp(id));
 		File.WriteAllText(StartTests.Pdp(id + "/" + id + ".json"), suit);

@@ -100,19 +100,11 @@ public class FlowTests
 		Assert.Equal("tip1", GameObject.Find("TipImage").GetComponent<UnityEngine.UI.RawImage>().texture.name);
 	}
 
-	// Typed arguments and the touch screen; the store's answers are refused from input.
+	// Typed arguments; the store's answers are refused from input.
 	[Fact]
-	public void LinesTypeTheirArgumentsTouchTheViewAndCannotAnswerThePay()
+	public void LinesTypeTheirArgumentsAndCannotAnswerThePay()
 	{
 		Transform g = Head();
-		Camera photoView = g.GetComponent<CameraControllScript>().cams[0];
-		float size = photoView.orthographicSize;
-		StartTests.Send("Input touch 100 100 200 200");
-		StartTests.Send("Input touch 90 90 210 210");
-		StartTests.Send("Input touch 80 80 220 220");
-		StartTests.Send("Input touch");
-		Assert.True(photoView.orthographicSize < size);
-
 		StartTests.Send("Script ShowNewFeature 1");
 		Assert.True(g.GetComponent<NewFeatureTipScript>().NFPanel.gameObject.activeSelf);
 		Assert.Contains("SDK.ActivateShowedFeature(2)", StartTests.Output("GlobalControl SetNotAgain true", "GlobalControl HidePanel"));

@@ -1,5 +1,3 @@
-using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -28,8 +26,7 @@ public class MissingClassesTests
 	{
 		StartTests.Open();
 		StartTests.Send("Script", "EditAR", StartTests.Data(StartTests.Model, "start_map.png"));
-		Directory.CreateDirectory(StartTests.Pdp("paint01"));
-		File.WriteAllBytes(StartTests.Pdp("paint01/paint01"), "paint01"u8.ToArray().Select(b => (byte)(b ^ 8)).ToArray());
+		StartTests.Bundle("paint01");
 		ToolsTests.Suit("paint", "{\"id\":\"6\",\"Accessories\":[{\"name\":\"Hair\",\"slot\":1,\"url\":\"hair/hair\",\"color\":[{\"r\":200,\"g\":100,\"b\":50}]},"
 			+ "{\"name\":\"Paint\",\"slot\":-1,\"url\":\"paint01/paint01\",\"color\":[{\"r\":0,\"g\":0,\"b\":255}]}]}");
 		FacePaintingScript paint = GameObject.Find("GlobalControl").GetComponent<FacePaintingScript>();

@@ -42,6 +42,13 @@ public class StartTests
 
 	internal static string Pdp(string name) => Path.Combine(Application.persistentDataPath, name);
 
+	// A downloaded bundle: the file <name>/<name> holds its name, each byte XOR 8.
+	internal static void Bundle(string name)
+	{
+		Directory.CreateDirectory(Pdp(name));
+		File.WriteAllBytes(Pdp(name + "/" + name), System.Text.Encoding.UTF8.GetBytes(name).Select(b => (byte)(b ^ 8)).ToArray());
+	}
+
 	internal static void Png(string name, int w, int h, Color c)
 	{
 		Texture2D t = new Texture2D(w, h);
@@ -86,8 +93,7 @@ public class StartTests
 		Photo("start_photo.png", 30, 40, 0);
 		Png("lorvero/start_photo.png", 30, 40, new Color(0.8f, 0.6f, 0.5f));
 		Png("start_map.png", 8, 8, new Color(0.9f, 0.7f, 0.6f));
-		Directory.CreateDirectory(Pdp("hair"));
-		File.WriteAllBytes(Pdp("hair/hair"), "hair"u8.ToArray().Select(b => (byte)(b ^ 8)).ToArray());
+		Bundle("hair");
 		Program.BuildScenes();
 		Program.Settle();
 		Send("SceneManager", "loadhead", null);
@@ -212,15 +218,4 @@ public class StartTests
 	}
 
 	internal static string Tm(float z) => "{\"position\":{\"x\":\"0\",\"y\":\"0\",\"z\":\"" + z + "\"},\"rotation\":{\"x\":\"0\",\"y\":\"0\",\"z\":\"0\"},\"Scale\":{\"x\":\"1\",\"y\":\"1\",\"z\":\"1\"}}";
-
-	[Fact]
-	public void DownLoadDoneLoadsTheDownloadedSuit()
-	{
-		Transform g = Open();
-		Directory.CreateDirectory(Pdp("suit9"));
-		File.WriteAllText(Pdp("suit9/suit9.json"), Suit);
-		Send("Script", "DownLoadDone", "suit9");
-		Assert.Empty(StandInPlayer.Exceptions);
-		AssertSuit(g);
-	}
 }

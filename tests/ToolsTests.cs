@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,8 +11,7 @@ public class ToolsTests
 	{
 		StartTests.Open();
 		StartTests.Send("Script", "EditAR", StartTests.Data(StartTests.Model, "start_map.png"));
-		Directory.CreateDirectory(StartTests.Pdp("hair_edit"));
-		File.WriteAllBytes(StartTests.Pdp("hair_edit/hair_edit"), "hair_edit"u8.ToArray().Select(b => (byte)(b ^ 8)).ToArray());
+		StartTests.Bundle("hair_edit");
 		Suit("edit", "{\"id\":\"5\",\"Accessories\":[{\"name\":\"Hair\",\"slot\":1,\"url\":\"hair_edit/hair_edit\",\"color\":[{\"r\":200,\"g\":100,\"b\":50},{\"r\":255,\"g\":255,\"b\":255},{\"r\":10,\"g\":20,\"b\":30}]}]}");
 		StartTests.Send("GlobalControl SwitchCamera 2");
 		return common.CurrentSelected;
@@ -138,8 +136,7 @@ public class ToolsTests
 		StartTests.Open();
 		File.WriteAllText(StartTests.Pdp("suit_list_List"), "{\"Lists\":[{\"filename\":\"1\",\"nameLocalize\":[\"Suits\"],\"SubGroups\":[{\"nameLocalize\":[\"Mine\"],\"id\":[0]}]},{\"filename\":\"5\",\"nameLocalize\":[\"Masks\"],\"SubGroups\":[{\"nameLocalize\":[\"All\"],\"id\":[0]}]}]}");
 		File.WriteAllText(StartTests.Pdp("suit_list_5"), "{\"5\":[{\"Name\":\"Style\",\"Path\":\"mask_style.png\",\"AFileUrl\":\"u31\",\"id\":31}]}");
-		Directory.CreateDirectory(StartTests.Pdp("mask_style"));
-		File.WriteAllBytes(StartTests.Pdp("mask_style/mask_style"), "mask_style"u8.ToArray().Select(b => (byte)(b ^ 8)).ToArray());
+		StartTests.Bundle("mask_style");
 		StartTests.Send("SceneManager loadhead");
 		StartTests.Send("Script", "EditAR", StartTests.Data(StartTests.Model, "start_map.png"));
 		Send("GlobalControl SwitchCamera 2", "TypeButton_5 SelectThisType true", "StyleRow_ OnPointerClick", "GroupToggle(Clone)#1 SelectThisGroup true");
@@ -147,6 +144,9 @@ public class ToolsTests
 		return GameObject.Find("GlobalControl").GetComponent<ComplexControlScript>().ComplexAcc.GetComponent<ComplexAcc>();
 	}
 
+	// Adding the mask fitted its default style to the head and baked it, and the tap painted the middle part into group
+	// 1: group 0 holds the baked parts (those the tap left it) in a material of its own, the style's colour with the
+	// group's spec, which the mask's colour controls read. Then the paint is undone and redone.
 	[Fact]
 	public void APartPaintedByTouchTakesTheGroupUndoAndRedo()
 	{
@@ -161,18 +161,6 @@ public class ToolsTests
 		Assert.Same(acc.PartsGroup[0].GetComponent<Array2DCScript>().Mats[0], acc.Parts[0].GetComponent<Renderer>().sharedMaterial);
 		Assert.Equal(new[] { acc.Parts[1] }, acc.PartsGroup[1].GetComponent<Array2DCScript>().Tms);
 		Assert.True(acc.Parts[1].gameObject.activeSelf && acc.Parts[1].GetComponent<Renderer>().enabled);
-		Send("GlobalControl UndoPaint");
-		Assert.Equal(new[] { 0, 0, 0 }, acc.PartInGroup);
-		Send("GlobalControl RedoPaint");
-		Assert.Equal(new[] { 0, 1, 0 }, acc.PartInGroup);
-	}
-
-	// Adding the mask fits its default style to the head and bakes it: group 0 holds the baked parts (those the tap left
-	// it) in a material of its own, the style's colour with the group's spec, which the mask's colour controls read.
-	[Fact]
-	public void TheDefaultMaskGroupHoldsTheBakedStylePartsInItsOwnColouredMaterials()
-	{
-		ComplexAcc acc = Mask();
 		FitHair2HeadScript fit = acc.StyleAccs[0].GetComponent<FitHair2HeadScript>();
 		Assert.Equal(GameObject.Find("HeadBones/Bip_Head").transform.position, fit.HairBoneParent.Find("Bip_Head").position);
 		Transform[] parts = acc.PartsGroup[0].GetComponent<Array2DCScript>().Tms;
@@ -185,6 +173,10 @@ public class ToolsTests
 		Assert.Same(m, parts[0].GetComponent<Renderer>().sharedMaterial);
 		Assert.Same(m, acc.GetComponent<ClickAndSelectScript>().Mats[0]);
 		Assert.Equal(Color.gray, acc.GetComponent<ObjectSlotScript>().ObjectColor[0]);
+		Send("GlobalControl UndoPaint");
+		Assert.Equal(new[] { 0, 0, 0 }, acc.PartInGroup);
+		Send("GlobalControl RedoPaint");
+		Assert.Equal(new[] { 0, 1, 0 }, acc.PartInGroup);
 	}
 
 	// The selection (the part just painted) made a group of its own: the part leaves group 1 for the new group 4.
