@@ -158,14 +158,17 @@ public static partial class Program
 	// its slot, colour and material, as the loader and the save read them.
 	static void RegisterAccessory(string bundle, string name, int slot, Color color)
 	{
-		GameObject a = new GameObject(bundle);
-		Material m = new Material(Shader.Find("Standard")) { color = color };
-		Add<MeshRenderer>(a).sharedMaterial = m;
-		Add<ClickAndSelectScript>(a).Mats = new[] { m };
-		ObjectSlotScript s = Add<ObjectSlotScript>(a);
-		s.ObjectName = name;
-		s.ObjectSlot = slot;
-		s.ObjectColor = new[] { color };
-		StandInPlayer.RegisterAssetBundle(bundle, a);
+		StandInPlayer.RegisterAssetBundle(bundle, () =>
+		{
+			GameObject a = new GameObject(bundle);
+			Material m = new Material(Shader.Find("Standard")) { color = color };
+			Add<MeshRenderer>(a).sharedMaterial = m;
+			Add<ClickAndSelectScript>(a).Mats = new[] { m };
+			ObjectSlotScript s = Add<ObjectSlotScript>(a);
+			s.ObjectName = name;
+			s.ObjectSlot = slot;
+			s.ObjectColor = new[] { color };
+			return new[] { a };
+		});
 	}
 }

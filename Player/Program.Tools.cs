@@ -109,7 +109,7 @@ public static partial class Program
 		Ui<Button>("ResetMagnets", squash.ToolSetPanel).onClick.AddListener(() => ask.AskAction(20));
 		Ui<Button>("ResetPaint", brush.FillBrushPanel).onClick.AddListener(() => ask.AskAction(22));
 
-		StandInPlayer.RegisterAssetBundle("hair_edit", EditHair());
+		StandInPlayer.RegisterAssetBundle("hair_edit", () => new[] { EditHair() });
 		BuildMask(js, g, ui, r);
 	}
 
@@ -182,9 +182,12 @@ public static partial class Program
 		Add<Array2DCScript>(acc.PartsGroupObj.gameObject);
 		Add<ComplexAccGroupScript>(acc.PartsGroupObj.gameObject).GroupMatValue = new[] { 0.5f, 0.5f };
 		StandInPlayer.RegisterResource("ComplexMask", mask);
-		GameObject other = MaskStyle("mask_style", Color.white).gameObject;
-		other.GetComponent<ComplexAccStyleScript>().StyleURL = "mask_style";
-		StandInPlayer.RegisterAssetBundle("mask_style", other);
+		StandInPlayer.RegisterAssetBundle("mask_style", () =>
+		{
+			GameObject other = MaskStyle("mask_style", Color.white).gameObject;
+			other.GetComponent<ComplexAccStyleScript>().StyleURL = "mask_style";
+			return new[] { other };
+		});
 	}
 
 	// A style of the mask: three skinned parts side by side on the bone Bip_Head (the middle one at the centre of the

@@ -28,18 +28,17 @@ namespace UnityEngine
 
 	public class AssetBundle : Object
 	{
-		internal static readonly Dictionary<string, Object[]> s_Registered = new Dictionary<string, Object[]>();
+		internal static readonly Dictionary<string, Func<Object[]>> s_Registered = new Dictionary<string, Func<Object[]>>();
 		internal static readonly HashSet<string> s_Loaded = new HashSet<string>();
 		Object[] m_Assets;
 
-		// The bundle's bytes are the UTF-8 text of the name it was registered under.
+		// The bundle's bytes are the UTF-8 text of the name it was registered under; each load builds its own assets.
 		public static AssetBundle LoadFromMemory(byte[] binary)
 		{
 			var n = Encoding.UTF8.GetString(binary ?? new byte[0]).Trim();
-			if (!s_Registered.TryGetValue(n, out var assets)) { Debug.LogError("Failed to decompress data for the AssetBundle 'Memory'."); return null; }
+			if (!s_Registered.TryGetValue(n, out var build)) { Debug.LogError("Failed to decompress data for the AssetBundle 'Memory'."); return null; }
 			if (!s_Loaded.Add(n)) { Debug.LogError("The AssetBundle 'Memory' can't be loaded because another AssetBundle with the same files is already loaded."); return null; }
-			foreach (var a in assets) a.m_Destroyed = false;
-			return new AssetBundle { m_Name = n, m_Assets = assets };
+			return new AssetBundle { m_Name = n, m_Assets = build() };
 		}
 
 		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) => new AssetBundleCreateRequest { assetBundle = LoadFromMemory(binary) };

@@ -102,10 +102,14 @@ namespace UnityEngine
 		public static void RegisterScene(int buildIndex, Action build) => s_Scenes[buildIndex] = build;
 		public static void RegisterResource(string path, Object asset) { Resources.s_Assets[path] = asset; MarkAsset(asset); }
 
-		public static void RegisterAssetBundle(string name, params Object[] assets)
+		public static void RegisterAssetBundle(string name, Func<Object[]> build)
 		{
-			AssetBundle.s_Registered[name] = assets;
-			foreach (var a in assets) MarkAsset(a);
+			AssetBundle.s_Registered[name] = () =>
+			{
+				var assets = build();
+				foreach (var a in assets) MarkAsset(a);
+				return assets;
+			};
 		}
 
 		// A registered GameObject is an asset (a prefab): out of the scene, never updated, copied by Instantiate.
