@@ -8,7 +8,8 @@ public static partial class Program
 {
 	// Stands in for the names the scene gives nothing: a type button becomes TypeButton_<type id> and a style
 	// row StyleRow_<style id> (the ids of the list files), so that an input line can reach them; it tells
-	// where on the screen the control is, for the touch lines.
+	// where on the screen the control is, for the touch lines (a row's point is 45 x width/600 below its
+	// position, where the row checks a long press).
 	public class LineName : MonoBehaviour
 	{
 		public AddAccsScript Catalogue;
@@ -16,9 +17,11 @@ public static partial class Program
 		void Start()
 		{
 			SelectStyleButtonScript row = GetComponent<SelectStyleButtonScript>();
+			Vector2 at = transform.position;
+			if (row != null) at.y -= 45f * Screen.width / 600;
 			if (row != null) name = "StyleRow_" + Catalogue.AccTypesListData[Catalogue.CurrentAccType].GetComponent<AccTypeListScript>().AccIDs[row.StyleID];
 			else name = "TypeButton_" + Catalogue.AccTypeIDs[GetComponent<SelectAccTypeButtonScript>().typeId];
-			Debug.Log(name + " at " + (Vector2)transform.position);
+			Debug.Log(name + " at " + at);
 		}
 	}
 

@@ -28,7 +28,9 @@ public static partial class Program
 
 	// One input line: `Input mouse x y [down [button]|up]` or `Input touch [x1 y1 [x2 y2]]` (the device's screen),
 	// else `Object Method [argument]`, the argument typed as the method takes it (int, float, bool), as a
-	// button, slider or toggle of the scene passes its value. The store's answers come from the store alone.
+	// button, slider or toggle of the scene passes its value. The store's answers come from the store alone,
+	// and a control that is not interactable (a locked row) takes no line, as the screen gives it nothing. A
+	// click on a control comes as a tap on it: pressed a frame before the click, released after it.
 	public static void Send(string line)
 	{
 		string[] p = line.Trim().Split(' ', 3);
@@ -37,7 +39,12 @@ public static partial class Program
 		if (p[1] == "AnswerPay" || p[1] == "BuyDone" || p[1] == "SetPayed") { Debug.LogError(p[1] + " is the store's answer"); return; }
 		GameObject o = Find(p[0]);
 		if (o == null) { Debug.LogError("SendMessage: object " + p[0] + " not found!"); return; }
+		Selectable control = o.GetComponent<Selectable>();
+		if (control != null && !control.interactable) { Debug.LogError(p[0] + " is not interactable"); return; }
+		bool tap = control != null && p[1] == "OnPointerClick";
+		if (tap) { StandInPlayer.SetMouse(o.transform.position, 0, true); StandInPlayer.Frame(); }
 		o.SendMessage(p[1], p.Length > 2 ? Typed(o, p[1], p[2]) : null, SendMessageOptions.RequireReceiver);
+		if (tap) { StandInPlayer.SetMouse(o.transform.position, 0, false); StandInPlayer.Frame(); }
 	}
 
 	// `Name#n` in an input line: the n-th (from 0) shown object of that name, as the user picks one of several

@@ -40,8 +40,9 @@ public class CatalogueTests
 		Assert.True(Row(21).GetComponent<Button>().interactable);
 		Assert.False(Row(22).GetComponent<Button>().interactable);
 
-		// The paid crown stays locked; the free cap is not on disk: the native app is asked for it, then it loads.
-		Assert.DoesNotContain("SDK.ActivateDownLoadModel", StartTests.Output("StyleRow_22 OnPointerClick"));
+		// The paid crown stays locked, to a click and to any line; the free cap is not on disk: the native app is
+		// asked for it, then it loads.
+		Assert.DoesNotContain("SDK.ActivateDownLoadModel", StartTests.Output("StyleRow_22 OnPointerClick", "StyleRow_22 SelectThisStyleB", "StyleRow_22 SelectThisStyle true"));
 		Assert.Contains("SDK.ActivateDownLoadModel(u21)", StartTests.Output("StyleRow_21 OnPointerClick"));
 		Files("hat01", "{\"id\":\"21\",\"Accessories\":[{\"name\":\"Cap\",\"slot\":4,\"url\":\"hat01/hat01\",\"color\":[{\"r\":0,\"g\":0,\"b\":255}]}]}");
 		StartTests.Send("Script DownLoadDone hat01");
@@ -73,9 +74,7 @@ public class CatalogueTests
 		Files("suit7", StartTests.Suit);
 		Vector3 p = Row(7).transform.position - new Vector3(0, 45f * Screen.width / 600, 0);
 		string at = " " + p.x + " " + p.y;
-		StartTests.Send("Input mouse" + at + " down");
 		StartTests.Send("StyleRow_7 OnPointerClick");
-		StartTests.Send("Input mouse" + at + " up");
 		Assert.Equal(new Color(200 / 255f, 100 / 255f, 50 / 255f), Tint(GameObject.Find("HairParent").transform.GetChild(0)));
 
 		StartTests.Send("Input mouse" + at + " down");
