@@ -333,10 +333,17 @@ public static partial class Program
 		ts.LineFited = new bool[3];
 		ts.PosObjParent = new[] { h.markParent, cf.transform };
 		ts.PosObjParentRef = new Transform[2];
-		// Each page's solved camera and photo plane, in frames that the page switch saves and loads.
+		// Each page's solved camera and photo plane, in frames that the page switch saves and loads (at first
+		// where the camera and plane start).
 		ts.TranformObj = new[] { cf.SolvedCamera.transform, cf.SolvedImagePlane.transform };
 		foreach (Transform t in ts.TranformObj)
-			Add<TransformInTime>(t.gameObject).TmFrame = Array.ConvertAll(new int[3], i => Obj(t.name + "Page", t.parent).transform);
+			Add<TransformInTime>(t.gameObject).TmFrame = Array.ConvertAll(new int[3], i =>
+			{
+				Transform f = Obj(t.name + "Page" + i, t.parent).transform;
+				f.localPosition = t.localPosition;
+				f.localRotation = t.localRotation;
+				return f;
+			});
 		ts.PageButtons = new Button[3];
 		for (int i = 0; i < 3; i++) (ts.PageButtons[i] = Ui<Button>("PageButton" + i, ui)).gameObject.AddComponent<Image>();
 		ts.PageNextButton = Ui<Button>("PageNext", ui);
