@@ -16,11 +16,11 @@ public class SaveLoadTests
 		return t;
 	}
 
-	// The arguments of the named SDK call that the line makes.
-	static string[] SdkArgs(string call, string line)
+	// The arguments of each of the named SDK calls that the lines make.
+	static string[][] SdkArgs(string call, params string[] lines)
 	{
-		string printed = StartTests.Output(line).Split('\n').First(l => l.StartsWith("SDK." + call + "("));
-		return printed.Substring(call.Length + 5).TrimEnd(')').Split(", ");
+		return StartTests.Output(lines).Split('\n').Where(l => l.StartsWith("SDK." + call + "("))
+			.Select(l => l.Substring(call.Length + 5).TrimEnd(')').Split(", ")).ToArray();
 	}
 
 	static Texture2D Solid(Color c)
@@ -37,7 +37,7 @@ public class SaveLoadTests
 		CaculateFaceScript cf = CaculateFaceTests.CreateHead();
 		StartTests.Send("GlobalControl", "CreateModel", null);
 		Vector3[] nodes = Array.ConvertAll(cf.AllNodes(), n => n.localPosition);
-		string[] save = SdkArgs("ActivateFaceSave", "GlobalControl StartSave");
+		string[] save = SdkArgs("ActivateFaceSave", "GlobalControl StartSave")[0];
 		Assert.True(File.Exists(StartTests.Pdp(save[1])) && File.Exists(StartTests.Pdp(save[2])));
 		Assert.StartsWith("person_", save[1]);
 
@@ -61,12 +61,11 @@ public class SaveLoadTests
 		Vector3 eye = GameObject.Find("marks/left_eye_center").GetComponent<PostionInTime>().PosFrame[1];
 		Vector3 cam = new Vector3(-0.7f * Mathf.Sin(20 * Mathf.Deg2Rad), 0, 0.7f * Mathf.Cos(20 * Mathf.Deg2Rad));
 		Color light = cf.SolvedLights[1].color;
-		string[][] saves = StartTests.Output("GlobalControl NextStep", "GlobalControl AnswerAction true").Split('\n')
-			.Where(l => l.StartsWith("SDK.ActivateSaveScene(")).Select(l => l.Substring(22).TrimEnd(')').Split(", ")).ToArray();
+		string[][] saves = SdkArgs("ActivateSaveScene", "GlobalControl NextStep", "GlobalControl AnswerAction true");
 		Assert.Equal(new[] { "face_0_me.png", "face_1_me.png" }, saves.Select(s => s[1]));
 		JsonData[] scenes = saves.Select(s => JsonMapper.ToObject(s[0])).ToArray();
-		Assert.True((Vector(scenes[0]["CamImage"]["Cam3D"]["position"]) - new Vector3(0, 0, 0.6f)).magnitude < 2e-3f);
-		Assert.True((Vector(scenes[1]["CamImage"]["Cam3D"]["position"]) - cam).magnitude < 2e-3f);
+		Assert.True((Vector(scenes[0]["CamImage"]["Cam3D"]["position"]) - new Vector3(0, 0, 0.6f)).magnitude < 1e-3f);
+		Assert.True((Vector(scenes[1]["CamImage"]["Cam3D"]["position"]) - cam).magnitude < 1e-3f);
 		Directory.CreateDirectory(StartTests.Pdp("lorvero"));
 		File.Copy(StartTests.Pdp(saves[1][1]), StartTests.Pdp("lorvero/" + saves[1][1]), true);
 
@@ -75,7 +74,7 @@ public class SaveLoadTests
 		Assert.Empty(StandInPlayer.Exceptions);
 		cf = GameObject.Find("CacuFace").GetComponent<CaculateFaceScript>();
 		Assert.True((GameObject.Find("marks/left_eye_center").transform.localPosition - eye).magnitude < 1e-5f);
-		Assert.True((cf.SolvedCamera.transform.position - cam).magnitude < 2e-3f);
+		Assert.True((cf.SolvedCamera.transform.position - cam).magnitude < 1e-3f);
 		JsonData plane = cf.GlobalControl.GetComponent<SaveLoadSceneScript>().GetObjTMJson(cf.SolvedImagePlane.transform);
 		foreach (string k in new[] { "position", "rotation", "Scale" })
 			Assert.True((Vector(plane[k]) - Vector(scenes[1]["CamImage"]["Plane3D"][k])).magnitude < 1e-4f);
