@@ -183,8 +183,10 @@ public static partial class Program
 		st.StampUiPanel = Add<UISwitchScript>(stampUi.gameObject).GetComponent<RectTransform>();
 		st.ImagePointer = Ui("ImagePointer", stampUi);
 		st.Buttons = Uis("StampButton", 4, stampUi);
-		// Stamp, eraser, light and liquify; add, subtract and move.
+		// Stamp, eraser, light and liquify, one on at a time; add, subtract and move.
 		st.ToggleStamp = new[] { ToggleTo("ToggleStamp", stampUi, st.SetStampOn), ToggleTo("ToggleEraser", stampUi, st.SetEraserOn), ToggleTo("ToggleLight", stampUi, st.SetLightMode), ToggleTo("ToggleLiquify", stampUi, st.SetLiquifyMode) };
+		ToggleGroup modes = Add<ToggleGroup>(stampUi.gameObject);
+		foreach (Toggle t in st.ToggleStamp) t.group = modes;
 		st.ToggleAdd = new[] { ToggleTo("TogglePaintAdd", stampUi, st.SetPaintAdd), ToggleTo("TogglePaintSub", stampUi, st.SetPaintSub), ToggleTo("TogglePaintMove", stampUi, st.SetPaintMove) };
 		Add<Toggle>(st.Buttons[0].gameObject);
 

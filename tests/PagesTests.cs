@@ -16,6 +16,8 @@ public class PagesTests
 		Assert.Same(ts.RefImages[1], ts.RefMat.mainTexture);
 		Assert.Equal(nose.GetComponent<PostionInTime>().PosFrame[1], nose.localPosition);
 		Assert.NotEqual(nose0, nose.localPosition);
+		// The photo plane fills page 2's view: its parent is scaled by that page's camera distance.
+		Assert.Equal(cf.SolvedCamera.transform.localPosition.magnitude, cf.SolvedImagePlane.transform.parent.localScale.x, 4);
 		// A point moved on page 2 stays there on page 2 only.
 		Vector2 at = CaculateFaceTests.OnScreen("contour_left4");
 		foreach (string to in new[] { " down", "", "" }) StartTests.Send("Input mouse " + at.x + " " + (at.y - (to == "" ? 60 : 0)) + to);

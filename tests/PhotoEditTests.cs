@@ -26,7 +26,10 @@ public class PhotoEditTests
 		Transform g = Rendered();
 		StampControllScript st = GameObject.Find("StampControl").GetComponent<StampControllScript>();
 		Texture shown = st.PhotoMats[1].mainTexture;
-		StartTests.Send("StampControl SetStampOn true");
+		// The mode toggles are one choice: a tap on the stamp's leaves liquify (on after the render) for stamp mode.
+		StartTests.Send("ToggleStamp OnPointerClick");
+		Assert.Equal(new[] { true, false, false, false }, System.Array.ConvertAll(st.ToggleStamp, t => t.isOn));
+		Assert.False(st.LightMode);
 		StartTests.Send("StampControl SetPaintMove true");
 		Stroke(540, 640, 960);
 		// 0.01 a pixel of the move after the drag began, x mirrored

@@ -180,9 +180,9 @@ public class ToolsTests
 	}
 
 	// The selection (the part just painted) made a group of its own: the part leaves group 1 for the new group 4,
-	// which gets its toggle and takes a style.
+	// which gets its toggle and takes a style; the suit saved with it loads back with it.
 	[Fact]
-	public void ANewGroupFromTheSelectionTakesTheSelectedParts()
+	public void ANewGroupFromTheSelectionTakesTheSelectedPartsAndLoadsBack()
 	{
 		ComplexAcc acc = Mask();
 		Send("GlobalControl SetEmptyGroupMat true");
@@ -198,6 +198,14 @@ public class ToolsTests
 		Send("GroupToggle(Clone)#4 SelectThisGroup true", "StyleButton(Clone)#1 SelectThisStyle");
 		Assert.Empty(StandInPlayer.Exceptions);
 		Assert.Equal(history + 1, complex.PaintHistory.Length);
+		// The suit saved with the new group loads back with it: its part, colour, style and toggle.
+		Suit("back", StartTests.SavedSuit());
+		Assert.Empty(StandInPlayer.Exceptions);
+		acc = complex.ComplexAcc.GetComponent<ComplexAcc>();
+		Assert.Equal(new[] { 0, 4, 0 }, acc.PartInGroup);
+		Assert.Equal(Color.red, acc.PartsGroup[4].GetComponent<ComplexAccGroupScript>().GroupColor);
+		Assert.Same(acc.StyleAccs[0], acc.PartsGroup[4].GetComponent<ComplexAccGroupScript>().GroupStyleObj);
+		Assert.Same(acc.PartsGroup[4], complex.SelectedGroupToggles[4].GetComponent<SelectGroupButton>().GroupObj);
 	}
 
 	[Fact]

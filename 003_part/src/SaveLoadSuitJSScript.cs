@@ -975,6 +975,14 @@ public class SaveLoadSuitJSScript : MonoBehaviour
         ComplexAcctm.GetComponent<ComplexAcc>().StyleAccs = thestyles;
 
         JsonData TheGroups = ComplexSuitJson["partGroups"];
+        // Groups saved beyond the mask's default ones are made anew, each with its toggle.
+        if (ComplexAcctm.GetComponent<ComplexAcc>().PartsGroup.Length < TheGroups.Count)
+        {
+            while (ComplexAcctm.GetComponent<ComplexAcc>().PartsGroup.Length < TheGroups.Count)
+                yield return StartCoroutine(ComplexAcctm.GetComponent<ComplexAcc>().MakeNewGroup_y(new Transform[0], Color.white));
+            GetComponent<ComplexControlScript>().ClearGroupToggles();
+            yield return StartCoroutine(GetComponent<ComplexControlScript>().DupleGroupToggles_y());
+        }
         Transform[] PartsGroupTrans = ComplexAcctm.GetComponent<ComplexAcc>().PartsGroup;
         for (int tr = 0; tr < TheGroups.Count; tr++)
         {

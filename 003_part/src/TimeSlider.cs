@@ -325,6 +325,7 @@ public class TimeSlider : MonoBehaviour
             if (GetComponent<LinePointScript>().LiteShift)
                 StartCoroutine(GetComponent<LinePointScript>().RefPickLine());
             cacuface.GetComponent<CaculateFaceScript>().ClearUndoHistory();
+            cacuface.GetComponent<CaculateFaceScript>().LoadFramePos3D(CurrentPage);
 
         }
         // The material is set even when no switch happened, so an out-of-range Pg reaches SetMat
