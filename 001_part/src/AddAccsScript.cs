@@ -144,13 +144,13 @@ public class AddAccsScript : MonoBehaviour
 		}
 		NewAccTypeListObj.gameObject.SetActive(false);
 		
-		// Turning on the first button selects the first type through that button's handler.
-		NewAccTypeLists[0].GetComponent<UnityEngine.UI.Toggle>().isOn = true;
-		
 		if (PreStyleListDrop!=null)
 		{
 			Destroy(PreStyleListDrop.gameObject);
 		}
+		
+		// Turning on the first button selects the first type through that button's handler.
+		NewAccTypeLists[0].GetComponent<UnityEngine.UI.Toggle>().isOn = true;
 		
 		Debug.Log("xxx"+NewAccTypeListObj.parent.GetComponent<RectTransform>().offsetMin);
 		Debug.Log("xxx"+NewAccTypeListObj.parent.GetComponent<RectTransform>().offsetMax);
@@ -623,8 +623,12 @@ public class AddAccsScript : MonoBehaviour
 			
 			Debug.Log ("ListText" + ListText);
 			
-			LitJson.JsonData ListJson = LitJson.JsonMapper.ToObject (ListText);
-			thisTypeJson = ListJson [AccTypeIDs [ii]];
+			try {
+				LitJson.JsonData ListJson = LitJson.JsonMapper.ToObject (ListText);
+				thisTypeJson = ListJson [AccTypeIDs [ii]];
+			} catch {
+				thisTypeJson = LitJson.JsonMapper.ToObject ("[]");
+			}
 		} 
 		else 
 		{
@@ -640,7 +644,12 @@ public class AddAccsScript : MonoBehaviour
 			
 			Debug.Log ("ListText" + ListText);
 			
-			LitJson.JsonData ListJson = LitJson.JsonMapper.ToObject (ListText)[AccTypeIDs [ii]];
+			LitJson.JsonData ListJson;
+			try {
+				ListJson = LitJson.JsonMapper.ToObject (ListText)[AccTypeIDs [ii]];
+			} catch {
+				ListJson = LitJson.JsonMapper.ToObject ("[]");
+			}
 		
 			// Slot 0 is left null so that file entry x lands at x+1.
 			string[] CompStylesName = new string[ListJson.Count+1];
@@ -765,6 +774,9 @@ public class AddAccsScript : MonoBehaviour
 		
 		if (string.IsNullOrEmpty (wwwList.error)) {
 			yield return new WaitForEndOfFrame ();
+			string[] prevIDs = AccTypeIDs;
+			string[] prevNames = AccTypeNames;
+			bool[] prevFree = AccTypeIsFree;
 			try {
 				string ListText = wwwList.text;
 				
@@ -785,6 +797,9 @@ public class AddAccsScript : MonoBehaviour
 				readlist = true;
 			} 
 			catch {
+				AccTypeIDs = prevIDs;
+				AccTypeNames = prevNames;
+				AccTypeIsFree = prevFree;
 				readlist = false;
 			}
 		} 
