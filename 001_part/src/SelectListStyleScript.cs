@@ -124,6 +124,7 @@ public class SelectListStyleScript : MonoBehaviour {
 
 		if (isMask) {
 
+			ListStyles = new RectTransform[1];
 			RectTransform ListId = newStyleButton (NewStyleListNames, NewStyleListPath, 0, true);
 			//newListItem
 			ListId.anchoredPosition = new Vector2 (0, -93 * OderId - 5);
