@@ -469,6 +469,8 @@ public virtual void JoinGroup(Transform TheGroup, Transform[] TheObjs){
 				if (!InGroup){
 					PartsGroup[PartInGroup[k]].GetComponent<Array2DCScript>().Tms[PartInGroupID[k]]=null;
 					PartsGroup[PartInGroup[k]].GetComponent<Array2DCScript>().Nums[PartInGroupID[k]]=-2;
+					int GroupIndex=System.Array.IndexOf(PartsGroup, TheGroup);
+					if (GroupIndex>=0){PartInGroup[k]=GroupIndex;PartInGroupID[k]=GroupTms.Length;}
 				}
 			}
 		}
@@ -499,6 +501,8 @@ public virtual void AddToGroup(Transform TheGroup, Transform TheObj){
 			if (!InGroup){
 				PartsGroup[PartInGroup[k]].GetComponent<Array2DCScript>().Tms[PartInGroupID[k]]=null;
 				PartsGroup[PartInGroup[k]].GetComponent<Array2DCScript>().Nums[PartInGroupID[k]]=-2;
+				int GroupIndex=System.Array.IndexOf(PartsGroup, TheGroup);
+				if (GroupIndex>=0){PartInGroup[k]=GroupIndex;PartInGroupID[k]=TheGroup.GetComponent<Array2DCScript>().Tms.Length;}
 			}
 		}
 	}
@@ -869,7 +873,7 @@ public virtual IEnumerator AffectDefaultStyle_y(){
 
 /// <summary>
 /// true puts every grouped part on layer 0 and false on layer 15; the current group always ends on
-/// layer 15. Null entries in Tms are not skipped.
+/// layer 15. Null entries in Tms are skipped.
 /// </summary>
 public virtual void IsolateMode(bool bol){
 	Debug.Log("IsolateMode"+bol);
@@ -878,6 +882,7 @@ public virtual void IsolateMode(bool bol){
 		GroupTms=PartsGroup[i].GetComponent<Array2DCScript>().Tms;
 		Debug.Log(GroupTms.Length);
 		for (int k=0;k<GroupTms.Length;k++){
+			if (GroupTms[k]==null){continue;}
 			if (bol){
 				Debug.Log(k);
 				GroupTms[k].gameObject.layer=0;
@@ -889,6 +894,7 @@ public virtual void IsolateMode(bool bol){
 	if (CurrenGroup!=null){
 		GroupTms=CurrenGroup.GetComponent<Array2DCScript>().Tms;
 		for (int k=0;k<GroupTms.Length;k++){
+			if (GroupTms[k]==null){continue;}
 			GroupTms[k].gameObject.layer=15;
 		}
 	}
@@ -907,7 +913,7 @@ public virtual void ChangeStyle(Transform GroupObj, Transform TheStyle){
 	StyleAccs=common.AppendTmArrayUnique(StyleAccs, TheStyle);
 	TheStyle.SetParent(StyleAccs[0].parent);
 	for (int i=0;i<GroupTms.Length;i++){
-		if (StyleTms.Length>GroupNums[i]){GroupTms[i]=StyleTms[GroupNums[i]];}
+		if (GroupNums[i]>=0&&StyleTms.Length>GroupNums[i]){GroupTms[i]=StyleTms[GroupNums[i]];}
 	}
 	GroupObj.GetComponent<Array2DCScript>().Tms=GroupTms;
 	ComplexAccGroupScript GroupInfo=GroupObj.GetComponent<ComplexAccGroupScript>();
@@ -922,6 +928,7 @@ public virtual void ChangeStyle(Transform GroupObj, Transform TheStyle){
 		NewMats[i].SetFloat("_GlossValue", GroupInfo.GroupMatValue[1]);
 	}
 	for (int i=0;i<GroupTms.Length;i++){
+		if (GroupTms[i]==null){continue;}
 		MatInRenderScript MatInfo=GroupTms[i].GetComponent<MatInRenderScript>();
 		if (MatInfo==null){
 			MatInfo=GroupTms[i].gameObject.AddComponent<MatInRenderScript>();
