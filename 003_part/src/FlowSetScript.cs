@@ -109,7 +109,7 @@ public class FlowSetScript : MonoBehaviour
                 GetComponent<AskUIScript>().AskAction(2) ;
                 break;
             case (4):
-                GetComponent<AskUIScript>().AskAction(4) ;
+                GetComponent<AskUIScript>().AskAction(3) ;
                 break;
             case (7):
                 // Step 7 is the first model view reached from CreateModel; BacktoModel_y sees step
