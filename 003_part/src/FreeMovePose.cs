@@ -30,9 +30,9 @@ public class FreeMovePose : MonoBehaviour {
 
 	        PoseBones[i].position= mepos;
 	        PoseBones[i].localScale= PosAxis.localScale;
-	        // The rotation is PosAxis's local rotation applied on top of the parent's world
-	        // rotation. The forward and up vectors computed above are not used here.
-	        PoseBones[i].rotation =PosAxis.localRotation* PoseBones[i].parent.rotation;
+	        // The rotation is built from the parent's forward and up vectors, carried over
+	        // from PosAxisBase to PosAxis as computed above.
+	        PoseBones[i].rotation =Quaternion.LookRotation(dF, dU);
 		}
 	}
 
