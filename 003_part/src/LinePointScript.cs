@@ -163,12 +163,15 @@ public class LinePointScript : MonoBehaviour {
 	/// <summary>
 	/// Moves the in-between points onto the curve through the key points. Spacing follows index,
 	/// not distance. With keys at 0, 4 and 8, point 2 gets tp1=0.5 and tp2=0.25. IsPointLite must
-	/// be at least as long as Target.
+	/// be at least as long as the line's full points array.
 	/// </summary>
 	public void FitPointToLine(Transform Fline) {
 		print("++FitPointToLine");
 		Transform[] Sufs = new Transform[0];
 		var points = Fline.GetComponent<DrawLineScript>().Target;
+		if(Fline.GetComponent<HairlineVisibleScript>() != null){
+			points = Fline.GetComponent<HairlineVisibleScript>().points;
+		}
 		var ptsS = Fline.GetComponent<LiteLineScript>().IsPointLite;
 		var IDS = new int[0];
 		var oripts = new Vector3[0];

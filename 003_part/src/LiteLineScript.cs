@@ -2,7 +2,7 @@ using UnityEngine;
 [System.Serializable]
 public class LiteLineScript : MonoBehaviour {
 	/// <summary>
-	/// One flag per Target point. True marks a key point the curve passes through.
+	/// One flag per point of the whole line. True marks a key point the curve passes through.
 	/// </summary>
 	public bool[] IsPointLite;
 	public void Start () {
