@@ -57,7 +57,10 @@ public class LoadHairScript : MonoBehaviour {
 		// Loops over HairObjs but indexes HairButtons, so HairButtons needs at least
 		// HairObjs.Length entries.
 		for(var j=0;j<HairObjs.Length;j++)
+		{
+			HairButtons[j].GetComponent<Button>().onClick.RemoveAllListeners();
 			HairButtons[j].GetComponent<LoadHairButtonScript>().Start();
+		}
 		GetComponent<UISwitchScript>().SwitchUI(new int[]{2});
 		GetComponent<CameraControllScript>().SwitchCamera(1.0f);
 

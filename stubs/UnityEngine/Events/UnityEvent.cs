@@ -34,6 +34,7 @@ namespace UnityEngine.Events
 		private List<Delegate> Runtime { get { return runtimeCalls.GetOrCreateValue(this); } }
 
 		protected void AddCall(Delegate call) { Runtime.Add(call); }
+		public void RemoveAllListeners() { Runtime.Clear(); }
 
 		internal void AddPersistentCall(Delegate call)
 		{
