@@ -20,8 +20,8 @@ public class ProjectorAlignScript : MonoBehaviour
 		// Field of view spans the plane's half-height, z scale times five, at the current
 		// distance, doubled for the full angle.
 		tPro.fieldOfView = Mathf.Atan2(TargetPlane.lossyScale.z * 5, (transform.position - TargetPlane.position).magnitude) * Mathf.Rad2Deg * 2;
-		// The camera gets the vertical angle only; aspect comes from the plane's x to y scale.
-		tPro.aspectRatio = TargetPlane.lossyScale.x / TargetPlane.lossyScale.y;
+		// The camera gets the vertical angle only; aspect comes from the plane's x to z scale.
+		tPro.aspectRatio = TargetPlane.lossyScale.x / TargetPlane.lossyScale.z;
 		CamRender.fieldOfView = tPro.fieldOfView;
 	}
 }
