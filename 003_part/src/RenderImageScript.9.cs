@@ -423,6 +423,7 @@ public partial class RenderImageScript : MonoBehaviour
                     this.tmpCam2D.cullingMask = 2 << 13;
                     shadowCache = RenderTexture.GetTemporary((int)AreaWidth, (int)AreaHeight, 16, RenderTextureFormat.ARGB32, RenderTextureReadWrite.Linear, 1);
                     this.tmpCam2D.targetTexture = shadowCache;
+                    yield return this.StartCoroutine(common.WaitFrame());
                     common.proceValue += 1;
                     common.CacuTime = Time.time; //重置计时
                     RenderTexture.active = shadowCache;
