@@ -176,11 +176,6 @@ public partial class RenderImageScript : MonoBehaviour {
 						Mathf.Clamp01(color00.g * w00 + color10.g * w10 + color01.g * w01 + color11.g * w11),
 						Mathf.Clamp01(color00.b * w00 + color10.b * w10 + color01.b * w01 + color11.b * w11),
 						Mathf.Clamp01(color00.a * w00 + color10.a * w10 + color01.a * w01 + color11.a * w11));
-				// These offsets are added after the clamp, so the channels can leave 0..1. Red
-				// varies by -0.25..0.25 with a period of 20 columns. Green varies by -0.25..0.25
-				// with a period of 200 columns.
-				interpolatedColor.r += Mathf.PingPong( newX , 10.0f ) * 0.05f - 0.25f ;
-				interpolatedColor.g += Mathf.PingPong( newX , 100.0f ) * 0.005f - 0.25f ;
 				newTexture.SetPixel(newX , newY , interpolatedColor);
 			}
 		}
