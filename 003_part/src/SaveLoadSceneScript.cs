@@ -201,7 +201,7 @@ public class SaveLoadSceneScript : MonoBehaviour
 		if(PF!=null && PF.Length > 0){
 		PF[0] = Fele.localPosition;
 		}else{
-		PF = new Vector3[] { Fele.localPosition} ;
+		PI3T.PosFrame = new Vector3[] { Fele.localPosition} ;
 		}
 	}
 	
@@ -218,7 +218,7 @@ public class SaveLoadSceneScript : MonoBehaviour
 		PF[0].localRotation = Fele.localRotation;
 		}else{
 		  var go =new GameObject();
-		  PF = new Transform[] { go.transform } ;
+		  PI3T.TmFrame = new Transform[] { go.transform } ;
 		  go.transform.localPosition = Fele.localPosition;
 		  go.transform.localRotation = Fele.localRotation;
 		
