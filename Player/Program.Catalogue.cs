@@ -35,6 +35,8 @@ public static partial class Program
 		suit.theCam3D = js.Camera3D;
 		suit.Allpanel = Ui("Allpanel", ui);
 		suit.SaveDeleteSuitDownToggle = Ui<Toggle>("SaveDeleteSuitDown", ui);
+		// The newest accessory version this build reads: the built-in default hair is version 2.
+		suit.ReqVer = 2;
 
 		// The catalogue panel (screen units: the canvas origin is the screen's corner).
 		AddAccsScript acc = Ui<AddAccsScript>("AddAccs", ui);

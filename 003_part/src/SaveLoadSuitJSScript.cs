@@ -311,13 +311,15 @@ public class SaveLoadSuitJSScript : MonoBehaviour
         Texture2D TheTexture = new Texture2D(TheWidth, TheHeight, TextureFormat.ARGB32, false, true);
         Color32[] ThePixels = TheTexture.GetPixels32();
         JsonData ThePixs = TheImgJson["pixs"];
+        int k = 0;
         for (int t = 0; t < ThePixs.Count; t++)
-        {
-            ThePixels[t].r = (byte)int.Parse(ThePixs[t]["r"].ToString());
-            ThePixels[t].g = (byte)int.Parse(ThePixs[t]["g"].ToString());
-            ThePixels[t].b = (byte)int.Parse(ThePixs[t]["b"].ToString());
-            ThePixels[t].a = (byte)int.Parse(ThePixs[t]["a"].ToString());
-        }
+            for (int p = 0; p < ThePixs[t].Count; p++, k++)
+            {
+                ThePixels[k].r = (byte)int.Parse(ThePixs[t][p]["r"].ToString());
+                ThePixels[k].g = (byte)int.Parse(ThePixs[t][p]["g"].ToString());
+                ThePixels[k].b = (byte)int.Parse(ThePixs[t][p]["b"].ToString());
+                ThePixels[k].a = (byte)int.Parse(ThePixs[t][p]["a"].ToString());
+            }
         TheTexture.SetPixels32(ThePixels);
         TheTexture.Apply(false);
         return TheTexture;
@@ -1030,7 +1032,13 @@ public class SaveLoadSuitJSScript : MonoBehaviour
 
             // "partStyleID" indexes the style list as it was when saved, so the list must be
             // rebuilt in the same order before this lookup.
-            int theStyleIDget = int.Parse(TheGroups[tr]["partStyleID"].ToString());
+            int theStyleIDget = -1;
+            try
+            {
+                theStyleIDget = int.Parse(TheGroups[tr]["partStyleID"].ToString());
+            }
+            catch (Exception e) { }
+            if (theStyleIDget < 0) continue;
             Transform stytostart = ComplexAcctm.GetComponent<ComplexAcc>().StyleAccs[theStyleIDget];
             if (common.isIos) yield return StartCoroutine(common.WaitFrame());
             yield return StartCoroutine(ComplexAcctm.GetComponent<ComplexAcc>().ChangeStyleByStyle_y2(stytostart));
@@ -1337,6 +1345,7 @@ public class SaveLoadSuitJSScript : MonoBehaviour
         int UseSlotInt = 0;
         for (int i = 0; i < AccessoryJson.Count; i++)
         {
+            if (!AccessoryJson[i].IsObject) continue;
             int theCheckInt = int.Parse(AccessoryJson[i]["slot"].ToString());
 
             if (theCheckInt > 0)
@@ -2513,7 +2522,7 @@ public class SaveLoadSuitJSScript : MonoBehaviour
 
                 }
                 if (common.isIos) yield return StartCoroutine(common.WaitFrame());
-                thisReqVer = ReqVer;
+                if (thisReqVer == 0) thisReqVer = ReqVer;
                 // Entries with a "complex" node are rebuilt through the complex-style path; the
                 // others are loaded from their own bundle.
                 if (getcomplex == null)
