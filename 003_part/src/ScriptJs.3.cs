@@ -312,7 +312,7 @@ public partial class ScriptJs : MonoBehaviour
 				
 				common.PicturePath=new string[]{fileName,fileName};
 				
-				yield return StartCoroutine(loadFace2_y(fileName,"1",string.Empty,string.Empty) );
+				yield return StartCoroutine(loadFace(fileName,"1",string.Empty,string.Empty) );
 			}
 			
 			
@@ -554,12 +554,13 @@ public partial class ScriptJs : MonoBehaviour
 			
 			if (PageCount==2)
 			{
-				print(int.Parse(fileNameText.text));
+				print(fileNameText.text);
 				fileName="face_*_version1.txt";
 				UnityEngine.Debug.Log("ggg"+Application.persistentDataPath+"/");
 				string[] TextList=Directory.GetFiles(Application.persistentDataPath+"/", fileName);
 				
 				if (TextList.Length==0) {
+					yield return StartCoroutine( FailTip_y(fileName) );
 					yield break;
 				}
 				else
@@ -706,7 +707,7 @@ public partial class ScriptJs : MonoBehaviour
 				common.PicturePath=new string[]{fileName,fileName,fileName};//记录每次更新的图片为繁忙状态
 
 
-				yield return StartCoroutine(loadFaceOld(fileName,"1") );
+				yield return StartCoroutine(loadFace(fileName,"1",string.Empty,string.Empty) );
 			}
 			else
 			{
