@@ -61,9 +61,19 @@ public class SquashBallAxisScript : MonoBehaviour
             }
             else
             {
-                // PressUp always finishes with MoveMagObj, even when the drag was in free-move or
-                // brush mode.
-                this.PressUp();
+                // The release finishes with the move that matches the active mode.
+                if (this.Fm)
+                {
+                    this.PressUpObj();
+                }
+                else if (this.BrushMode)
+                {
+                    this.PressUpBrush();
+                }
+                else
+                {
+                    this.PressUp();
+                }
             }
         }
     }
