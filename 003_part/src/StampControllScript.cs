@@ -1333,9 +1333,9 @@ public class StampControllScript : MonoBehaviour
         yield return StartCoroutine(common.WaitAndLongClear());
         print("++1302++TransImage");
         yield return StartCoroutine(common.WaitFrame());
-        // TransImage is the engine's shared black texture. Only copies of it are given to
-        // materials here, yet KillStamps_y destroys TransImage itself.
-        this.TransImage = Texture2D.blackTexture;
+        // TransImage is a copy of the engine's shared black texture, so renaming it here and
+        // destroying it in KillStamps_y leaves the shared texture untouched.
+        this.TransImage = Instantiate(Texture2D.blackTexture);
         this.TransImage.name = "TransImage";
         yield return StartCoroutine(common.WaitFrame());
         yield return StartCoroutine(common.WaitIosSeconds());
