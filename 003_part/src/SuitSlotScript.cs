@@ -323,6 +323,8 @@ public class SuitSlotScript : MonoBehaviour
 				TmpRect.GetComponent<SelObjButtonScript>().AccThumbImage.sprite = AllAccs[iIndex].GetComponent<ObjectSlotScript>().ObjectThumb;
 			TmpRect.GetComponent<Toggle>().isOn = false;
 		}
+		ListContent.offsetMin = new Vector2(0, 0);
+		ListContent.offsetMax = new Vector2(LastW, 0);
 		print(RuntimeServices.op_Addition("++++++++++++w", ListContent.rect.width));
 		GetHasLight();
 		UpdateSpecalAcc();
