@@ -49,6 +49,9 @@ public void Update(){
   RenderTexture.active = CamRenderTexture;
   TextureA[1].ReadPixels(RenderAreaB, 0, 0); 
   TextureA[1].Apply();  
+  theCam.targetTexture = null;
+  RenderTexture.active = null;
+  RenderTexture.ReleaseTemporary(CamRenderTexture);
 
 //test2
   TextureA[2] = (Texture2D)Instantiate(TextureA[1]); 
