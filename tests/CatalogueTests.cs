@@ -50,6 +50,12 @@ public class CatalogueTests
 		Transform hat = GameObject.Find("AccParent").transform.GetChild(0);
 		Assert.Equal(Color.blue, Tint(hat));
 		Assert.Same(hat, acc.AccTypesListData[1].GetComponent<Array2DCScript>().Tms[0]);
+
+		// A type whose list file is gone keeps its button, with no rows.
+		File.Delete(StartTests.Pdp("suit_list_3"));
+		StartTests.Send("Script DeleteDone");
+		Assert.Empty(StandInPlayer.Exceptions);
+		Assert.Empty(acc.AccTypesListData[1].GetComponent<AccTypeListScript>().AccIDs);
 	}
 
 	// The native app answers paid (as after a purchase): the paid crown's row is unlocked and a pick asks for it.
@@ -99,6 +105,11 @@ public class CatalogueTests
 		Assert.Empty(StandInPlayer.Exceptions);
 		Assert.True(hair == null);
 		Assert.Equal(new Color(200 / 255f, 100 / 255f, 50 / 255f), Tint(g.GetComponent<SuitSlotScript>().AccessoriesUnique[0]));
+
+		// A piece that needs a newer version than this build reads is left out, and the user is told.
+		Files("suit9", "{\"id\":\"9\",\"Accessories\":[{\"name\":\"Hat\",\"slot\":4,\"ReqVer\":3,\"url\":\"hat01/hat01\",\"color\":[{\"r\":10,\"g\":20,\"b\":30}]}]}");
+		Assert.Contains("Alert13", StartTests.Output("Script DownLoadDone suit9"));
+		Assert.Equal(0, GameObject.Find("AccParent").transform.childCount);
 	}
 
 	[Fact]

@@ -200,6 +200,9 @@ public class StartTests
 		AssertModelAndMap(g);
 		Assert.Equal(4, common.CurrentStep);
 		Assert.Equal(4, g.position.x);
+		// Back at the edit step asks to save the suit and leave.
+		Send("GlobalControl PreStep");
+		Assert.True(g.GetComponent<AskUIScript>().AskText[3].gameObject.activeSelf);
 	}
 
 	[Fact]
