@@ -50,20 +50,20 @@ public class AskUIScript : MonoBehaviour
 	public virtual void AskAction(int AskId)
 	{
 		MonoBehaviour.print(RuntimeServices.op_Addition("+++++AskAction", AskId));
-		((Component)AskPanel).gameObject.SetActive(true);
+		AskPanel.gameObject.SetActive(true);
 		// Exactly one text is shown: the one whose index equals AskTextID[AskId]; an out-of-range
 		// mapping hides them all.
 		for (int i = 0; i < AskText.Length; ++i)
 		{
-			((Component)AskText[i]).gameObject.SetActive(i == AskTextID[AskId]);
+			AskText[i].gameObject.SetActive(i == AskTextID[AskId]);
 		}
 		// Questions raised while a waiting logo is up must stop it, or it would stay over the
 		// dialog.
 		if (AskInWait[AskId])
-			((Component)this).GetComponent<WaitingLogoScript>().StopWaiting(RuntimeServices.op_Addition("AskInWait", AskId));
-		((Component)PanelHaveCancel).gameObject.SetActive(AskHaveCancel[AskId]);
-		((Component)PanelNoCancel).gameObject.SetActive(!AskHaveCancel[AskId]);
-		((Component)PanelOK).gameObject.SetActive(false);
+			GetComponent<WaitingLogoScript>().StopWaiting(RuntimeServices.op_Addition("AskInWait", AskId));
+		PanelHaveCancel.gameObject.SetActive(AskHaveCancel[AskId]);
+		PanelNoCancel.gameObject.SetActive(!AskHaveCancel[AskId]);
+		PanelOK.gameObject.SetActive(false);
 		// AnswerAction reads AnswerID later, so it must be stored before the user can respond.
 		AnswerID = AskId;
 		// Raised while any dialog is open and cleared by AnswerAction and AnswerCancel.
@@ -77,71 +77,71 @@ public class AskUIScript : MonoBehaviour
 	public virtual void AnswerAction(bool en)
 	{
 		common.Asking = false;
-		((Component)AskPanel).gameObject.SetActive(false);
+		AskPanel.gameObject.SetActive(false);
 		// Ids 13 and 19 have no yes action; 19 is an alert handled in AnswerAlert.
 		if (en)
 		{
 			switch (AnswerID)
 			{
 				case 1:
-					StartCoroutine(((Component)this).GetComponent<FlowSetScript>().CreateModel());
+					StartCoroutine(GetComponent<FlowSetScript>().CreateModel());
 					break;
 				case 2:
-					((Component)this).GetComponent<FlowSetScript>().BackToExit();
+					GetComponent<FlowSetScript>().BackToExit();
 					break;
 				case 3:
-					((Component)this).GetComponent<FlowSetScript>().SaveSuitAndExit(true);
+					GetComponent<FlowSetScript>().SaveSuitAndExit(true);
 					break;
 				case 4:
-					StartCoroutine(((Component)this).GetComponent<FlowSetScript>().SaveSuitAndGotoPhoto_y(true));
+					StartCoroutine(GetComponent<FlowSetScript>().SaveSuitAndGotoPhoto_y(true));
 					break;
 				case 5:
-					StartCoroutine(((Component)this).GetComponent<FlowSetScript>().JustRender1_y(1, true));
+					StartCoroutine(GetComponent<FlowSetScript>().JustRender1_y(1, true));
 					break;
 				case 6:
-					StartCoroutine(((Component)this).GetComponent<SuitSlotScript>().DelSelection_y());
+					StartCoroutine(GetComponent<SuitSlotScript>().DelSelection_y());
 					break;
 				case 7:
-					((Component)startScript).GetComponent<ScriptJs>().EditARfromRender();
+					startScript.GetComponent<ScriptJs>().EditARfromRender();
 					break;
 				case 8:
-					((Component)this).GetComponent<FlowSetScript>().GotoPhoto(true);
+					GetComponent<FlowSetScript>().GotoPhoto(true);
 					break;
 				case 9:
-					StartCoroutine(((Component)this).GetComponent<FlowSetScript>().GetLightEdit_y());
+					StartCoroutine(GetComponent<FlowSetScript>().GetLightEdit_y());
 					break;
 				case 10:
-					StartCoroutine(((Component)this).GetComponent<FlowSetScript>().JustRender2_y(1, true, true));
+					StartCoroutine(GetComponent<FlowSetScript>().JustRender2_y(1, true, true));
 					break;
 				case 11:
-					((Component)this).GetComponent<FlowSetScript>().BacktoModel1();
+					GetComponent<FlowSetScript>().BacktoModel1();
 					break;
 				case 12:
-					((Component)this).GetComponent<FlowSetScript>().SaveRender();
+					GetComponent<FlowSetScript>().SaveRender();
 					break;
 				case 14:
-					((Component)StampControll).GetComponent<StampControllScript>().SetEraserOnAnswer(true);
+					StampControll.GetComponent<StampControllScript>().SetEraserOnAnswer(true);
 					break;
 				case 15:
-					StartCoroutine(((Component)this).GetComponent<FlowSetScript>().GetLightRender());
+					StartCoroutine(GetComponent<FlowSetScript>().GetLightRender());
 					break;
 				case 16:
-					StartCoroutine(((Component)this).GetComponent<FlowSetScript>().JustRender2_y(1, true, true));
+					StartCoroutine(GetComponent<FlowSetScript>().JustRender2_y(1, true, true));
 					break;
 				case 17:
-					((Component)this).GetComponent<SquashMeshScript>().ResetSquashBall();
+					GetComponent<SquashMeshScript>().ResetSquashBall();
 					break;
 				case 18:
-					((Component)this).GetComponent<FreeMoveControl>().ResetFreeMove();
+					GetComponent<FreeMoveControl>().ResetFreeMove();
 					break;
 				case 20:
-					((Component)this).GetComponent<SquashMeshScript>().ResetSquashImage();
+					GetComponent<SquashMeshScript>().ResetSquashImage();
 					break;
 				case 21:
-					((Component)this).GetComponent<SaveLoadSuitJSScript>().AnswerDeleteSuit();
+					GetComponent<SaveLoadSuitJSScript>().AnswerDeleteSuit();
 					break;
 				case 22:
-					((Component)BrushControll).GetComponent<hairColorPaintScript>().ResetImage1();
+					BrushControll.GetComponent<hairColorPaintScript>().ResetImage1();
 					break;
 			}
 		}
@@ -152,19 +152,19 @@ public class AskUIScript : MonoBehaviour
 			switch (AnswerID)
 			{
 				case 3:
-					((Component)this).GetComponent<FlowSetScript>().SaveSuitAndExit(false);
+					GetComponent<FlowSetScript>().SaveSuitAndExit(false);
 					break;
 				case 4:
-					StartCoroutine(((Component)this).GetComponent<FlowSetScript>().SaveSuitAndGotoPhoto_y(false));
+					StartCoroutine(GetComponent<FlowSetScript>().SaveSuitAndGotoPhoto_y(false));
 					break;
 				case 5:
-					StartCoroutine(((Component)this).GetComponent<FlowSetScript>().JustRender1_y(1, false));
+					StartCoroutine(GetComponent<FlowSetScript>().JustRender1_y(1, false));
 					break;
 				case 8:
-					((Component)this).GetComponent<FlowSetScript>().GotoPhoto(false);
+					GetComponent<FlowSetScript>().GotoPhoto(false);
 					break;
 				case 14:
-					((Component)StampControll).GetComponent<StampControllScript>().SetEraserOnAnswer(false);
+					StampControll.GetComponent<StampControllScript>().SetEraserOnAnswer(false);
 					break;
 			}
 		}
@@ -173,7 +173,7 @@ public class AskUIScript : MonoBehaviour
 	public virtual void AnswerCancel()
 	{
 		common.Asking = false;
-		((Component)AskPanel).gameObject.SetActive(false);
+		AskPanel.gameObject.SetActive(false);
 	}
 
 	public void Update()
@@ -186,14 +186,14 @@ public class AskUIScript : MonoBehaviour
 	public virtual void Alert(int AskId)
 	{
 		MonoBehaviour.print(RuntimeServices.op_Addition("+++++Alert", AskId));
-		((Component)AskPanel).gameObject.SetActive(true);
+		AskPanel.gameObject.SetActive(true);
 		for (int i = 0; i < AskText.Length; ++i)
 		{
-			((Component)AskText[i]).gameObject.SetActive(i == AskTextID[AskId]);
+			AskText[i].gameObject.SetActive(i == AskTextID[AskId]);
 		}
-		((Component)PanelHaveCancel).gameObject.SetActive(false);
-		((Component)PanelNoCancel).gameObject.SetActive(false);
-		((Component)PanelOK).gameObject.SetActive(true);
+		PanelHaveCancel.gameObject.SetActive(false);
+		PanelNoCancel.gameObject.SetActive(false);
+		PanelOK.gameObject.SetActive(true);
 		AnswerID = AskId;
 		common.Asking = true;
 	}
@@ -208,7 +208,7 @@ public class AskUIScript : MonoBehaviour
 		{
 			case 19:
 				AnswerCancel();
-				((Component)startScript).GetComponent<ScriptJs>().ReGetPhoto();
+				startScript.GetComponent<ScriptJs>().ReGetPhoto();
 				break;
 			default:
 				AnswerCancel();

@@ -47,7 +47,7 @@ public class ChangeColorByToogleScript : MonoBehaviour
 	/// </summary>
 	public virtual void GetTColor(bool bol)
 	{
-		bool gTS = ((Component)this).GetComponent<Toggle>().isOn;
+		bool gTS = GetComponent<Toggle>().isOn;
 		if (bol || PreState != gTS)
 			ChangeColor(gTS);
 	}

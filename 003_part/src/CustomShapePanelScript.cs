@@ -21,6 +21,6 @@ public class CustomShapePanelScript : MonoBehaviour
 	/// </summary>
 	public virtual void ShowPanel(int ii)
 	{
-		((Component)this).GetComponent<UISwitchScript>().SwitchUI(new int[1] { ii });
+		GetComponent<UISwitchScript>().SwitchUI(new int[1] { ii });
 	}
 }

@@ -45,20 +45,20 @@ public class EditArUIScript : MonoBehaviour
 	{
 		if (AccObj == null)
 		{
-			((Component)ToolBar).gameObject.SetActive(false);
-			((Component)ToolPanel).gameObject.SetActive(false);
+			ToolBar.gameObject.SetActive(false);
+			ToolPanel.gameObject.SetActive(false);
 			return;
 		}
-		((Component)ToolBar).gameObject.SetActive(true);
-		((Component)ToolPanel).gameObject.SetActive(true);
+		ToolBar.gameObject.SetActive(true);
+		ToolPanel.gameObject.SetActive(true);
 		// AccObj must carry ObjectSlotScript, since its fields are read without a null check.
-		ObjectSlotScript ObjSlotScript = ((Component)AccObj).GetComponent<ObjectSlotScript>();
-		ClickAndSelectScript CSScript = ((Component)AccObj).GetComponent<ClickAndSelectScript>();
-		SquashSetScript SqdScript = ((Component)AccObj).GetComponent<SquashSetScript>();
-		HairPaintBrushShaveScript HPBScript = ((Component)AccObj).GetComponent<HairPaintBrushShaveScript>();
-		CustomSuitPanelScript CSPScript = ((Component)AccObj).GetComponent<CustomSuitPanelScript>();
-		ComplexAcc ComScript = ((Component)AccObj).GetComponent<ComplexAcc>();
-		((Component)this).gameObject.SetActive(true);
+		ObjectSlotScript ObjSlotScript = AccObj.GetComponent<ObjectSlotScript>();
+		ClickAndSelectScript CSScript = AccObj.GetComponent<ClickAndSelectScript>();
+		SquashSetScript SqdScript = AccObj.GetComponent<SquashSetScript>();
+		HairPaintBrushShaveScript HPBScript = AccObj.GetComponent<HairPaintBrushShaveScript>();
+		CustomSuitPanelScript CSPScript = AccObj.GetComponent<CustomSuitPanelScript>();
+		ComplexAcc ComScript = AccObj.GetComponent<ComplexAcc>();
+		gameObject.SetActive(true);
 		// ToolEnable needs at least 10 entries because indexes 0 to 9 are written.
 		ToolEnable[0] = ObjSlotScript.ObjectColor.Length > 0 || ComScript != null;
 		ToolEnable[1] = ObjSlotScript.BrushShave != null;
@@ -80,11 +80,11 @@ public class EditArUIScript : MonoBehaviour
 			if (ToolEnable[si])
 			{
 				labelToggles[labelCount] = ToolToggles[si];
-				((Component)ToolToggles[si]).GetComponent<RectTransform>().anchoredPosition = new Vector3(70f * labelCount + 30, 0, 0);
+				ToolToggles[si].GetComponent<RectTransform>().anchoredPosition = new Vector3(70f * labelCount + 30, 0, 0);
 				labelCount++;
 			}
 			else
-				((Component)ToolToggles[si]).GetComponent<RectTransform>().anchoredPosition = new Vector3(-80f * si + 40, -200, 0);
+				ToolToggles[si].GetComponent<RectTransform>().anchoredPosition = new Vector3(-80f * si + 40, -200, 0);
 		}
 		// Enabled toggles are placed again at 75-unit steps from 75, e.g. three enabled give x =
 		// 75, 150, 225, replacing the 70-unit spacing above.
@@ -93,17 +93,17 @@ public class EditArUIScript : MonoBehaviour
 		while (vi < labelCount)
 		{
 			visibleToggles[vi] = labelToggles[vi];
-			((Component)labelToggles[vi]).GetComponent<RectTransform>().anchoredPosition = new Vector3(75f * vi + 75, 0, 0);
+			labelToggles[vi].GetComponent<RectTransform>().anchoredPosition = new Vector3(75f * vi + 75, 0, 0);
 			vi++;
 		}
 		// Complex accessories also slide in the tool bar and use switch pair 1,3; others use 0,2.
 		if (ComScript != null)
 		{
-			((Component)ToolBarShow).GetComponent<PanelPushScript>().ShowPanel(null);
-			((Component)CloseButtonSwitch).GetComponent<UISwitchScript>().SwitchUI(new int[2] { 1, 3 });
+			ToolBarShow.GetComponent<PanelPushScript>().ShowPanel(null);
+			CloseButtonSwitch.GetComponent<UISwitchScript>().SwitchUI(new int[2] { 1, 3 });
 		}
 		else
-			((Component)CloseButtonSwitch).GetComponent<UISwitchScript>().SwitchUI(new int[2] { 0, 2 });
+			CloseButtonSwitch.GetComponent<UISwitchScript>().SwitchUI(new int[2] { 0, 2 });
 	}
 
 	public virtual void SwitchToolBar()

@@ -48,19 +48,19 @@ public class FadeOutScript : MonoBehaviour
 			while (ii < TheImages.Length)
 			{
 				float new_a = Mathf.Min(1f, vle) * MaxAlpha;
-				Color Imgc = ((Graphic)((Component)TheImages[ii]).GetComponent<Image>()).color;
+				Color Imgc = ((Graphic)TheImages[ii].GetComponent<Image>()).color;
 				Imgc.a = new_a;
-				((Graphic)((Component)TheImages[ii]).GetComponent<Image>()).color = Imgc;
-				((Behaviour)((Component)TheImages[ii]).GetComponent<Image>()).enabled = vle > 0.001f;
+				((Graphic)TheImages[ii].GetComponent<Image>()).color = Imgc;
+				((Behaviour)TheImages[ii].GetComponent<Image>()).enabled = vle > 0.001f;
 				ii++;
 			}
 			return;
 		}
 		float new_a_m = Mathf.Min(1f, vle) * MaxAlpha;
-		Color Imgc_m = ((Graphic)((Component)this).GetComponent<Image>()).color;
+		Color Imgc_m = ((Graphic)GetComponent<Image>()).color;
 		Imgc_m.a = new_a_m;
-		((Graphic)((Component)this).GetComponent<Image>()).color = Imgc_m;
-		((Behaviour)((Component)this).GetComponent<Image>()).enabled = vle > 0.001f;
+		((Graphic)GetComponent<Image>()).color = Imgc_m;
+		((Behaviour)GetComponent<Image>()).enabled = vle > 0.001f;
 	}
 
 	public void Update()

@@ -57,7 +57,7 @@ public class LiquifyPlaneScript : MonoBehaviour
     {
         // Restores the snapshot taken in Inite. VertPosInited must still match the current vertex
         // count, or the assignment fails.
-        Mesh mesh = ((Component)PlaneObj).GetComponent<MeshFilter>().mesh;
+        Mesh mesh = PlaneObj.GetComponent<MeshFilter>().mesh;
         mesh.vertices = VertPosInited;
     }
 
@@ -97,9 +97,9 @@ public class LiquifyPlaneScript : MonoBehaviour
         // 40*800/400 = 80 pixels.
         ShiftBrush.sizeDelta = new Vector2(ShiftBrushRadius * Screen.height / 400f, ShiftBrushRadius * Screen.height / 400f);
         float floatValue = 0.27f;
-        Color val = ((Component)ShiftBrush).GetComponent<Image>().color;
+        Color val = ShiftBrush.GetComponent<Image>().color;
         val.a = floatValue;
-        ((Component)ShiftBrush).GetComponent<Image>().color = val;
+        ShiftBrush.GetComponent<Image>().color = val;
     }
 
     public virtual void SetBrushFlow(float v)
@@ -116,7 +116,7 @@ public class LiquifyPlaneScript : MonoBehaviour
         int[] NeibVs = new int[0];
         for (int i = 0; i < 6; i++)
         {
-            int _NeibVs = ((Component)NeibVerts[i]).GetComponent<Array2DScript>().Nums[Vid];
+            int _NeibVs = NeibVerts[i].GetComponent<Array2DScript>().Nums[Vid];
             if (_NeibVs > 0)
             {
                 NeibVs = common.AppendIntArray(NeibVs, _NeibVs - 1);
@@ -143,7 +143,7 @@ public class LiquifyPlaneScript : MonoBehaviour
         }
         if (!Exit)
         {
-            ((Component)NeibVerts[UnityScript.Lang.Extensions.get_length(NeibVs)]).GetComponent<Array2DScript>().Nums[V1] = V2 + 1;
+            NeibVerts[UnityScript.Lang.Extensions.get_length(NeibVs)].GetComponent<Array2DScript>().Nums[V1] = V2 + 1;
         }
     }
 
@@ -161,14 +161,14 @@ public class LiquifyPlaneScript : MonoBehaviour
         ShiftBrush.position = pos;
         ShiftBrush.sizeDelta = new Vector2(ShiftBrushRadius * Screen.height / 400f, ShiftBrushRadius * Screen.height / 400f);
         float floatValue = 0.3f;
-        Color val = ((Component)ShiftBrush).GetComponent<Image>().color;
+        Color val = ShiftBrush.GetComponent<Image>().color;
         val.a = floatValue;
-        ((Component)ShiftBrush).GetComponent<Image>().color = val;
+        ShiftBrush.GetComponent<Image>().color = val;
     }
 
     public virtual Vector3 GetNeiborVertPos(int vid)
     {
-        Mesh mymesh = ((Component)PlaneObj).GetComponent<MeshFilter>().mesh;
+        Mesh mymesh = PlaneObj.GetComponent<MeshFilter>().mesh;
         Vector3[] vertPos = mymesh.vertices;
         int[] triangles = mymesh.triangles;
         int n = 0;
@@ -186,7 +186,7 @@ public class LiquifyPlaneScript : MonoBehaviour
     public virtual void ReversVerts()
     {
         ShowCursor();
-        Mesh mymesh = ((Component)PlaneObj).GetComponent<MeshFilter>().mesh;
+        Mesh mymesh = PlaneObj.GetComponent<MeshFilter>().mesh;
         Vector3[] vertPos = mymesh.vertices;
         int n;
         for (n = 0; n < UnityScript.Lang.Extensions.get_length(vertPos); n++)
@@ -217,7 +217,7 @@ public class LiquifyPlaneScript : MonoBehaviour
     public virtual void RelaxVerts()
     {
         ShowCursor();
-        Mesh mymesh = ((Component)PlaneObj).GetComponent<MeshFilter>().mesh;
+        Mesh mymesh = PlaneObj.GetComponent<MeshFilter>().mesh;
         Vector3[] vertPos = mymesh.vertices;
         int n;
         for (n = 0; n < UnityScript.Lang.Extensions.get_length(vertPos); n++)
@@ -252,7 +252,7 @@ public class LiquifyPlaneScript : MonoBehaviour
         Vector3 WorldMousePos = CurMouseWorldPos - PreMouseWorldPos;
         print(RuntimeServices.op_Addition("++", WorldMousePos));
         ShowCursor();
-        Mesh mymesh = ((Component)PlaneObj).GetComponent<MeshFilter>().mesh;
+        Mesh mymesh = PlaneObj.GetComponent<MeshFilter>().mesh;
         Vector3[] vertPos = mymesh.vertices;
         int n;
         for (n = 0; n < UnityScript.Lang.Extensions.get_length(vertPos); n++)
@@ -272,7 +272,7 @@ public class LiquifyPlaneScript : MonoBehaviour
 
     public virtual void ShiftVertPoint(int Fvid, Vector3 Fmoved)
     {
-        Mesh mymesh = ((Component)PlaneObj).GetComponent<MeshFilter>().mesh;
+        Mesh mymesh = PlaneObj.GetComponent<MeshFilter>().mesh;
         Vector3[] vertPos = mymesh.vertices;
         // The world-space offset is turned into mesh-local space, so the plane's scale and
         // rotation are honoured.
@@ -309,12 +309,12 @@ public class LiquifyPlaneScript : MonoBehaviour
         PreMousePos = CurMousePos;
         // The cursor is dimmed back to the idle alpha of 0.27, which is at or below Update's 0.28
         // threshold, so the fade-out starts.
-        if (((Component)ShiftBrush).GetComponent<Image>().color.a > 0.27f)
+        if (ShiftBrush.GetComponent<Image>().color.a > 0.27f)
         {
             float floatValue = 0.27f;
-            Color val = ((Component)ShiftBrush).GetComponent<Image>().color;
+            Color val = ShiftBrush.GetComponent<Image>().color;
             val.a = floatValue;
-            ((Component)ShiftBrush).GetComponent<Image>().color = val;
+            ShiftBrush.GetComponent<Image>().color = val;
         }
     }
 
@@ -322,16 +322,16 @@ public class LiquifyPlaneScript : MonoBehaviour
     {
         // The cursor fades at 0.6 alpha per second while the button is up and alpha is below 0.28;
         // from 0.27 it disappears in about 0.45 s. ShowCursor's 0.3 holds it during strokes.
-        if (((Component)ShiftBrush).GetComponent<Image>().color.a > 0f)
+        if (ShiftBrush.GetComponent<Image>().color.a > 0f)
         {
-            if (!(((Component)ShiftBrush).GetComponent<Image>().color.a >= 0.28f))
+            if (!(ShiftBrush.GetComponent<Image>().color.a >= 0.28f))
             {
                 if (!Input.GetMouseButton(0))
                 {
-                    float floatValue = ((Component)ShiftBrush).GetComponent<Image>().color.a - 0.6f * Time.deltaTime;
-                    Color val = ((Component)ShiftBrush).GetComponent<Image>().color;
+                    float floatValue = ShiftBrush.GetComponent<Image>().color.a - 0.6f * Time.deltaTime;
+                    Color val = ShiftBrush.GetComponent<Image>().color;
                     val.a = floatValue;
-                    ((Component)ShiftBrush).GetComponent<Image>().color = val;
+                    ShiftBrush.GetComponent<Image>().color = val;
                 }
             }
         }
@@ -362,12 +362,12 @@ public class LiquifyPlaneScript : MonoBehaviour
                 else if (RelaxMode)
                     RelaxVerts();
             }
-            if (((Component)ShiftBrush).GetComponent<Image>().color.a > 0f)
+            if (ShiftBrush.GetComponent<Image>().color.a > 0f)
             {
-                float floatValue = ((Component)ShiftBrush).GetComponent<Image>().color.a - 0.6f * Time.deltaTime;
-                Color val = ((Component)ShiftBrush).GetComponent<Image>().color;
+                float floatValue = ShiftBrush.GetComponent<Image>().color.a - 0.6f * Time.deltaTime;
+                Color val = ShiftBrush.GetComponent<Image>().color;
                 val.a = floatValue;
-                ((Component)ShiftBrush).GetComponent<Image>().color = val;
+                ShiftBrush.GetComponent<Image>().color = val;
             }
             PreMousePos = CurMousePos;
             PreShiftPressed = ShiftPressed;
@@ -418,7 +418,7 @@ public class LiquifyPlaneScript : MonoBehaviour
                             index = 0;
                             for (; index < UnityScript.Lang.Extensions.get_length(self.PlaneObjs); index++)
                             {
-                                ((Component)self.PlaneObjs[index]).GetComponent<MeshFilter>().mesh = ((Component)self.PlaneObj).GetComponent<MeshFilter>().sharedMesh;
+                                self.PlaneObjs[index].GetComponent<MeshFilter>().mesh = self.PlaneObj.GetComponent<MeshFilter>().sharedMesh;
                             }
                             return Yield(3, self.StartCoroutine(common.WaitFrame()));
                         }
@@ -446,7 +446,7 @@ public class LiquifyPlaneScript : MonoBehaviour
                     default:
                         {
                             print("++++LiquifyPlaneScriptInite");
-                            mesh = ((Component)self.PlaneObj).GetComponent<MeshFilter>().mesh;
+                            mesh = self.PlaneObj.GetComponent<MeshFilter>().mesh;
                             // The initial vertices are captured before anything else runs; Restore
                             // and the neighbour table size both depend on this snapshot.
                             self.VertPosInited = mesh.vertices;
@@ -506,7 +506,7 @@ public class LiquifyPlaneScript : MonoBehaviour
                         }
                     case 2:
                         {
-                            mesh = ((Component)self.PlaneObj).GetComponent<MeshFilter>().mesh;
+                            mesh = self.PlaneObj.GetComponent<MeshFilter>().mesh;
                             vertices = mesh.vertices;
                             triangles = mesh.triangles;
                             batch = 0;
@@ -543,12 +543,12 @@ public class LiquifyPlaneScript : MonoBehaviour
                     default:
                         {
                             print("++++LiquifyGetAllNeibor_y");
-                            ((Component)self.NeibVerts[0]).GetComponent<Array2DScript>().Nums = new int[UnityScript.Lang.Extensions.get_length(self.VertPosInited)];
+                            self.NeibVerts[0].GetComponent<Array2DScript>().Nums = new int[UnityScript.Lang.Extensions.get_length(self.VertPosInited)];
                             for (index = 1; index < 6; index++)
                             {
-                                clone = (GameObject)UnityEngine.Object.Instantiate(((Component)self.NeibVerts[0]).gameObject, ((Component)self.NeibVerts[0]).transform.position, ((Component)self.NeibVerts[0]).transform.rotation);
+                                clone = (GameObject)UnityEngine.Object.Instantiate(self.NeibVerts[0].gameObject, self.NeibVerts[0].transform.position, self.NeibVerts[0].transform.rotation);
                                 self.NeibVerts[index] = clone.transform;
-                                clone.transform.SetParent(((Component)self.NeibVerts[0]).transform.parent);
+                                clone.transform.SetParent(self.NeibVerts[0].transform.parent);
                             }
                             return Yield(2, self.StartCoroutine(common.WaitFrame()));
                         }

@@ -32,10 +32,10 @@ public class LocalizeControlScript : MonoBehaviour
 		for (int i = 0; i < tm.childCount; i++)
 		{
 			Transform ctm = tm.GetChild(i);
-			if (((Component)ctm).GetComponent<LocalizeSetScript>() != null)
+			if (ctm.GetComponent<LocalizeSetScript>() != null)
 			{
 				LangSetObj = common.AppendTmArrayUnique(LangSetObj, ctm);
-				if (((Component)ctm).GetComponent<LocalizeSetScript>().LocalizeObjs.Length != Langs.Length)
+				if (ctm.GetComponent<LocalizeSetScript>().LocalizeObjs.Length != Langs.Length)
 					LangSetObjUnComp = common.AppendTmArrayUnique(LangSetObjUnComp, ctm);
 			}
 			GetLangSetObj(ctm);
@@ -67,7 +67,7 @@ public class LocalizeControlScript : MonoBehaviour
 		i = 0;
 		while (i < LangSetObj.Length)
 		{
-			((Component)LangSetObj[i]).GetComponent<LocalizeSetScript>().SetLocalize(langID);
+			LangSetObj[i].GetComponent<LocalizeSetScript>().SetLocalize(langID);
 			i++;
 		}
 		common.Lang = Langs[langID];

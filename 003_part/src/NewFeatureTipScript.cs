@@ -37,12 +37,12 @@ public class NewFeatureTipScript : MonoBehaviour
 	{
 		if (NotAgain)
 			SDK.ActivateShowedFeature(Sver);
-		((Component)NFPanel).gameObject.SetActive(false);
+		NFPanel.gameObject.SetActive(false);
 	}
 
 	public virtual void ShowPanel()
 	{
-		((Component)NFPanel).gameObject.SetActive(true);
+		NFPanel.gameObject.SetActive(true);
 	}
 
 	public virtual void GetShowPanel(string Ssver)

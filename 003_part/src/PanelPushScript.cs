@@ -54,7 +54,7 @@ public class PanelPushScript : MonoBehaviour
 					{
 						Debug.Log("Hide f");
 						((Transform)PanelPre).position = ((Transform)PanelHidePos).position;
-						((Component)PanelPre).gameObject.SetActive(false);
+						PanelPre.gameObject.SetActive(false);
 						MoveState = 2;
 					}
 					else
@@ -74,7 +74,7 @@ public class PanelPushScript : MonoBehaviour
 			case 3:
 				if (PanelCurrent != null)
 				{
-					((Component)PanelCurrent).gameObject.SetActive(true);
+					PanelCurrent.gameObject.SetActive(true);
 					if ((((Transform)PanelCurrent).position - ((Transform)PanelShowPos).position).magnitude < moveDistance * 1.2f)
 					{
 						Debug.Log("show f");
@@ -98,7 +98,7 @@ public class PanelPushScript : MonoBehaviour
 		Debug.Log("ShowPanelB");
 		if (bol)
 		{
-			RectTransform[] rtms = ((Component)this).GetComponent<Array2DCScript>().Rtms;
+			RectTransform[] rtms = GetComponent<Array2DCScript>().Rtms;
 			PanelPre = rtms[1];
 			PanelCurrent = rtms[1];
 			((Transform)rtms[0]).position = ((Transform)PanelHidePos).position;
@@ -124,7 +124,7 @@ public class PanelPushScript : MonoBehaviour
 				MoveState = 1;
 			}
 			if (PanelCurrent != null)
-				((Component)PanelCurrent).gameObject.SetActive(true);
+				PanelCurrent.gameObject.SetActive(true);
 		}
 		if (MoveState == 3)
 		{
@@ -166,7 +166,7 @@ public class PanelPushScript : MonoBehaviour
 		if (PanelPre != null)
 		{
 			((Transform)PanelPre).position = ((Transform)PanelHidePos).position;
-			((Component)PanelPre).gameObject.SetActive(false);
+			PanelPre.gameObject.SetActive(false);
 		}
 		PanelCurrent = (RectTransform)null;
 		MoveState = 2;
@@ -180,7 +180,7 @@ public class PanelPushScript : MonoBehaviour
 		for (int i = 0; i < PanelsAll.Length; i++)
 		{
 			((Transform)PanelsAll[i]).position = ((Transform)PanelHidePos).position;
-			((Component)PanelsAll[i]).gameObject.SetActive(false);
+			PanelsAll[i].gameObject.SetActive(false);
 		}
 		PanelPre = (RectTransform)null;
 		PanelCurrent = (RectTransform)null;

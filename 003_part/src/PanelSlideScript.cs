@@ -26,7 +26,7 @@ public class PanelSlideScript : MonoBehaviour
 	{
 		// The target is computed once at Start, so later size changes do not move it; MoveDir
 		// (1,0) offsets by one width.
-		targetPos = ((Component)BaseTm).GetComponent<RectTransform>().anchoredPosition + new Vector2(MoveDir.x * ((Component)this).GetComponent<RectTransform>().rect.width, MoveDir.y * ((Component)this).GetComponent<RectTransform>().rect.height);
+		targetPos = BaseTm.GetComponent<RectTransform>().anchoredPosition + new Vector2(MoveDir.x * GetComponent<RectTransform>().rect.width, MoveDir.y * GetComponent<RectTransform>().rect.height);
 	}
 
 	public void Update()
@@ -42,13 +42,13 @@ public class PanelSlideScript : MonoBehaviour
 			}
 			case 1:
 			{
-				if ((targetPos - ((Component)this).GetComponent<RectTransform>().anchoredPosition).magnitude < moveDistance * 1.2f)
+				if ((targetPos - GetComponent<RectTransform>().anchoredPosition).magnitude < moveDistance * 1.2f)
 				{
-					((Component)this).GetComponent<RectTransform>().anchoredPosition = targetPos;
+					GetComponent<RectTransform>().anchoredPosition = targetPos;
 					MoveState = 2;
 				}
 				else
-					((Component)this).GetComponent<RectTransform>().anchoredPosition = ((Component)this).GetComponent<RectTransform>().anchoredPosition + (targetPos - ((Component)this).GetComponent<RectTransform>().anchoredPosition).normalized * moveDistance;
+					GetComponent<RectTransform>().anchoredPosition = GetComponent<RectTransform>().anchoredPosition + (targetPos - GetComponent<RectTransform>().anchoredPosition).normalized * moveDistance;
 				break;
 			}
 			case 2:
@@ -57,13 +57,13 @@ public class PanelSlideScript : MonoBehaviour
 			}
 			case 3:
 			{
-				if ((((Component)BaseTm).GetComponent<RectTransform>().anchoredPosition - ((Component)this).GetComponent<RectTransform>().anchoredPosition).magnitude < moveDistance * 1.2f)
+				if ((BaseTm.GetComponent<RectTransform>().anchoredPosition - GetComponent<RectTransform>().anchoredPosition).magnitude < moveDistance * 1.2f)
 				{
-					((Component)this).GetComponent<RectTransform>().anchoredPosition = ((Component)BaseTm).GetComponent<RectTransform>().anchoredPosition;
+					GetComponent<RectTransform>().anchoredPosition = BaseTm.GetComponent<RectTransform>().anchoredPosition;
 					MoveState = 0;
 				}
 				else
-					((Component)this).GetComponent<RectTransform>().anchoredPosition = ((Component)this).GetComponent<RectTransform>().anchoredPosition + (((Component)BaseTm).GetComponent<RectTransform>().anchoredPosition - ((Component)this).GetComponent<RectTransform>().anchoredPosition).normalized * moveDistance;
+					GetComponent<RectTransform>().anchoredPosition = GetComponent<RectTransform>().anchoredPosition + (BaseTm.GetComponent<RectTransform>().anchoredPosition - GetComponent<RectTransform>().anchoredPosition).normalized * moveDistance;
 				break;
 			}
 		}
@@ -80,7 +80,7 @@ public class PanelSlideScript : MonoBehaviour
 
 	public virtual void PutOut()
 	{
-		((Component)this).GetComponent<RectTransform>().anchoredPosition = targetPos;
+		GetComponent<RectTransform>().anchoredPosition = targetPos;
 		MoveState = 2;
 	}
 
@@ -92,7 +92,7 @@ public class PanelSlideScript : MonoBehaviour
 
 	public virtual void PutBack()
 	{
-		((Component)this).GetComponent<RectTransform>().anchoredPosition = ((Component)BaseTm).GetComponent<RectTransform>().anchoredPosition;
+		GetComponent<RectTransform>().anchoredPosition = BaseTm.GetComponent<RectTransform>().anchoredPosition;
 		MoveState = 0;
 	}
 }

@@ -38,8 +38,8 @@ public class SelObjButtonScript : MonoBehaviour
         // below still runs even when AccObject is null or has no GameObject.
         try
         {
-            var cScrip = ((Component)this.AccObject).GetComponent<ClickAndSelectScript>();
-            print(RuntimeServices.op_Addition("+Select+", ((UnityEngine.Object)((Component)this.AccObject).gameObject).name));
+            var cScrip = this.AccObject.GetComponent<ClickAndSelectScript>();
+            print(RuntimeServices.op_Addition("+Select+", ((UnityEngine.Object)this.AccObject.gameObject).name));
             // The previous selection must be saved before CurrentSelected is overwritten,
             // otherwise it is lost.
             common.PreSelected = common.CurrentSelected;
@@ -49,7 +49,7 @@ public class SelObjButtonScript : MonoBehaviour
         {
         }
 
-        ((Component)this.GlobalControl).GetComponent<HairModifyScript>().SelectAcc(this.AccObject);
+        this.GlobalControl.GetComponent<HairModifyScript>().SelectAcc(this.AccObject);
     }
 
     public virtual void SelectThisAcc()
@@ -58,8 +58,8 @@ public class SelObjButtonScript : MonoBehaviour
         // custom panel instead of calling SelectAcc.
         try
         {
-            var cScrip = ((Component)this.AccObject).GetComponent<ClickAndSelectScript>();
-            print(RuntimeServices.op_Addition("+Select+", ((UnityEngine.Object)((Component)this.AccObject).gameObject).name));
+            var cScrip = this.AccObject.GetComponent<ClickAndSelectScript>();
+            print(RuntimeServices.op_Addition("+Select+", ((UnityEngine.Object)this.AccObject.gameObject).name));
             common.PreSelected = common.CurrentSelected;
             common.CurrentSelected = this.AccObject;
         }
@@ -67,8 +67,8 @@ public class SelObjButtonScript : MonoBehaviour
         {
         }
 
-        ((Component)this.GlobalControl).GetComponent<HairModifyScript>().GetMatListButtons();
-        ((Component)this.GlobalControl).GetComponent<HairModifyScript>().GetCustomPanel();
+        this.GlobalControl.GetComponent<HairModifyScript>().GetMatListButtons();
+        this.GlobalControl.GetComponent<HairModifyScript>().GetCustomPanel();
     }
 
     public virtual void Main()

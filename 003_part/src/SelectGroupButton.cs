@@ -33,18 +33,18 @@ public class SelectGroupButton : MonoBehaviour
     /// </summary>
     public virtual void UpdateGroupColor()
     {
-        var bs = ((Component)this.GroupObj).GetComponent<Array2DCScript>().Tms;
+        var bs = this.GroupObj.GetComponent<Array2DCScript>().Tms;
         if (bs.Length > 0)
         {
-            ((Graphic)((Component)this.ToggleBG).GetComponent<Image>()).color = Color.gray;
-            ((Graphic)this.GroupPaintIcon).color = ((Component)this.GroupObj).GetComponent<ComplexAccGroupScript>().GroupColor;
+            ((Graphic)this.ToggleBG.GetComponent<Image>()).color = Color.gray;
+            ((Graphic)this.GroupPaintIcon).color = this.GroupObj.GetComponent<ComplexAccGroupScript>().GroupColor;
         }
         else
         {
-            ((Graphic)((Component)this.ToggleBG).GetComponent<Image>()).color = ((Component)this.GroupObj).GetComponent<ComplexAccGroupScript>().GroupColor;
+            ((Graphic)this.ToggleBG.GetComponent<Image>()).color = this.GroupObj.GetComponent<ComplexAccGroupScript>().GroupColor;
         }
 
-        ((Component)this.GroupPaintIcon).gameObject.SetActive(bs.Length > 0 && !((Component)this.GroupObj).GetComponent<ComplexAccGroupScript>().IsEraser);
+        this.GroupPaintIcon.gameObject.SetActive(bs.Length > 0 && !this.GroupObj.GetComponent<ComplexAccGroupScript>().IsEraser);
     }
 
     public virtual void SelectThisGroup(bool bol)
@@ -55,20 +55,20 @@ public class SelectGroupButton : MonoBehaviour
             // A null GroupObj clears the group selection instead of configuring HairModifyScript.
             if (this.GroupObj == null)
             {
-                ((Component)this.ComplexControl).GetComponent<ComplexControlScript>().SelectGroup(null);
+                this.ComplexControl.GetComponent<ComplexControlScript>().SelectGroup(null);
             }
             else
             {
-                var hS = ((Component)this.ComplexControl).GetComponent<HairModifyScript>();
+                var hS = this.ComplexControl.GetComponent<HairModifyScript>();
                 // MatID, ColorTID and CurrentGroup are set before the material and value reads
                 // below, which take them from this group.
                 hS.MatID = this.GroupID;
                 hS.ColorTID = this.GroupID;
                 hS.ChangeMaskColorMat();
                 hS.CurrentGroup = this.GroupObj;
-                hS.hairMaterial = ((Component)this.GroupObj).GetComponent<Array2DCScript>().Mats;
+                hS.hairMaterial = this.GroupObj.GetComponent<Array2DCScript>().Mats;
                 hS.GetSpValue(this.GroupObj);
-                ((Component)this.ComplexControl).GetComponent<ComplexControlScript>().SelectGroup(this.GroupObj);
+                this.ComplexControl.GetComponent<ComplexControlScript>().SelectGroup(this.GroupObj);
             }
         }
     }

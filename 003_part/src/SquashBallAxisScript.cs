@@ -93,21 +93,21 @@ public class SquashBallAxisScript : MonoBehaviour
     public virtual void MoveMagObj()
     {
         print("++Move");
-        ((Component)this.GlobalControl).GetComponent<SquashMeshScript>()
+        this.GlobalControl.GetComponent<SquashMeshScript>()
             .MoveSquashBallAxis(this.PositionObj.position - this.PositionObj.parent.position);
     }
 
     public virtual void MoveFmoveObj()
     {
         print("++Move");
-        ((Component)this.GlobalControl).GetComponent<FreeMoveControl>()
+        this.GlobalControl.GetComponent<FreeMoveControl>()
             .MoveObjAxis(this.PositionObj.position - this.PositionObj.parent.position);
     }
 
     public virtual void MoveBrushObj()
     {
         print("++Move");
-        ((Component)this.GlobalControl).GetComponent<hairColorPaintScript>()
+        this.GlobalControl.GetComponent<hairColorPaintScript>()
             .MoveObjAxis(this.PositionObj.position - this.PositionObj.parent.position);
     }
 

@@ -25,7 +25,7 @@ public class SquashBallButtonScript : MonoBehaviour
         if (bol)
         {
             print(RuntimeServices.op_Addition("++", this.Sid));
-            ((Component)this.GlobalControl).GetComponent<SquashMeshScript>().SelectSquashBall(this.Sid);
+            this.GlobalControl.GetComponent<SquashMeshScript>().SelectSquashBall(this.Sid);
         }
     }
 
@@ -34,7 +34,7 @@ public class SquashBallButtonScript : MonoBehaviour
         if (bol)
         {
             print(RuntimeServices.op_Addition("++", this.Sid));
-            ((Component)this.GlobalControl).GetComponent<FreeMoveControl>().SelectSquashBall(this.Sid);
+            this.GlobalControl.GetComponent<FreeMoveControl>().SelectSquashBall(this.Sid);
         }
     }
 
@@ -43,7 +43,7 @@ public class SquashBallButtonScript : MonoBehaviour
         if (bol)
         {
             print(RuntimeServices.op_Addition("++", this.Sid));
-            ((Component)this.GlobalControl).GetComponent<hairColorPaintScript>().SelectHairBrush(this.Sid);
+            this.GlobalControl.GetComponent<hairColorPaintScript>().SelectHairBrush(this.Sid);
         }
     }
 
@@ -60,8 +60,8 @@ public class SquashBallButtonScript : MonoBehaviour
         {
             var posi = this.PositionObj.position;
             // The camera comes from cams at index CamState, so CamState must be a valid index.
-            var cam = ((Component)this.CamControl).GetComponent<CameraControllScript>().cams[
-                ((Component)this.CamControl).GetComponent<CameraControllScript>().CamState];
+            var cam = this.CamControl.GetComponent<CameraControllScript>().cams[
+                this.CamControl.GetComponent<CameraControllScript>().CamState];
             var p2 = cam.WorldToScreenPoint(posi);
             // The screen position is scaled so full screen width maps to 480 local units. For
             // example, x = 960 on a 1920-wide screen gives 240. Height uses the same factor.
