@@ -183,7 +183,7 @@ public partial class ScriptJs : MonoBehaviour
 
 	public virtual void EditARfromRender ()
 	{
-		StartCoroutine (new jd(this).GetEnumerator ());
+		StartCoroutine (new EditARfromRenderGenerator(this).GetEnumerator ());
 	}
 
 	/// <summary>

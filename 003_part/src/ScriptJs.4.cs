@@ -5,9 +5,9 @@ using LitJson;
 public partial class ScriptJs : MonoBehaviour
 {
 #if OTHER_VERSION
-    internal sealed partial class im
+    internal sealed partial class LoadARGenerator
     {
-        internal sealed partial class io
+        internal sealed partial class LoadAREnumerator
         {
             /// <summary>
             /// Each call runs one step of the load, and _state picks the step. Yield(n, x) hands x
@@ -756,7 +756,7 @@ public partial class ScriptJs : MonoBehaviour
 
                     case 7:
                     {
-                        // The draft view is hidden after the outfits are applied. The io path
+                        // The draft view is hidden after the outfits are applied. The LoadAREnumerator path
                         // above turns it on instead.
                         owner.DraftViewPanel.gameObject.SetActive(false);
                         print("++F+load suit");
@@ -802,13 +802,13 @@ public partial class ScriptJs : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed partial class jb : Boo.Lang.GenericGenerator<YieldInstruction>
+    internal sealed partial class EditARModelGenerator : Boo.Lang.GenericGenerator<YieldInstruction>
     {
         internal string allinOneJsonString;
 
         internal ScriptJs owner;
 
-        public jb(string AllinOneJsonString, ScriptJs self_)
+        public EditARModelGenerator(string AllinOneJsonString, ScriptJs self_)
         {
             allinOneJsonString = AllinOneJsonString;
             owner = self_;
@@ -820,7 +820,7 @@ public partial class ScriptJs : MonoBehaviour
         /// </summary>
         public override System.Collections.Generic.IEnumerator<YieldInstruction> GetEnumerator()
         {
-            return new ScriptJs.jb.jc(allinOneJsonString, owner);
+            return new ScriptJs.EditARModelGenerator.EditARModelEnumerator(allinOneJsonString, owner);
         }
     }
 }

@@ -11,10 +11,10 @@ public partial class ScriptJs : MonoBehaviour
     /// <summary>
     /// 读取模特数据时转入
     /// </summary>
-    internal sealed partial class jb : Boo.Lang.GenericGenerator<YieldInstruction>  //ReadModelJson
+    internal sealed partial class EditARModelGenerator : Boo.Lang.GenericGenerator<YieldInstruction>  //ReadModelJson
     {
         [Serializable]
-        internal sealed class jc : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, IEnumerator
+        internal sealed class EditARModelEnumerator : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, IEnumerator
         {
             internal JsonData json;
             internal string faceModelJson;
@@ -24,14 +24,14 @@ public partial class ScriptJs : MonoBehaviour
             internal string allInOneJsonString;
             internal ScriptJs self;
 
-            public jc(string AllinOneJsonString, ScriptJs self_)
+            public EditARModelEnumerator(string AllinOneJsonString, ScriptJs self_)
             {
                 allInOneJsonString = AllinOneJsonString;
                 self = self_;
             }
 
             /// <summary>
-            /// jb.jc.MoveNext rebuilds a saved head model from a JSON string of the form
+            /// EditARModelEnumerator.MoveNext rebuilds a saved head model from a JSON string of the form
             /// {"data":[faceModelJson, mapFileName]}; a missing "data" entry throws inside the
             /// JsonData indexer.
             /// </summary>
@@ -97,7 +97,7 @@ public partial class ScriptJs : MonoBehaviour
                         // Editing step 4: GlobalControl is moved to x = 4 to match CurrentStep.
                         stepX = 4;
                         position = self.GlobalControl.transform.position;
-                        // jd.je.MoveNext runs the saved-data editing flow as a state machine: each
+                        // EditARfromRenderEnumerator.MoveNext runs the saved-data editing flow as a state machine: each
                         // case does one step and Yield(next, x) stores the next state and hands x
                         // to Unity, so the next case runs only after x finishes.
                         position.x = stepX;
@@ -133,22 +133,22 @@ public partial class ScriptJs : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class jd : Boo.Lang.GenericGenerator<YieldInstruction>
+    internal sealed class EditARfromRenderGenerator : Boo.Lang.GenericGenerator<YieldInstruction>
     {
         internal ScriptJs self;
 
-        public jd(ScriptJs self_)
+        public EditARfromRenderGenerator(ScriptJs self_)
         {
             self = self_;
         }
 
         public override IEnumerator<YieldInstruction> GetEnumerator()
         {
-            return new je(self);
+            return new EditARfromRenderEnumerator(self);
         }
 
         [Serializable]
-        internal sealed class je : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, IEnumerator
+        internal sealed class EditARfromRenderEnumerator : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, IEnumerator
         {
             internal string suitJson;
             internal Transform[] accessories;
@@ -160,7 +160,7 @@ public partial class ScriptJs : MonoBehaviour
             internal Vector3 altPosition;
             internal ScriptJs self;
 
-            public je(ScriptJs self_)
+            public EditARfromRenderEnumerator(ScriptJs self_)
             {
                 self = self_;
             }
@@ -311,12 +311,12 @@ public partial class ScriptJs : MonoBehaviour
     /// 读取场景数据时转入
     /// </summary>
     [Serializable]
-    internal sealed class jf : Boo.Lang.GenericGenerator<object>
+    internal sealed class ReadScene1OldGenerator : Boo.Lang.GenericGenerator<object>
     {
         internal string allInOneJsonString;
         internal ScriptJs self;
 
-        public jf(string AllinOneJsonString, ScriptJs self_)
+        public ReadScene1OldGenerator(string AllinOneJsonString, ScriptJs self_)
         {
             allInOneJsonString = AllinOneJsonString;
             self = self_;
@@ -324,11 +324,11 @@ public partial class ScriptJs : MonoBehaviour
 
         public override IEnumerator<object> GetEnumerator()
         {
-            return new jg(allInOneJsonString, self);
+            return new ReadScene1OldEnumerator(allInOneJsonString, self);
         }
 
         [Serializable]
-        internal sealed class jg : Boo.Lang.GenericGeneratorEnumerator<object>, IEnumerator
+        internal sealed class ReadScene1OldEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, IEnumerator
         {
             internal int stepCount;
             internal JsonData json;
@@ -348,14 +348,14 @@ public partial class ScriptJs : MonoBehaviour
             internal string allInOneJsonString;
             internal ScriptJs self;
 
-            public jg(string AllinOneJsonString, ScriptJs self_)
+            public ReadScene1OldEnumerator(string AllinOneJsonString, ScriptJs self_)
             {
                 allInOneJsonString = AllinOneJsonString;
                 self = self_;
             }
 
             /// <summary>
-            /// jf.jg.MoveNext rebuilds a saved scene from {"data":[pictureName, sceneJson, mapName,
+            /// ReadScene1OldEnumerator.MoveNext rebuilds a saved scene from {"data":[pictureName, sceneJson, mapName,
             /// suitsJson]}; the first three entries are turned into strings and the fourth is kept
             /// as JsonData.
             /// </summary>
@@ -505,12 +505,12 @@ public partial class ScriptJs : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed partial class jh : Boo.Lang.GenericGenerator<object>
+    internal sealed partial class ReadScene1Generator : Boo.Lang.GenericGenerator<object>
     {
         internal string bbm;
         internal ScriptJs bbn;
 
-        public jh(string AllinOneJsonString, ScriptJs self_)
+        public ReadScene1Generator(string AllinOneJsonString, ScriptJs self_)
         {
             bbm = AllinOneJsonString;
             bbn = self_;
@@ -518,11 +518,11 @@ public partial class ScriptJs : MonoBehaviour
 
         public override IEnumerator<object> GetEnumerator()
         {
-            return new ji(bbm, bbn);
+            return new ReadScene1Enumerator(bbm, bbn);
         }
 
         [Serializable]
-        internal sealed partial class ji : Boo.Lang.GenericGeneratorEnumerator<object>, IEnumerator
+        internal sealed partial class ReadScene1Enumerator : Boo.Lang.GenericGeneratorEnumerator<object>, IEnumerator
         {
             internal int bbo;
             internal JsonData bbp;
@@ -543,7 +543,7 @@ public partial class ScriptJs : MonoBehaviour
             internal string bce;
             internal ScriptJs bcf;
 
-            public ji(string AllinOneJsonString, ScriptJs self_)
+            public ReadScene1Enumerator(string AllinOneJsonString, ScriptJs self_)
             {
                 bce = AllinOneJsonString;
                 bcf = self_;

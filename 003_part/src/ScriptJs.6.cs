@@ -3,9 +3,9 @@ using LitJson;
 
 public partial class ScriptJs : MonoBehaviour
 {
-    internal sealed partial class jh : Boo.Lang.GenericGenerator<object>
+    internal sealed partial class ReadScene1Generator : Boo.Lang.GenericGenerator<object>
     {
-        internal sealed partial class ji : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed partial class ReadScene1Enumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
 
             #region generator code
@@ -212,13 +212,13 @@ public partial class ScriptJs : MonoBehaviour
     /// JSON, the face map name and the suit list, in that order.
     /// </summary>
     [System.Serializable]
-    internal sealed class jj : Boo.Lang.GenericGenerator<object>
+    internal sealed class ReadScene2Generator : Boo.Lang.GenericGenerator<object>
     {
         internal string allInOneJson;
 
         internal ScriptJs self;
 
-        public jj(string AllinOneJsonString, ScriptJs self_)
+        public ReadScene2Generator(string AllinOneJsonString, ScriptJs self_)
         {
             allInOneJson = AllinOneJsonString;
             self = self_;
@@ -226,15 +226,15 @@ public partial class ScriptJs : MonoBehaviour
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new jk(allInOneJson, self);
+            return new ReadScene2Enumerator(allInOneJson, self);
         }
 
         [System.Serializable]
-        internal sealed class jk : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class ReadScene2Enumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             #region generator code
 
-            public jk(string AllinOneJsonString, ScriptJs self_)
+            public ReadScene2Enumerator(string AllinOneJsonString, ScriptJs self_)
             {
                 allInOneJson = AllinOneJsonString;
                 self = self_;
@@ -418,13 +418,13 @@ public partial class ScriptJs : MonoBehaviour
     /// MultiJson2Suit.
     /// </summary>
     [System.Serializable]
-    internal sealed class jl : Boo.Lang.GenericGenerator<UnityEngine.Coroutine>
+    internal sealed class GetSuitGenerator : Boo.Lang.GenericGenerator<UnityEngine.Coroutine>
     {
         internal string suitJson;
 
         internal ScriptJs self;
 
-        public jl(string SuitJson, ScriptJs self_)
+        public GetSuitGenerator(string SuitJson, ScriptJs self_)
         {
             suitJson = SuitJson;
             self = self_;
@@ -432,15 +432,15 @@ public partial class ScriptJs : MonoBehaviour
 
         public override System.Collections.Generic.IEnumerator<UnityEngine.Coroutine> GetEnumerator()
         {
-            return new jm(suitJson, self);
+            return new GetSuitEnumerator(suitJson, self);
         }
 
         [System.Serializable]
-        internal sealed class jm : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.Coroutine>, System.Collections.IEnumerator
+        internal sealed class GetSuitEnumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.Coroutine>, System.Collections.IEnumerator
         {
             #region generator code
 
-            public jm(string SuitJson, ScriptJs self_)
+            public GetSuitEnumerator(string SuitJson, ScriptJs self_)
             {
                 suitJson = SuitJson;
                 self = self_;
@@ -495,7 +495,7 @@ public partial class ScriptJs : MonoBehaviour
 
 #if OTHER_VERSION
     [System.Serializable]
-    internal sealed partial class jp : Boo.Lang.GenericGenerator<object>
+    internal sealed partial class LoadFaceGenerator : Boo.Lang.GenericGenerator<object>
     {
         internal string bdj;
 
@@ -511,7 +511,7 @@ public partial class ScriptJs : MonoBehaviour
         /// Stores the file name, file type, face pose JSON and face mark JSON together with the
         /// owning script; the enumerator gets copies of these references.
         /// </summary>
-        public jp(string fileName, string Ftype, string facePoseJson, string faceMarkJson, ScriptJs self_)
+        public LoadFaceGenerator(string fileName, string Ftype, string facePoseJson, string faceMarkJson, ScriptJs self_)
         {
             bdj = fileName;
             bdk = Ftype;
@@ -522,15 +522,15 @@ public partial class ScriptJs : MonoBehaviour
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new jq(bdj, bdk, bdl, bdm, bdn);
+            return new LoadFaceEnumerator(bdj, bdk, bdl, bdm, bdn);
         }
 
         [System.Serializable]
-        internal sealed partial class jq : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed partial class LoadFaceEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             #region generator code
 
-            public jq(string fileName, string Ftype, string facePoseJson, string faceMarkJson, ScriptJs self_)
+            public LoadFaceEnumerator(string fileName, string Ftype, string facePoseJson, string faceMarkJson, ScriptJs self_)
             {
                 bdy = fileName;
                 bdz = Ftype;

@@ -5,10 +5,10 @@ using UnityEngine;
 public partial class ScriptJs : MonoBehaviour
 {
 #if OTHER_VERSION
-    internal sealed partial class kb : Boo.Lang.GenericGenerator<object>
+    internal sealed partial class LoadFaceLocalGenerator : Boo.Lang.GenericGenerator<object>
     {
         [Serializable]
-        internal sealed class kc : Boo.Lang.GenericGeneratorEnumerator<object>, IEnumerator
+        internal sealed class LoadFaceLocalEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, IEnumerator
         {
             internal string separator;
 
@@ -45,7 +45,7 @@ public partial class ScriptJs : MonoBehaviour
             /// <summary>
             /// Ftype picks the set size: "1" loads three faces, any other value loads only face 0.
             /// </summary>
-            public kc(string fileName, string Ftype, ScriptJs self_)
+            public LoadFaceLocalEnumerator(string fileName, string Ftype, ScriptJs self_)
             {
                 this.fileName = fileName;
                 this.fileType = Ftype;
@@ -252,11 +252,11 @@ public partial class ScriptJs : MonoBehaviour
     /// mode 1.
     /// </summary>
     [Serializable]
-    internal sealed class kd : Boo.Lang.GenericGenerator<Coroutine>
+    internal sealed class LocalDetectGenerator : Boo.Lang.GenericGenerator<Coroutine>
     {
         internal ScriptJs owner;
 
-        public kd(ScriptJs self_)
+        public LocalDetectGenerator(ScriptJs self_)
         {
             this.owner = self_;
         }
