@@ -26,34 +26,34 @@ public partial class ScriptJs : MonoBehaviour
                         // Unused assets are released before IniteAll_y rebuilds the scene, so the
                         // old avatar's resources are not kept alongside the restored one.
                         Resources.UnloadUnusedAssets();
-                        print(ayf);
-                        return Yield(3, ayg.StartCoroutine(ayg.IniteAll_y()));
+                        print(allinOneJsonString);
+                        return Yield(3, owner.StartCoroutine(owner.IniteAll_y()));
                     }
 
                     case 3:
                     {
                         common.AvatarSaved = true;
-                        ayg.NormalLight();
+                        owner.NormalLight();
                         // The package must have "data" with at least six entries. Entries 0–3 and
                         // 5 are read as strings, and entry 4 is kept as JsonData for
                         // MultiJson2Suit. A missing entry throws here, which stops the load after
                         // the waiting logo has been shown.
-                        axw = JsonMapper.ToObject(ayf);
-                        axx = axw["data"][0].ToString();
-                        axy = axw["data"][3].ToString();
-                        axz = axw["data"][1].ToString();
-                        aya = axw["data"][2].ToString();
-                        ayb = axw["data"][4];
-                        ayc = axw["data"][5].ToString();
-                        common.faceMapPath = ayc;
+                        json = JsonMapper.ToObject(allinOneJsonString);
+                        fileName = json["data"][0].ToString();
+                        faceModelJson = json["data"][3].ToString();
+                        faceMarkJson = json["data"][1].ToString();
+                        facePoseJson = json["data"][2].ToString();
+                        suitJson = json["data"][4];
+                        mapFileName = json["data"][5].ToString();
+                        common.faceMapPath = mapFileName;
                         common.PicturePath = new string[] {
-                            axx
+                            fileName
                         };
-                        print("fileName:" + axx);
-                        print("MapfileName:" + ayc);
-                        print("+++LoadModelJsonString" + axy);
+                        print("fileName:" + fileName);
+                        print("MapfileName:" + mapFileName);
+                        print("+++LoadModelJsonString" + faceModelJson);
                         common.proceValue += 1;
-                        return Yield(4, ayg.StartCoroutine(ayg.GlobalControl.GetComponent<SaveModelScript>().LoadModelJsonString(axy, ayc)));
+                        return Yield(4, owner.StartCoroutine(owner.GlobalControl.GetComponent<SaveModelScript>().LoadModelJsonString(faceModelJson, mapFileName)));
                     }
 
                     case 4:
@@ -66,33 +66,33 @@ public partial class ScriptJs : MonoBehaviour
                         // The x of GlobalControl's position holds the flow step and is set
                         // together with common.CurrentStep. Here step 2 moves GlobalControl to x =
                         // 2 and leaves y and z as they were.
-                        ayd = 2;
-                        aye = ayg.GlobalControl.transform.position;
-                        aye.x = ayd;
-                        ayg.GlobalControl.transform.position = aye;
+                        step = 2;
+                        position = owner.GlobalControl.transform.position;
+                        position.x = step;
+                        owner.GlobalControl.transform.position = position;
                         common.CurrentStep = 2;
-                        print("+++LoadSuitString" + ayb);
+                        print("+++LoadSuitString" + suitJson);
                         common.proceValue += 1;
-                        return Yield(6, ayg.StartCoroutine(ayg.GlobalControl.GetComponent<SaveLoadSuitJSScript>().MultiJson2Suit(ayb)));
+                        return Yield(6, owner.StartCoroutine(owner.GlobalControl.GetComponent<SaveLoadSuitJSScript>().MultiJson2Suit(suitJson)));
                     }
 
                     case 6:
                     {
-                        ayg.GlobalControl.GetComponent<UISwitchScript>().SwitchUI(1);
-                        ayg.GlobalControl.GetComponent<UISwitchScript>().SwitchUIR(0);
+                        owner.GlobalControl.GetComponent<UISwitchScript>().SwitchUI(1);
+                        owner.GlobalControl.GetComponent<UISwitchScript>().SwitchUIR(0);
                         print("+++Loadface");
                         common.proceValue += 1;
-                        return Yield(7, ayg.StartCoroutine(ayg.loadFace(axx, "2", aya, axz)));
+                        return Yield(7, owner.StartCoroutine(owner.loadFace(fileName, "2", facePoseJson, faceMarkJson)));
                     }
 
                     case 7:
                     {
-                        ayg.DraftViewPanel.gameObject.SetActive(true);
+                        owner.DraftViewPanel.gameObject.SetActive(true);
                         // Turning the toggle off and then on makes its change handlers fire even
                         // if it was already on. Setting it on once would not notify anything when
                         // it is already on.
-                        ayg.RefStyleList.isOn = false;
-                        ayg.RefStyleList.isOn = true;
+                        owner.RefStyleList.isOn = false;
+                        owner.RefStyleList.isOn = true;
                         YieldDefault(1);
                         return false;
                     }
@@ -109,16 +109,16 @@ public partial class ScriptJs : MonoBehaviour
                         // CacuTime is first set five seconds ahead and then reset to the current
                         // time a few lines below.
                         common.CacuTime = Time.time + 5;
-                        ayg.GlobalControl.GetComponent<WaitingLogoScript>().StartWaiting();
-                        ayg.GlobalControl.GetComponent<FlowSetScript>().NextButtonTextPanel.GetComponent<UISwitchScript>().SwitchUI(0);
-                        ayg.GlobalControl.GetComponent<FlowSetScript>().TitleTextPanel.GetComponent<UISwitchScript>().SwitchUI(0);
-                        ayg.TipImage.GetComponent<ShowTipScript>().TargetID = 5;
-                        if (ayg.GlobalControl.GetComponent<FlowSetScript>().ShowFirstTimeHelp)
-                            ayg.TipImage.GetComponent<ShowTipScript>().ShowTouchTip();
-                        ayg.CacuFace.GetComponent<CaculateFaceScript>().PageCount = 1;
-                        ayg.CacuFace.GetComponent<CaculateFaceScript>().CurrentPage = 0;
-                        ayg.GlobalControl.GetComponent<TimeSlider>().PageCount = 1;
-                        ayg.GlobalControl.GetComponent<TimeSlider>().CurrentPage = 0;
+                        owner.GlobalControl.GetComponent<WaitingLogoScript>().StartWaiting();
+                        owner.GlobalControl.GetComponent<FlowSetScript>().NextButtonTextPanel.GetComponent<UISwitchScript>().SwitchUI(0);
+                        owner.GlobalControl.GetComponent<FlowSetScript>().TitleTextPanel.GetComponent<UISwitchScript>().SwitchUI(0);
+                        owner.TipImage.GetComponent<ShowTipScript>().TargetID = 5;
+                        if (owner.GlobalControl.GetComponent<FlowSetScript>().ShowFirstTimeHelp)
+                            owner.TipImage.GetComponent<ShowTipScript>().ShowTouchTip();
+                        owner.CacuFace.GetComponent<CaculateFaceScript>().PageCount = 1;
+                        owner.CacuFace.GetComponent<CaculateFaceScript>().CurrentPage = 0;
+                        owner.GlobalControl.GetComponent<TimeSlider>().PageCount = 1;
+                        owner.GlobalControl.GetComponent<TimeSlider>().CurrentPage = 0;
                         common.CacuTime = Time.time;
                         common.proceValue += 1;
                         return Yield(2, new WaitForEndOfFrame());

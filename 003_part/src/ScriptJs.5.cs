@@ -507,46 +507,46 @@ public partial class ScriptJs : MonoBehaviour
     [Serializable]
     internal sealed partial class ReadScene1Generator : Boo.Lang.GenericGenerator<object>
     {
-        internal string bbm;
-        internal ScriptJs bbn;
+        internal string allInOneJsonString;
+        internal ScriptJs self;
 
         public ReadScene1Generator(string AllinOneJsonString, ScriptJs self_)
         {
-            bbm = AllinOneJsonString;
-            bbn = self_;
+            allInOneJsonString = AllinOneJsonString;
+            self = self_;
         }
 
         public override IEnumerator<object> GetEnumerator()
         {
-            return new ReadScene1Enumerator(bbm, bbn);
+            return new ReadScene1Enumerator(allInOneJsonString, self);
         }
 
         [Serializable]
         internal sealed partial class ReadScene1Enumerator : Boo.Lang.GenericGeneratorEnumerator<object>, IEnumerator
         {
-            internal int bbo;
-            internal JsonData bbp;
-            internal string bbq;
-            internal string bbr;
-            internal string bbs;
-            internal string bbt;
-            internal string bbu;
-            internal string bbv;
-            internal string bbw;
-            internal string bbx;
-            internal WWW bby;
-            internal Texture2D bbz;
-            internal WWW bca;
-            internal Texture2D bcb;
-            internal int bcc;
-            internal Vector3 bcd;
-            internal string bce;
-            internal ScriptJs bcf;
+            internal int maxProgress;
+            internal JsonData json;
+            internal string pictureName;
+            internal string sceneJson;
+            internal string mapName;
+            internal string pictureFolder;
+            internal string suitJson;
+            internal string filePrefix;
+            internal string mapPath;
+            internal string picturePath;
+            internal WWW mapLoader;
+            internal Texture2D faceMap;
+            internal WWW pictureLoader;
+            internal Texture2D photo;
+            internal int stepX;
+            internal Vector3 position;
+            internal string allInOneJsonString;
+            internal ScriptJs self;
 
             public ReadScene1Enumerator(string AllinOneJsonString, ScriptJs self_)
             {
-                bce = AllinOneJsonString;
-                bcf = self_;
+                allInOneJsonString = AllinOneJsonString;
+                self = self_;
             }
         }
     }

@@ -23,74 +23,74 @@ public partial class ScriptJs : MonoBehaviour
                         MonoBehaviour.print("++++ReadScene++++");
                         common.CacuTime = Time.time + 5;
                         common.proceValue = 0;
-                        bbo = 14;
-                        bcf.AskPay();
-                        bcf.IniteLanguage();
-                        bcf.GlobalControl.GetComponent<WaitingLogoScript>().StartWaiting();
-                        bbp = LitJson.JsonMapper.ToObject(bce);
-                        bbq = bbp["data"][0].ToString();
-                        MonoBehaviour.print(bbq);
-                        bbr = bbp["data"][1].ToString();
-                        MonoBehaviour.print(bbr);
-                        bbs = bbp["data"][2].ToString();
-                        bbt = "/lorvero/";
+                        maxProgress = 14;
+                        self.AskPay();
+                        self.IniteLanguage();
+                        self.GlobalControl.GetComponent<WaitingLogoScript>().StartWaiting();
+                        json = LitJson.JsonMapper.ToObject(allInOneJsonString);
+                        pictureName = json["data"][0].ToString();
+                        MonoBehaviour.print(pictureName);
+                        sceneJson = json["data"][1].ToString();
+                        MonoBehaviour.print(sceneJson);
+                        mapName = json["data"][2].ToString();
+                        pictureFolder = "/lorvero/";
                         common.CacuTime = Time.time;
-                        bcf.CacuFace.GetComponent<CaculateFaceScript>().PageCount = 1;
-                        bcf.CacuFace.GetComponent<CaculateFaceScript>().CurrentPage = 0;
-                        bcf.GlobalControl.GetComponent<TimeSlider>().PageCount = 1;
-                        bcf.GlobalControl.GetComponent<TimeSlider>().CurrentPage = 0;
-                        return Yield(2, bcf.StartCoroutine(bcf.IniteAll_y()));
+                        self.CacuFace.GetComponent<CaculateFaceScript>().PageCount = 1;
+                        self.CacuFace.GetComponent<CaculateFaceScript>().CurrentPage = 0;
+                        self.GlobalControl.GetComponent<TimeSlider>().PageCount = 1;
+                        self.GlobalControl.GetComponent<TimeSlider>().CurrentPage = 0;
+                        return Yield(2, self.StartCoroutine(self.IniteAll_y()));
                     case 2:
-                        bbu = bcf.GetString();
+                        suitJson = self.GetString();
                         // An empty or null suit string keeps the maximum at the initial 14 steps;
                         // when a suit exists, iOS expects 400 steps and other platforms 100, so
                         // the bar scales to the longer load.
-                        if (bbu == null || bbu == string.Empty)
-                            common.proceValueM = bbo;
+                        if (suitJson == null || suitJson == string.Empty)
+                            common.proceValueM = maxProgress;
                         else if (common.isIos)
                             common.proceValueM = 400;
                         else
                             common.proceValueM = 100;
-                        return Yield(3, bcf.StartCoroutine(common.WaitFrame()));
+                        return Yield(3, self.StartCoroutine(common.WaitFrame()));
                     case 3:
                         common.AvatarSaved = true;
-                        bcf.NormalLight();
-                        bbv = "";
-                        if (bcf.GlobalControl.GetComponent<IsAndoridScript>().InPc)
+                        self.NormalLight();
+                        filePrefix = "";
+                        if (self.GlobalControl.GetComponent<IsAndoridScript>().InPc)
                         {
-                            bbv = "c:/";
-                            bbt = "/";
+                            filePrefix = "c:/";
+                            pictureFolder = "/";
                         }
-                        bbw = Application.persistentDataPath + "/" + bbs;
-                        MonoBehaviour.print("++MapPath:" + bbw);
-                        common.faceMapPath = bbs;
-                        bbx = Application.persistentDataPath + bbt + bbq;
-                        MonoBehaviour.print("++PicPath:" + bbx);
-                        common.PicturePath = new string[] {bbq};
+                        mapPath = Application.persistentDataPath + "/" + mapName;
+                        MonoBehaviour.print("++MapPath:" + mapPath);
+                        common.faceMapPath = mapName;
+                        picturePath = Application.persistentDataPath + pictureFolder + pictureName;
+                        MonoBehaviour.print("++PicPath:" + picturePath);
+                        common.PicturePath = new string[] {pictureName};
                         MonoBehaviour.print("++++Start Load Scene");
                         common.proceValue += 1;
                         common.CacuTime = Time.time;
                         // These flags are set before LoadScene so the scene load sees them and
                         // only swaps hair, with camera processing already marked complete.
-                        bcf.CacuFace.GetComponent<CaculateFaceScript>().ChangeHairOnly = true;
-                        bcf.CacuFace.GetComponent<CaculateFaceScript>().ProceCameraComplete = true;
-                        bcf.GlobalControl.GetComponent<SaveLoadSceneScript>().LoadScene(bbr);
-                        return Yield(4, bcf.StartCoroutine(common.WaitFrame()));
+                        self.CacuFace.GetComponent<CaculateFaceScript>().ChangeHairOnly = true;
+                        self.CacuFace.GetComponent<CaculateFaceScript>().ProceCameraComplete = true;
+                        self.GlobalControl.GetComponent<SaveLoadSceneScript>().LoadScene(sceneJson);
+                        return Yield(4, self.StartCoroutine(common.WaitFrame()));
                     case 4:
                         // The camera steps run one frame after LoadScene so they act on the loaded
                         // scene. Hair-line and ear-line visibility are read after the camera is
                         // set.
-                        bcf.CacuFace.GetComponent<CaculateFaceScript>().BeforeGetCamOnly();
-                        bcf.CacuFace.GetComponent<CaculateFaceScript>().AfterGetCamOnly();
-                        bcf.CacuFace.GetComponent<CaculateFaceScript>().GetHairLineVis();
-                        bcf.CacuFace.GetComponent<CaculateFaceScript>().GetEarLineVis();
+                        self.CacuFace.GetComponent<CaculateFaceScript>().BeforeGetCamOnly();
+                        self.CacuFace.GetComponent<CaculateFaceScript>().AfterGetCamOnly();
+                        self.CacuFace.GetComponent<CaculateFaceScript>().GetHairLineVis();
+                        self.CacuFace.GetComponent<CaculateFaceScript>().GetEarLineVis();
                         // Only an exact empty string skips the suit; a null from GetString differs
                         // from "" and still reaches OneJson2Suit.
-                        if (bbu != "")
+                        if (suitJson != "")
                         {
                             MonoBehaviour.print("++++Start Load Suit");
-                            return Yield(5, bcf.StartCoroutine(
-                                bcf.GlobalControl.GetComponent<SaveLoadSuitJSScript>().OneJson2Suit(bbu)));
+                            return Yield(5, self.StartCoroutine(
+                                self.GlobalControl.GetComponent<SaveLoadSuitJSScript>().OneJson2Suit(suitJson)));
                         }
                         MonoBehaviour.print("++++No Suit");
                         // Both branches meet at LoadMap, which yields state 6, so the map load
@@ -103,87 +103,87 @@ public partial class ScriptJs : MonoBehaviour
                         // read.
                         return Yield(7, new UnityEngine.WaitForEndOfFrame());
                     case 7:
-                        bbz = bby.texture;
+                        faceMap = mapLoader.texture;
                         // The map texture is renamed "facemap" and is used as both main texture
                         // and emission map on the face material and the face view material.
-                        bbz.name = "facemap";
-                        bcf.GlobalControl.GetComponent<BakeFaceTextureScript>().FinalFaceMap = bbz;
-                        bcf.GlobalControl.GetComponent<BakeFaceTextureScript>().FaceMat.mainTexture = bbz;
-                        bcf.GlobalControl.GetComponent<BakeFaceTextureScript>().FaceMat.SetTexture("_EmissionMap", bbz);
-                        bcf.GlobalControl.GetComponent<BakeFaceTextureScript>().FaceViewMat.mainTexture = bby.texture;
-                        bcf.GlobalControl.GetComponent<BakeFaceTextureScript>().FaceViewMat.SetTexture("_EmissionMap", bbz);
+                        faceMap.name = "facemap";
+                        self.GlobalControl.GetComponent<BakeFaceTextureScript>().FinalFaceMap = faceMap;
+                        self.GlobalControl.GetComponent<BakeFaceTextureScript>().FaceMat.mainTexture = faceMap;
+                        self.GlobalControl.GetComponent<BakeFaceTextureScript>().FaceMat.SetTexture("_EmissionMap", faceMap);
+                        self.GlobalControl.GetComponent<BakeFaceTextureScript>().FaceViewMat.mainTexture = mapLoader.texture;
+                        self.GlobalControl.GetComponent<BakeFaceTextureScript>().FaceViewMat.SetTexture("_EmissionMap", faceMap);
                         MonoBehaviour.print("++++Load Pic");
                         // The photo request starts only after the face map is applied, so the two
                         // files are read one after the other.
-                        bca = new UnityEngine.WWW("file://" + bbv + bbx);
-                        return Yield(8, bca);
+                        pictureLoader = new UnityEngine.WWW("file://" + filePrefix + picturePath);
+                        return Yield(8, pictureLoader);
                     case 8:
-                        bcb = bca.texture;
-                        bcb.name = "PhotoPic";
-                        return Yield(9, bcf.StartCoroutine(common.WaitFrame()));
+                        photo = pictureLoader.texture;
+                        photo.name = "PhotoPic";
+                        return Yield(9, self.StartCoroutine(common.WaitFrame()));
                     case 9:
                         MonoBehaviour.print("+++F+Load Pic");
-                        bcf.GlobalControl.GetComponent<hh>().Jmap = bcb;
+                        self.GlobalControl.GetComponent<hh>().Jmap = photo;
                         MonoBehaviour.print("++++fixAspect");
-                        bcf.GlobalControl.GetComponent<hh>().fixAspect();
+                        self.GlobalControl.GetComponent<hh>().fixAspect();
                         MonoBehaviour.print("++++RefImages");
-                        bcf.GlobalControl.GetComponent<TimeSlider>().RefImages = new UnityEngine.Texture2D[] {bcb};
+                        self.GlobalControl.GetComponent<TimeSlider>().RefImages = new UnityEngine.Texture2D[] {photo};
                         MonoBehaviour.print("++++SetMat");
-                        bcf.GlobalControl.GetComponent<TimeSlider>().SetMat(0);
+                        self.GlobalControl.GetComponent<TimeSlider>().SetMat(0);
                         MonoBehaviour.print("++++Switch camera");
-                        bcf.GlobalControl.GetComponent<CameraControllScript>().SwitchCameraAndRebuild(2);
-                        return Yield(10, bcf.StartCoroutine(common.WaitFrame()));
+                        self.GlobalControl.GetComponent<CameraControllScript>().SwitchCameraAndRebuild(2);
+                        return Yield(10, self.StartCoroutine(common.WaitFrame()));
                     case 10:
                         MonoBehaviour.print("++++Switch UI");
-                        bcf.GlobalControl.GetComponent<UISwitchScript>().SwitchUI(new[] {3});
-                        bcf.GlobalControl.GetComponent<UISwitchScript>().SwitchUIR(new[] {-1});
+                        self.GlobalControl.GetComponent<UISwitchScript>().SwitchUI(new[] {3});
+                        self.GlobalControl.GetComponent<UISwitchScript>().SwitchUIR(new[] {-1});
                         MonoBehaviour.print("++++F+read scene");
                         // Moving GlobalControl to x = 20 goes together with CurrentStep = 20. The
                         // y and z values are kept because the whole position is copied, changed
                         // and written back.
-                        bcc = 20;
-                        bcd = bcf.GlobalControl.transform.position;
-                        bcd.x = bcc;
-                        bcf.GlobalControl.transform.position = bcd;
+                        stepX = 20;
+                        position = self.GlobalControl.transform.position;
+                        position.x = stepX;
+                        self.GlobalControl.transform.position = position;
                         common.CurrentStep = 20;
-                        bcf.GlobalControl.GetComponent<FlowSetScript>().NextButtonTextPanel.GetComponent<UISwitchScript>()
+                        self.GlobalControl.GetComponent<FlowSetScript>().NextButtonTextPanel.GetComponent<UISwitchScript>()
                             .SwitchUI(new[] {2});
-                        bcf.GlobalControl.GetComponent<FlowSetScript>().TitleTextPanel.GetComponent<UISwitchScript>().SwitchUI(
+                        self.GlobalControl.GetComponent<FlowSetScript>().TitleTextPanel.GetComponent<UISwitchScript>().SwitchUI(
                             new[] {2});
-                        bcf.TipImage.GetComponent<ShowTipScript>().TargetID = 2;
-                        if (bcf.GlobalControl.GetComponent<FlowSetScript>().ShowFirstTimeHelp)
-                            bcf.TipImage.GetComponent<ShowTipScript>().ShowTouchTip();
-                        return Yield(11, bcf.StartCoroutine(common.WaitFrame()));
+                        self.TipImage.GetComponent<ShowTipScript>().TargetID = 2;
+                        if (self.GlobalControl.GetComponent<FlowSetScript>().ShowFirstTimeHelp)
+                            self.TipImage.GetComponent<ShowTipScript>().ShowTouchTip();
+                        return Yield(11, self.StartCoroutine(common.WaitFrame()));
                     case 11:
                         // The panel is turned off, toggled on and turned back on, so its enable
                         // handlers run again with the toggle already on.
-                        bcf.DraftViewPanel.gameObject.SetActive(false);
-                        bcf.ToggleDraftView.isOn = true;
-                        bcf.DraftViewPanel.gameObject.SetActive(true);
-                        bcf.GlobalControl.GetComponent<RenderImageScript>().SetBrightLight();
-                        return Yield(12, bcf.StartCoroutine(
-                            bcf.GlobalControl.GetComponent<CameraControllScript>().ShowDraftCamera_y(true, false)));
+                        self.DraftViewPanel.gameObject.SetActive(false);
+                        self.ToggleDraftView.isOn = true;
+                        self.DraftViewPanel.gameObject.SetActive(true);
+                        self.GlobalControl.GetComponent<RenderImageScript>().SetBrightLight();
+                        return Yield(12, self.StartCoroutine(
+                            self.GlobalControl.GetComponent<CameraControllScript>().ShowDraftCamera_y(true, false)));
                     case 12:
-                        return Yield(13, bcf.StartCoroutine(common.WaitFrame()));
+                        return Yield(13, self.StartCoroutine(common.WaitFrame()));
                     case 13:
-                        bcf.CacuFace.GetComponent<CaculateFaceScript>().ShiftMode = false;
+                        self.CacuFace.GetComponent<CaculateFaceScript>().ShiftMode = false;
                         common.Rendering = false;
                         return Yield(14, new UnityEngine.WaitForEndOfFrame());
                     case 14:
                         // Setting the toggle false then true makes its value change even when it
                         // was already on.
-                        bcf.RefStyleList.isOn = false;
-                        bcf.RefStyleList.isOn = true;
-                        bcf.GlobalControl.GetComponent<CameraControllScript>().FitCamPhoto();
-                        bcf.GlobalControl.GetComponent<CameraControllScript>().SetAdaptingEn(true);
+                        self.RefStyleList.isOn = false;
+                        self.RefStyleList.isOn = true;
+                        self.GlobalControl.GetComponent<CameraControllScript>().FitCamPhoto();
+                        self.GlobalControl.GetComponent<CameraControllScript>().SetAdaptingEn(true);
                         // In the Windows editor the new-feature panel is shown directly; on
                         // devices the SDK decides.
                         if (Application.platform == RuntimePlatform.WindowsEditor)
-                            bcf.ShowNewFeature("2");
+                            self.ShowNewFeature("2");
                         else
                             SDK.ActivateAskShowedFeature();
-                        return Yield(15, bcf.StartCoroutine(
-                            bcf.GlobalControl.GetComponent<WaitingLogoScript>().StopWaiting_y("ReadScene1")));
+                        return Yield(15, self.StartCoroutine(
+                            self.GlobalControl.GetComponent<WaitingLogoScript>().StopWaiting_y("ReadScene1")));
                     case 15:
                         YieldDefault(1);
                         return false;
@@ -198,8 +198,8 @@ public partial class ScriptJs : MonoBehaviour
             private bool LoadMap()
             {
                 MonoBehaviour.print("++++Load Map");
-                bby = new UnityEngine.WWW("file://" + bbv + bbw);
-                return Yield(6, bby);
+                mapLoader = new UnityEngine.WWW("file://" + filePrefix + mapPath);
+                return Yield(6, mapLoader);
             }
 
             #endregion
@@ -497,15 +497,15 @@ public partial class ScriptJs : MonoBehaviour
     [System.Serializable]
     internal sealed partial class LoadFaceGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal string bdj;
+        internal string fileName;
 
-        internal string bdk;
+        internal string fileType;
 
-        internal string bdl;
+        internal string facePoseJson;
 
-        internal string bdm;
+        internal string faceMarkJson;
 
-        internal ScriptJs bdn;
+        internal ScriptJs self;
 
         /// <summary>
         /// Stores the file name, file type, face pose JSON and face mark JSON together with the
@@ -513,16 +513,16 @@ public partial class ScriptJs : MonoBehaviour
         /// </summary>
         public LoadFaceGenerator(string fileName, string Ftype, string facePoseJson, string faceMarkJson, ScriptJs self_)
         {
-            bdj = fileName;
-            bdk = Ftype;
-            bdl = facePoseJson;
-            bdm = faceMarkJson;
-            bdn = self_;
+            this.fileName = fileName;
+            fileType = Ftype;
+            this.facePoseJson = facePoseJson;
+            this.faceMarkJson = faceMarkJson;
+            self = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new LoadFaceEnumerator(bdj, bdk, bdl, bdm, bdn);
+            return new LoadFaceEnumerator(fileName, fileType, facePoseJson, faceMarkJson, self);
         }
 
         [System.Serializable]
@@ -532,42 +532,42 @@ public partial class ScriptJs : MonoBehaviour
 
             public LoadFaceEnumerator(string fileName, string Ftype, string facePoseJson, string faceMarkJson, ScriptJs self_)
             {
-                bdy = fileName;
-                bdz = Ftype;
-                bea = facePoseJson;
-                beb = faceMarkJson;
-                bec = self_;
+                this.fileName = fileName;
+                fileType = Ftype;
+                this.facePoseJson = facePoseJson;
+                this.faceMarkJson = faceMarkJson;
+                self = self_;
             }
 
-            internal string bdo;
+            internal string separator;
 
-            internal string bdp;
+            internal string drivePrefix;
 
-            internal int bdq;
+            internal int solveMode;
 
-            internal UnityEngine.WWW bdr;
+            internal UnityEngine.WWW face0Image;
 
-            internal UnityEngine.WWW bds;
+            internal UnityEngine.WWW face1Image;
 
-            internal UnityEngine.WWW bdt;
+            internal UnityEngine.WWW landmark0Json;
 
-            internal UnityEngine.WWW bdu;
+            internal UnityEngine.WWW landmark1Json;
 
-            internal UnityEngine.WWW bdv;
+            internal UnityEngine.WWW face0Info;
 
-            internal UnityEngine.WWW bdw;
+            internal UnityEngine.WWW face1Info;
 
-            internal int bdx;
+            internal int pageIndex;
 
-            internal string bdy;
+            internal string fileName;
 
-            internal string bdz;
+            internal string fileType;
 
-            internal string bea;
+            internal string facePoseJson;
 
-            internal string beb;
+            internal string faceMarkJson;
 
-            internal ScriptJs bec;
+            internal ScriptJs self;
 
             #endregion
 
