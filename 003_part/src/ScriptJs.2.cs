@@ -78,7 +78,7 @@ public partial class ScriptJs : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 
 		// The x position of the global control is kept equal to the flow step number, here 4.
-		GlobalControl.transform.position = new Vector3((float)4,((Component)GlobalControl).transform.position.y,((Component)GlobalControl).transform.position.z);
+		GlobalControl.transform.position = new Vector3(4f,GlobalControl.transform.position.y,GlobalControl.transform.position.z);
 
 		common.CurrentStep = 4;
 		//import Json to Edit
@@ -155,7 +155,7 @@ public partial class ScriptJs : MonoBehaviour
 		common.CacuTime = Time.time;
 		yield return new WaitForEndOfFrame();
 
-		GlobalControl.transform.position = new Vector3((float)4,((Component)GlobalControl).transform.position.y,((Component)GlobalControl).transform.position.z);
+		GlobalControl.transform.position = new Vector3(4f,GlobalControl.transform.position.y,GlobalControl.transform.position.z);
 
 		common.CurrentStep = 4;
 		print ("++load suit");
@@ -214,7 +214,7 @@ public partial class ScriptJs : MonoBehaviour
 		yield return new WaitForSeconds( 0.1f );
 		int Step = 4;
 		Transform Global = GlobalControl.GetComponent<Transform>();
-		Global.transform.position = new Vector3((float)Step,Global.transform.position.y,Global.transform.position.z);
+		Global.transform.position = new Vector3(Step,Global.transform.position.y,Global.transform.position.z);
 		common.CurrentStep = Step;
 		print ("++load suit");
 		common.proceValue = common.proceValue + 1;
@@ -360,7 +360,7 @@ public partial class ScriptJs : MonoBehaviour
 		print ("++++SetMat");
 		GlobalControl.GetComponent<TimeSlider>().SetMat (0f);
 		print ("++++Switch camera");
-		GlobalControl.GetComponent<CameraControllScript>().SwitchCameraAndRebuild((float)2);
+		GlobalControl.GetComponent<CameraControllScript>().SwitchCameraAndRebuild(2f);
 		yield return StartCoroutine( common.WaitFrame() );
 		print("++++Switch UI");
 		GlobalControl.GetComponent<UISwitchScript> ().SwitchUI (new int[]{ 3 });
@@ -368,7 +368,7 @@ public partial class ScriptJs : MonoBehaviour
 		print ("++++F+read scene");
 		int Step = 20;
 		Transform Global = GlobalControl.GetComponent<Transform>();
-		Global.transform.position = new Vector3((float)Step,Global.transform.position.y,Global.transform.position.z);
+		Global.transform.position = new Vector3(Step,Global.transform.position.y,Global.transform.position.z);
 		common.CurrentStep = Step;
 
 		GlobalControl.GetComponent<FlowSetScript> ().NextButtonTextPanel.GetComponent<UISwitchScript> ().SwitchUI (new int[]{ 2 });
@@ -519,7 +519,7 @@ public partial class ScriptJs : MonoBehaviour
 		print ("++++SetMat");
 		GlobalControl.GetComponent<TimeSlider>().SetMat (0f);
 		print ("++++Switch camera");
-		GlobalControl.GetComponent<CameraControllScript>().SwitchCameraAndRebuild((float)2);
+		GlobalControl.GetComponent<CameraControllScript>().SwitchCameraAndRebuild(2f);
 		yield return StartCoroutine( common.WaitFrame() );
 		print("++++Switch UI");
 		GlobalControl.GetComponent<UISwitchScript> ().SwitchUI (new int[]{ 3 });
@@ -529,7 +529,7 @@ public partial class ScriptJs : MonoBehaviour
 		// position and the flow step in agreement; the edit paths use 4.
 		int Step = 20;
 		Transform Global = GlobalControl.GetComponent<Transform>();
-		Global.transform.position = new Vector3((float)Step,Global.transform.position.y,Global.transform.position.z);
+		Global.transform.position = new Vector3(Step,Global.transform.position.y,Global.transform.position.z);
 		common.CurrentStep = Step;
 
 		GlobalControl.GetComponent<FlowSetScript> ().NextButtonTextPanel.GetComponent<UISwitchScript> ().SwitchUI (new int[]{ 2 });

@@ -528,7 +528,7 @@ public partial class ScriptJs : MonoBehaviour
 		// proceValue becomes half of proceValueM at 100 percent, e.g. proceValueM 34 and DPercent
 		// "50" gives 34/200*50 = 8.5; a non-numeric DPercent makes int.Parse throw before the
 		// progress changes.
-		common.proceValue = 1f * (float)common.proceValueM / 200f * (float)num;
+		common.proceValue = 1f * common.proceValueM / 200f * num;
 	}
 
 	public virtual void DownLoadModelFail()
