@@ -235,10 +235,10 @@ public partial class RenderImageScript : MonoBehaviour
 		HairLightImage[ii].name = "HairLightImage" + ii;
 	}
 #endif
-	// RenderPartLightFull_y of this version is the generator pk (RenderImageScript.5.cs and .6.cs).
+	// RenderPartLightFull_y of this version is the generator PartLightFullGenerator (RenderImageScript.5.cs and .6.cs).
 	public virtual IEnumerator RenderPartLightFull_y(int ii, float ScaleFactor, int PreCamCullMask)
 	{
-		return new pk(ii, ScaleFactor, PreCamCullMask, this).GetEnumerator();
+		return new PartLightFullGenerator(ii, ScaleFactor, PreCamCullMask, this).GetEnumerator();
 	}
 
 	public virtual IEnumerator RenderImage_y()

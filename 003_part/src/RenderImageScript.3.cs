@@ -5,9 +5,9 @@ using UnityEngine;
 public partial class RenderImageScript : MonoBehaviour
 {
 #if OTHER_VERSION
-    internal sealed partial class pb
+    internal sealed partial class SolveLightGenerator
     {
-        internal sealed partial class pc
+        internal sealed partial class SolveLightEnumerator
         {
             public override bool MoveNext()
             {
@@ -594,22 +594,22 @@ public partial class RenderImageScript : MonoBehaviour
 
 #if OTHER_VERSION
     [Serializable]
-    internal sealed partial class pf : GenericGenerator<YieldInstruction>
+    internal sealed partial class PartAOGenerator : GenericGenerator<YieldInstruction>
     {
         internal RenderImageScript cjv;
 
-        public pf(RenderImageScript self_)
+        public PartAOGenerator(RenderImageScript self_)
         {
             cjv = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<YieldInstruction> GetEnumerator()
         {
-            return new ph(cjv);
+            return new PartAOEnumerator(cjv);
         }
 
         [Serializable]
-        internal sealed partial class ph : GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
+        internal sealed partial class PartAOEnumerator : GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
         {
             internal Texture2D cjw;
 
@@ -673,7 +673,7 @@ public partial class RenderImageScript : MonoBehaviour
 
             internal RenderImageScript cla;
 
-            public ph(RenderImageScript self_)
+            public PartAOEnumerator(RenderImageScript self_)
             {
                 cla = self_;
             }

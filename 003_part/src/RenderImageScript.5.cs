@@ -7,14 +7,14 @@ public partial class RenderImageScript : MonoBehaviour
 	/// built from the same arguments.
 	/// </summary>
 	[System.Serializable]
-	internal sealed class pi : Boo.Lang.GenericGenerator<Coroutine>
+	internal sealed class PartLightGenerator : Boo.Lang.GenericGenerator<Coroutine>
 	{
 		internal int lightIndex;
 		internal float scaleFactor;
 		internal int preCullingMask;
 		internal RenderImageScript owner;
 
-		public pi(int lid, float ScaleFactor, int PreCullingMask, RenderImageScript self_)
+		public PartLightGenerator(int lid, float ScaleFactor, int PreCullingMask, RenderImageScript self_)
 		{
 			this.lightIndex = lid;
 			this.scaleFactor = ScaleFactor;
@@ -24,11 +24,11 @@ public partial class RenderImageScript : MonoBehaviour
 
 		public override System.Collections.Generic.IEnumerator<Coroutine> GetEnumerator()
 		{
-			return new pj(lightIndex, scaleFactor, preCullingMask, owner);
+			return new PartLightEnumerator(lightIndex, scaleFactor, preCullingMask, owner);
 		}
 
 		[System.Serializable]
-		internal sealed class pj : Boo.Lang.GenericGeneratorEnumerator<Coroutine>, System.Collections.IEnumerator
+		internal sealed class PartLightEnumerator : Boo.Lang.GenericGeneratorEnumerator<Coroutine>, System.Collections.IEnumerator
 		{
 			internal Texture2D jmap;
 			internal float jmapWidth;
@@ -40,7 +40,7 @@ public partial class RenderImageScript : MonoBehaviour
 			internal int preCullingMask;
 			internal RenderImageScript owner;
 
-			public pj(int lid, float ScaleFactor, int PreCullingMask, RenderImageScript self_)
+			public PartLightEnumerator(int lid, float ScaleFactor, int PreCullingMask, RenderImageScript self_)
 			{
 				this.lightIndex = lid;
 				this.scaleFactor = ScaleFactor;
@@ -102,14 +102,14 @@ public partial class RenderImageScript : MonoBehaviour
 	}
 
 	[System.Serializable]
-	internal sealed partial class pk : Boo.Lang.GenericGenerator<YieldInstruction>
+	internal sealed partial class PartLightFullGenerator : Boo.Lang.GenericGenerator<YieldInstruction>
 	{
 		internal int clo;
 		internal float clp;
 		internal int clq;
 		internal RenderImageScript clr;
 
-		public pk(int ii, float ScaleFactor, int PreCamCullMask, RenderImageScript self_)
+		public PartLightFullGenerator(int ii, float ScaleFactor, int PreCamCullMask, RenderImageScript self_)
 		{
 			this.clo = ii;
 			this.clp = ScaleFactor;
@@ -119,11 +119,11 @@ public partial class RenderImageScript : MonoBehaviour
 
 		public override System.Collections.Generic.IEnumerator<YieldInstruction> GetEnumerator()
 		{
-			return new pl(clo, clp, clq, clr);
+			return new PartLightFullEnumerator(clo, clp, clq, clr);
 		}
 
 		[System.Serializable]
-		internal sealed partial class pl : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
+		internal sealed partial class PartLightFullEnumerator : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
 		{
 			internal Texture2D cls;
 			internal float clt;
@@ -146,7 +146,7 @@ public partial class RenderImageScript : MonoBehaviour
 			internal int cmk;
 			internal RenderImageScript cml;
 
-			public pl(int ii, float ScaleFactor, int PreCamCullMask, RenderImageScript self_)
+			public PartLightFullEnumerator(int ii, float ScaleFactor, int PreCamCullMask, RenderImageScript self_)
 			{
 				this.cmi = ii;
 				this.cmj = ScaleFactor;

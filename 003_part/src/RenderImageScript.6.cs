@@ -9,9 +9,9 @@ using UnityStandardAssets.ImageEffects;
 
 public partial class RenderImageScript : MonoBehaviour
 {
-    internal sealed partial class pk : Boo.Lang.GenericGenerator<YieldInstruction>
+    internal sealed partial class PartLightFullGenerator : Boo.Lang.GenericGenerator<YieldInstruction>
     {
-        internal sealed partial class pl : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
+        internal sealed partial class PartLightFullEnumerator : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
         {
             /// <summary>
             /// Resumable coroutine body for one light, indexed by cmi. _state holds the step to
@@ -572,7 +572,7 @@ public partial class RenderImageScript : MonoBehaviour
     }
 #if OTHER_VERSION
     [Serializable]
-    internal sealed partial class pm : Boo.Lang.GenericGenerator<YieldInstruction>
+    internal sealed partial class ImageAOQuickGenerator : Boo.Lang.GenericGenerator<YieldInstruction>
     {
 
         internal RenderImageScript script;
@@ -580,23 +580,23 @@ public partial class RenderImageScript : MonoBehaviour
         /// <summary>
         /// Keeps the owning script so every enumerator it creates works on the same component.
         /// </summary>
-        public pm(RenderImageScript self_)
+        public ImageAOQuickGenerator(RenderImageScript self_)
         {
             script = self_;
 
         }
 
         /// <summary>
-        /// Each enumeration gets a new pn with its own field state, so enumerating again starts
+        /// Each enumeration gets a new ImageAOQuickEnumerator with its own field state, so enumerating again starts
         /// over instead of resuming.
         /// </summary>
         public override IEnumerator<YieldInstruction> GetEnumerator()
         {
-            return new RenderImageScript.pm.pn(script);
+            return new RenderImageScript.ImageAOQuickGenerator.ImageAOQuickEnumerator(script);
         }
 
         [Serializable]
-        internal sealed partial class pn : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
+        internal sealed partial class ImageAOQuickEnumerator : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
         {
 
             internal int index;
@@ -746,7 +746,7 @@ public partial class RenderImageScript : MonoBehaviour
 
             internal RenderImageScript script;
 
-            public pn(RenderImageScript self_)
+            public ImageAOQuickEnumerator(RenderImageScript self_)
             {
                 script = self_;
 
