@@ -104,54 +104,54 @@ public partial class RenderImageScript : MonoBehaviour
 	[System.Serializable]
 	internal sealed partial class PartLightFullGenerator : Boo.Lang.GenericGenerator<YieldInstruction>
 	{
-		internal int clo;
-		internal float clp;
-		internal int clq;
-		internal RenderImageScript clr;
+		internal int lightIndex;
+		internal float scaleFactor;
+		internal int preCamCullMask;
+		internal RenderImageScript owner;
 
 		public PartLightFullGenerator(int ii, float ScaleFactor, int PreCamCullMask, RenderImageScript self_)
 		{
-			this.clo = ii;
-			this.clp = ScaleFactor;
-			this.clq = PreCamCullMask;
-			this.clr = self_;
+			this.lightIndex = ii;
+			this.scaleFactor = ScaleFactor;
+			this.preCamCullMask = PreCamCullMask;
+			this.owner = self_;
 		}
 
 		public override System.Collections.Generic.IEnumerator<YieldInstruction> GetEnumerator()
 		{
-			return new PartLightFullEnumerator(clo, clp, clq, clr);
+			return new PartLightFullEnumerator(lightIndex, scaleFactor, preCamCullMask, owner);
 		}
 
 		[System.Serializable]
 		internal sealed partial class PartLightFullEnumerator : Boo.Lang.GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
 		{
-			internal Texture2D cls;
-			internal float clt;
-			internal float clu;
-			internal float clv;
-			internal float clw;
-			internal Rect clx;
-			internal int cly;
-			internal Quaternion clz;
-			internal int cma;
-			internal int cmb;
-			internal int cmc;
-			internal Texture2D cmd;
-			internal Texture2D cme;
-			internal RenderTexture cmf;
-			internal Texture2D cmg;
-			internal Texture2D cmh;
-			internal int cmi;
-			internal float cmj;
-			internal int cmk;
-			internal RenderImageScript cml;
+			internal Texture2D jmap;
+			internal float jmapWidth;
+			internal float jmapHeight;
+			internal float areaWidth;
+			internal float areaHeight;
+			internal Rect areaRect;
+			internal int i;
+			internal Quaternion savedRotation;
+			internal int lightCullingMask;
+			internal int cam2DCullingMask;
+			internal int shadowPass;
+			internal Texture2D captureA;
+			internal Texture2D captureB;
+			internal RenderTexture tempTarget;
+			internal Texture2D captureC;
+			internal Texture2D captureD;
+			internal int lightIndex;
+			internal float scaleFactor;
+			internal int preCamCullMask;
+			internal RenderImageScript owner;
 
 			public PartLightFullEnumerator(int ii, float ScaleFactor, int PreCamCullMask, RenderImageScript self_)
 			{
-				this.cmi = ii;
-				this.cmj = ScaleFactor;
-				this.cmk = PreCamCullMask;
-				this.cml = self_;
+				this.lightIndex = ii;
+				this.scaleFactor = ScaleFactor;
+				this.preCamCullMask = PreCamCullMask;
+				this.owner = self_;
 			}
 		}
 	}
