@@ -23,7 +23,7 @@ public partial class RenderImageScript : MonoBehaviour
                         // bound.
                         if (common.isIos)
                         {
-                            return Yield(3, cij.StartCoroutine(common.WaitFrame()));
+                            return Yield(3, owner.StartCoroutine(common.WaitFrame()));
                         }
                         return RenderNormalPic();
                     case 3:
@@ -31,206 +31,206 @@ public partial class RenderImageScript : MonoBehaviour
                     case 4:
                         // ReadPixels copies from RenderTexture.active, so the temporary texture
                         // must be made active first.
-                        RenderTexture.active = cid;
-                        cij.DirLightNormalPic.ReadPixels(new Rect(0f, 0f, chw, chx), 0, 0);
-                        cij.DirLightNormalPic.Apply();
-                        return Yield(5, cij.StartCoroutine(common.HoldFrame()));
+                        RenderTexture.active = normalTarget;
+                        owner.DirLightNormalPic.ReadPixels(new Rect(0f, 0f, picWidth, picHeight), 0, 0);
+                        owner.DirLightNormalPic.Apply();
+                        return Yield(5, owner.StartCoroutine(common.HoldFrame()));
                     case 5:
                         // The camera is detached and the temporary released only after HoldFrame,
                         // so the texture stays valid until the read finishes.
-                        cij.theCam.targetTexture = null;
+                        owner.theCam.targetTexture = null;
                         RenderTexture.active = null;
-                        RenderTexture.ReleaseTemporary(cid);
-                        cij.theCam.enabled = false;
-                        cie = UnityEngine.Object.Instantiate(cij.theCam2D.gameObject, cij.theCam2D.transform.position, cij.theCam2D.transform.rotation);
-                        cij.TmpPlane = UnityEngine.Object.Instantiate(cij.PlaneHair, cij.PlaneHair.position, cij.PlaneHair.rotation);
-                        cij.TmpPlane.SetParent(cij.PlaneHair.parent);
+                        RenderTexture.ReleaseTemporary(normalTarget);
+                        owner.theCam.enabled = false;
+                        tmpCam2DObject = UnityEngine.Object.Instantiate(owner.theCam2D.gameObject, owner.theCam2D.transform.position, owner.theCam2D.transform.rotation);
+                        owner.TmpPlane = UnityEngine.Object.Instantiate(owner.PlaneHair, owner.PlaneHair.position, owner.PlaneHair.rotation);
+                        owner.TmpPlane.SetParent(owner.PlaneHair.parent);
                         // Layer 14 matches cullingMask 16384 (1 << 14) set below, so tmpCam2D
                         // renders only the temporary plane.
-                        cij.TmpPlane.gameObject.layer = 14;
-                        cij.TmpPlane.localPosition = new Vector3(0f, 0f, 0f);
-                        cij.TmpPlane.GetComponent<Renderer>().enabled = true;
-                        cij.TmpPlane.GetComponent<Renderer>().sharedMaterial = cij.SolveLightMat;
-                        cij.SolveLightMat.SetTexture("_MainTex", chv);
-                        cij.SolveLightMat.SetTexture("_Normal", cij.DirLightNormalPic);
-                        cij.tmpCam2D = cie.GetComponent<Camera>();
-                        cij.tmpCam2D.transform.SetParent(cij.PlaneHair.parent);
-                        cij.tmpCam2D.transform.localPosition = new Vector3(0f, 0f, 10f);
+                        owner.TmpPlane.gameObject.layer = 14;
+                        owner.TmpPlane.localPosition = new Vector3(0f, 0f, 0f);
+                        owner.TmpPlane.GetComponent<Renderer>().enabled = true;
+                        owner.TmpPlane.GetComponent<Renderer>().sharedMaterial = owner.SolveLightMat;
+                        owner.SolveLightMat.SetTexture("_MainTex", jmap);
+                        owner.SolveLightMat.SetTexture("_Normal", owner.DirLightNormalPic);
+                        owner.tmpCam2D = tmpCam2DObject.GetComponent<Camera>();
+                        owner.tmpCam2D.transform.SetParent(owner.PlaneHair.parent);
+                        owner.tmpCam2D.transform.localPosition = new Vector3(0f, 0f, 10f);
                         // This fits the plane into the orthographic view. An orthographic size of
                         // scale.z * 5 covers the 10-unit default plane at that scale.
-                        cij.tmpCam2D.orthographicSize = cij.TmpPlane.localScale.z * 5;
-                        cij.tmpCam2D.enabled = true;
-                        cij.tmpCam2D.cullingMask = 16384;
+                        owner.tmpCam2D.orthographicSize = owner.TmpPlane.localScale.z * 5;
+                        owner.tmpCam2D.enabled = true;
+                        owner.tmpCam2D.cullingMask = 16384;
                         // A transparent background keeps the alpha of unrendered pixels at zero in
                         // each light picture.
-                        cij.tmpCam2D.backgroundColor = new Color(0f, 0f, 0f, 0f);
-                        cij.tmpCam2D.transform.parent.parent.gameObject.SetActive(true);
-                        cif = new Texture2D((int)chw, (int)chx, TextureFormat.ARGB32, false, true);
-                        return Yield(6, cij.StartCoroutine(common.HoldFrame()));
+                        owner.tmpCam2D.backgroundColor = new Color(0f, 0f, 0f, 0f);
+                        owner.tmpCam2D.transform.parent.parent.gameObject.SetActive(true);
+                        lightPic = new Texture2D((int)picWidth, (int)picHeight, TextureFormat.ARGB32, false, true);
+                        return Yield(6, owner.StartCoroutine(common.HoldFrame()));
                     case 6:
-                        cib = 0;
+                        i = 0;
                         return NextLightPic();
                     case 7:
-                        cig = RenderTexture.GetTemporary((int)chw, (int)chx, 16, RenderTextureFormat.ARGB32, RenderTextureReadWrite.Linear, 1);
-                        cig.name = "Cam2DRenderSolveLight792";
-                        cig.hideFlags = HideFlags.None;
-                        cij.tmpCam2D.targetTexture = cig;
-                        return Yield(8, cij.StartCoroutine(common.WaitFrame()));
+                        lightTarget = RenderTexture.GetTemporary((int)picWidth, (int)picHeight, 16, RenderTextureFormat.ARGB32, RenderTextureReadWrite.Linear, 1);
+                        lightTarget.name = "Cam2DRenderSolveLight792";
+                        lightTarget.hideFlags = HideFlags.None;
+                        owner.tmpCam2D.targetTexture = lightTarget;
+                        return Yield(8, owner.StartCoroutine(common.WaitFrame()));
                     case 8:
-                        RenderTexture.active = cig;
-                        cif.ReadPixels(new Rect(0f, 0f, chw, chx), 0, 0);
-                        cif.Apply();
-                        // cif is reused on every pass, so a copy is stored for each direction.
+                        RenderTexture.active = lightTarget;
+                        lightPic.ReadPixels(new Rect(0f, 0f, picWidth, picHeight), 0, 0);
+                        lightPic.Apply();
+                        // lightPic is reused on every pass, so a copy is stored for each direction.
                         // These copies are destroyed in case 10.
-                        cij.DirLightPic[cib] = UnityEngine.Object.Instantiate(cif);
+                        owner.DirLightPic[i] = UnityEngine.Object.Instantiate(lightPic);
                         RenderTexture.active = null;
-                        cij.tmpCam2D.targetTexture = null;
-                        RenderTexture.ReleaseTemporary(cig);
-                        cib++;
+                        owner.tmpCam2D.targetTexture = null;
+                        RenderTexture.ReleaseTemporary(lightTarget);
+                        i++;
                         return NextLightPic();
                     case 9:
                         // This sums one fifth of each direction's colour, starting from the 0.02
                         // floor set in NextLightPic. The floor keeps the division in
                         // NextLightColor away from zero.
-                        cih += cij.DirLightColors[cib] / 5f;
-                        cib++;
+                        colorSum += owner.DirLightColors[i] / 5f;
+                        i++;
                         return NextLightColor();
                     case 10:
                         // This loop covers exactly six lights, so TheLights needs at least six
                         // entries. The restore loop below covers the full length.
-                        for (cib = 0; cib < 6; cib++)
+                        for (i = 0; i < 6; i++)
                         {
-                            cii = cij.TheLights[cib].transform.parent.transform.InverseTransformDirection(cij.TheLights[cib].transform.forward * -1f);
+                            lightDir = owner.TheLights[i].transform.parent.transform.InverseTransformDirection(owner.TheLights[i].transform.forward * -1f);
                             // The light direction is biased away from +z and renormalised. For
                             // example, straight-on (0,0,1) becomes (0,0,1), while (1,0,0) becomes
                             // about (0.91,0,-0.41), which lowers the frontal weight.
-                            cii = (cii - new Vector3(0f, 0f, 0.45f)).normalized;
-                            MonoBehaviour.print(cii * 100f);
+                            lightDir = (lightDir - new Vector3(0f, 0f, 0.45f)).normalized;
+                            MonoBehaviour.print(lightDir * 100f);
                             // Each light keeps 10% of its current colour. The directional colours
                             // are then added, weighted by the components of the biased direction:
                             // x picks colour 1 or 0 by sign, y picks colour 2 or 3, and z adds
                             // colour 4.
-                            cij.TheLights[cib].color *= 0.1f;
-                            if (cii.x > 0f)
+                            owner.TheLights[i].color *= 0.1f;
+                            if (lightDir.x > 0f)
                             {
-                                cij.TheLights[cib].color += cij.DirLightColors[1] * cii.x;
+                                owner.TheLights[i].color += owner.DirLightColors[1] * lightDir.x;
                             }
                             else
                             {
-                                cij.TheLights[cib].color += cij.DirLightColors[0] * cii.x * -1f;
+                                owner.TheLights[i].color += owner.DirLightColors[0] * lightDir.x * -1f;
                             }
-                            if (cii.y > 0f)
+                            if (lightDir.y > 0f)
                             {
-                                cij.TheLights[cib].color += cij.DirLightColors[2] * cii.y;
+                                owner.TheLights[i].color += owner.DirLightColors[2] * lightDir.y;
                             }
                             else
                             {
-                                cij.TheLights[cib].color += cij.DirLightColors[3] * cii.y * -1f;
+                                owner.TheLights[i].color += owner.DirLightColors[3] * lightDir.y * -1f;
                             }
-                            // cii.z can be negative here, which takes colour away.
-                            cij.TheLights[cib].color += cij.DirLightColors[4] * cii.z;
-                            cij.LightColors[cib] = cij.TheLights[cib].color;
+                            // lightDir.z can be negative here, which takes colour away.
+                            owner.TheLights[i].color += owner.DirLightColors[4] * lightDir.z;
+                            owner.LightColors[i] = owner.TheLights[i].color;
                         }
-                        cij.FaceObj.sharedMaterial = chy;
-                        for (cib = 0; cib < cij.TheLights.Length; cib++)
+                        owner.FaceObj.sharedMaterial = preFaceMat;
+                        for (i = 0; i < owner.TheLights.Length; i++)
                         {
-                            cij.TheLights[cib].enabled = cia[cib];
+                            owner.TheLights[i].enabled = prevLightState[i];
                         }
-                        cij.SetBrightLight();
+                        owner.SetBrightLight();
                         // The per-direction pictures exist only to derive the colours, so they are
                         // freed once LightColors is set.
-                        for (cib = 0; cib < cij.DirLightPic.Length; cib++)
+                        for (i = 0; i < owner.DirLightPic.Length; i++)
                         {
-                            UnityEngine.Object.Destroy(cij.DirLightPic[cib]);
+                            UnityEngine.Object.Destroy(owner.DirLightPic[i]);
                         }
-                        UnityEngine.Object.Destroy(cij.DirLightNormalPic);
+                        UnityEngine.Object.Destroy(owner.DirLightNormalPic);
                         MonoBehaviour.print("+++F+SolveLightByShader");
                         YieldDefault(1);
                         return false;
                 }
                 MonoBehaviour.print("++++SolveLightByShader");
-                // Each index of chs, cht and chu picks one shading direction for SolveLightMat:
+                // Each index of dirR, dirG and dirB picks one shading direction for SolveLightMat:
                 // index 0 is +R (+x), 1 is -R, 2 is +G (+y), 3 is -G, and 4 is +B (z). Case 10
                 // reads DirLightColors with this same order, so the three arrays must stay aligned
                 // with it.
-                chs = new int[5] { 1, -1, 0, 0, 0 };
-                cht = new int[5] { 0, 0, 1, -1, 0 };
-                chu = new int[5] { 0, 0, 0, 0, 1 };
-                cij.DirLightColors = new Color[5];
-                cij.DirLightPic = new Texture2D[5];
-                chv = cij.GetComponent<hh>().Jmap;
+                dirR = new int[5] { 1, -1, 0, 0, 0 };
+                dirG = new int[5] { 0, 0, 1, -1, 0 };
+                dirB = new int[5] { 0, 0, 0, 0, 1 };
+                owner.DirLightColors = new Color[5];
+                owner.DirLightPic = new Texture2D[5];
+                jmap = owner.GetComponent<hh>().Jmap;
                 // The passes render at half the Jmap resolution. For example, a 2048x1536 Jmap
                 // gives 1024x768 textures and ReadPixels rects.
-                chw = chv.width * 0.5f;
-                chx = chv.height * 0.5f;
-                chy = cij.FaceObj.sharedMaterial;
-                chz = cij.imagePlane.sharedMaterial;
+                picWidth = jmap.width * 0.5f;
+                picHeight = jmap.height * 0.5f;
+                preFaceMat = owner.FaceObj.sharedMaterial;
+                prePhotoMat = owner.imagePlane.sharedMaterial;
                 // The enabled state of every light is saved here and restored in case 10. The
                 // lights are turned off so that only the normal pass adds shading.
-                cia = new bool[cij.TheLights.Length];
-                cij.theCam.enabled = true;
-                for (cib = 0; cib < cij.TheLights.Length; cib++)
+                prevLightState = new bool[owner.TheLights.Length];
+                owner.theCam.enabled = true;
+                for (i = 0; i < owner.TheLights.Length; i++)
                 {
-                    cia[cib] = cij.TheLights[cib].enabled;
-                    cij.TheLights[cib].enabled = false;
+                    prevLightState[i] = owner.TheLights[i].enabled;
+                    owner.TheLights[i].enabled = false;
                 }
-                cic = 99618;
-                cij.theCam.cullingMask = 256;
+                layerMask = 99618;
+                owner.theCam.cullingMask = 256;
                 // Mid-grey is the background for the normal pass, so empty pixels read as an
                 // unlit, neutral normal.
-                cij.theCam.backgroundColor = new Color(0.5f, 0.5f, 0.5f, 1f);
-                cij.FaceObj.sharedMaterial = cij.FaceNormalMat;
-                cij.DirLightNormalPic = new Texture2D((int)chw, (int)chx, TextureFormat.RGB24, false, true);
-                return Yield(2, cij.StartCoroutine(common.WaitFrame()));
+                owner.theCam.backgroundColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+                owner.FaceObj.sharedMaterial = owner.FaceNormalMat;
+                owner.DirLightNormalPic = new Texture2D((int)picWidth, (int)picHeight, TextureFormat.RGB24, false, true);
+                return Yield(2, owner.StartCoroutine(common.WaitFrame()));
             }
 
             private bool RenderNormalPic()
             {
-                cid = RenderTexture.GetTemporary((int)chw, (int)chx, 16, RenderTextureFormat.ARGB32, RenderTextureReadWrite.Linear, 1);
-                cid.name = "Cam3DSolveLight731";
-                cij.theCam.targetTexture = cid;
-                return Yield(4, cij.StartCoroutine(common.WaitFrame()));
+                normalTarget = RenderTexture.GetTemporary((int)picWidth, (int)picHeight, 16, RenderTextureFormat.ARGB32, RenderTextureReadWrite.Linear, 1);
+                normalTarget.name = "Cam3DSolveLight731";
+                owner.theCam.targetTexture = normalTarget;
+                return Yield(4, owner.StartCoroutine(common.WaitFrame()));
             }
 
             private bool NextLightPic()
             {
-                // One render pass runs per direction: cib counts 0 to 4, and each pass goes
+                // One render pass runs per direction: i counts 0 to 4, and each pass goes
                 // through states 7 and 8 back to here.
-                if (cib < 5)
+                if (i < 5)
                 {
-                    cij.DirLightPic[cib] = new Texture2D((int)chw, (int)chx, TextureFormat.ARGB32, false, true);
+                    owner.DirLightPic[i] = new Texture2D((int)picWidth, (int)picHeight, TextureFormat.ARGB32, false, true);
                     common.CacuTime = Time.time;
                     common.proceValue++;
-                    cij.SolveLightMat.SetFloat("_R", (float)chs[cib]);
-                    cij.SolveLightMat.SetFloat("_G", (float)cht[cib]);
-                    cij.SolveLightMat.SetFloat("_B", (float)chu[cib]);
-                    return Yield(7, cij.StartCoroutine(common.HoldFrame()));
+                    owner.SolveLightMat.SetFloat("_R", (float)dirR[i]);
+                    owner.SolveLightMat.SetFloat("_G", (float)dirG[i]);
+                    owner.SolveLightMat.SetFloat("_B", (float)dirB[i]);
+                    return Yield(7, owner.StartCoroutine(common.HoldFrame()));
                 }
                 // After the fifth pass the temporary camera and plane are no longer needed, so
                 // both are destroyed before the colours are averaged.
-                UnityEngine.Object.Destroy(cij.tmpCam2D.gameObject);
-                UnityEngine.Object.Destroy(cij.TmpPlane.gameObject);
-                cih = new Color(0.02f, 0.02f, 0.02f);
-                cib = 0;
+                UnityEngine.Object.Destroy(owner.tmpCam2D.gameObject);
+                UnityEngine.Object.Destroy(owner.TmpPlane.gameObject);
+                colorSum = new Color(0.02f, 0.02f, 0.02f);
+                i = 0;
                 return NextLightColor();
             }
 
             private bool NextLightColor()
             {
-                if (cib < 5)
+                if (i < 5)
                 {
-                    return Yield(9, cij.StartCoroutine(cij.ColorFromPic(cij.DirLightPic[cib], cib)));
+                    return Yield(9, owner.StartCoroutine(owner.ColorFromPic(owner.DirLightPic[i], i)));
                 }
-                for (cib = 0; cib < 5; cib++)
+                for (i = 0; i < 5; i++)
                 {
                     // Each channel is divided by the averaged total and by 3, so the result is
-                    // relative to the overall brightness. For example, r = 0.6 with cih.r = 0.2
+                    // relative to the overall brightness. For example, r = 0.6 with colorSum.r = 0.2
                     // gives 1.0.
-                    cij.DirLightColors[cib].r = cij.DirLightColors[cib].r / cih.r / 3;
-                    cij.DirLightColors[cib].g = cij.DirLightColors[cib].g / cih.g / 3;
-                    cij.DirLightColors[cib].b = cij.DirLightColors[cib].b / cih.b / 3;
+                    owner.DirLightColors[i].r = owner.DirLightColors[i].r / colorSum.r / 3;
+                    owner.DirLightColors[i].g = owner.DirLightColors[i].g / colorSum.g / 3;
+                    owner.DirLightColors[i].b = owner.DirLightColors[i].b / colorSum.b / 3;
                 }
-                return Yield(10, cij.StartCoroutine(common.HoldFrame()));
+                return Yield(10, owner.StartCoroutine(common.HoldFrame()));
             }
         }
     }
@@ -596,86 +596,86 @@ public partial class RenderImageScript : MonoBehaviour
     [Serializable]
     internal sealed partial class PartAOGenerator : GenericGenerator<YieldInstruction>
     {
-        internal RenderImageScript cjv;
+        internal RenderImageScript owner;
 
         public PartAOGenerator(RenderImageScript self_)
         {
-            cjv = self_;
+            owner = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<YieldInstruction> GetEnumerator()
         {
-            return new PartAOEnumerator(cjv);
+            return new PartAOEnumerator(owner);
         }
 
         [Serializable]
         internal sealed partial class PartAOEnumerator : GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
         {
-            internal Texture2D cjw;
+            internal Texture2D jointMap;
 
-            internal float cjx;
+            internal float scaledWidth;
 
-            internal float cjy;
+            internal float scaledHeight;
 
-            internal float cjz;
+            internal float areaWidth;
 
-            internal float cka;
+            internal float areaHeight;
 
-            internal Transform[] ckb;
+            internal Transform[] accessories;
 
-            internal int ckc;
+            internal int i;
 
-            internal Transform[] ckd;
+            internal Transform[] hairMeshesFace;
 
-            internal Transform[] cke;
+            internal Transform[] hairMeshesCutA;
 
-            internal Transform[] ckf;
+            internal Transform[] hairMeshesCutB;
 
-            internal Transform[] ckg;
+            internal Transform[] hairMeshesAccs;
 
-            internal Transform[] ckh;
+            internal Transform[] uniqueAccs;
 
-            internal bool cki;
+            internal bool contained;
 
-            internal int ckj;
+            internal int j;
 
-            internal FitHair2HeadScript ckk;
+            internal FitHair2HeadScript fit;
 
-            internal Transform[] ckl;
+            internal Transform[] parts;
 
-            internal int ckm;
+            internal int p;
 
-            internal MatInRenderScript ckn;
+            internal MatInRenderScript matIn;
 
-            internal Material[] cko;
+            internal Material[] materials;
 
-            internal Transform[] ckp;
+            internal Transform[] facePaintMeshes;
 
-            internal MatInRenderScript ckq;
+            internal MatInRenderScript meshMatIn;
 
-            internal RenderTexture ckr;
+            internal RenderTexture halfTarget;
 
-            internal RenderTexture cks;
+            internal RenderTexture aoTarget;
 
-            internal Rect ckt;
+            internal Rect areaRect;
 
-            internal Texture2D cku;
+            internal Texture2D faceHairAo;
 
-            internal RenderTexture ckv;
+            internal RenderTexture areaTarget;
 
-            internal Texture2D ckw;
+            internal Texture2D faceHairAoA;
 
-            internal Texture2D ckx;
+            internal Texture2D faceHairAoB;
 
-            internal Texture2D cky;
+            internal Texture2D hairAo;
 
-            internal Texture2D ckz;
+            internal Texture2D faceOnlyAo;
 
-            internal RenderImageScript cla;
+            internal RenderImageScript owner;
 
             public PartAOEnumerator(RenderImageScript self_)
             {
-                cla = self_;
+                owner = self_;
             }
         }
     }
