@@ -201,9 +201,9 @@ public partial class RenderImageScript : MonoBehaviour
                     owner.DirLightPic[i] = new Texture2D((int)picWidth, (int)picHeight, TextureFormat.ARGB32, false, true);
                     common.CacuTime = Time.time;
                     common.proceValue++;
-                    owner.SolveLightMat.SetFloat("_R", (float)dirR[i]);
-                    owner.SolveLightMat.SetFloat("_G", (float)dirG[i]);
-                    owner.SolveLightMat.SetFloat("_B", (float)dirB[i]);
+                    owner.SolveLightMat.SetFloat("_R", dirR[i]);
+                    owner.SolveLightMat.SetFloat("_G", dirG[i]);
+                    owner.SolveLightMat.SetFloat("_B", dirB[i]);
                     return Yield(7, owner.StartCoroutine(common.HoldFrame()));
                 }
                 // After the fifth pass the temporary camera and plane are no longer needed, so

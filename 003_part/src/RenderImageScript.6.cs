@@ -39,41 +39,41 @@ public partial class RenderImageScript : MonoBehaviour
                             {
                                 if (lightIndex == i)
                                 {
-                                    ((Behaviour)owner.TheLights[i]).enabled = true;
+                                    owner.TheLights[i].enabled = true;
                                     owner.TheLights[i].shadows = LightShadows.Hard;
                                     owner.TheLights[i].renderMode = LightRenderMode.ForcePixel;
                                 }
                                 else
                                 {
-                                    ((Behaviour)owner.TheLights[i]).enabled = false;
+                                    owner.TheLights[i].enabled = false;
                                     owner.TheLights[i].shadows = LightShadows.None;
                                     owner.TheLights[i].renderMode = LightRenderMode.ForceVertex;
                                 }
                             }
-                            MonoBehaviour.print((object)RuntimeServices.op_Addition("++++Light+", (object)owner.TheLights[lightIndex].renderMode));
+                            MonoBehaviour.print(RuntimeServices.op_Addition("++++Light+", owner.TheLights[lightIndex].renderMode));
                             // Wait one frame so the light changes are in effect before the first
                             // render.
                             return Yield(3, owner.StartCoroutine(common.WaitFrame()));
                         case 3:
-                            MonoBehaviour.print((object)RuntimeServices.op_Addition("++1377++hair hide", (object)lightIndex));
+                            MonoBehaviour.print(RuntimeServices.op_Addition("++1377++hair hide", lightIndex));
                             // ShadowsOnly keeps hair, accessories and paint meshes casting onto
                             // the face while their own surfaces do not appear in the shadow
                             // captures.
                             for (i = 0; i < owner.HairObjs.Length; i++)
                             {
-                                ((Component)owner.HairObjs[i]).GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.ShadowsOnly;
+                                owner.HairObjs[i].GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.ShadowsOnly;
                             }
                             for (i = 0; i < owner.AccMeshs.Length; i++)
                             {
-                                ((Component)owner.AccMeshs[i]).GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.ShadowsOnly;
+                                owner.AccMeshs[i].GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.ShadowsOnly;
                             }
                             for (i = 0; i < owner.PaintMeshs.Length; i++)
                             {
-                                ((Component)owner.PaintMeshs[i]).GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.ShadowsOnly;
+                                owner.PaintMeshs[i].GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.ShadowsOnly;
                             }
-                            MonoBehaviour.print((object)RuntimeServices.op_Addition("++1390++Start cap shadow", (object)lightIndex));
-                            ((Behaviour)owner.theCam).enabled = false;
-                            ((Behaviour)((Component)owner.theCam).GetComponent<BlurOptimized>()).enabled = true;
+                            MonoBehaviour.print(RuntimeServices.op_Addition("++1390++Start cap shadow", lightIndex));
+                            owner.theCam.enabled = false;
+                            owner.theCam.GetComponent<BlurOptimized>().enabled = true;
                             // On iOS each step gets an extra frame wait. Elsewhere the code falls
                             // straight through to the next state in the same call.
                             if (common.isIos)
@@ -85,7 +85,7 @@ public partial class RenderImageScript : MonoBehaviour
                         case 4:
                             // The light's starting rotation is saved here. Every tilt below is
                             // undone by restoring savedRotation, so this must run before any RotateAround.
-                            savedRotation = ((Component)owner.TheLights[lightIndex]).transform.localRotation;
+                            savedRotation = owner.TheLights[lightIndex].transform.localRotation;
                             // The original culling mask is kept so it can be put back after the
                             // passes that switch the light to mask 256.
                             lightCullingMask = owner.TheLights[lightIndex].cullingMask;
@@ -108,8 +108,8 @@ public partial class RenderImageScript : MonoBehaviour
                         case 6:
                             // Capture 1 of this tilt renders with the light's original culling
                             // mask.
-                            MonoBehaviour.print((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("+++1426+cap shadow 1+",
-                                 (object)owner.ScaleFc), "w"), (object)jmapWidth));
+                            MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("+++1426+cap shadow 1+",
+                                 owner.ScaleFc), "w"), jmapWidth));
                             owner.TheLights[lightIndex].cullingMask = lightCullingMask;
                             return Yield(7, owner.StartCoroutine(common.WaitFrame()));
                         case 7:
@@ -140,7 +140,7 @@ public partial class RenderImageScript : MonoBehaviour
                             owner.TheLights[lightIndex].cullingMask = 256;
                             return Yield(11, owner.StartCoroutine(common.WaitFrame()));
                         case 11:
-                            MonoBehaviour.print((object)"+++1443+cap shadow 2+");
+                            MonoBehaviour.print("+++1443+cap shadow 2+");
                             if (common.isIos)
                             {
                                 return Yield(12, owner.StartCoroutine(common.WaitFrame()));
@@ -160,9 +160,9 @@ public partial class RenderImageScript : MonoBehaviour
                             captureB = UnityEngine.Object.Instantiate<Texture2D>(owner.TMPImage);
                             return Yield(15, owner.StartCoroutine(common.WaitAndLongClear()));
                         case 15:
-                            MonoBehaviour.print((object)RuntimeServices.op_Addition("++1453++cap shadow", (object)lightIndex));
-                            ((Component)owner.FaceCropBase).gameObject.SetActive(true);
-                            ((Component)owner.PlaneHair.parent).gameObject.SetActive(true);
+                            MonoBehaviour.print(RuntimeServices.op_Addition("++1453++cap shadow", lightIndex));
+                            owner.FaceCropBase.gameObject.SetActive(true);
+                            owner.PlaneHair.parent.gameObject.SetActive(true);
                             if (common.isIos)
                             {
                                 return Yield(16, owner.StartCoroutine(common.WaitFrame()));
@@ -170,7 +170,7 @@ public partial class RenderImageScript : MonoBehaviour
                             resume = 16;
                             continue;
                         case 16:
-                            ((Behaviour)owner.tmpCam2D).enabled = true;
+                            owner.tmpCam2D.enabled = true;
                             // 16384 is bit 14, matching layer 14 given to TmpPlane below, so
                             // tmpCam2D renders only that plane.
                             owner.tmpCam2D.cullingMask = 16384;
@@ -181,15 +181,15 @@ public partial class RenderImageScript : MonoBehaviour
                             resume = 17;
                             continue;
                         case 17:
-                            ((Component)owner.TmpPlane).gameObject.layer = 14;
-                            ((Component)owner.TmpPlane).GetComponent<Renderer>().enabled = true;
-                            ((Component)owner.TmpPlane).GetComponent<Renderer>().material = owner.ShadowGenMat;
-                            ((Component)owner.TmpPlane).GetComponent<Renderer>().material.SetTexture("_MainTex",
-                                 (Texture)owner.ShadowImage);
-                            ((Component)owner.TmpPlane).GetComponent<Renderer>().material.SetTexture("_Decal1Color",
-                                 (Texture)captureA);
-                            ((Component)owner.TmpPlane).GetComponent<Renderer>().material.SetTexture("_Decal2Color",
-                                 (Texture)captureB);
+                            owner.TmpPlane.gameObject.layer = 14;
+                            owner.TmpPlane.GetComponent<Renderer>().enabled = true;
+                            owner.TmpPlane.GetComponent<Renderer>().material = owner.ShadowGenMat;
+                            owner.TmpPlane.GetComponent<Renderer>().material.SetTexture("_MainTex",
+                                 owner.ShadowImage);
+                            owner.TmpPlane.GetComponent<Renderer>().material.SetTexture("_Decal1Color",
+                                 captureA);
+                            owner.TmpPlane.GetComponent<Renderer>().material.SetTexture("_Decal2Color",
+                                 captureB);
                             // The frame wait lets the material and texture bindings take effect
                             // before the plane is rendered.
                             return Yield(18, owner.StartCoroutine(common.WaitFrame()));
@@ -218,7 +218,7 @@ public partial class RenderImageScript : MonoBehaviour
                             // uploads the CPU pixels to the GPU.
                             owner.ShadowImage.ReadPixels(areaRect, 0, 0);
                             owner.ShadowImage.Apply();
-                            ((Behaviour)owner.tmpCam2D).enabled = false;
+                            owner.tmpCam2D.enabled = false;
                             owner.tmpCam2D.targetTexture = null;
                             RenderTexture.ReleaseTemporary(tempTarget);
                             return Yield(21, owner.StartCoroutine(common.WaitFrame()));
@@ -242,8 +242,8 @@ public partial class RenderImageScript : MonoBehaviour
                             // The pass loop has ended, so the camera mask, the light rotation and
                             // the blur effect are reset.
                             owner.theCam2D.cullingMask = cam2DCullingMask;
-                            ((Component)owner.TheLights[lightIndex]).transform.localRotation = savedRotation;
-                            ((Behaviour)((Component)owner.theCam).GetComponent<BlurOptimized>()).enabled = false;
+                            owner.TheLights[lightIndex].transform.localRotation = savedRotation;
+                            owner.theCam.GetComponent<BlurOptimized>().enabled = false;
                             owner.theCam.targetTexture = null;
                             return Yield(24, owner.StartCoroutine(common.WaitFrame()));
                         case 24:
@@ -260,38 +260,38 @@ public partial class RenderImageScript : MonoBehaviour
                             resume = 25;
                             continue;
                         case 25:
-                            MonoBehaviour.print((object)RuntimeServices.op_Addition("++1514++hair show", (object)lightIndex));
+                            MonoBehaviour.print(RuntimeServices.op_Addition("++1514++hair show", lightIndex));
                             // preCamCullMask is applied to the main camera's culling mask here. Hair and
                             // accessories cast shadows normally from now on, while paint meshes
                             // stop casting.
                             owner.theCam.cullingMask = preCamCullMask;
                             for (i = 0; i < owner.HairObjs.Length; i++)
                             {
-                                ((Component)owner.HairObjs[i]).GetComponent<Renderer>().shadowCastingMode =
+                                owner.HairObjs[i].GetComponent<Renderer>().shadowCastingMode =
                                      ShadowCastingMode.On;
                             }
                             for (i = 0; i < owner.AccMeshs.Length; i++)
                             {
-                                ((Component)owner.AccMeshs[i]).GetComponent<Renderer>().shadowCastingMode =
+                                owner.AccMeshs[i].GetComponent<Renderer>().shadowCastingMode =
                                      ShadowCastingMode.On;
                             }
                             for (i = 0; i < owner.PaintMeshs.Length; i++)
                             {
-                                ((Component)owner.PaintMeshs[i]).GetComponent<Renderer>().shadowCastingMode =
+                                owner.PaintMeshs[i].GetComponent<Renderer>().shadowCastingMode =
                                      ShadowCastingMode.Off;
                             }
                             return Yield(26, owner.StartCoroutine(common.WaitFrame()));
                         case 26:
                             // Hair tilt 1 is 15 degrees about the light's right axis.
                             owner.TheLights[lightIndex].cullingMask = lightCullingMask;
-                            ((Component)owner.TheLights[lightIndex]).transform.RotateAround(((Component)owner.TheLights[
-                                lightIndex]).transform.position, ((Component)owner.TheLights[lightIndex]).transform.right,
+                            owner.TheLights[lightIndex].transform.RotateAround(owner.TheLights[
+                                lightIndex].transform.position, owner.TheLights[lightIndex].transform.right,
                                  15);
                             return Yield(27, owner.StartCoroutine(common.WaitFrame()));
                         case 27:
                             return Yield(28, owner.StartCoroutine(common.WaitAndLongClear()));
                         case 28:
-                            MonoBehaviour.print((object)RuntimeServices.op_Addition("++1544++cap hair1:", (object)lightIndex));
+                            MonoBehaviour.print(RuntimeServices.op_Addition("++1544++cap hair1:", lightIndex));
                             if (common.isIos)
                             {
                                 return Yield(29, owner.StartCoroutine(common.WaitFrame()));
@@ -321,12 +321,12 @@ public partial class RenderImageScript : MonoBehaviour
                             continue;
                         // A -30 turn from the +15 position gives a net tilt of -15.
                         case 32:
-                            ((Component)owner.TheLights[lightIndex]).transform.RotateAround(((Component)owner.TheLights[
-                                lightIndex]).transform.position, ((Component)owner.TheLights[lightIndex]).transform.right,
+                            owner.TheLights[lightIndex].transform.RotateAround(owner.TheLights[
+                                lightIndex].transform.position, owner.TheLights[lightIndex].transform.right,
                                  -30);
                             return Yield(33, owner.StartCoroutine(common.WaitFrame()));
                         case 33:
-                            MonoBehaviour.print((object)RuntimeServices.op_Addition("++1556++cap hair2:", (object)lightIndex));
+                            MonoBehaviour.print(RuntimeServices.op_Addition("++1556++cap hair2:", lightIndex));
                             return Yield(34, owner.StartCoroutine(owner.ScaleCapAndBack_y(owner.theCam, scaleFactor, (int)
                                  jmapWidth, (int)jmapHeight)));
                         case 34:
@@ -347,13 +347,13 @@ public partial class RenderImageScript : MonoBehaviour
                         // Restoring savedRotation before turning about up keeps the right-axis tilt from
                         // adding to this one.
                         case 36:
-                            ((Component)owner.TheLights[lightIndex]).transform.localRotation = savedRotation;
-                            ((Component)owner.TheLights[lightIndex]).transform.RotateAround(((Component)owner.TheLights[
-                                lightIndex]).transform.position, ((Component)owner.TheLights[lightIndex]).transform.up,
+                            owner.TheLights[lightIndex].transform.localRotation = savedRotation;
+                            owner.TheLights[lightIndex].transform.RotateAround(owner.TheLights[
+                                lightIndex].transform.position, owner.TheLights[lightIndex].transform.up,
                                  15);
                             return Yield(37, owner.StartCoroutine(common.WaitFrame()));
                         case 37:
-                            MonoBehaviour.print((object)RuntimeServices.op_Addition("++1563++cap hair3:", (object)lightIndex));
+                            MonoBehaviour.print(RuntimeServices.op_Addition("++1563++cap hair3:", lightIndex));
                             return Yield(38, owner.StartCoroutine(owner.ScaleCapAndBack_y(owner.theCam, scaleFactor, (int)
                                  jmapWidth, (int)jmapHeight)));
                         case 38:
@@ -372,10 +372,10 @@ public partial class RenderImageScript : MonoBehaviour
                             resume = 40;
                             continue;
                         case 40:
-                            ((Component)owner.TheLights[lightIndex]).transform.RotateAround(((Component)owner.TheLights[
-                                lightIndex]).transform.position, ((Component)owner.TheLights[lightIndex]).transform.up,
+                            owner.TheLights[lightIndex].transform.RotateAround(owner.TheLights[
+                                lightIndex].transform.position, owner.TheLights[lightIndex].transform.up,
                                  -30);
-                            MonoBehaviour.print((object)RuntimeServices.op_Addition("++1571++cap hair4:", (object)lightIndex));
+                            MonoBehaviour.print(RuntimeServices.op_Addition("++1571++cap hair4:", lightIndex));
                             if (common.isIos)
                             {
                                 return Yield(41, owner.StartCoroutine(common.WaitFrame()));
@@ -401,18 +401,18 @@ public partial class RenderImageScript : MonoBehaviour
                             resume = 44;
                             continue;
                         case 44:
-                            ((Component)owner.TheLights[lightIndex]).transform.localRotation = savedRotation;
+                            owner.TheLights[lightIndex].transform.localRotation = savedRotation;
                             // All hair captures are done, so the saved rotation and this light's
                             // configured colour are restored.
                             owner.TheLights[lightIndex].color = owner.LightColors[lightIndex];
-                            MonoBehaviour.print((object)RuntimeServices.op_Addition("++1579++cap hair", (object)lightIndex));
-                            ((Component)owner.TmpPlane).GetComponent<Renderer>().enabled = true;
-                            ((Component)owner.TmpPlane).GetComponent<Renderer>().material = owner.HairLightMat;
-                            ((Component)owner.TmpPlane).GetComponent<Renderer>().material.SetTexture("_MainTex", (Texture)captureA);
-                            ((Component)owner.TmpPlane).GetComponent<Renderer>().material.SetTexture("_Hair1Map", (Texture)captureB);
-                            ((Component)owner.TmpPlane).GetComponent<Renderer>().material.SetTexture("_Hair2Map", (Texture)captureC);
-                            ((Component)owner.TmpPlane).GetComponent<Renderer>().material.SetTexture("_Hair3Map", (Texture)captureD);
-                            ((Behaviour)owner.tmpCam2D).enabled = true;
+                            MonoBehaviour.print(RuntimeServices.op_Addition("++1579++cap hair", lightIndex));
+                            owner.TmpPlane.GetComponent<Renderer>().enabled = true;
+                            owner.TmpPlane.GetComponent<Renderer>().material = owner.HairLightMat;
+                            owner.TmpPlane.GetComponent<Renderer>().material.SetTexture("_MainTex", captureA);
+                            owner.TmpPlane.GetComponent<Renderer>().material.SetTexture("_Hair1Map", captureB);
+                            owner.TmpPlane.GetComponent<Renderer>().material.SetTexture("_Hair2Map", captureC);
+                            owner.TmpPlane.GetComponent<Renderer>().material.SetTexture("_Hair3Map", captureD);
+                            owner.tmpCam2D.enabled = true;
                             owner.tmpCam2D.cullingMask = 16384;
                             // The plane takes the hair plane's scale so the combined image covers
                             // the same area as PlaneHair.
@@ -424,8 +424,8 @@ public partial class RenderImageScript : MonoBehaviour
                             resume = 45;
                             continue;
                         case 45:
-                            MonoBehaviour.print((object)(owner.TmpPlane.localScale * 20));
-                            MonoBehaviour.print((object)owner.RenderArea);
+                            MonoBehaviour.print(owner.TmpPlane.localScale * 20);
+                            MonoBehaviour.print(owner.RenderArea);
                             return Yield(46, owner.StartCoroutine(common.WaitAndLongClear()));
                         case 46:
                             // Destination for the combined hair light. It has no mipmaps, and its
@@ -459,7 +459,7 @@ public partial class RenderImageScript : MonoBehaviour
                             tempTarget = RenderTexture.GetTemporary((int)areaWidth, (int)areaHeight, 16, RenderTextureFormat.ARGB32,
                                  RenderTextureReadWrite.Linear, 1);
                             owner.tmpCam2D.targetTexture = tempTarget;
-                            MonoBehaviour.print((object)"+++1604+HairImage");
+                            MonoBehaviour.print("+++1604+HairImage");
                             return Yield(51, owner.StartCoroutine(common.WaitFrame()));
                         case 51:
                             RenderTexture.active = tempTarget;
@@ -486,8 +486,8 @@ public partial class RenderImageScript : MonoBehaviour
                             continue;
                         case 53:
                             owner.theCam2D.cullingMask = cam2DCullingMask;
-                            ((Behaviour)owner.tmpCam2D).enabled = false;
-                            MonoBehaviour.print((object)"+++F+HairImage");
+                            owner.tmpCam2D.enabled = false;
+                            MonoBehaviour.print("+++F+HairImage");
                             return Yield(54, owner.StartCoroutine(common.WaitFrame()));
                         case 54:
                             // A copy is stored per light index, so HairImage can be replaced on
@@ -496,13 +496,13 @@ public partial class RenderImageScript : MonoBehaviour
                             owner.HairLightImage[lightIndex] = UnityEngine.Object.Instantiate<Texture2D>(owner.HairImage);
                             owner.HairLightImage[lightIndex].Apply(false);
                             owner.HairLightImage[lightIndex].name = RuntimeServices.op_Addition("HairLightImage",
-                                 (object)lightIndex);
+                                 lightIndex);
                             // The four hair captures are no longer needed once combined, so they
                             // are destroyed to free their texture memory.
-                            UnityEngine.Object.Destroy((UnityEngine.Object)captureA);
-                            UnityEngine.Object.Destroy((UnityEngine.Object)captureB);
-                            UnityEngine.Object.Destroy((UnityEngine.Object)captureC);
-                            UnityEngine.Object.Destroy((UnityEngine.Object)captureD);
+                            UnityEngine.Object.Destroy(captureA);
+                            UnityEngine.Object.Destroy(captureB);
+                            UnityEngine.Object.Destroy(captureC);
+                            UnityEngine.Object.Destroy(captureD);
                             return Yield(55, owner.StartCoroutine(common.WaitFrame()));
                         case 55:
                             return Yield(56, owner.StartCoroutine(common.WaitIosSeconds()));
@@ -517,13 +517,13 @@ public partial class RenderImageScript : MonoBehaviour
                             YieldDefault(1);
                             return false;
                         default:
-                            MonoBehaviour.print((object)RuntimeServices.op_Addition("++1349++Start cap hair", (object)lightIndex));
+                            MonoBehaviour.print(RuntimeServices.op_Addition("++1349++Start cap hair", lightIndex));
                             // The capture size comes from Jmap and the readback size from
                             // RenderArea, both scaled by ScaleFc. For example, a 300 x 400 area at
                             // ScaleFc 2 gives a 600 x 800 read rect.
-                            jmap = ((Component)owner).GetComponent<hh>().Jmap;
-                            jmapWidth = ((Texture)jmap).width * owner.ScaleFc;
-                            jmapHeight = ((Texture)jmap).height * owner.ScaleFc;
+                            jmap = owner.GetComponent<hh>().Jmap;
+                            jmapWidth = jmap.width * owner.ScaleFc;
+                            jmapHeight = jmap.height * owner.ScaleFc;
                             areaWidth = owner.RenderArea.width * owner.ScaleFc;
                             areaHeight = owner.RenderArea.height * owner.ScaleFc;
                             areaRect = new Rect(0, 0, areaWidth, areaHeight);
@@ -542,7 +542,7 @@ public partial class RenderImageScript : MonoBehaviour
             private bool StartShadowPass()
             {
                 shadowPass = i;
-                Transform lightTransform = ((Component)owner.TheLights[lightIndex]).transform;
+                Transform lightTransform = owner.TheLights[lightIndex].transform;
                 // Pass 0 tilts +15 about the right axis.
                 if (shadowPass == 0)
                 {

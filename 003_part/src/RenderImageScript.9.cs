@@ -267,7 +267,7 @@ public partial class RenderImageScript : MonoBehaviour
         this.TmpPlane.gameObject.layer = 14;
         this.TmpPlane.localPosition = new Vector3(0, 0, 0);
         //Hair射影平面的相机
-        var tmpCam2Dgo = (GameObject)Instantiate(this.theCam2D.gameObject, this.theCam2D.transform.position, this.theCam2D.transform.rotation);
+        var tmpCam2Dgo = Instantiate(this.theCam2D.gameObject, this.theCam2D.transform.position, this.theCam2D.transform.rotation);
         this.tmpCam2D = tmpCam2Dgo.GetComponent<Camera>();
         this.tmpCam2D.transform.SetParent(this.PlaneHair.parent);
         this.tmpCam2D.transform.localPosition = new Vector3(0, 0, 10);
