@@ -842,7 +842,7 @@ public partial class RenderImageScript : MonoBehaviour {
 
 	}
 #endif
-	// BeforeRender_y of this version is the generator BeforeRenderGenerator (RenderImageScript.3.cs).
+	// BeforeRender_y of this version is the generator BeforeRenderGenerator (RenderImageScript.BeforeRender.cs).
 	public virtual 	IEnumerator BeforeRender_y () {
 		return new BeforeRenderGenerator(this).GetEnumerator();
 	}

@@ -235,7 +235,8 @@ public partial class RenderImageScript : MonoBehaviour
 		HairLightImage[ii].name = "HairLightImage" + ii;
 	}
 #endif
-	// RenderPartLightFull_y of this version is the generator PartLightFullGenerator (RenderImageScript.5.cs and .6.cs).
+	// RenderPartLightFull_y of this version is the generator PartLightFullGenerator
+	// (RenderImageScript.PartLightGenerators.cs and RenderImageScript.PartLightFull.cs).
 	public virtual IEnumerator RenderPartLightFull_y(int ii, float ScaleFactor, int PreCamCullMask)
 	{
 		return new PartLightFullGenerator(ii, ScaleFactor, PreCamCullMask, this).GetEnumerator();
