@@ -554,6 +554,16 @@ public class AddAccsScript : MonoBehaviour
 		StartCoroutine(LoadAccList_y(ListPath));
 	}
 	
+	// One type's entries in its list file; a missing or unreadable file, or one without the type's key, gives none.
+	LitJson.JsonData TypeListJson (string ListText, string TypeID)
+	{
+		try {
+			return LitJson.JsonMapper.ToObject (ListText) [TypeID];
+		} catch {
+			return LitJson.JsonMapper.ToObject ("[]");
+		}
+	}
+	
 	IEnumerator LoadOneTypeList_y(Transform NewType,string ListPath,int ii){
 		Debug.Log("LoadOneTypeList_y"+ii);
 		string prefolder = "/";
@@ -623,12 +633,7 @@ public class AddAccsScript : MonoBehaviour
 			
 			Debug.Log ("ListText" + ListText);
 			
-			try {
-				LitJson.JsonData ListJson = LitJson.JsonMapper.ToObject (ListText);
-				thisTypeJson = ListJson [AccTypeIDs [ii]];
-			} catch {
-				thisTypeJson = LitJson.JsonMapper.ToObject ("[]");
-			}
+			thisTypeJson = TypeListJson (ListText, AccTypeIDs [ii]);
 		} 
 		else 
 		{
@@ -644,12 +649,7 @@ public class AddAccsScript : MonoBehaviour
 			
 			Debug.Log ("ListText" + ListText);
 			
-			LitJson.JsonData ListJson;
-			try {
-				ListJson = LitJson.JsonMapper.ToObject (ListText)[AccTypeIDs [ii]];
-			} catch {
-				ListJson = LitJson.JsonMapper.ToObject ("[]");
-			}
+			LitJson.JsonData ListJson = TypeListJson (ListText, AccTypeIDs [ii]);
 		
 			// Slot 0 is left null so that file entry x lands at x+1.
 			string[] CompStylesName = new string[ListJson.Count+1];
