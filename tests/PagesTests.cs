@@ -28,6 +28,9 @@ public class PagesTests
 		Assert.Equal(0, cf.CurrentPage);
 		Assert.True((nose0 - nose.localPosition).magnitude < 1e-4f);
 		Assert.True((key0 - key.localPosition).magnitude < 1e-4f);
+		// There is no page before the first: the previous-page call keeps the first one shown.
+		StartTests.Send("GlobalControl SwitchPagePre");
+		Assert.Equal(0, ts.CurrentPage);
 		StartTests.Send("PageNext OnPointerClick");
 		Assert.True((key1 - key.localPosition).magnitude < 1e-4f);
 		Assert.NotEqual(key0, key1);

@@ -250,7 +250,7 @@ public class TimeSlider : MonoBehaviour
             GetComponent<LinePointScript>().FitPointToLine(GetComponent<LinePointScript>().RelaxLine[0]);
             LineFited[CurrentPage]  = true;
         }
-        if (Pg != CurrentPage && Pg < PageCount)
+        if (Pg != CurrentPage && Pg >= 0 && Pg < PageCount)
         {
             for (int L3 = 0; L3 < PageSlider.Length; L3++)
             {
@@ -347,7 +347,7 @@ public class TimeSlider : MonoBehaviour
             GetComponent<LinePointScript>().FitPointToLine(GetComponent<LinePointScript>().RelaxLine[0]);
             LineFited[CurrentPage]  = true;
         }
-        if (Pg != CurrentPage && Pg < PageCount)
+        if (Pg != CurrentPage && Pg >= 0 && Pg < PageCount)
         {
             for (int L3 = 0; L3 < PageSlider.Length; L3++)
             {
@@ -389,7 +389,7 @@ public class TimeSlider : MonoBehaviour
         print("+155+F+SwitchPage" + Pg);
     }
     /// <summary>
-    /// No bounds check here; SwitchPage ignores values at or above PageCount.
+    /// No bounds check here; SwitchPage ignores values below 0 or at or above PageCount.
     /// </summary>
     public virtual void SwitchPageNext()
     {
