@@ -173,8 +173,11 @@ public class ToolsTests
 		Assert.Same(m, parts[0].GetComponent<Renderer>().sharedMaterial);
 		Assert.Same(m, acc.GetComponent<ClickAndSelectScript>().Mats[0]);
 		Assert.Equal(Color.gray, acc.GetComponent<ObjectSlotScript>().ObjectColor[0]);
+		Texture2D thumb = GameObject.Find("GlobalControl").GetComponent<ComplexControlScript>().GroupThumb[0];
 		Send("GlobalControl UndoPaint");
 		Assert.Equal(new[] { 0, 0, 0 }, acc.PartInGroup);
+		// The undo's new thumbnails replace the old ones, which are freed.
+		Assert.True(thumb == null);
 		Send("GlobalControl RedoPaint");
 		Assert.Equal(new[] { 0, 1, 0 }, acc.PartInGroup);
 	}

@@ -354,7 +354,7 @@ public class ComplexControlScript : MonoBehaviour {
 		print("UpDateThumb_y");
 		int i = 0;
 		Transform[] Groups = ComplexAcc.GetComponent<ComplexAcc>().PartsGroup;
-			GroupThumb = new Texture2D[Groups.Length];
+			if(GroupThumb == null || GroupThumb.Length != Groups.Length) GroupThumb = new Texture2D[Groups.Length];
 					for(i = 0;i < Groups.Length; i++){
 						Transform[] ThisParts = Groups[i].GetComponent<Array2DCScript>().Tms;
 						int j = 0;for(j = 0;j < ThisParts.Length;j++){if(ThisParts[j] != null)  ThisParts[j].gameObject.layer = 19;}
@@ -796,8 +796,8 @@ public class ComplexControlScript : MonoBehaviour {
 							// GroupThumb.
 							RfinalImage = GameObject.Instantiate(EmptyGroupIcon) as Texture2D;
 							}
-				        // UpDateThumb_y recreates GroupThumb just before this, so the slot is
-				        // normally null at this point.
+				        // UpDateThumb_y keeps GroupThumb while the number of groups is unchanged, so
+				        // this frees the slot's thumbnail from the pass before.
 				        Destroy(GroupThumb[GroupID]);
 			GroupThumb[GroupID] = RfinalImage;
 			print("+++F+CapThumb");
