@@ -201,6 +201,12 @@ public class ToolsTests
 		Send("GroupToggle(Clone)#4 SelectThisGroup true", "StyleButton(Clone)#1 SelectThisStyle");
 		Assert.Empty(StandInPlayer.Exceptions);
 		Assert.Equal(history + 1, complex.PaintHistory.Length);
+		// Undo goes back to before the new group, whose snapshot has no entry for it; redo brings it back.
+		Send("GlobalControl UndoPaint");
+		Assert.Empty(StandInPlayer.Exceptions);
+		Assert.Equal(new[] { 0, 1, 0 }, acc.PartInGroup);
+		Send("GlobalControl RedoPaint");
+		Assert.Equal(new[] { 0, 4, 0 }, acc.PartInGroup);
 		// The suit saved with the new group loads back with it: its part, colour, style and toggle.
 		Suit("back", StartTests.SavedSuit());
 		Assert.Empty(StandInPlayer.Exceptions);

@@ -987,10 +987,10 @@ public class ComplexControlScript : MonoBehaviour {
 		for (int i = 0; i < PaintHistory[CurrentHistoryItemID].GetComponent<Array2DCScript>().Tms.Length;i++)
 			ComplexAcc.GetComponent<ComplexAcc>().Parts[i] = PaintHistory[CurrentHistoryItemID].GetComponent<Array2DCScript>().Tms[i];
 		// UpdateGroup must run after Parts and PartInGroup are restored, because the style loop
-		// below indexes the rebuilt PartsGroup. That loop assumes PartsGroup has no more entries
-		// than the snapshot's Gobjs.
+		// below indexes the rebuilt PartsGroup. A group made after the snapshot has no entry in its
+		// Gobjs and keeps its style.
 		ComplexAcc.GetComponent<ComplexAcc>().UpdateGroup();
-			for(int i = 0;i < ComplexAcc.GetComponent<ComplexAcc>().PartsGroup.Length;i++){
+			for(int i = 0;i < PaintHistory[CurrentHistoryItemID].GetComponent<Array2DCScript>().Gobjs.Length;i++){
 				Transform test = ComplexAcc.GetComponent<ComplexAcc>().PartsGroup[i];
 				Transform test1 = PaintHistory[CurrentHistoryItemID].GetComponent<Array2DCScript>().Gobjs[i].transform;
 				test.GetComponent<ComplexAccGroupScript>().GroupStyleObj = test1;
